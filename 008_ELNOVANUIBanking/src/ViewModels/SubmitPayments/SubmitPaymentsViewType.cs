@@ -1,0 +1,14 @@
+namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
+{
+    /// <summary>
+    /// The steps run in submission order after the default, None.
+    /// </summary>
+    public enum SubmitPaymentsViewType
+    {
+        None,
+        SelectPayments,
+        PaymentsReport,
+        TransmitToFinancialInstitute,
+        SubmittedPaymentsResult
+    }
+}

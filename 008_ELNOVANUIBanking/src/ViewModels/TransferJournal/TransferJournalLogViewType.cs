@@ -1,0 +1,34 @@
+using System.Linq.Expressions;
+using System.Windows;
+using ELNOVAN.CP.Banking;
+using ELNOVAN.CP.Banking.Configuration;
+using ELNOVAN.CP.Cashbook;
+using ELNOVAN.CP.Management;
+using ELNOVAN.UI.Banking.Commands.TransferJournal;
+using ELNOVAN.UI.Banking.Model;
+using ELNOVAN.UI.Banking.Model.Properties;
+using ELNOVAN.UI.Banking.ViewModels.Zahlungen.Overview;
+using Microsoft.Practices.Unity;
+
+using log4net;
+
+namespace ELNOVAN.UI.Banking.ViewModels.TransferJournal
+{
+    #region Usings
+
+    using ELNOVAN.UI.Common.Cache;
+
+    #endregion
+
+    /// <summary>
+    /// Outcome of a transfer-journal run, distinguishing successful runs with and without a log
+    /// from unsuccessful ones.
+    /// </summary>
+    public enum TransferJournalLogViewType{
+         None,
+         SuccessfulWithLog,
+         SuccessfulWithoutLog,
+         Unsuccessful
+    }
+
+}

@@ -1,0 +1,37 @@
+using ELNOVAN.Common.NovaPrivateService;
+using ELNOVAN.UI.Common.Localization.Resources;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using Label = Telerik.Windows.Controls.Label;
+
+namespace ELNOVAN.UI.Banking.Views.ClxNova
+{
+  public static class MetaPageCtrlHelper
+  {
+    /// <summary>
+    /// Adds a full-width row only when InfoText is non-blank and returns whether it did. The span
+    /// of 5 is clamped by the grid to the columns that exist, for example three in the viewer.
+    /// </summary>
+    public static bool CreateInfoTextLabel<TMetaDataType>(TMetaDataType md, Grid grd) where TMetaDataType : ELNOVAN.Common.Banking.ClxNova.IMetaDataInfoField
+    {
+
+      var iRow = grd.RowDefinitions.Count;
+
+      if (!string.IsNullOrWhiteSpace(md.InfoText)) {
+        grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
+
+        var tb = new Label() { };
+        grd.Children.Add(tb);
+        Grid.SetRow(tb, iRow);
+        Grid.SetColumnSpan(tb, 5);
+        var binding = new Binding(nameof(md.InfoText)) { Source = md };
+        tb.SetBinding(ContentControl.ContentProperty, binding);
+        return true;
+      } else {
+        return false;
+      }
+    }
+
+  }
+}

@@ -1,0 +1,78 @@
+using ELNOVAN.Common;
+using ELNOVAN.UI.Cashbook.Localization;
+using ELNOVAN.UI.Cashbook.Model;
+using ELNOVAN.UI.Cashbook.ViewModels;
+using ELNOVAN.UI.Cashbook.ViewModels.FinanceAccountCashbook;
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
+{
+   /// <summary>
+   /// Rebuilds the finance account entries of the side menu and opens the first one.
+   /// </summary>
+   public class LoadFinanceAccountsCommand : BaseAsyncCommand
+   {
+      private readonly CashbookViewModel viewModel;
+
+      public LoadFinanceAccountsCommand(CashbookViewModel viewModel)
+      {
+         this.viewModel = viewModel;
+      }
+
+      public override bool CanExecute(object parameter)
+      {
+         return viewModel != null;
+      }
+
+      public override async Task ExecuteAsync(object parameter)
+      {
+         this.viewModel.IsBusy = true;
+
+         ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
+         // Account calculation is disabled for this list, which only needs names and numbers.
+         var list = await Task.Run(() => cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, bDisableAccountCaculating: true));
+         CashbookSideMenuItem financeAccountMenuItem = this.viewModel.SideMenuViewModel.SideMenuItems.ToList().Find(c => c.Name == CashbookLocalization.FinanceAccounts);
+         if (financeAccountMenuItem == null)
+         {
+            // Returning here leaves the busy flag set.
+            return;
+         }
+
+         financeAccountMenuItem.SubItems.Clear();
+
+         if (list != null)
+         {
+            list.OrderBy(s => s.SachkontoNr).ToList().ForEach(s =>
+            {
+               financeAccountMenuItem.SubItems.Add(
+                  new FinanceAccountCashbookSideMenuItem(this.viewModel,
+                                                                              s.AccountText,
+                                                                              CashbookViewType.FinanceAccountCashbook,
+                                                                              s,
+                                                                              new OpenFinanceAccountCommand(this.viewModel, s)));
+            });
+         }
+
+         // The entry for adding a new account is always appended last, so the sub item list is
+         // never empty at this point.
+         financeAccountMenuItem.SubItems.Add(CashbookSideMenuItem.CreateNewFinanceAccountMenuItem(viewModel));
+
+         if (financeAccountMenuItem.SubItems != null && financeAccountMenuItem.SubItems.Count > 0)
+         {
+            // Opening the first sub item runs its command, which itself manages the busy flag;
+            // with no accounts this is the add entry.
+            financeAccountMenuItem.SubItems[0].Action.Execute(null);
+            financeAccountMenuItem.IsExpanded = true;
+         }
+
+         // Since the list always holds at least the add entry, this leaves the flag set for the
+         // opened command to clear.
+         viewModel.IsBusy = financeAccountMenuItem.SubItems.Count > 0;
+        }
+    }
+}

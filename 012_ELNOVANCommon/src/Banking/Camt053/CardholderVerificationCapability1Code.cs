@@ -1,0 +1,34 @@
+namespace ELNOVAN.Common.Banking.Camt053
+{
+    using System.Xml.Serialization;
+
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:iso:std:iso:20022:tech:xsd:camt.053.001.04")]
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    public enum CardholderVerificationCapability1Code {
+        
+        MNSG,
+
+        NPIN,
+
+        FCPN,
+
+        FEPN,
+
+        FDSG,
+
+        FBIO,
+
+        MNVR,
+
+        FBIG,
+
+        APKI,
+
+        PKIS,
+
+        CHDT,
+
+        SCEC,
+    }
+}

@@ -1,0 +1,13 @@
+namespace ELNOVAN.Common.Cashbook
+{
+    /// <summary>
+    /// None comes first, so an uninitialized field defaults to it rather than to Saved.
+    /// </summary>
+    public enum AsyncBookingSavingState
+    {
+        None,
+        Saved,
+        Saving,
+        Failed
+    }
+}

@@ -1,0 +1,19 @@
+namespace ELNOVAN.Common.Enums
+{
+    /// <summary>
+    /// Account entry types
+    /// </summary>
+    public enum AccountEntryKind
+    {
+        /// <summary>
+        /// None is -1 so that it differs from Unspecified, which is 0.
+        /// </summary>
+        None = -1,
+        Unspecified = 0,                        // Nicht definiert, z.B. Buchung ohne Konto.
+        AccountBalance = 1,                     // Saldo-Buchung (Kontozugang)
+        EarningsExpenses = 2,                   // Aufwand und Ertagsbuchungen (Personenkonto).
+        PrivateExpenses = 3,                    // Privat Bereich.
+        FinancialTransactions = 4,              // Finanzbuchung; Zahlungsbuchungen, FinBereich.
+        Investigations=5,                       // Abklärungen
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.Common.Management;
+using System.Collections.Generic;
+
+namespace ELNOVAN.Common.Extensions
+{
+  public static class BetriebsdatenExtensions
+  {
+    public static IEnumerable<TSource> DistinctBy<TSource, TResult>(this IEnumerable<TSource> source, Func<TSource, TResult> selector)
+    {
+      // Keeps the first item for each key and preserves source order; evaluation is deferred.
+      HashSet<TResult> seenKeys = new HashSet<TResult>();
+      foreach (TSource item in source)
+        if (seenKeys.Add(selector(item)))
+          yield return item;
+    }
+
+    public static int GetIntValue(this List<MandantSetting> list, string key)
+    {
+      // A null list, a missing key or a non-integer value all yield 0.
+      MandantSetting mandantSetting = list?.Find(m => m.Key == key);
+      if (mandantSetting?.Value != null)
+      {
+        int result;
+        if (int.TryParse(mandantSetting.Value, out result))
+          return result;
+      }
+
+      return 0;
+    }
+
+    public static bool GetBoolValue(this List<MandantSetting> list, string key, bool defaultValue = false)
+    {
+      var mandantSetting = list?.Find(m => m.Key == key);
+      // A null setting falls back to defaultValue; bool.TryParse accepts only "true" or "false"
+      // without regard to case.
+      return mandantSetting.GetBoolValue(defaultValue);
+    }
+
+    public static bool GetBoolValue(this MandantSetting setting, bool defaultValue = false)
+    {
+      if (setting?.Value != null)
+      {
+        if (bool.TryParse(setting.Value, out var result))
+          return result;
+      }
+
+      return defaultValue;
+    }
+
+    public static string GetStringValue(this List<MandantSetting> list, string key)
+    {
+      // A missing list, key or value yields an empty string and never null.
+      return list?.Find(m => m.Key == key)?.Value ?? string.Empty;
+    }
+  }
+}

@@ -1,0 +1,17 @@
+namespace ELNOVAN.Common.Management
+{
+    /// <summary>
+    /// Type of a entry in the list of active transitory postings
+    /// </summary>
+    public enum TransitoryPostingsType
+    {
+        /// <summary>
+        /// None is the default value.
+        /// </summary>
+        None,
+        ExpensesPreviousYear,
+        ExpensesSubsequentYear,
+        IncomePreviousYear,
+        IncomeSubsequentYear,
+    }
+}

@@ -1,0 +1,62 @@
+using ELNOVAN.CP.Betriebsdaten;
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.Cache;
+using System;
+using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory;
+
+namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
+{
+    /// <summary>
+    /// Saves the selected animal inventory entry, reloads it from the database and opens it in the
+    /// edit view.
+    /// </summary>
+    public class EditAnimalInventarCommand : BaseAsyncCommand
+    {
+        #region Fields
+
+        private AnimalInventoryOverviewViewModel viewModel;
+
+        #endregion Fields
+
+        #region Constructors
+
+        public EditAnimalInventarCommand(AnimalInventoryOverviewViewModel viewModel)
+        {
+            this.viewModel = viewModel;
+        }
+
+        #endregion Constructors
+
+        #region Other Members
+
+        public override bool CanExecute(object parameter)
+        {
+            // The farm data lock is not checked here because this class derives from
+            // BaseAsyncCommand and not from the lockable base.
+            return viewModel != null && viewModel.SelectedInventoryItem != null;
+        }
+
+        public async override System.Threading.Tasks.Task ExecuteAsync(object parameter)
+        {
+            if (CanExecute(parameter))
+            {
+                var service = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
+                // The entry is saved first so that a new entry has an InventarID before it is
+                // reloaded.
+                var inventarEntry = await service.SaveInventarEntryAsync(SecurityUserCache.Current, viewModel.SelectedInventoryItem);
+
+                var createViewModel = viewModel.BetriebsdatenViewModel.AnimalInventoryEditViewModel;
+                var inventarEntryFromDatabase = await service.GetSingleInventoryEntryAsync(SecurityUserCache.Current, inventarEntry.InventarID);
+                createViewModel.InventarEntry = inventarEntryFromDatabase;
+                // The flag is true only while the view switches, so handlers of the overview can
+                // tell an edit switch from other switches.
+                viewModel.BetriebsdatenViewModel.AnimalInventoryOverviewViewModel.IsSwitchingToEditView = true;
+                new SwitchBetriebsdatenViewCommand(viewModel.BetriebsdatenViewModel, ViewModels.BetriebsdatenViewType.AnimalInventoryEdit).Execute(null);
+                viewModel.BetriebsdatenViewModel.AnimalInventoryOverviewViewModel.IsSwitchingToEditView = false;
+            }
+        }
+
+        #endregion Other Members
+    }
+}

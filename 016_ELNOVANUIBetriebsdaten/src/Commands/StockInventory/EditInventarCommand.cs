@@ -1,0 +1,83 @@
+using ELNOVAN.CP.Betriebsdaten;
+using ELNOVAN.UI.Betriebsdaten.Commands.Base;
+using ELNOVAN.UI.Betriebsdaten.Localization;
+using ELNOVAN.UI.Betriebsdaten.ViewModels;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory;
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
+using System;
+using System.Threading.Tasks;
+
+namespace ELNOVAN.UI.Betriebsdaten.Commands.StockInventory
+{
+    /// <summary>
+    /// Command, um das markierte Inventar zu editieren
+    /// </summary>
+    /// <seealso cref="ELNOVAN.UI.Common.Base.BaseAsyncCommand" />
+    public class EditInventarCommand : BaseAsyncCommand
+    {
+        /// <summary>
+        /// Das ViewModel der Inventarübersicht
+        /// </summary>
+        private StockInventoryOverviewViewModel viewModel;
+
+        /// <summary>
+        /// Initialisiert eine neue Instanz der <see cref="EditInventarCommand"/> Klasse.
+        /// </summary>
+        /// <param name="viewModel">Das ViewModel der Inventarübersicht</param>
+        public EditInventarCommand(StockInventoryOverviewViewModel viewModel)
+        {
+            this.viewModel = viewModel;
+        }
+
+        /// <summary>
+        /// Prüft, ob der Befehl extuiert werden kann.
+        /// </summary>
+        /// <param name="parameter">Der Parameter, der für die Prüfung genutzt werden soll</param>
+        /// <returns>
+        ///   <c>true</c> Falls der Befehl ausgeführt werden kann, <c>false</c> sonst
+        /// </returns>
+        public override bool CanExecute(object parameter)
+        {
+            // A selected inventory item is required. Without one, ExecuteAsync does nothing.
+            return viewModel != null && viewModel.SelectedInventoryItem != null;
+        }
+
+        /// <summary>
+        /// Editiert das markierte Inventar
+        /// </summary>
+        /// <param name="parameter">Wert spielt keine Rolle</param>
+        /// <returns>
+        /// Task
+        /// </returns>
+        public override async Task ExecuteAsync(object parameter)
+        {
+            if (this.CanExecute(parameter))
+            {
+                // Inverntar wird wegen Abfrage des Speicherns in der Betriebsdaten-View an den enstprechenden View-Model weitergereicht
+                this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel.DontUpdateRelatedObjects = true;
+                // The selected item is saved first, so that the ID returned by the save can be
+                // used to load the stored entry.
+                ELNOVAN.CP.Betriebsdaten.Betriebsdaten betriebsdaten = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
+                var entry = await betriebsdaten.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.SelectedInventoryItem);
+
+                var model = this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel;
+                // Reloads the entry by the ID from the save. The edit view then receives the
+                // stored state instead of the overview row object.
+                var newEntry = await betriebsdaten.GetSingleInventoryEntryAsync(SecurityUserCache.Current, entry.InventarID);
+                model.InventarEntry = newEntry;
+
+                // Reset only after InventarEntry has been assigned, so that this assignment runs
+                // without updating related objects.
+                this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel.DontUpdateRelatedObjects = false;
+                // The flag is true only while the synchronous view switch runs. This lets the
+                // overview tell a switch to the edit view apart from other view changes.
+                this.viewModel.BetriebsdatenViewModel.StockInventoryOverviewViewModel.IsSwitchingToEditView = true;
+                SwitchBetriebsdatenViewCommand command = new SwitchBetriebsdatenViewCommand(this.viewModel.BetriebsdatenViewModel, BetriebsdatenViewType.StockInventoryEdit);
+                command.Execute(null);
+                this.viewModel.BetriebsdatenViewModel.StockInventoryOverviewViewModel.IsSwitchingToEditView = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using ELNOVAN.Common.Betriebsdaten;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Telerik.Windows.Data;
+using Telerik.Windows.Controls.GridView;
+
+namespace ELNOVAN.UI.Betriebsdaten.Converters
+{
+    /// <summary>
+    /// Grid aggregate that sums the total area of plots whose Vertragsart is 1.
+    /// </summary>
+    public class OwnershipAreaFunction : AggregateFunction<Grundstueck, decimal>
+    {
+        public OwnershipAreaFunction() : base()
+        {
+            AggregationExpression = items => StdDev(items);
+        }
+
+        private decimal StdDev(IEnumerable<Grundstueck> source)
+        {
+            // For zero or one plot the result is always 0. A missing GesamtFlaeche counts as 0, so
+            // plots of 5, null and 3 give 8.
+            if (source.Count() > 1)
+                return source.Where(g => g.Vertragsart == 1).Sum(g => g.GesamtFlaeche ?? 0);
+            else
+                return 0;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace ELNOVAN.UI.Betriebsdaten.Model
+{
+    /// <summary>
+    /// Type of the inventory overview
+    /// </summary>
+    public enum InventoryType
+    {
+        /// <summary>
+        /// Describes which kind of inventory overview is shown.
+        /// </summary>
+        None,
+        NoEntries,
+        WithEntries
+    }
+}

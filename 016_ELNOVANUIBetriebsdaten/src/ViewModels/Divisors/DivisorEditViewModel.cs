@@ -1,0 +1,79 @@
+using Telerik.ReportViewer.Common;
+
+namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors
+{
+    public class DivisorEditViewModel : DivisorEditBaseViewModel
+    {
+        #region Constructor
+        public DivisorEditViewModel(BetriebsdatenViewModel betriebsdatenViewModel) : base(betriebsdatenViewModel)
+        { }
+        #endregion
+
+        public override void Activated()
+        {
+            var ktoNr = 0;
+            // A cost account of 7000 or higher never counts as vendor-supplied. Fewer than four
+            // characters or a non-number leaves the flag as the overview has it, so "123" keeps it
+            // and "7000" clears it.
+            var isNumber = !string.IsNullOrEmpty(DivisorListItemEntry?.KostenkontoNr) &&
+                           DivisorListItemEntry?.KostenkontoNr.Length >= 4 &&
+                int.TryParse(DivisorListItemEntry?.KostenkontoNr, out ktoNr);
+
+            IsDivisorFromDaldaRia = BetriebsdatenViewModel.DivisorOverviewViewModel.IsDivisorFromDaldaRia &&
+                                     (!isNumber || ktoNr < 7000);
+            // The flag is set before the base activation, so anything the base step loads can
+            // already see it.
+            base.Activated();
+        }
+
+        protected override void OnAllDataLoaded()
+        {
+            base.OnAllDataLoaded();
+
+            // Im Edit-Modus die Combboxen richtig einstellen
+            if (DivisorListItemEntry != null)
+            {
+                // Setting the six selections raises change handlers; IsActivating marks them as
+                // restoring stored values rather than user edits until it is reset below.
+                IsActivating = true;
+
+                // A stored code missing from the lists leaves that selection as it was, with no
+                // error.
+                var temp = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangType);
+                if (temp != null)
+                {
+                    SelectedDivisorUmfang = temp;
+                }
+                var temp1 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangUnit);
+                if (temp1 != null)
+                {
+                    SelectedDivisorUnitUmfang = temp1;
+                }
+
+                var temp2 = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungType);
+                if (temp2 != null)
+                {
+                    SelectedDivisorLeistung = temp2;
+                }
+                var temp3 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungUnit);
+                if (temp3 != null)
+                {
+                    SelectedDivisorUnitLeistung = temp3;
+                }
+
+                var temp4 = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeType);
+                if (temp4 != null)
+                {
+                    SelectedDivisorFree = temp4;
+                }
+                var temp5 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeUnit);
+                if (temp5 != null)
+                {
+                    SelectedDivisorUnitFree = temp5;
+                }
+
+                IsActivating = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,1172 @@
+using ELNOVAN.CP.Accounting;
+using ELNOVAN.CP.Banking;
+using ELNOVAN.CP.Cashbook;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Banking;
+using ELNOVAN.Common.Enums;
+using ELNOVAN.Common.Helper;
+using ELNOVAN.UI.Common;
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.Helper;
+using ELNOVAN.UI.Common.Localization;
+using ELNOVAN.UI.Common.Model;
+using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Controlling.DialogServiceModule;
+using ELNOVAN.UI.Controlling.Localization;
+using ELNOVAN.UI.Controlling.ViewModels.Common;
+using log4net;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Input;
+using System.Xml;
+using Telerik.ReportViewer.Common;
+
+namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
+{
+  public class BookingTemplatesViewModel : ControllingViewModelBase
+  {
+    private readonly ObjectSerializerHelper<Buchung> objectSerializer =
+      new ObjectSerializerHelper<Buchung>();
+    private static readonly ILog log = LogManager.GetLogger(MethodInfo.GetCurrentMethod()
+      .DeclaringType);
+    private Sachkonto financialAccount;
+    private BuchungVorlage lastBookingTemplate;
+    private BuchungVorlage currentBookingTemplate;
+    private BuchungVorlage currentBookingTemplateTemp;
+    private AccountEntryKindModel selectedAccountEntryType;
+    private decimal totalBalance;
+    private decimal unmodifiedTotalBalance;
+    private Sachkonto selectedContraAccount;
+    private string selectedContraAccountNr;
+    private Kostenkonto selectedCostUnit;
+    private string selectedCostUnitNr;
+    private Mehrwertsteuer selectedVatCode;
+    private bool ignoreUpdatingCurrentAccountEntry;
+    private bool ignoreUpdatingVatAmount;
+    private string costUnitText;
+    private string contraAccountText;
+    private bool isZahlungenExpanded;
+    private bool isKontenabgleichExpanded;
+    private ICommand newCommand;
+    private ICommand saveCommand;
+    private ICommand deleteCommand;
+    private ICommand cancelCommand;
+    private ICommand clearVatSelectionCommand;
+    private ICommand exportCommand;
+    private ICommand importAndAppendCommand;
+    private ICommand importAndDeleteCommand;
+    private ICommand selectZahlungsverbindungCommand;
+    private ICommand selectQrPaymentAddressCommand;
+
+    public ObservableCollection<Zahlungsverbindung> ZahlungsverbindungList { get; } =
+      new ObservableCollection<Zahlungsverbindung>();
+
+    public ObservableCollection<QrPaymentAddress> QrPaymentAddresses { get; } =
+      new ObservableCollection<QrPaymentAddress>();
+
+    public ObservableCollection<BuchungVorlage> BookingTemplates { get; } =
+      new ObservableCollection<BuchungVorlage>();
+
+    public ObservableCollection<AccountEntryKindModel> AccountEntryKinds { get; } =
+      new ObservableCollection<AccountEntryKindModel>();
+
+    public ObservableCollection<Sachkonto> AllAccounts { get; } =
+      new ObservableCollection<Sachkonto>();
+
+    public ObservableCollection<Kostenkonto> AllCostUnits { get; } =
+      new ObservableCollection<Kostenkonto>();
+
+    public ObservableCollection<Mehrwertsteuer> AllVatCodes { get; } =
+      new ObservableCollection<Mehrwertsteuer>();
+
+    public BookingTemplatesViewModel(ControllingViewModel controllingViewModel)
+      : base(controllingViewModel)
+    {
+    }
+
+    public event EventHandler<CompletedEventArgs> FinishedEditing;
+
+    public Sachkonto FinancialAccount
+    {
+      get => this.financialAccount;
+      set => this.Set<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.FinancialAccount), ref this.financialAccount, value);
+    }
+
+    public BuchungVorlage CurrentBookingTemplate
+    {
+      get => this.currentBookingTemplate;
+      set
+      {
+        // While the flag is set, writes from the binding are dropped. Saving clears and refills
+        // BookingTemplates under this flag so that the list losing its selection cannot start a
+        // save-or-cancel prompt for the template being saved.
+        if (this.IgnoreUpdatingCurrentAccountEntry)
+          return;
+        // The requested template is parked in currentBookingTemplateTemp and only becomes current
+        // once SaveOrCancelCurrentChanges or OnFinishedEditing commits it, so unsaved edits can be
+        // saved, undone or kept first.
+        this.currentBookingTemplateTemp = value;
+        this.SaveOrCancelCurrentChanges();
+      }
+    }
+
+    public BuchungVorlage LastBookingTemplate
+    {
+      get => this.lastBookingTemplate;
+      set => this.Set<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.LastBookingTemplate), ref this.lastBookingTemplate, value);
+    }
+
+    public decimal TotalBalance
+    {
+      get => this.totalBalance;
+      set => this.Set<decimal>((System.Linq.Expressions.Expression<Func<decimal>>) (() => this.TotalBalance), ref this.totalBalance, value);
+    }
+
+    public decimal UnmodifiedTotalBalance
+    {
+      get => this.unmodifiedTotalBalance;
+      set => this.Set<decimal>((System.Linq.Expressions.Expression<Func<decimal>>) (() => this.UnmodifiedTotalBalance), ref this.unmodifiedTotalBalance, value);
+    }
+
+    public AccountEntryKindModel SelectedAccountEntryKind
+    {
+      get => this.selectedAccountEntryType;
+      set => this.Set<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind), ref this.selectedAccountEntryType, value);
+    }
+
+    public Sachkonto SelectedContraAccount
+    {
+      get => this.selectedContraAccount;
+      set => this.Set<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount), ref this.selectedContraAccount, value);
+    }
+
+    public string SelectedContraAccountNr
+    {
+      get => this.selectedContraAccountNr;
+      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.SelectedContraAccountNr), ref this.selectedContraAccountNr, value);
+    }
+
+    public bool CanSelectContraAccount
+    {
+      get
+      {
+        // Selectable when entry kinds are shown and a non-Balance kind is chosen, or when kinds
+        // are hidden and a template is being edited.
+        if (this.ShowAccountKind && this.SelectedAccountEntryKind != null && this.SelectedAccountEntryKind.AccountEntryKind != AccountEntryKind.Balance || this.CurrentBookingTemplate != null && !this.ShowAccountKind)
+          return true;
+        return false;
+      }
+    }
+
+    public Kostenkonto SelectedCostUnit
+    {
+      get => this.selectedCostUnit;
+      set => this.Set<Kostenkonto>((System.Linq.Expressions.Expression<Func<Kostenkonto>>) (() => this.SelectedCostUnit), ref this.selectedCostUnit, value);
+    }
+
+    public string SelectedCostUnitNr
+    {
+      get => this.selectedCostUnitNr;
+      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.SelectedCostUnitNr), ref this.selectedCostUnitNr, value);
+    }
+
+    public Mehrwertsteuer SelectedVat
+    {
+      get => this.selectedVatCode;
+      set => this.Set<Mehrwertsteuer>((System.Linq.Expressions.Expression<Func<Mehrwertsteuer>>) (() => this.SelectedVat), ref this.selectedVatCode, value);
+    }
+
+    public bool ShowVatCode => SecurityUserCache.Current.CurrentMandant.ShowVatCode;
+
+    public bool ShowCostUnit => SecurityUserCache.Current.CurrentMandant.ShowCostUnit;
+
+    public bool ShowAccountKind => SecurityUserCache.Current.ShowAccountKind;
+
+    public bool IgnoreUpdatingCurrentAccountEntry
+    {
+      get => this.ignoreUpdatingCurrentAccountEntry;
+      set => this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.IgnoreUpdatingCurrentAccountEntry), ref this.ignoreUpdatingCurrentAccountEntry, value);
+    }
+
+    public string ContraAccountText
+    {
+      get => this.contraAccountText;
+      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.ContraAccountText), ref this.contraAccountText, value);
+    }
+
+    public string CostUnitText
+    {
+      get => this.costUnitText;
+      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CostUnitText), ref this.costUnitText, value);
+    }
+
+    public bool IsZahlungenExpanded
+    {
+      get => this.isZahlungenExpanded;
+      set => this.Set<bool>(ref this.isZahlungenExpanded, value, false, nameof(IsZahlungenExpanded));
+    }
+
+    public bool IsKontoabgleichExpanded
+    {
+      get => this.isKontenabgleichExpanded;
+      set => this.Set<bool>(ref this.isKontenabgleichExpanded, value, false, nameof(IsKontoabgleichExpanded));
+    }
+
+    public ICommand NewCommand
+    {
+      get => this.newCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.NewCommand), ref this.newCommand, value);
+    }
+
+    public ICommand SaveCommand
+    {
+      get => this.saveCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.SaveCommand), ref this.saveCommand, value);
+    }
+
+    public ICommand DeleteCommand
+    {
+      get => this.deleteCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.DeleteCommand), ref this.deleteCommand, value);
+    }
+
+    public ICommand CancelCommand
+    {
+      get => this.cancelCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.CancelCommand), ref this.cancelCommand, value);
+    }
+
+    public ICommand ClearVatSelectionCommand
+    {
+      get => this.clearVatSelectionCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ClearVatSelectionCommand), ref this.clearVatSelectionCommand, value);
+    }
+
+    public ICommand ExportCommand
+    {
+      get => this.exportCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ExportCommand), ref this.exportCommand, value);
+    }
+
+    public ICommand ImportAndAppendCommand
+    {
+      get => this.importAndAppendCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ImportAndAppendCommand), ref this.importAndAppendCommand, value);
+    }
+
+    public ICommand ImportAndDeleteCommand
+    {
+      get => this.importAndDeleteCommand;
+      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ImportAndDeleteCommand), ref this.importAndDeleteCommand, value);
+    }
+
+    public ICommand SelectZahlungsverbindungCommand
+    {
+      get => this.selectZahlungsverbindungCommand;
+      private set => this.Set<ICommand>(ref this.selectZahlungsverbindungCommand, value, false, nameof(SelectZahlungsverbindungCommand));
+    }
+
+    public ICommand SelectQrPaymentAddressCommand
+    {
+      get => this.selectQrPaymentAddressCommand;
+      private set => this.Set<ICommand>(ref this.selectQrPaymentAddressCommand, value, false, nameof(SelectQrPaymentAddressCommand));
+    }
+
+    public override async void Activated()
+    {
+      base.Activated();
+      await this.LoadDataAsync();
+      this.NewCommand = (ICommand) new RelayCommand((Action<object>) (p =>
+      {
+        this.CurrentBookingTemplate = new BuchungVorlage();
+        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccountNr = string.Empty;
+        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnitNr = string.Empty;
+        this.SelectedVat = (Mehrwertsteuer) null;
+      }), (Func<object, bool>) null);
+      this.SaveCommand = (ICommand) new RelayCommand(async p => await this.SaveBookingTemplateAsync(), (Func<object, bool>) null);
+      this.DeleteCommand = (ICommand) new RelayCommand(async p => await this.DeleteBookingTemplateAsync(), (Func<object, bool>) null);
+      this.CancelCommand = (ICommand) new RelayCommand((Action<object>) (p =>
+      {
+        if (this.CurrentBookingTemplate == null)
+          return;
+        this.CurrentBookingTemplate.UndoAllChanges();
+        this.CurrentBookingTemplate.ResetChanges();
+        if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.Gegenkonto))
+        {
+          this.SelectedContraAccount = this.AllAccounts.ToList<Sachkonto>().Find((Predicate<Sachkonto>) (a => a.SachkontoNr == this.CurrentBookingTemplate.Gegenkonto));
+          this.SelectedContraAccountNr = this.CurrentBookingTemplate.Gegenkonto;
+        }
+        else
+        {
+          this.SelectedContraAccount = (Sachkonto) null;
+          this.SelectedContraAccountNr = string.Empty;
+        }
+        if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.Kostenträger))
+        {
+          this.SelectedCostUnit = this.AllCostUnits.ToList<Kostenkonto>().Find((Predicate<Kostenkonto>) (c => c.KostenkontoNr == this.CurrentBookingTemplate.Kostenträger));
+          this.SelectedCostUnitNr = this.CurrentBookingTemplate.Kostenträger;
+        }
+        else
+        {
+          this.SelectedCostUnit = (Kostenkonto) null;
+          this.SelectedCostUnitNr = string.Empty;
+        }
+        if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.SteuerCode))
+          this.SelectedVat = this.AllVatCodes.ToList<Mehrwertsteuer>().Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.CurrentBookingTemplate.SteuerCode));
+        else
+          this.SelectedVat = (Mehrwertsteuer) null;
+      }), (Func<object, bool>) (p => this.CurrentBookingTemplate != null));
+      this.ClearVatSelectionCommand = (ICommand) new RelayCommand((Action<object>) (o => this.SelectedVat = (Mehrwertsteuer) null), (Func<object, bool>) null);
+      this.SelectZahlungsverbindungCommand = (ICommand) new RelayCommand(async p => await this.SelectZahlungsverbindungAsync(), (Func<object, bool>) null);
+      this.SelectQrPaymentAddressCommand = (ICommand) new RelayCommand(async p => await this.SelectQrPaymentAddressAsync(), (Func<object, bool>) null);
+      this.ControllingViewModel.Menu.Clear();
+      this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.New, this.NewCommand, "Ctrl+N"));
+      this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.Save, this.SaveCommand, "Ctrl+S  Ctrl+Enter", false, false, false)
+      {
+        Tag = CommonLocalization.Save
+      });
+      this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.Delete, this.DeleteCommand, "Ctrl+D"));
+      this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.Cancel, this.CancelCommand, "Esc"));
+      if (SecurityUserCache.Current.CheckAccess(Role.FinanceAdministration))
+      {
+        this.ExportCommand = (ICommand) new RelayCommand(async p => await this.ExportBookingTemplatesAsync(), (Func<object, bool>) null);
+        this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ExportBookingTemplates, this.ExportCommand));
+        this.ImportAndDeleteCommand = (ICommand) new RelayCommand(async p => await this.ImportAndDeleteAsync(), (Func<object, bool>) null);
+        this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ImportAndDelete, this.ImportAndDeleteCommand));
+        this.ImportAndAppendCommand = (ICommand) new RelayCommand(async p => await this.ImportAndAppendAsync(), (Func<object, bool>) null);
+        this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ImportAndAppend, this.ImportAndAppendCommand));
+      }
+      this.AllAccounts.Clear();
+      AccountsCache.AllActiveNominalAccounts.ForEach((Action<Sachkonto>) (n => this.AllAccounts.Add(n)));
+      this.AllCostUnits.Clear();
+      AccountsCache.AllActiveCostUnits.ForEach((Action<Kostenkonto>) (n => this.AllCostUnits.Add(n)));
+      this.AllVatCodes.Clear();
+      AccountsCache.AllActiveVatCodes.ForEach((Action<Mehrwertsteuer>) (n => this.AllVatCodes.Add(n)));
+      this.AccountEntryKinds.Clear();
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Unspecified, CommonLocalization.AccountEntryTypeUnspecified, (Func<Sachkonto, bool>) (s =>
+      {
+        if (!s.IsKontoUnbestimmt)
+          return s.IsTitleUnbestimmt;
+        return true;
+      })));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.EarningsExpenses, CommonLocalization.AccountEntryTypeEarningsExpenses, (Func<Sachkonto, bool>) (s =>
+      {
+        if (!s.IsKontoErfolg)
+          return s.IsTitleErfolg;
+        return true;
+      })));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.PrivateExpenses, CommonLocalization.AccountEntryTypePrivateExpenses, (Func<Sachkonto, bool>) (s =>
+      {
+        if (!s.IsKontoPrivat)
+          return s.IsTitlePrivat;
+        return true;
+      })));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.FinancialTransactions, CommonLocalization.AccountEntryTypeFinancialTransactions, (Func<Sachkonto, bool>) (s =>
+      {
+        if (!s.IsKontoFinanz)
+          return s.IsTitleFinanz;
+        return true;
+      })));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Investigations, CommonLocalization.AccountEntryTypeInvestigations, (Func<Sachkonto, bool>) (s =>
+      {
+        if (!s.IsKontoInvestition)
+          return s.IsTitleInvestition;
+        return true;
+      })));
+      this.SelectCurrentAccountEntryKind();
+      SecurityUserCache.Current.PropertyChanged += new PropertyChangedEventHandler(this.OnSecurityUserPropertyChanged);
+      SecurityUserCache.Current.CurrentMandant.PropertyChanged += new PropertyChangedEventHandler(this.OnCurrentMandantPropertyChanged);
+      this.FinishedEditing += new EventHandler<CompletedEventArgs>(this.OnFinishedEditing);
+      this.PropertyChanged += new PropertyChangedEventHandler(this.OnPropertyChanged);
+    }
+
+    public override void Deactivated()
+    {
+      SecurityUserCache.Current.PropertyChanged -= new PropertyChangedEventHandler(this.OnSecurityUserPropertyChanged);
+      SecurityUserCache.Current.CurrentMandant.PropertyChanged -= new PropertyChangedEventHandler(this.OnCurrentMandantPropertyChanged);
+      this.FinishedEditing -= new EventHandler<CompletedEventArgs>(this.OnFinishedEditing);
+      // After deactivation, the next editing result goes to OnLastFinishedEditing. That handler
+      // unhooks itself and reports whether the view may close.
+      this.FinishedEditing += new EventHandler<CompletedEventArgs>(this.OnLastFinishedEditing);
+      this.PropertyChanged -= new PropertyChangedEventHandler(this.OnPropertyChanged);
+      // Going through the setter starts the save-or-cancel prompt for unsaved edits. Its result
+      // then reaches OnLastFinishedEditing.
+      this.CurrentBookingTemplate = (BuchungVorlage) null;
+    }
+
+    /// <summary>
+    /// Runs once for the prompt started by Deactivated. On success the current template is cleared.
+    /// On failure it stays so the user can go on editing.
+    /// </summary>
+    private void OnLastFinishedEditing(object sender, CompletedEventArgs e)
+    {
+      this.FinishedEditing -= new EventHandler<CompletedEventArgs>(this.OnLastFinishedEditing);
+      this.RaiseDeactivationCompleted(e.Success);
+      if (!e.Success)
+        return;
+      this.SetCurrentBookingTemplate((BuchungVorlage) null);
+    }
+
+    private async Task LoadDataAsync()
+    {
+      try
+      {
+        this.ControllingViewModel.IsBusy = true;
+        await CacheHelper.LoadAllActiveNominalAccountsAsync();
+        await CacheHelper.LoadAllActiveCostUnitsAsync();
+        await CacheHelper.LoadAllActiveVatCodesAsync();
+        await CacheHelper.LoadAllActiveBookingTemplatesAsync();
+        List<BuchungVorlage> bookingTemplates = await new ELNOVAN.CP.Cashbook.Cashbook().GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
+        ELNOVAN.CP.Banking.Banking banking = new ELNOVAN.CP.Banking.Banking();
+        List<Zahlungsverbindung> loadedZahlungsverbindungen = await Task.Run<List<Zahlungsverbindung>>((Func<List<Zahlungsverbindung>>) (() => banking.GetAllZahlungsverbindung(SecurityUserCache.Current)));
+        List<Zahlungsverbindung> zahlungsverbindungList = loadedZahlungsverbindungen;
+        List<QrPaymentAddress> loadedQrPaymentAddresses = await banking.GetAllQrPaymentAddressesAsync(SecurityUserCache.Current);
+        List<QrPaymentAddress> qrPaymentAddresses = loadedQrPaymentAddresses;
+        this.ZahlungsverbindungList.Clear();
+        zahlungsverbindungList.ForEach(new Action<Zahlungsverbindung>(((IList<Zahlungsverbindung>) this.ZahlungsverbindungList).Add));
+        this.QrPaymentAddresses.Clear();
+        qrPaymentAddresses.ForEach(new Action<QrPaymentAddress>(((IList<QrPaymentAddress>) this.QrPaymentAddresses).Add));
+        this.BookingTemplates.Clear();
+        if (bookingTemplates.Count > 0)
+        {
+          // Resolves the stored ids to the loaded payment objects. An id with no match leaves the
+          // reference null.
+          bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = zahlungsverbindungList.Find((Predicate<Zahlungsverbindung>) (z =>
+          {
+            Guid zahlungsverbindungId = z.ZahlungsverbindungID;
+            Guid? id = b.ZahlungsverbindungId;
+            if (!id.HasValue)
+              return false;
+            return zahlungsverbindungId == id.GetValueOrDefault();
+          }))));
+          bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = qrPaymentAddresses.Find((Predicate<QrPaymentAddress>) (q =>
+          {
+            Guid qrPaymentAddressId = q.QrPaymentAddressId;
+            Guid? id = b.QrPaymentAddressId;
+            if (!id.HasValue)
+              return false;
+            return qrPaymentAddressId == id.GetValueOrDefault();
+          }))));
+          bookingTemplates.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
+        }
+        // Starts with a blank template. The setter sends it through the save-or-cancel path and so
+        // raises the change notification.
+        this.CurrentBookingTemplate = new BuchungVorlage();
+        this.OnPropertyChanged(nameof (CanSelectContraAccount));
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) ("Exception occured while loading data for booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+      }
+      finally
+      {
+        this.ControllingViewModel.IsBusy = false;
+      }
+    }
+
+    private async Task SaveBookingTemplateAsync()
+    {
+      try
+      {
+        this.ControllingViewModel.IsBusy = true;
+        // When the field is null, the property returns the same field, so this assignment leaves
+        // it null and the next line throws. The catch below then only logs it.
+        if (this.currentBookingTemplate == null)
+          this.currentBookingTemplate = this.CurrentBookingTemplate;
+        // Text typed into the selectors without choosing a list entry is stored as the account or
+        // cost unit number, but only when no value is set yet.
+        if (string.IsNullOrEmpty(this.currentBookingTemplate.Gegenkonto) && !string.IsNullOrWhiteSpace(this.ContraAccountText))
+          this.currentBookingTemplate.Gegenkonto = this.ContraAccountText;
+        if (string.IsNullOrEmpty(this.currentBookingTemplate.Kostenträger) && !string.IsNullOrWhiteSpace(this.CostUnitText))
+          this.currentBookingTemplate.Kostenträger = this.CostUnitText;
+        if (!string.IsNullOrWhiteSpace(this.CurrentBookingTemplate.Regex) && !BookingTemplatesViewModel.IsValidRegex(this.CurrentBookingTemplate.Regex))
+        {
+          DialogService.Current.Alert(CommonLocalization.RegexInvalid, CommonLocalization.RegexInvalidTitle, false);
+        }
+        else
+        {
+          // Throws if no entry kind is selected. The exception is logged and nothing is saved.
+          this.currentBookingTemplate.AccountEntryKind = this.SelectedAccountEntryKind.AccountEntryKind;
+          ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
+          BuchungVorlage bookingTemplate = await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
+          BuchungVorlage localBT = bookingTemplate;
+          List<BuchungVorlage> bookingTemplates = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
+          // Clearing the shared cache makes other views reload the booking templates.
+          AccountsCache.AllBookingTemplates = (List<BuchungVorlage>) null;
+          if (this.CurrentBookingTemplate != null)
+            this.CurrentBookingTemplate.ResetChanges();
+          this.IgnoreUpdatingCurrentAccountEntry = true;
+          this.BookingTemplates.Clear();
+          this.IgnoreUpdatingCurrentAccountEntry = false;
+          if (bookingTemplates != null)
+          {
+            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = this.ZahlungsverbindungList.Find((Func<Zahlungsverbindung, bool>) (z =>
+            {
+              Guid zahlungsverbindungId = z.ZahlungsverbindungID;
+              Guid? id = b.ZahlungsverbindungId;
+              if (!id.HasValue)
+                return false;
+              return zahlungsverbindungId == id.GetValueOrDefault();
+            }))));
+            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = this.QrPaymentAddresses.Find((Func<QrPaymentAddress, bool>) (q =>
+            {
+              Guid qrPaymentAddressId = q.QrPaymentAddressId;
+              Guid? id = b.QrPaymentAddressId;
+              if (!id.HasValue)
+                return false;
+              return qrPaymentAddressId == id.GetValueOrDefault();
+            }))));
+            bookingTemplates.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+          }
+          // On errors the returned template stays in the editor so the errors show. On success the
+          // editor gets a fresh template and LastBookingTemplate points to the reloaded copy.
+          if (localBT != null && localBT.HasErrors)
+          {
+            this.CurrentBookingTemplate = localBT;
+          }
+          else
+          {
+            if (localBT != null)
+              this.LastBookingTemplate = bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBT.BuchungVorlageID));
+            this.CurrentBookingTemplate = new BuchungVorlage();
+          }
+          // Set to null once the save is done. With a current template, this also keeps the
+          // setter's change check from treating a later assignment of the same object as no
+          // change.
+          this.currentBookingTemplate = (BuchungVorlage) null;
+          CommandManager.InvalidateRequerySuggested();
+        }
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) string.Format("Exception occured while saving booking template with id {0}. Message: {1}, StackTrace: {2}", (object) this.currentBookingTemplate?.BuchungVorlageID, (object) ex.Message, (object) ex.StackTrace));
+      }
+      finally
+      {
+        this.ControllingViewModel.IsBusy = false;
+      }
+    }
+
+    private async Task DeleteBookingTemplateAsync()
+    {
+      try
+      {
+        this.ControllingViewModel.IsBusy = true;
+        // Throws when no template is current. Only a positive result from the server removes the
+        // entry from the list and the cache.
+        if (await new ELNOVAN.CP.Cashbook.Cashbook().DeleteBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate))
+        {
+          BuchungVorlage bookingTemplate = this.CurrentBookingTemplate;
+          this.CurrentBookingTemplate = new BuchungVorlage();
+          this.BookingTemplates.Remove(bookingTemplate);
+          AccountsCache.AllBookingTemplates = (List<BuchungVorlage>) null;
+        }
+        else
+          DialogService.Current.Alert(ControllingLocalization.DeleteBookingTemplateError, CommonLocalization.Delete, true);
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) string.Format("Exception occured while deleting booking template with id {0}. Message: {1}, StackTrace: {2}", (object) this.CurrentBookingTemplate?.BuchungVorlageID, (object) ex.Message, (object) ex.StackTrace));
+      }
+      finally
+      {
+        this.ControllingViewModel.IsBusy = false;
+      }
+    }
+
+    /// <summary>
+    /// Writes every listed template as one Buchungsvorlage element. Numbers use ToString with the
+    /// current culture, and an empty nullable comes out as an empty element. The import reads them
+    /// back the same way.
+    /// </summary>
+    private async Task ExportBookingTemplatesAsync()
+    {
+      string fileName = string.Empty;
+      try
+      {
+        fileName = DialogService.Current.SaveFileDialog(CommonLocalization.ExportCommandFileDialogTitle, CommonLocalization.ExportCommandFileName, CommonLocalization.ExportCommandFileExtension, CommonLocalization.ExportCommandFileFilter);
+        if (!string.IsNullOrWhiteSpace(fileName))
+        {
+          this.ControllingViewModel.IsBusy = true;
+          StringBuilder builder = new StringBuilder();
+          using (XmlWriter w = XmlWriter.Create(builder))
+          {
+            w.WriteStartDocument();
+            w.WriteStartElement("Buchungsvorlagen");
+            foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
+            {
+              w.WriteStartElement("Buchungsvorlage");
+              w.WriteElementString("Buchungstext", bookingTemplate.Buchungstext);
+              w.WriteElementString("Konto", bookingTemplate.Konto);
+              w.WriteElementString("Gegenkonto", bookingTemplate.Gegenkonto);
+              w.WriteElementString("Soll", bookingTemplate.Soll.ToString());
+              w.WriteElementString("Haben", bookingTemplate.Haben.ToString());
+              w.WriteElementString("Journal", bookingTemplate.Journal);
+              w.WriteElementString("SteuerArt", bookingTemplate.SteuerArt.ToString());
+              w.WriteElementString("SteuerCode", bookingTemplate.SteuerCode);
+              w.WriteElementString("SteuerSatz", bookingTemplate.SteuerSatz.ToString());
+              w.WriteElementString("SteuerBetrag", bookingTemplate.SteuerBetrag.ToString());
+              w.WriteElementString("Kostentraeger", bookingTemplate.Kostenträger);
+              w.WriteElementString("Regex", bookingTemplate.Regex);
+              w.WriteElementString("ZahlungKontoNr", bookingTemplate.ZahlungKontoNr);
+              w.WriteElementString("ZahlungsverbindungId", bookingTemplate.ZahlungsverbindungId.ToString());
+              w.WriteElementString("QrPaymentAddressId", bookingTemplate.QrPaymentAddressId.ToString());
+              w.WriteEndElement();
+            }
+            w.WriteEndElement();
+            w.WriteEndDocument();
+          }
+          await Task.Run((Action) (() => File.WriteAllText(fileName, builder.ToString())));
+          DialogService.Current.Alert(string.Format(CommonLocalization.ExportSuccessfullyFinished, (object) fileName), CommonLocalization.ExportSuccessfullyFinishedTitle, false);
+        }
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) ("Error while exporting booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+        DialogService.Current.Alert(string.Format(CommonLocalization.ExportEndedWithErrors, (object) fileName, (object) ex.Message), CommonLocalization.ExportEndedWithErrorsTitle, false);
+      }
+      finally
+      {
+        this.ControllingViewModel.IsBusy = false;
+      }
+    }
+
+    private async Task ImportAndDeleteAsync() => await this.ImportAsync(true);
+
+    private async Task ImportAndAppendAsync() => await this.ImportAsync(false);
+
+    /// <summary>
+    /// Replace mode deletes every listed template on the server before the file is even read. If
+    /// the file then fails to load or parse, the old templates are gone and nothing new has been
+    /// saved.
+    /// </summary>
+    private async Task ImportAsync(bool deleteOtherBookingTemplates)
+    {
+      string fileName = string.Empty;
+      bool isConfirmed = false;
+      try
+      {
+        if (deleteOtherBookingTemplates)
+          isConfirmed = DialogService.Current.Confirm(CommonLocalization.ImportAndDeleteCommandDescription, CommonLocalization.ImportAndDeleteCommandTitle);
+        else
+          isConfirmed = DialogService.Current.Confirm(CommonLocalization.ImportAndAppendCommandDescription, CommonLocalization.ImportAndAppendCommandTitle);
+        if (isConfirmed)
+        {
+          fileName = DialogService.Current.OpenFileDialog(CommonLocalization.ImportCommandFileDialogTitle, CommonLocalization.ImportCommandFileName, CommonLocalization.ImportCommandFileExtension, CommonLocalization.ImportCommandFileFilter);
+          // IsBusy is set even when the file dialog is cancelled. The finally block resets it.
+          this.ControllingViewModel.IsBusy = true;
+          if (isConfirmed && !string.IsNullOrEmpty(fileName))
+          {
+            ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
+            if (deleteOtherBookingTemplates)
+            {
+              foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
+                await cashbook.DeleteBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
+            }
+            List<BuchungVorlage> result = new List<BuchungVorlage>();
+            XmlDocument xmlFile = new XmlDocument();
+            // Without a resolver, DTDs and external entities in the imported file are not loaded.
+            xmlFile.XmlResolver = null;
+            await Task.Run((Action) (() => xmlFile.LoadXml(File.ReadAllText(fileName))));
+            await Task.Run((Action) (() =>
+            {
+              // Only this exact root and element layout from the export is read. A file in any
+              // other shape imports nothing without error.
+              foreach (XmlNode selectNode in xmlFile.SelectNodes("/Buchungsvorlagen/Buchungsvorlage"))
+              {
+                BuchungVorlage bookingTemplate = new BuchungVorlage();
+                bookingTemplate.Buchungstext = BookingTemplatesViewModel.GetString(selectNode, "Buchungstext");
+                bookingTemplate.Konto = BookingTemplatesViewModel.GetString(selectNode, "Konto");
+                bookingTemplate.Gegenkonto = BookingTemplatesViewModel.GetString(selectNode, "Gegenkonto");
+                bookingTemplate.Soll = BookingTemplatesViewModel.GetDecimal(selectNode, "Soll");
+                bookingTemplate.Haben = BookingTemplatesViewModel.GetDecimal(selectNode, "Haben");
+                bookingTemplate.Journal = BookingTemplatesViewModel.GetString(selectNode, "Journal");
+                bookingTemplate.SteuerArt = BookingTemplatesViewModel.GetInt(selectNode, "SteuerArt");
+                bookingTemplate.SteuerCode = BookingTemplatesViewModel.GetString(selectNode, "SteuerCode");
+                bookingTemplate.SteuerSatz = BookingTemplatesViewModel.GetDecimal(selectNode, "SteuerSatz");
+                bookingTemplate.SteuerBetrag = BookingTemplatesViewModel.GetDecimal(selectNode, "SteuerBetrag");
+                bookingTemplate.Kostenträger = BookingTemplatesViewModel.GetString(selectNode, "Kostentraeger");
+                bookingTemplate.Regex = BookingTemplatesViewModel.GetString(selectNode, "Regex");
+                bookingTemplate.ZahlungKontoNr = BookingTemplatesViewModel.GetString(selectNode, "ZahlungKontoNr");
+                // The ids are kept even when the linked payment records do not exist. The list
+                // reloaded below does not link the payment objects, unlike LoadDataAsync.
+                bookingTemplate.ZahlungsverbindungId = BookingTemplatesViewModel.GetGuid(selectNode, "ZahlungsverbindungId");
+                bookingTemplate.QrPaymentAddressId = BookingTemplatesViewModel.GetGuid(selectNode, "QrPaymentAddressId");
+                result.Add(bookingTemplate);
+              }
+            }));
+            // Templates are saved one by one, and a failure stops the loop. Templates saved before
+            // the failure stay, so a partial import is possible.
+            foreach (BuchungVorlage bookingTemplate in result)
+              await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
+            List<BuchungVorlage> bts = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
+            this.BookingTemplates.Clear();
+            if (bts.Count > 0)
+              bts.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
+            this.CurrentBookingTemplate = new BuchungVorlage();
+            DialogService.Current.Alert(CommonLocalization.ImportSuccessfulDescription, CommonLocalization.ImportSuccessfulTitle, false);
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) string.Format("Exception occured while importing. Delete: {0}, Message: {1}, StackTrace: {2}", (object) deleteOtherBookingTemplates, (object) ex.Message, (object) ex.StackTrace));
+        DialogService.Current.Alert(string.Format(CommonLocalization.ImportNotSuccessfulDescription, (object) ex.Message), CommonLocalization.ImportNotSuccessfulTitle, false);
+      }
+      finally
+      {
+        this.ControllingViewModel.IsBusy = false;
+      }
+    }
+
+    private async Task SelectZahlungsverbindungAsync()
+    {
+      try
+      {
+        Zahlungsverbindung selectedZahlungsverbindung = ControllingDialogService.Instance.ShowSelectZahlungsverbindungDialog((IEnumerable<Zahlungsverbindung>) this.ZahlungsverbindungList.ToList<Zahlungsverbindung>());
+        if (selectedZahlungsverbindung != null)
+        {
+          // Payment connection and QR address are exclusive. Choosing one clears the other, both
+          // the object and its id.
+          this.CurrentBookingTemplate.Zahlungsverbindung = selectedZahlungsverbindung;
+          this.CurrentBookingTemplate.ZahlungsverbindungId = new Guid?(selectedZahlungsverbindung.ZahlungsverbindungID);
+          this.CurrentBookingTemplate.QrPaymentAddress = (QrPaymentAddress) null;
+          this.CurrentBookingTemplate.QrPaymentAddressId = new Guid?();
+        }
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) ("Exception occured while selecting zahlungsverbindung. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+      }
+    }
+
+    private async Task SelectQrPaymentAddressAsync()
+    {
+      try
+      {
+        QrPaymentAddress selectedQrPaymentAddress = ControllingDialogService.Instance.ShowSelectQrPaymentAddressDialog((IEnumerable<QrPaymentAddress>) this.QrPaymentAddresses.ToList<QrPaymentAddress>());
+        if (selectedQrPaymentAddress != null)
+        {
+          this.CurrentBookingTemplate.QrPaymentAddress = selectedQrPaymentAddress;
+          this.CurrentBookingTemplate.QrPaymentAddressId = new Guid?(selectedQrPaymentAddress.QrPaymentAddressId);
+          this.CurrentBookingTemplate.Zahlungsverbindung = (Zahlungsverbindung) null;
+          this.CurrentBookingTemplate.ZahlungsverbindungId = new Guid?();
+        }
+      }
+      catch (Exception ex)
+      {
+        log.Warn((object) ("Exception occured while selecting qr payment address. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+      }
+    }
+
+    private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+      if (e.PropertyName == BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)) && this.SelectedContraAccount != null && this.CurrentBookingTemplate != null)
+      {
+        this.CurrentBookingTemplate.Gegenkonto = this.SelectedContraAccount.KontoNr;
+        if (!string.IsNullOrEmpty(this.SelectedContraAccount.DefaultSteuerCode))
+        {
+          Mehrwertsteuer mehrwertsteuer = AccountsCache.AllActiveVatCodes.Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.SelectedContraAccount.DefaultSteuerCode));
+          if (mehrwertsteuer != null)
+            this.SelectedVat = mehrwertsteuer;
+        }
+        // The default cost unit is only applied outside a template load and only for an active
+        // nominal account. The default VAT code above is applied on every contra account change,
+        // even while loading.
+        if (!string.IsNullOrEmpty(this.SelectedContraAccount.DefaultKostenkontoNr) && !this.ignoreUpdatingVatAmount && AccountsCache.AllActiveNominalAccounts.Any<Sachkonto>((Func<Sachkonto, bool>) (n => n.KontoNr == this.SelectedContraAccount.KontoNr)))
+        {
+          Kostenkonto costUnit = AccountsCache.AllActiveCostUnits.Find((Predicate<Kostenkonto>) (v => v.KostenkontoNr == this.SelectedContraAccount.DefaultKostenkontoNr));
+          this.SelectedCostUnit = costUnit;
+          this.SelectedCostUnitNr = this.SelectedContraAccount.DefaultKostenkontoNr;
+        }
+        if (this.Errors.ContainsKey(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount))) && this.SelectedContraAccount != null)
+        {
+          this.Errors.Remove(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
+          this.OnErrorsChanged(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
+        }
+      }
+      // The guard also skips this while a template is being loaded, so the loaded Kostenträger is
+      // not replaced by the lookup result.
+      if (e.PropertyName == BindableBase.GetPropertyName<Kostenkonto>((System.Linq.Expressions.Expression<Func<Kostenkonto>>) (() => this.SelectedCostUnit)) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
+        this.CurrentBookingTemplate.Kostenträger = this.SelectedCostUnit?.KontoNr;
+      if (e.PropertyName == BindableBase.GetPropertyName<Mehrwertsteuer>((System.Linq.Expressions.Expression<Func<Mehrwertsteuer>>) (() => this.SelectedVat)) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
+      {
+        this.CurrentBookingTemplate.SteuerArt = this.SelectedVat?.Art;
+        this.CurrentBookingTemplate.SteuerCode = this.SelectedVat?.Code;
+        this.CurrentBookingTemplate.SteuerSatz = this.SelectedVat?.Satz;
+        this.CalculateVat();
+      }
+      // Loading a template into the editor. ignoreUpdatingVatAmount is set so that filling the
+      // selectors does not write defaults, cost unit or VAT values back into the template just
+      // loaded.
+      if (e.PropertyName == BindableBase.GetPropertyName<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate)) && this.CurrentBookingTemplate != null)
+      {
+        this.ignoreUpdatingVatAmount = true;
+        // The contra account is looked up here and again after SelectCurrentAccountEntryKind.
+        // Changing the entry kind clears SelectedContraAccount and rebuilds AllAccounts, so the
+        // second lookup puts the selection back.
+        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find((Predicate<Sachkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto));
+        this.SelectedContraAccountNr = this.CurrentBookingTemplate.Gegenkonto;
+        // An unknown non-empty cost unit number leaves the previous SelectedCostUnit object in
+        // place. Only the number field is updated.
+        if (AccountsCache.AllActiveCostUnits.Any<Kostenkonto>((Func<Kostenkonto, bool>) (s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger)))
+          this.SelectedCostUnit = AccountsCache.AllActiveCostUnits.Find((Predicate<Kostenkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger));
+        else if (string.IsNullOrWhiteSpace(this.CurrentBookingTemplate.Kostenträger))
+          this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnitNr = this.CurrentBookingTemplate.Kostenträger;
+        this.SelectedVat = AccountsCache.AllActiveVatCodes.Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.CurrentBookingTemplate.SteuerCode));
+        this.SelectCurrentAccountEntryKind();
+        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find((Predicate<Sachkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto));
+        this.ignoreUpdatingVatAmount = false;
+        this.UpdateErrors();
+        if (this.CurrentBookingTemplate != null)
+        {
+          // Loading fires change notifications on the template. ResetChanges clears them so that
+          // merely showing a template never counts as an edit. The handler is added on every load
+          // and is never removed in this class.
+          this.CurrentBookingTemplate.ResetChanges();
+          this.CurrentBookingTemplate.PropertyChanged += new PropertyChangedEventHandler(this.OnAccountEntryPropertyChanged);
+        }
+        this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+        this.IsZahlungenExpanded = (this.CurrentBookingTemplate?.QrPaymentAddressId.HasValue ?? false) || (this.CurrentBookingTemplate?.ZahlungsverbindungId.HasValue ?? false);
+        this.IsKontoabgleichExpanded = !string.IsNullOrWhiteSpace(this.CurrentBookingTemplate?.Regex);
+      }
+      if (e.PropertyName == BindableBase.GetPropertyName<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate)) && this.CurrentBookingTemplate == null)
+      {
+        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccountNr = string.Empty;
+        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnitNr = string.Empty;
+        this.SelectedVat = (Mehrwertsteuer) null;
+      }
+      // A different entry kind rebuilds the account list with that kind's filter and clears the
+      // contra account, because the old one may not pass the new filter.
+      if (e.PropertyName == BindableBase.GetPropertyName<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind)))
+      {
+        this.AllAccounts.Clear();
+        if (this.ShowAccountKind && this.SelectedAccountEntryKind != null)
+          AccountsCache.AllActiveNominalAccounts.Where<Sachkonto>(this.SelectedAccountEntryKind.Filter).ToList<Sachkonto>().ForEach((Action<Sachkonto>) (s => this.AllAccounts.Add(s)));
+        else
+          AccountsCache.AllActiveNominalAccounts.ToList<Sachkonto>().ForEach((Action<Sachkonto>) (s => this.AllAccounts.Add(s)));
+        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccountNr = string.Empty;
+        // Saldobuchung follows the Balance kind. Note that the list built in Activated contains no
+        // Balance entry, so the lookup for Balance can find nothing there.
+        if (this.CurrentBookingTemplate != null && this.SelectedAccountEntryKind != null)
+          this.CurrentBookingTemplate.Saldobuchung = this.SelectedAccountEntryKind.AccountEntryKind == AccountEntryKind.Balance;
+        this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+      }
+      // A ShowAccountKind change is passed on as a SelectedAccountEntryKind change, which rebuilds
+      // the account list with or without the filter.
+      if (!(e.PropertyName == BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowAccountKind))))
+        return;
+      this.OnPropertyChanged(BindableBase.GetPropertyName<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind)));
+    }
+
+    private void UpdateErrors()
+    {
+      if (this.CurrentBookingTemplate == null)
+        return;
+      this.Errors.Clear();
+      if (this.CurrentBookingTemplate.HasErrors && this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Any<KeyValuePair<string, List<string>>>((Func<KeyValuePair<string, List<string>>, bool>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))))
+      {
+        if (this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Find((Predicate<KeyValuePair<string, List<string>>>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))).Value[0] != null)
+          this.Errors.Add(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)), new List<string>()
+          {
+            this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Find((Predicate<KeyValuePair<string, List<string>>>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))).Value[0]
+          });
+      }
+      this.OnErrorsChanged(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
+      this.CurrentBookingTemplate.ValidateBusinessErrors();
+    }
+
+    /// <summary>
+    /// New templates default to Balance or EarningsExpenses. Existing ones take Balance or the
+    /// contra account's kind. When neither matches a list entry, the first entry is used.
+    /// </summary>
+    private void SelectCurrentAccountEntryKind()
+    {
+      if (this.CurrentBookingTemplate == null || this.AccountEntryKinds == null)
+        return;
+      if (this.CurrentBookingTemplate.IsNew)
+      {
+        AccountEntryKind accType = this.CurrentBookingTemplate.Saldobuchung ? AccountEntryKind.Balance : AccountEntryKind.EarningsExpenses;
+        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
+        return;
+      }
+      else
+      {
+        AccountEntryKind accType = AccountEntryKind.Unspecified;
+        if (this.CurrentBookingTemplate.Saldobuchung)
+          accType = AccountEntryKind.Balance;
+        else if (this.SelectedContraAccount != null)
+          accType = this.SelectedContraAccount.AccountEntryKind;
+        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
+      }
+      if (this.SelectedAccountEntryKind != null)
+        return;
+      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().FirstOrDefault<AccountEntryKindModel>();
+    }
+
+    /// <summary>
+    /// VAT is based on Soll when it is positive, else on Haben when it is positive, else on 0.
+    /// Example: Soll 0, Haben 100 gives VAT on 100 with the client's VatRounding. Without a
+    /// selected VAT code the stored amount stays unchanged.
+    /// </summary>
+    private void CalculateVat()
+    {
+      if (this.SelectedVat == null)
+        return;
+      this.CurrentBookingTemplate.SteuerBetrag = new decimal?(VatHelper.CalculateVat(this.SelectedVat, this.CurrentBookingTemplate.Soll > Decimal.Zero ? this.CurrentBookingTemplate.Soll.Value : (this.CurrentBookingTemplate.Haben > Decimal.Zero ? this.CurrentBookingTemplate.Haben.Value : Decimal.Zero), SecurityUserCache.Current.CurrentMandant.VatRounding));
+    }
+
+    /// <summary>
+    /// Soll and Haben are exclusive. Entering a positive value on one side sets the other to 0. VAT
+    /// is computed before that reset, from the value that was just entered.
+    /// </summary>
+    private void OnAccountEntryPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+      if (e.PropertyName == "Soll" || e.PropertyName == "Haben")
+      {
+        this.CalculateVat();
+        if (e.PropertyName == "Soll")
+        {
+          decimal? nullable2;
+          if (this.CurrentBookingTemplate != null)
+          {
+            nullable2 = this.CurrentBookingTemplate.Soll;
+            decimal num = 0M;
+            if (nullable2.GetValueOrDefault() > num & nullable2.HasValue)
+            {
+              nullable2 = this.CurrentBookingTemplate.Haben;
+              decimal? nullable3 = nullable2;
+              decimal num1 = 0M;
+              if (!(nullable3.GetValueOrDefault() == num1 & nullable3.HasValue))
+                this.CurrentBookingTemplate.Haben = new decimal?(0M);
+            }
+          }
+        }
+        if (e.PropertyName == "Haben" && this.CurrentBookingTemplate != null)
+        {
+          decimal? nullable1 = this.CurrentBookingTemplate.Haben;
+          decimal num1 = 0M;
+          if (nullable1.GetValueOrDefault() > num1 & nullable1.HasValue)
+          {
+            nullable1 = this.CurrentBookingTemplate.Soll;
+            decimal num2 = 0M;
+            if (!(nullable1.GetValueOrDefault() == num2 & nullable1.HasValue))
+              this.CurrentBookingTemplate.Soll = new decimal?(0M);
+          }
+        }
+      }
+      // Switching Saldobuchung clears the contra account and selects the entry kind again, because
+      // the permitted accounts depend on it.
+      if (!(e.PropertyName == BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CurrentBookingTemplate.Saldobuchung))))
+        return;
+      if (this.CurrentBookingTemplate != null)
+      {
+        this.SelectedContraAccount = (Sachkonto) null;
+        // This writes the backing field, so no change notification is raised for
+        // SelectedContraAccountNr.
+        this.selectedContraAccountNr = string.Empty;
+      }
+      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == AccountEntryKind.Balance));
+      this.SelectCurrentAccountEntryKind();
+      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+    }
+
+    private void OnSecurityUserPropertyChanged(object sender, PropertyChangedEventArgs e) => this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowAccountKind)));
+
+    /// <summary>
+    /// Hidden cost unit or VAT fields are cleared so that no hidden value stays on the template.
+    /// VAT is only recalculated when the rounding mode changes.
+    /// </summary>
+    private void OnCurrentMandantPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowCostUnit)));
+      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowVatCode)));
+      if (!this.ShowCostUnit)
+      {
+        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnitNr = string.Empty;
+      }
+      if (!this.ShowVatCode)
+        this.SelectedVat = (Mehrwertsteuer) null;
+      if (!(e.PropertyName == "VatRounding"))
+        return;
+      this.CalculateVat();
+    }
+
+    /// <summary>
+    /// Runs whenever the selection changes. With unsaved changes the user picks Save, Cancel (undo
+    /// the edits and switch) or Close (stay on the current template). Without changes it switches
+    /// straight to the parked template. This is async void, so a failed save is not caught by any
+    /// caller.
+    /// </summary>
+    private async void SaveOrCancelCurrentChanges()
+    {
+      if (this.CurrentBookingTemplate != null && this.CurrentBookingTemplate.HasChanges)
+      {
+        ConfirmOrCancelDialog.ConfirmOrCancelDialogResult result = DialogService.Current.ConfirmOrCancel(CommonLocalization.ConfirmSavingDescription, CommonLocalization.ConfirmSavingTitle);
+        if (result == ConfirmOrCancelDialog.ConfirmOrCancelDialogResult.Save)
+        {
+          ELNOVAN.CP.Accounting.Accounting accounting = new ELNOVAN.CP.Accounting.Accounting();
+          ELNOVAN.CP.Cashbook.Cashbook cashBook = new ELNOVAN.CP.Cashbook.Cashbook();
+          List<BuchungVorlage> bts = new List<BuchungVorlage>();
+          BuchungVorlage bookingTemplate = await cashBook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
+          BuchungVorlage localBookingTemplate = bookingTemplate;
+          // The list is only reloaded when a switch target is parked. Otherwise bts stays an empty
+          // list, so the refill below clears BookingTemplates and adds nothing back.
+          if (this.currentBookingTemplateTemp != null)
+            bts = cashBook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
+          if (bts != null)
+          {
+            this.IgnoreUpdatingCurrentAccountEntry = true;
+            this.BookingTemplates.Clear();
+            this.IgnoreUpdatingCurrentAccountEntry = false;
+            bts.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+          }
+          // After a failed save, the stored copy with the same id is shown again when the reload
+          // found it. Otherwise the returned template carrying the errors is shown.
+          if (localBookingTemplate != null && bts != null && localBookingTemplate.HasErrors)
+            this.SetCurrentBookingTemplate(bts.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBookingTemplate.BuchungVorlageID)));
+          else if (localBookingTemplate != null && localBookingTemplate.HasErrors)
+            this.SetCurrentBookingTemplate(localBookingTemplate);
+          else
+            this.CurrentBookingTemplate.ResetChanges();
+          // The success flag decides in OnFinishedEditing whether the parked template is
+          // committed, so the user only moves on after an error-free save.
+          if (localBookingTemplate != null)
+            this.RaiseEditingFinished(!localBookingTemplate.HasErrors);
+        }
+        else if (result == ConfirmOrCancelDialog.ConfirmOrCancelDialogResult.Cancel)
+        {
+          this.CurrentBookingTemplate.UndoAllChanges();
+          this.RaiseEditingFinished(true);
+        }
+        else if (result == ConfirmOrCancelDialog.ConfirmOrCancelDialogResult.Close)
+        {
+          // Close keeps the user on the current template. StopChangingCurrentProperty together
+          // with a false result stops the selection from switching.
+          this.StopChangingCurrentProperty = true;
+          this.RaiseEditingFinished(false);
+        }
+      }
+      else
+      {
+        // No pending edits, so the parked template becomes current right away. The success flag
+        // reports whether the new current template (null counts as success) is free of errors.
+        this.SetCurrentBookingTemplate(this.currentBookingTemplateTemp);
+        this.RaiseEditingFinished(this.CurrentBookingTemplate == null || !this.CurrentBookingTemplate.HasErrors);
+      }
+    }
+
+    private void RaiseEditingFinished(bool success)
+    {
+      EventHandler<CompletedEventArgs> finishedEditing = this.FinishedEditing;
+      if (finishedEditing == null)
+        return;
+      finishedEditing((object) this, new CompletedEventArgs(success));
+    }
+
+    private void OnFinishedEditing(object sender, CompletedEventArgs e)
+    {
+      if (!e.Success)
+        return;
+      this.SetCurrentBookingTemplate(this.currentBookingTemplateTemp);
+    }
+
+    /// <summary>
+    /// Sets the backing field directly through Set, so the change notification fires without going
+    /// back through the CurrentBookingTemplate setter and its save prompt.
+    /// </summary>
+    private void SetCurrentBookingTemplate(BuchungVorlage bookingTemplate)
+    {
+      this.Set<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate), ref this.currentBookingTemplate, bookingTemplate);
+      this.UpdateErrors();
+    }
+
+    /// <summary>
+    /// An empty or unparsable value becomes null. Parsing uses the current culture, so a file
+    /// exported under another decimal separator can come back null or with a different value.
+    /// </summary>
+    private static int? GetInt(XmlNode node, string elementName)
+    {
+      string str = BookingTemplatesViewModel.GetString(node, elementName);
+      try
+      {
+        return new int?(int.Parse(str));
+      }
+      catch (Exception)
+      {
+        return new int?();
+      }
+    }
+
+    private static decimal? GetDecimal(XmlNode node, string elementName)
+    {
+      string str = BookingTemplatesViewModel.GetString(node, elementName);
+      try
+      {
+        return new decimal?(decimal.Parse(str));
+      }
+      catch (Exception)
+      {
+        return new decimal?();
+      }
+    }
+
+    private static Guid? GetGuid(XmlNode node, string elementName)
+    {
+      string str = BookingTemplatesViewModel.GetString(node, elementName);
+      try
+      {
+        return new Guid?(Guid.Parse(str));
+      }
+      catch (Exception)
+      {
+        return new Guid?();
+      }
+    }
+
+    /// <summary>
+    /// Throws NullReferenceException if the element is missing. The import then aborts and reports
+    /// the error.
+    /// </summary>
+    private static string GetString(XmlNode node, string elementName) => node.SelectSingleNode(elementName).InnerText;
+
+    /// <summary>
+    /// An empty pattern counts as invalid. Callers only check non-blank patterns. A pattern is
+    /// valid when Regex construction does not throw ArgumentException.
+    /// </summary>
+    private static bool IsValidRegex(string pattern)
+    {
+      if (string.IsNullOrWhiteSpace(pattern))
+        return false;
+      try
+      {
+        // Matching against an empty string forces the pattern to be compiled, and that is where an
+        // invalid pattern throws.
+        Regex.Match("", pattern);
+      }
+      catch (ArgumentException)
+      {
+        return false;
+      }
+      return true;
+    }
+  }
+}

@@ -1,0 +1,55 @@
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.Extensions;
+using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Management.Localization;
+using ELNOVAN.UI.Management.Reports;
+using Telerik.Reporting;
+
+namespace ELNOVAN.UI.Management.ViewModels.Reporting
+{
+    public class AppsUsagesReportingViewModel : Common.ManagementViewModelBase
+    {
+        private ReportSource reportSource;
+
+        public AppsUsagesReportingViewModel(ManagementViewModel managementViewModel) : base(managementViewModel)
+        {
+        }
+
+        public ReportSource ReportSource
+        {
+            get { return this.reportSource; }
+            set { this.Set(() => this.ReportSource, ref this.reportSource, value); }
+        }
+
+        public override void Activated()
+        {
+            base.Activated();
+            // Cached usage data is dropped so each activation rebuilds the report from fresh data.
+            AppsUsagesReportManager.AppsUsages = null;
+            ManagementViewModel.Menu.Clear();
+            SetReportSource();
+        }
+
+        public override void Deactivated()
+        {
+            base.Deactivated();
+        }
+
+        private void SetReportSource()
+        {
+            TypeReportSource report = new TypeReportSource()
+            {
+                TypeName = "ELNOVAN.UI.Management.Reports.AppsUsagesReport, ELNOVAN.UI.Management",
+            };
+
+            ReportSource = report;
+
+        }
+
+
+
+
+    }
+
+}
