@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Cashbook;
 using ELNOVAN.Common.ServiceInterface;
 using System.Threading.Tasks;
 
@@ -72,6 +73,12 @@ namespace ELNOVAN.CP.Accounting
         {
             ServiceFactory serviceFactory = new ServiceFactory();
             return await serviceFactory.GetAccountingService().DeleteAccountEntryAsync(buchung, securityUser);
+        }
+
+        public async Task<MultipleAccountEntriesEditResult> SaveMultipleAccountEntryAsync(SecurityUser securityUser, MultipleAccountEntriesEdit multipleAccountEntriesEdit)
+        {
+            ServiceFactory serviceFactory = new ServiceFactory();
+            return await serviceFactory.GetAccountingService().SaveMultipleAccountEntryAsync(securityUser, multipleAccountEntriesEdit);
         }
 
         /// <summary>

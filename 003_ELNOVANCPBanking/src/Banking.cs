@@ -149,7 +149,7 @@ namespace ELNOVAN.CP.Banking
         /// <param name="clearingNumber">The clearing number.</param>
         /// <param name="filialId">The filial identifier.</param>
         /// <returns>Bankenstamm.</returns>
-        public ELNOVAN.Common.Banking.Bankenstamm GetBankenstamm(ELNOVAN.Common.SecurityUser securityUser, int clearingNumber, int filialId)
+        public ELNOVAN.Common.Banking.Bankenstamm GetBankenstamm(ELNOVAN.Common.SecurityUser securityUser, int clearingNumber, int filialId = 0)
         {
             // The lookup is by the pair clearingNumber and filialId, not by a single id.
             ServiceFactory serviceFactory = new ServiceFactory();

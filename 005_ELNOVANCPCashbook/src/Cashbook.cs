@@ -59,6 +59,16 @@ namespace ELNOVAN.CP.Cashbook
             return sf.GetCashbookService().GetAccoungEntriesByExportRun(securityUser, exportBuchungRunId);
         }
 
+        /// <summary>
+        /// Async form of GetAccountEntries, which already narrows to one account when sachkontoNr
+        /// is given.
+        /// </summary>
+        public async Task<List<Buchung>> GetAccountEntriesBySachkontoAsync(SecurityUser securityUser, Guid mandantID, DateTime accountingDateBegin,
+                DateTime accountingDateEnd, string sachkontoNr)
+        {
+            return await Task.Run(() => GetAccountEntries(securityUser, mandantID, accountingDateBegin, accountingDateEnd, sachkontoNr));
+        }
+
         #endregion
 
         #region Booking templates
@@ -172,6 +182,25 @@ namespace ELNOVAN.CP.Cashbook
         {
             ServiceFactory sf = new ServiceFactory();
             return sf.GetCashbookService().GetBookingTemplatesWithRegex(mandantID);
+        }
+
+        /// <summary>
+        /// Async forms of GetBookingTemplates, SaveBookingTemplate and DeleteBookingTemplate, with
+        /// the SecurityUser first.
+        /// </summary>
+        public async Task<List<BuchungVorlage>> GetAllBookingTemplatesAsync(SecurityUser securityUser, Guid mandantID)
+        {
+            return await Task.Run(() => GetBookingTemplates(mandantID));
+        }
+
+        public async Task<BuchungVorlage> SaveBookingTemplateAsync(SecurityUser securityUser, BuchungVorlage bookingTemplate)
+        {
+            return await Task.Run(() => SaveBookingTemplate(bookingTemplate, securityUser));
+        }
+
+        public async Task<bool> DeleteBookingTemplateAsync(SecurityUser securityUser, BuchungVorlage bookingTemplate)
+        {
+            return await Task.Run(() => DeleteBookingTemplate(bookingTemplate, securityUser));
         }
     }
 }

@@ -408,5 +408,30 @@ namespace ELNOVAN.CP.Management.Proxy
 		{
 			return service.GetTreuhandstelleAppsUsageDataItems(securityUser, keyDate);
 		}
+
+		public async Task<List<UserSetting>> GetCurrentUserSettingsAsync()
+		{
+			return await service.GetCurrentUserSettingsAsync();
+		}
+
+		public async Task<FarmdataDocumentNumber> GetFarmdataDocumentNumberAsync(SecurityUser securityUser)
+		{
+			return await service.GetFarmdataDocumentNumberAsync(securityUser);
+		}
+
+		public async Task<FarmdataDocumentNumber> SaveFarmdataDocumentNumberAsync(SecurityUser securityUser, FarmdataDocumentNumber farmdataDocumentNumber)
+		{
+			return await service.SaveFarmdataDocumentNumberAsync(securityUser, farmdataDocumentNumber);
+		}
+
+		public async Task<string> ImportMandantFromCashAsync(string xml, SecurityUser securityUser)
+		{
+			return await service.ImportMandantFromCashAsync(xml, securityUser);
+		}
+
+		public async Task<string> ImportWinBizDatabaseAsync(string xml, SecurityUser securityUser, int importOrders)
+		{
+			return await service.ImportWinBizDatabaseAsync(xml, securityUser, importOrders);
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Cashbook;
 using System.ServiceModel;
 using ELNOVAN.Common.ServiceInterface;
 using System.Threading.Tasks;
@@ -66,6 +67,11 @@ namespace ELNOVAN.CP.Accounting.Proxy
         public async Task<bool> DeleteAccountEntryAsync(Buchung buchung, SecurityUser securityUser)
         {
             return await service.DeleteAccountEntryAsync(buchung, securityUser);
+        }
+
+        public async Task<MultipleAccountEntriesEditResult> SaveMultipleAccountEntryAsync(SecurityUser securityUser, MultipleAccountEntriesEdit multipleAccountEntriesEdit)
+        {
+            return await service.SaveMultipleAccountEntryAsync(securityUser, multipleAccountEntriesEdit);
         }
 
         public int GetNextFreeBelegNummer(SecurityUser securityUser, string accountNumber, DateTime from, DateTime to)
