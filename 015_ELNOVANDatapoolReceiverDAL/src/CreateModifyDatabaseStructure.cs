@@ -67,6 +67,10 @@ namespace ELNOVAN.Datapool.Receiver.DAL
             {
                 CreateTable("ElnoVanVergleichszahlen");
             }
+            if (!TableExist("ElnoVanInventar"))
+            {
+                CreateTable("ElnoVanInventar");
+            }
             // Views come after the tables because each one selects from dbo.ElnoVanART joined to
             // dbo.ElnoVanClients. SQL Server rejects CREATE VIEW when a referenced table does not
             // yet exist. TableExist also serves as the probe for views, since a view can be
@@ -188,7 +192,8 @@ namespace ELNOVAN.Datapool.Receiver.DAL
 
             // Several table names share one statement through fall-through labels, for example a
             // name and its _NEW variant.
-            switch (tabelle.ToUpper())
+            // The case labels carry the product's former name ATWIN, the tables are named ElnoVan.
+            switch (tabelle.ToUpper().Replace("ELNOVAN", "ATWIN"))
             {
                 case "ATWINRECEIVELOG":
                 case "ATWINRECEIVELOG_NEW":
@@ -245,6 +250,10 @@ namespace ELNOVAN.Datapool.Receiver.DAL
                     // instead of being skipped.
                     sql = string.Format("CREATE TABLE [dbo].[{0}] ([Typ] [int] NOT NULL, [GueltigAbJahr] [smallint] NOT NULL, [GueltigBisJahr] [smallint] NOT NULL, [Elementcode] [int] NOT NULL, [Sprache] [smallint] NOT NULL, [Funktionscode] [smallint] NULL, [Kurztext] [nvarchar](20) NULL, [Text] [nvarchar](100) NULL, [Zusatztext] [nvarchar](255) NULL, [Wert] [float] NULL, [Wert2] [float] NULL, [Bezugstyp] [int] NULL, [Bezugselementcode] [int] NULL, [Sequenznummer] [int] NULL, CONSTRAINT [Eigenschaft_PK] PRIMARY KEY NONCLUSTERED ([Typ] ASC, [Elementcode] ASC, [GueltigAbJahr] ASC, [GueltigBisJahr] ASC, [Sprache] ASC)WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON)) ON [PRIMARY]", tabelle);
                     break;
+                case "ATWININVENTAR":
+                    // Animal inventory lines received from DaldaRia, one row per line.
+                    sql = string.Format("CREATE TABLE [dbo].[{0}] ([InventarID] [UNIQUEIDENTIFIER] CONSTRAINT [InventarID] PRIMARY KEY DEFAULT NEWID(), [ClientGUID] [UNIQUEIDENTIFIER] NULL, [KopieVonInventarID] [UNIQUEIDENTIFIER] NULL, [InventarArt] [INT] NULL, [InventarKlasse] [INT] NULL, [Jahr] [INT] NULL, [Belegnummer] [NVARCHAR] (32) NULL, [Buchungstext] [NVARCHAR] (MAX) NULL, [Konto] [NVARCHAR] (10) NULL, [Gegenkonto] [NVARCHAR] (10) NULL, [Kostenträger] [NVARCHAR] (32) NULL, [Tierkategorie] [INT] NULL, [Einheit] [INT] NULL, [Anzahl] [INT] NULL, [Gewicht] [DECIMAL] (18, 5) NULL, [Preis] [DECIMAL] (18, 5) NULL, [Betrag] [DECIMAL] (18, 5) NULL, [IsRichtpreis] [BIT] NULL, [CreateTS] [DATETIME] NULL, [ProgramId] [UNIQUEIDENTIFIER] NULL, [TimeStamp] [DATETIME] DEFAULT (GETDATE()))", tabelle);
+                    break;
                 case "ATWINVERGLEICHSZAHLEN":
                     // There is no key here, and every column accepts NULL. The trailing comma
                     // before the closing parenthesis is accepted by SQL Server in CREATE TABLE.
@@ -270,7 +279,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
         {
             string sql = string.Empty;
 
-            switch (view.ToUpper())
+            switch (view.ToUpper().Replace("ELNOVAN", "ATWIN"))
             {
                 case "ATWINART100":
                     // This view does not pivot. Every row of Tabelle 100 comes through as it is,

@@ -20,7 +20,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
         /// whatever was filled before the error, possibly nothing, and cannot tell it from an empty
         /// result.
         /// </summary>
-        public static void ReadDaten(string select, string tableName, System.Data.DataSet dataContainer, string connectionString)
+        public static void ReadDaten(string select, string tableName, System.Data.DataSet dataContainer, string connectionString, params SqlParameter[] parameters)
         {
             SqlConnection connection = null;
 
@@ -35,6 +35,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
                 {
                     SqlDataAdapter adapter = new SqlDataAdapter(select, connection);
                     adapter.SelectCommand.Transaction = transaction;
+                    adapter.SelectCommand.Parameters.AddRange(parameters);
                     // An empty tableName makes Fill use its default table name; a null tableName
                     // throws here and rolls back like any other fill error.
                     if (tableName.Length > 0)
@@ -126,7 +127,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
         /// <summary>
         /// Use to Update, Insert, Delete
         /// </summary>
-        public static bool ExecuteSQL(string sql, string connectionString)
+        public static bool ExecuteSQL(string sql, string connectionString, params SqlParameter[] parameters)
         {
             bool result = false;
 
@@ -143,6 +144,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
                 {
                     SqlCommand command = new SqlCommand(sql, connection);
                     command.Transaction = transaction;
+                    command.Parameters.AddRange(parameters);
                     command.ExecuteNonQuery();
                     transaction.Commit();
                     result = true;
