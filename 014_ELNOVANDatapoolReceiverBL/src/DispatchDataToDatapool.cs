@@ -81,7 +81,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                 case "a-twin.biz":
                                     log.Debug("DispatchMyData => Importing data from WinBiz");
                                     ElnoVanBizToDatapool objElnoVanBiz = ElnoVanBizToDatapool.ReadFromXml(daten);
-                                    state = objElnoVanBiz.DispatchElnoVanBiz(m_ClientGUID, officeNr, m_ClientNumber, (int)jahr, m_ConnectionString);
+                                    state = objElnoVanBiz.DispatchElnoVanBiz(m_ClientGUID, officeNr, m_ClientNumber, jahr, m_ConnectionString);
                                     log.Debug(string.Format("DispatchMyData => Finished importing data from WinBiz. State {0}", state));
                                     m_ErrorInfo = objElnoVanBiz.ErrorInfo;
                                     break;
@@ -633,7 +633,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                                 }
                                                                 if (strTextValue.Trim().Length != 0)
                                                                 {
-                                                                    dr["TextValue"] = (strTextValue.Replace("'", "''")).Trim();
+                                                                    dr["TextValue"] = strTextValue.Trim();
                                                                 }
                                                                 dt.Rows.Add(dr);
                                                             }
@@ -672,7 +672,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                     int inventoryArt = Utils.GetInt32(fields[3], 1);
                                                     int inventoryClass = Utils.GetInt32(fields[4], 1);
                                                     string belegNummer = Utils.GetString(fields[5]);
-                                                    string text = Utils.GetString(fields[6]).Replace("'", "''").Trim();
+                                                    string text = Utils.GetString(fields[6]).Trim();
                                                     string From = Utils.GetString(fields[7]);
                                                     string to = Utils.GetString(fields[8]);
                                                     string costcenter = Utils.GetString(fields[9]);
@@ -985,7 +985,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                             }
                                                             if (strTextValue.Trim().Length != 0)
                                                             {
-                                                                dr["TextValue"] = (strTextValue.Replace("'", "''")).Trim();
+                                                                dr["TextValue"] = strTextValue.Trim();
                                                             }
                                                             dt.Rows.Add(dr);
                                                         }

@@ -395,8 +395,8 @@ namespace ELNOVAN.Datapool.Receiver.BL
 
             if (textvalue != null)
             {
-                // Quotes are doubled before storing, and the text is trimmed.
-                dr["TextValue"] = textvalue.Replace("'", "''").Trim();
+                // The text is stored trimmed, as a parameter value (quotes as sent).
+                dr["TextValue"] = textvalue.Trim();
             }
 
 
@@ -468,11 +468,8 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                         var MwstBrutto = Convert.ToBoolean(arr[9].GetInt32(defaultvalue: 0));
                                         var AnalyticalID = arr[10].GetLong(0);
 
-                                        // Index 11 is read although the length check above only
-                                        // guarantees indexes 0 to 10; a line with exactly eleven
-                                        // fields throws here and ends the journal parse with error
-                                        // 25.
-                                        var GeldflussTaV = arr[11].GetString(string.Empty, removeApostropheCharacter: true);
+                                        // The cash-flow field is the twelfth; a line of eleven fields has none.
+                                        var GeldflussTaV = arr.Length > 11 ? arr[11].GetString(string.Empty, removeApostropheCharacter: true) : string.Empty;
                                         long GeldflussTeilnahme = 0;
                                         foreach (var v in GeldflussTaV.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                                         {
