@@ -406,6 +406,22 @@ namespace ELNOVAN.DAL
         public DbSet<QrPaymentAddress> QrPaymentAddresses { get; set; }
 
         /// <summary>
+        /// Gets or sets the farmdata document numbers.
+        /// </summary>
+        /// <value>
+        /// The farmdata document numbers.
+        /// </value>
+        public DbSet<FarmdataDocumentNumber> FarmdataDocumentNumbers { get; set; }
+
+        /// <summary>
+        /// Gets or sets the farmdata document number ranges.
+        /// </summary>
+        /// <value>
+        /// The farmdata document number ranges.
+        /// </value>
+        public DbSet<FarmdataDocumentNumberRange> FarmdataDocumentNumberRanges { get; set; }
+
+        /// <summary>
         /// Runs once per context type when the model is first built, and the result is cached for
         /// later instances, so changes here take effect only on a new application domain or a
         /// rebuilt database.

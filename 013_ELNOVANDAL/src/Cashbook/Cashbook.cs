@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Transactions;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
 using log4net;
 using IsolationLevel = System.Transactions.IsolationLevel;
 

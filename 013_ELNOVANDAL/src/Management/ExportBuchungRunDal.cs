@@ -1,4 +1,5 @@
 using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

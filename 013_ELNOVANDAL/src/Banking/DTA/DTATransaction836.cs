@@ -27,7 +27,7 @@ namespace ELNOVAN.DAL.Banking.DTA
         private int m_Sequenznummer = 0;
         private int m_Transaktionsart = 0;
         private int m_Zahlungsart = 0;
-        private ZahlungsArt m_ZahlungsTyp = ZahlungsArt.keinVerarbeiteterTyp;
+        private ZahlungsArt m_ZahlungsTyp = ZahlungsArt.Undefiniert;
         private string m_ZuBelastendesKonto = string.Empty;
         private string m_VergütungsWährungscode = string.Empty;
         private decimal m_VergütungsBetrag = decimal.Zero;
@@ -51,12 +51,12 @@ namespace ELNOVAN.DAL.Banking.DTA
         }
 
         /// <summary>
-        /// Is InlandZahlungsauftrag, so the base header writes zeros for the processing date; the
+        /// Is TA836 (Inland-Zahlungsauftrag), so the base header writes zeros for the processing date; the
         /// real date goes into this record's own field after the account.
         /// </summary>
         public override Transaktionsarten TransactionType
         {
-            get { return Transaktionsarten.InlandZahlungsauftrag; }
+            get { return Transaktionsarten.TA836; }
         }
 
         public override DateTime? GewünschterVerarbeitungstag

@@ -26,7 +26,7 @@ namespace ELNOVAN.DAL.Banking.DTA
 
         public override Transaktionsarten TransactionType
         {
-            get { return Transaktionsarten.Summenrecord; }
+            get { return Transaktionsarten.TA890; }
         }
 
         public decimal Totalbetrag

@@ -87,7 +87,7 @@ namespace ELNOVAN.DAL.Banking.DTA
 
         public virtual ZahlungsArt ZahlungsTyp
         {
-            get { return ZahlungsArt.keinVerarbeiteterTyp; }
+            get { return ZahlungsArt.Undefiniert; }
             set { throw new NotSupportedException("Cannot explicitly set ZahlungsTyp on this transaction"); }
         }
 
@@ -182,10 +182,10 @@ namespace ELNOVAN.DAL.Banking.DTA
         {
             // Gewünschter Verarbeitungstag (6-Stellig)
             if (!this.GewünschterVerarbeitungstag.HasValue ||
-                ((this.TransactionType != Transaktionsarten.AvisierungOhneEinzahlungsschein) && (this.TransactionType != Transaktionsarten.InternationalerZahlungsauftrag)))
+                ((this.TransactionType != Transaktionsarten.TA827) && (this.TransactionType != Transaktionsarten.TA830)))
             {
-                // The date is written only for AvisierungOhneEinzahlungsschein and
-                // InternationalerZahlungsauftrag; every other type gets six zeros even when a date
+                // The date is written only for TA827 (Avisierung ohne Einzahlungsschein) and
+                // TA830 (internationaler Zahlungsauftrag); every other type gets six zeros even when a date
                 // is set.
                 writer.Write(new string('0', 6));
             }
@@ -195,7 +195,7 @@ namespace ELNOVAN.DAL.Banking.DTA
             }
 
             // Bankclearing-Nr. des Begünstigten (12-Stellig)
-            if ((this.TransactionType == Transaktionsarten.InternationalerZahlungsauftrag) && (this.BankclearingNrDesBegünstigten != null) && (this.BankclearingNrDesBegünstigten.Length > 0))
+            if ((this.TransactionType == Transaktionsarten.TA830) && (this.BankclearingNrDesBegünstigten != null) && (this.BankclearingNrDesBegünstigten.Length > 0))
             {
                 // Padded but not cut: the field is 12 wide only while the trimmed value has at
                 // most 12 characters.
@@ -216,7 +216,7 @@ namespace ELNOVAN.DAL.Banking.DTA
                 this.Erstellungsdatum.Value.ToString("yyMMdd"));
 
             // Bankclearing-Nr. des Auftraggebers (7-Stellig)
-            if ((this.TransactionType != Transaktionsarten.Summenrecord) && (this.BankclearingNrDesAuftraggebers != null) && (this.BankclearingNrDesAuftraggebers.Length > 0))
+            if ((this.TransactionType != Transaktionsarten.TA890) && (this.BankclearingNrDesAuftraggebers != null) && (this.BankclearingNrDesAuftraggebers.Length > 0))
             {
                 // A total record always gets blanks here, whatever value is set. Other values are
                 // padded to 7 but not cut.
