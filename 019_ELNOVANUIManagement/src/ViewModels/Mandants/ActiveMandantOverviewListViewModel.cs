@@ -108,6 +108,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
                 {
                     this.RemoveSelectMenuItem();
                 }
+                this.UpdateMandantToolsMenu();
             }
         }
          

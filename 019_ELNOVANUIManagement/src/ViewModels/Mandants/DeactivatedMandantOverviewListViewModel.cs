@@ -76,6 +76,25 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
         }
 
         #endregion
+
+        /// <summary>
+        /// A selected client can be reactivated; clearing the selection removes the entry.
+        /// </summary>
+        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == GetPropertyName(() => SelectedMandant))
+            {
+                MenuViewModel reactivate = System.Linq.Enumerable.FirstOrDefault(this.ManagementViewModel.Menu, m => m.Header == ManagementLocalization.Reactivate);
+                if (SelectedMandant != null && reactivate == null)
+                {
+                    this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Reactivate, new Commands.Mandants.ReactivateMandantCommand(this)));
+                }
+                else if (SelectedMandant == null && reactivate != null)
+                {
+                    this.ManagementViewModel.Menu.Remove(reactivate);
+                }
+            }
+        }
     }
 }
 

@@ -17,6 +17,8 @@ using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.Localization;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.Commands.Mandants;
+using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Management.Commands;
 using ELNOVAN.UI.Management.Common;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.ViewModels.Common;
@@ -92,6 +94,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
             // The license comes from the user setting keyed by the EInventar license name and
             // defaults to false when that setting is missing.
             HasLicenseEInventar = SecurityUserCache.Current.User.UserSettings.ToList().GetUserSetting(UserLicenseType.EInventar.ToString(), false);       // Check if user has licensed E-Inventar
+            // The page size the user chose last time, as SaveMandantPageSize stored it.
+            LastMandantPageSize = SecurityUserCache.Current.User.UserSettings.ToList().GetUserSetting(UserSettingStrings.MandantPageSize, LastMandantPageSize);
             // The view model listens to its own property changes.
             this.PropertyChanged += OnPropertyChanged;
         }
@@ -342,6 +346,81 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
             var userSettings = new List<UserSetting>();
             userSettings.Add(new UserSetting { Key = UserSettingStrings.MandantPageSize, Value = this.MandantPageSize.ToString(), UserID = SecurityUserCache.Current.UserID });
             management.SaveUserSettings(userSettings, SecurityUserCache.Current);
+        }
+
+        /// <summary>
+        /// A new page, page size or search pattern reloads the list (unless DoNotReloadMandantList
+        /// is set) and is remembered for the next activation; a new page size is also stored for
+        /// the user. A new selection loads the client's users and groups.
+        /// </summary>
+        private async void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == GetPropertyName(() => this.MandantPageIndex))
+            {
+                this.LastMandantPageIndex = this.MandantPageIndex;
+                this.ReloadMandantData();
+            }
+            else if (e.PropertyName == GetPropertyName(() => this.MandantPageSize))
+            {
+                this.LastMandantPageSize = this.MandantPageSize;
+                if (SecurityUserCache.Current != null)
+                {
+                    var worker = new BackgroundWorker();
+                    worker.DoWork += this.SaveMandantPageSize;
+                    worker.RunWorkerAsync();
+                }
+                this.ReloadMandantData();
+            }
+            else if (e.PropertyName == GetPropertyName(() => this.MandantListSearchPattern))
+            {
+                this.LastMandantListSearchPattern = this.MandantListSearchPattern;
+                this.ReloadMandantData();
+            }
+            else if (e.PropertyName == GetPropertyName(() => this.SelectedMandant))
+            {
+                this.OnPropertyChanged(GetPropertyName(() => this.IsSameMandant));
+                await this.LoadingDetailsAsync(this.SelectedMandant);
+            }
+        }
+
+        private readonly List<MenuViewModel> mandantToolsMenu = new List<MenuViewModel>();
+
+        /// <summary>
+        /// The client tools act on the current client, so they are offered while it is the
+        /// selected one: edit, the import and export menus (by role), backup, restore, copy and
+        /// one click to DataPool.
+        /// </summary>
+        protected void UpdateMandantToolsMenu()
+        {
+            this.mandantToolsMenu.ForEach(m => this.ManagementViewModel.Menu.Remove(m));
+            this.mandantToolsMenu.Clear();
+            if (!this.IsSameMandant)
+            {
+                return;
+            }
+
+            this.mandantToolsMenu.Add(new MenuViewModel(ManagementLocalization.Edit, new SwitchManagementViewCommand(this.ManagementViewModel, MainViewType.EditMandantView)));
+            if (this.IsMenuImportMandantVisible)
+            {
+                var importMenu = new MenuViewModel(ManagementLocalization.Importer, null);
+                importMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuImportFromCash, new SelectMandantImportFromCashCommand(this)));
+                importMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuRestoreMandant, new SelectMandantRestoreFromFileCommand(this)));
+                this.mandantToolsMenu.Add(importMenu);
+            }
+            if (this.IsMenuExportMandantVisible)
+            {
+                var exportMenu = new MenuViewModel(ManagementLocalization.ExportToWinBiz, null);
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuExportWinBiz, new SelectWinBizExportDatabaseCommand(this)));
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuExportWinBizInventar, new SelectWinBizExportInventarDatabaseCommand(this)));
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuExportWinBizRepeat, new SelectWinBizExportRepeatDatabaseCommand(this)));
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.ExportDatesDelete, new SelectExportSerieDateToRemoveDatesCommand(this)));
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.ExportedAccountEntriesDelete, new SelectExportSerieDateToRemoveAccountEntriesCommand(this)));
+                exportMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.MenuBackupMandant, new SelectMandantBackupToFileCommand(this)));
+                this.mandantToolsMenu.Add(exportMenu);
+            }
+            this.mandantToolsMenu.Add(new MenuViewModel(ManagementLocalization.MenuCopyMandant, new RelayCommand(this.CopyMandant)));
+            this.mandantToolsMenu.Add(new MenuViewModel(ManagementLocalization.MenuOneClickToDataPool, new RelayCommand(this.OneClickToDatapool)));
+            this.mandantToolsMenu.ForEach(this.ManagementViewModel.Menu.Add);
         }
 
         public async Task LoadingDetailsAsync(Mandant mandant)
