@@ -1,32 +1,29 @@
 using ELNOVAN.Common;
-using ELNOVAN.Common.Campo;
 using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Helper;
-using ELNOVAN.Common.Interfaces;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
-using ELNOVAN.Common.Search;
 using ELNOVAN.Common.ServiceInterface;
-using ELNOVAN.Common.Settings;
 using ELNOVAN.CP.Management;
+using ELNOVAN.UI.Banking;
 using ELNOVAN.UI.Betriebsdaten;
 using ELNOVAN.UI.Cashbook;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Extensions;
-using ELNOVAN.UI.Common.Interface;
+using ELNOVAN.UI.Common.Interfaces;
+using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Controlling;
 using ELNOVAN.UI.Management;
-using ELNOVAN.UI.Module;
 using ELNOVAN.UI.Shell.Dialogs;
 using ELNOVAN.UI.Shell.UserAlarms;
+using ELNOVAN.UI.Taltanor;
 using log4net;
-using Microsoft.Practices.Unity;
 using Quartz;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Reflection;
-using System.Runtime.Remoting.Channels;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -76,79 +73,29 @@ namespace ELNOVAN.UI.Shell
 			MainWindow win = new MainWindow();
 			UnityContainer cont = new UnityContainer();		
 
-			cont.RegisterType<IClients, Clients>();
-			cont.RegisterType<IVegetations, Vegetations>();
-			cont.RegisterType<ICadastralWebServices, CadastralWebServices>();
-			cont.RegisterType<IFarms, ELNOVAN.CP.Campo.Farms>();
-			cont.RegisterType<IDrawings, ELNOVAN.CP.Campo.Drawings>();
-			cont.RegisterType<IFields, Fields>();
-			cont.RegisterType<ILandParcels, LandParcels>();
-			cont.RegisterType<IVarieties, Varieties>();
-			cont.RegisterType<IProducts, Products>();
-			cont.RegisterType<IBranches, Branches>();
-			cont.RegisterType<IOwners, Owners>();
-			cont.RegisterType<IVatCodes, VatCodes>();
-			cont.RegisterType<IAccountKinds, AccountKinds>();
-			cont.RegisterType<IAccounting, Accounting>();
-			cont.RegisterType<ISecurity, Security>();
-			cont.RegisterType<IOffices, Offices>();
-			cont.RegisterType<IMandants, Mandants>();
-			cont.RegisterType<IUsers, Users>();
-			cont.RegisterType<ICultures, Cultures>();
-			cont.RegisterType<ISetupsAccounting, SetupsAccounting>();
-			cont.RegisterType<ILandIntegration, LandIntegration>();
-			cont.RegisterType<IBookingTemplates, BookingTemplates>();
-			cont.RegisterType<IBulkCalculations, BulkCalculations>();
-			cont.RegisterType<IBillings, Billings>();
-			cont.RegisterType<IArticleGroups, ArticleGroups>();
-			cont.RegisterType<ISparteDataCenter, SparteDataCenter>();
-			cont.RegisterType<IMachineryControlCenter, MachineryControlCenter>();
-			cont.RegisterType<IOptimanService, OptimanService>();
-			cont.RegisterType<IOptimanWebServices, OptimanWebServices>();
-			cont.RegisterType<IOptimanStockWebService, OptimanStockWebServices>();
-			cont.RegisterType<IMainBookService, MainBookService>();
-			cont.RegisterType<IPaymentTermsService, PaymentTermsService>();
-			cont.RegisterType<IExchangeRateService, ExchangeRateService>();
+			cont.RegisterType<IAccounting, ELNOVAN.CP.Accounting.Accounting>();
 
 			// Singletons are shared by every resolve; the RegisterType entries above give a new
 			// instance per resolve.
 			cont.RegisterSingleton<IWindowService, WindowService>();
-			cont.RegisterSingleton<IAppStateService, AppStateService>();
 			cont.RegisterSingleton<IManagement, ELNOVAN.CP.Management.Management>();
-			cont.RegisterSingleton<IAccountingModule, AccountingModule>();		
+			// One busy state for the shell and the modules that resolve it.
+			cont.RegisterSingleton<IBusyContentViewModel, BusyContentViewModel>();
 
-			// The view model is resolved here, so registrations made after this line are not
-			// visible when it is constructed.
 			win.DataContext = cont.Resolve<ELNOVAN.UI.Shell.ViewModels.MainWindowViewModel>();
 
-			cont.RegisterSingleton<IViewRegistry, ELNOVAN.UI.Module.ViewRegistry>();
-			cont.RegisterType<ICampo, ELNOVAN.CP.Campo.Campo>();
-			cont.RegisterType<ISetups, ELNOVAN.CP.Campo.Setups>();
-			cont.RegisterType<ICampoService, CampoService>();
-			cont.RegisterType<ICampoWebServices, CampoWebServices>();
-			cont.RegisterType<ICampoCalculationUtility, CampoCalculationUtility>();
-			cont.RegisterType<ICultureService, CultureService>();
-			cont.RegisterType<ISetupsCampo, SetupsCampo>();
-
+			// Each module joins the module list that MainWindowViewModel builds after login.
 			ManagementModule.RegisterModule(cont);
 			FarmDataModule.RegisterModule(cont);
 			CashbookModule.RegisterModule(cont);
-			AccountingModule.RegisterModule(cont);
-
-			OptimanStockModule.RegisterModule(cont);
+			BankingModule.RegisterModule(cont);
+			ControllingModule.RegisterModule(cont);
+			TaltanorModule.RegisterModule(cont);
 
 			var vm = win.DataContext as ELNOVAN.UI.Shell.ViewModels.MainWindowViewModel;
 
-			var manService = new ManagementModule();
-			// If GetService yields nothing usable as IManagement, the saved menu string is not
-			// loaded.
-			if (manService.GetService(typeof(IManagement)) is IManagement managementService)
-			{
-				// The user settings are loaded before the single-instance check, so a second copy
-				// also does this before it reports.
-				var userSettings = await managementService.GetCurrentUserSettingsAsync();
-				SecurityUserCache.Current.CurrentMenuString = userSettings.GetUserSettingValueByKey(UserSettingStrings.CurrentMenu);
-			}
+			// The login sets the session user; the handlers below follow its changes from then on.
+			SecurityUserCache.CurrentUserChanged += OnCurrentUserChange;
 
 
 			// Only exceptions raised after this point reach the logging handler.
@@ -156,6 +103,7 @@ namespace ELNOVAN.UI.Shell
 			if (RunningCheck.AppIsRunnung())
 			{
 				MessageBox.Show(ELNOVAN.UI.Common.Resources.StringResources.ApplicationIsAlreadyRunning);
+				Shutdown();
 			}
 			else
 			{
@@ -175,11 +123,27 @@ namespace ELNOVAN.UI.Shell
 			base.OnExit(e);
 		}
 
+		/// <summary>
+		/// Runs when the login sets the session user, before it sets the user's client and year, so
+		/// those changes already reach the handlers attached here.
+		/// </summary>
 		private void OnCurrentUserChange(object sender, System.EventArgs e)
 		{
 			if (SecurityUserCache.Current != null)
 			{
+				SecurityUserCache.Current.PropertyChanging += OnSecurityUserPropertyChanging;
+				SecurityUserCache.Current.PropertyChanged += OnSecurityUserPropertyChanged;
 				LanguageHelper.SetCulture(SecurityUserCache.Current.Language);
+
+				var manService = new ManagementModule();
+				// If GetService yields nothing usable as IManagement, the saved menu string is not
+				// loaded.
+				if (manService.GetService(typeof(IManagement)) is IManagement managementService)
+				{
+					// Read before the login closes its dialog, so the shell finds the last module.
+					var userSettings = managementService.GetUserSettings(SecurityUserCache.Current.UserID);
+					SecurityUserCache.Current.CurrentMenuString = userSettings.GetUserSetting<string>(UserSettingStrings.CurrentMenu);
+				}
 			}
 		}
 
@@ -221,6 +185,9 @@ namespace ELNOVAN.UI.Shell
 				SaveUserSetting(UserSettingStrings.CurrentYear, SecurityUserCache.Current.CurrentYear.ToString());
 				await LoadMandantSettingsAsync();
 			}
+
+			if (e.PropertyName == BindableBase.GetPropertyName(() => SecurityUserCache.Current.CurrentMenuString))
+				SaveUserSetting(UserSettingStrings.CurrentMenu, SecurityUserCache.Current.CurrentMenuString);
 
 			if (e.PropertyName == BindableBase.GetPropertyName(() => SecurityUserCache.Current.Language))
 			{
@@ -285,7 +252,7 @@ namespace ELNOVAN.UI.Shell
 				ELNOVAN.CP.Management.Management management = new ELNOVAN.CP.Management.Management();
 				// The synchronous read runs off the UI thread. The assignments below run after the
 				// await resumes.
-				var list = await Task.Run(() => management.GetMandantSettings(SecurityUserCache.Current));
+				var list = await Task.Run(() => management.GetMandantSettings(SecurityUserCache.Current, SecurityUserCache.Current.CurrentYear));
 
 				if (list != null)
 				{
@@ -339,45 +306,6 @@ namespace ELNOVAN.UI.Shell
 				e = e.InnerException;
 				Log.Fatal("Inner Exception: Message: " + e.Message + ", StackTrace: " + e.StackTrace);
 			}
-		}
-
-		/// <summary>
-		/// Order: preferred method if its contact is present, then SMS if a mobile number exists,
-		/// then email, else neither. Example: preference EMail with no address but a mobile number
-		/// selects SMS. At most one flag ends up true.
-		/// </summary>
-		private void SetTanSendingMethod(ViewModels.TanLoginDialogViewModel viewModel, TanSendingMethod preferedSendingMethod, User user)
-		{
-			if (preferedSendingMethod == TanSendingMethod.SMS && !string.IsNullOrEmpty(user.Mobile))
-			{
-				viewModel.SendTanByMail = false;
-				viewModel.SendTanBySms = true;
-				return;
-			}
-
-			if (preferedSendingMethod == TanSendingMethod.EMail && !string.IsNullOrEmpty(user.EMail))
-			{
-				viewModel.SendTanByMail = true;
-				viewModel.SendTanBySms = false;
-				return;
-			}
-
-			if (!string.IsNullOrEmpty(user.Mobile))
-			{
-				viewModel.SendTanByMail = false;
-				viewModel.SendTanBySms = true;
-				return;
-			}
-
-			if (!string.IsNullOrEmpty(user.EMail))
-			{
-				viewModel.SendTanByMail = true;
-				viewModel.SendTanBySms = false;
-				return;
-			}
-
-			viewModel.SendTanByMail = false;
-			viewModel.SendTanBySms = false;
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace ELNOVAN.UI.Shell.Commands
 {
     /// <summary>
     /// Switches the shell to another module, validating mandant and account data first for every
-    /// module except APP02.
+    /// module except AppManagement.
     /// </summary>
     public class ShowModuleViewCommand : BaseAsyncCommand
     {
@@ -68,9 +68,9 @@ namespace ELNOVAN.UI.Shell.Commands
                     {
                         this._mainWindowViewModel.BusyContentViewModel.IsBusy = true;
 
-                        if (this._moduleViewModel.Module.ModuleID != AppIdentification.APP02)
+                        if (this._moduleViewModel.Module.ModuleID != AppIdentification.AppManagement)
                         {
-                            // APP02 needs no mandant; every other module requires a selected
+                            // AppManagement needs no mandant; every other module requires a selected
                             // mandant in the session.
                             if (SecurityUserCache.Current == null || SecurityUserCache.Current.CurrentMandant == null)
                             {
@@ -79,7 +79,7 @@ namespace ELNOVAN.UI.Shell.Commands
                                 return;
                             }
 
-                            // Modules other than APP02 stay closed until accounts have been
+                            // Modules other than AppManagement stay closed until accounts have been
                             // imported for the mandant, using the count cached at login.
                             if (SecurityUserCache.Current == null || SecurityUserCache.Current.AccountCount <= 0)
                             {
@@ -112,9 +112,9 @@ namespace ELNOVAN.UI.Shell.Commands
                     }
                     finally
                     {
-                        // Busy stays on only when switching to APP03; for every other module, and
+                        // Busy stays on only when switching to AppCash; for every other module, and
                         // for the early returns, it is cleared here.
-                        this._mainWindowViewModel.BusyContentViewModel.IsBusy = _moduleViewModel.Module.ModuleID == AppIdentification.APP03;
+                        this._mainWindowViewModel.BusyContentViewModel.IsBusy = _moduleViewModel.Module.ModuleID == AppIdentification.AppCash;
                     }
                 }
                 this._mainWindowViewModel.IsMenuVisible = System.Windows.Visibility.Collapsed;

@@ -1,38 +1,10 @@
 namespace ELNOVAN.UI.Shell.Dialogs
 {
-    public class AcceptAgbDialog : Telerik.Windows.Controls.RadWindow, System.Windows.Markup.IComponentConnector
+    public partial class AcceptAgbDialog : Telerik.Windows.Controls.RadWindow
     {
-        private bool _contentLoaded;
-
         public AcceptAgbDialog()
         {
             this.InitializeComponent();
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/A-TWIN.APPS;component/dialogs/acceptagbdialog.xaml", System.UriKind.Relative);
-
-#line 1 "..\..\..\..\A-TWIN.APPS\Dialogs\AcceptAgbDialog.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-
-#line default
-#line hidden
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            this._contentLoaded = true;
         }
     }
 }

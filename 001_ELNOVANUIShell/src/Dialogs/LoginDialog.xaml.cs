@@ -1,12 +1,8 @@
 namespace ELNOVAN.UI.Shell.Dialogs
 {
 
-    public class LoginDialog : Telerik.Windows.Controls.RadWindow, System.Windows.Markup.IComponentConnector
+    public partial class LoginDialog : Telerik.Windows.Controls.RadWindow
     {
-        internal Telerik.Windows.Controls.RadMaskedTextInput userName;
-        internal Telerik.Windows.Controls.RadPasswordBox passwordBox;
-        private bool _contentLoaded;
-
         public LoginDialog()
         {
             this.InitializeComponent();
@@ -68,48 +64,6 @@ namespace ELNOVAN.UI.Shell.Dialogs
                         this.Close();
                     }
                 }
-            }
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/A-TWIN.APPS;component/dialogs/logindialog.xaml", System.UriKind.Relative);
-
-#line 1 "..\..\..\..\A-TWIN.APPS\Dialogs\LoginDialog.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-
-#line default
-#line hidden
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-            case 1:
-                ((ELNOVAN.UI.Shell.Dialogs.LoginDialog)(target)).Loaded += this.RadWindow_Loaded;
-                return;
-            case 2:
-                this.userName = ((Telerik.Windows.Controls.RadMaskedTextInput)(target));
-                return;
-            case 3:
-                this.passwordBox = ((Telerik.Windows.Controls.RadPasswordBox)(target));
-                this.passwordBox.PasswordChanged += this.RadPasswordBox_PasswordChanged;
-                this.passwordBox.KeyUp += this.RadPasswordBox_KeyDown;
-                return;
-            default:
-                this._contentLoaded = true;
-                return;
             }
         }
     }

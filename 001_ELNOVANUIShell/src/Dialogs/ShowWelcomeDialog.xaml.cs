@@ -1,10 +1,7 @@
 namespace ELNOVAN.UI.Shell.Dialogs
 {
-    public class ShowWelcomeDialog : Telerik.Windows.Controls.RadWindow, System.Windows.Markup.IComponentConnector
+    public partial class ShowWelcomeDialog : Telerik.Windows.Controls.RadWindow
     {
-        internal Telerik.Windows.Controls.RadPdfViewer pdfViewer;
-        private bool _contentLoaded;
-
         public ShowWelcomeDialog()
         {
             this.InitializeComponent();
@@ -33,44 +30,6 @@ namespace ELNOVAN.UI.Shell.Dialogs
             {
                 await viewModel.NextAsync();
                 this.Close();
-            }
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/A-TWIN.APPS;component/dialogs/showwelcomedialog.xaml", System.UriKind.Relative);
-
-#line 1 "..\..\..\..\A-TWIN.APPS\Dialogs\ShowWelcomeDialog.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-
-#line default
-#line hidden
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-            case 1:
-                this.pdfViewer = ((Telerik.Windows.Controls.RadPdfViewer)(target));
-                this.pdfViewer.Loaded += this.LoadFromStream;
-                return;
-            case 2:
-                ((Telerik.Windows.Controls.RadButton)(target)).Click += this.OnOkClicked;
-                return;
-            default:
-                this._contentLoaded = true;
-                return;
             }
         }
     }

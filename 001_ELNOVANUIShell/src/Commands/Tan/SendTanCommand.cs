@@ -39,11 +39,11 @@ namespace ELNOVAN.UI.Shell.Commands.Tan
             // only one option can be selected
             if (viewModel.SendTanBySms)
             {
-                eventArgs.Result = management.RequestTanConfirmation(SecurityUserCache.Current, TanSendingMethod.SMS);
+                eventArgs.Result = management.RequestTanConfirmation(SecurityUserCache.Current, TanSendingMethod.Sms);
             }
             else if (viewModel.SendTanByMail)
             {
-                eventArgs.Result = management.RequestTanConfirmation(SecurityUserCache.Current, TanSendingMethod.MAIL);
+                eventArgs.Result = management.RequestTanConfirmation(SecurityUserCache.Current, TanSendingMethod.Email);
             }
         }
 
