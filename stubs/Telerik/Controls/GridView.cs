@@ -309,7 +309,6 @@ namespace Telerik.Windows.Controls.GridView
             SortDescriptors.CollectionChanged += (s, e) => ApplySortDescriptors();
             FilterDescriptors.CollectionChanged += (s, e) => ApplyFilterDescriptors();
             GroupDescriptors.CollectionChanged += OnGroupDescriptorsChanged;
-            ItemContainerGenerator.StatusChanged += (s, e) => ApplyDescriptors();
             RowEditEnding += OnRowEditEnding;
             CommandBindings.Add(new CommandBinding(RadGridViewCommands.MoveDown, (s, e) => MoveCurrent(1)));
             CommandBindings.Add(new CommandBinding(RadGridViewCommands.MoveUp, (s, e) => MoveCurrent(-1)));
@@ -517,16 +516,6 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             ApplyGroupDescriptors();
-        }
-
-        private void ApplyDescriptors()
-        {
-            if (ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.NotStarted)
-            {
-                ApplySortDescriptors();
-                ApplyFilterDescriptors();
-                ApplyGroupDescriptors();
-            }
         }
 
         private void ApplySortDescriptors()
