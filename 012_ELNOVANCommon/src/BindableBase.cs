@@ -126,6 +126,14 @@ namespace ELNOVAN.Common
         }
 
         /// <summary>
+        /// Same as above, with the property name given.
+        /// </summary>
+        protected bool Set<T>(ref T field, T newValue, string propertyName)
+        {
+            return Set(ref field, newValue, false, propertyName);
+        }
+
+        /// <summary>
         /// Accepts only a lambda whose body is a property access, such as () =&gt; Soll. A field or
         /// method call throws ArgumentException.
         /// </summary>

@@ -4,9 +4,9 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using ELNOVAN.Common.Enums;
+using ELNOVAN.Common.Banking.QrPayments;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Management;
-using Language;
 
 namespace ELNOVAN.Common.Banking
 {
@@ -237,7 +237,7 @@ namespace ELNOVAN.Common.Banking
     /// </summary>
     [Serializable]
     [DataContract(IsReference = true)]
-    public class QrPayment : DeleteableBusinessObject
+    public class QrPayment : DeleteableBusinessObject, IPayment
     {
         private Guid qrPaymentId;
 
@@ -401,11 +401,11 @@ namespace ELNOVAN.Common.Banking
         }
 
 
-        private string referenceType; // SCOR(structured) oder NON(non-structured)
+        private QrReferenceType referenceType;
 
         [DataMember]
         [MaxLength(4)]
-        public string ReferenceType
+        public QrReferenceType ReferenceType
         {
             get { return referenceType; }
             set { Set(ref referenceType, value); }
@@ -585,6 +585,89 @@ namespace ELNOVAN.Common.Banking
             get { return isScannedByApp; }
             set { Set(ref isScannedByApp, value); }
         }
+
+        #region IPayment
+
+        [NotMapped]
+        public Guid PaymentId
+        {
+            get { return QrPaymentId; }
+            set { QrPaymentId = value; }
+        }
+
+        [NotMapped]
+        public Guid HomeBankId
+        {
+            get { return HausbankId; }
+            set { HausbankId = value; }
+        }
+
+        private decimal amountChf;
+
+        [DataMember]
+        public decimal AmountChf
+        {
+            get { return amountChf; }
+            set { Set(ref amountChf, value); }
+        }
+
+        private bool isBookedToBooking;
+
+        [DataMember]
+        public bool IsBookedToBooking
+        {
+            get { return isBookedToBooking; }
+            set { Set(ref isBookedToBooking, value); }
+        }
+
+        private bool isBookingInformationCorrect;
+
+        [DataMember]
+        public bool IsBookingInformationCorrect
+        {
+            get { return isBookingInformationCorrect; }
+            set { Set(ref isBookingInformationCorrect, value); }
+        }
+
+        private ICollection<Stapel> paymentStacks;
+
+        public ICollection<Stapel> PaymentStacks
+        {
+            get { return paymentStacks ?? (paymentStacks = new List<Stapel>()); }
+            set { Set(ref paymentStacks, value); }
+        }
+
+        [NotMapped]
+        public string CurrencySign
+        {
+            get { return Currency; }
+        }
+
+        [NotMapped]
+        public IPaymentAddress PaymentAddress
+        {
+            get { return PaymentReceiverAddress; }
+        }
+
+        [NotMapped]
+        public ZahlungsArt PaymentType
+        {
+            get { return ZahlungsArt.QrEinzahlungsschein; }
+        }
+
+        [NotMapped]
+        public bool IsPayrollPayment
+        {
+            get { return false; }
+        }
+
+        [NotMapped]
+        public string PaymentInfo
+        {
+            get { return UnstructuredPaymentInformation; }
+        }
+
+        #endregion
 
         /// <summary>
         /// The execution date uses DateTime.Now.Date, so it follows the local machine's day and

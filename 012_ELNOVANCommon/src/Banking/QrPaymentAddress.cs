@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
+using System.ComponentModel.DataAnnotations.Schema;
+using ELNOVAN.Common.Banking.QrPayments;
 using ELNOVAN.Common.Management;
-using Language;
 
 namespace ELNOVAN.Common.Banking
 {
@@ -12,7 +14,7 @@ namespace ELNOVAN.Common.Banking
     /// </summary>
     [Serializable]
     [DataContract(IsReference = true)]
-    public class QrPaymentAddress : DeleteableBusinessObject
+    public class QrPaymentAddress : DeleteableBusinessObject, IPaymentAddress
     {
         /// <summary>
         /// IsReference is set because each address points back to its payments, and each payment
@@ -55,10 +57,10 @@ namespace ELNOVAN.Common.Banking
             set { Set(ref iban, value); }
         }
 
-        private string addressType;
+        private QrPaymentAddressType addressType;
 
         [DataMember]
-        public string AddressType
+        public QrPaymentAddressType AddressType
         {
             get { return addressType; }
             set { Set(ref addressType, value); }
@@ -91,10 +93,10 @@ namespace ELNOVAN.Common.Banking
             set { Set(ref streetNumber, value); }
         }
 
-        private int? zipCode;
+        private string zipCode;
 
         [DataMember]
-        public int? ZipCode
+        public string ZipCode
         {
             get { return zipCode; }
             set { Set(ref zipCode, value); }
@@ -137,6 +139,34 @@ namespace ELNOVAN.Common.Banking
         /// Only the id is set here. MandantId and the address fields must be filled in by the
         /// caller.
         /// </summary>
+        [NotMapped]
+        public Guid Id
+        {
+            get { return QrPaymentAddressId; }
+            set { QrPaymentAddressId = value; }
+        }
+
+        /// <summary>
+        /// A QR payment has no payment slip account number.
+        /// </summary>
+        [NotMapped]
+        public string PaymentSlipAccountNumber
+        {
+            get { return null; }
+            set { }
+        }
+
+        [NotMapped]
+        public string FullAddress
+        {
+            get
+            {
+                var streetLine = string.Join(" ", new[] { Street, StreetNumber }.Where(x => !string.IsNullOrWhiteSpace(x)));
+                var cityLine = string.Join(" ", new[] { ZipCode, City }.Where(x => !string.IsNullOrWhiteSpace(x)));
+                return string.Join(", ", new[] { Name, streetLine, cityLine, Country }.Where(x => !string.IsNullOrWhiteSpace(x)));
+            }
+        }
+
         public QrPaymentAddress()
         {
             QrPaymentAddressId = Guid.NewGuid();

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using ELNOVAN.Common.Management;
-using Language;
 
 namespace ELNOVAN.Common.Banking
 {

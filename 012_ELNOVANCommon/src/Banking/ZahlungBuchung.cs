@@ -2,7 +2,6 @@ using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Interfaces;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
-using ELNOVAN.Common.MISC;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

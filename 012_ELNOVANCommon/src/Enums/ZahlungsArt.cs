@@ -42,5 +42,20 @@ namespace ELNOVAN.Common.Enums
         /// 6
         /// </summary>
         Qr = 6,
+        /// <summary>
+        /// QR-Einzahlungsschein, mit der App gescannt
+        /// 7
+        /// </summary>
+        QrMobile = 7,
+
+        // Names used by the banking screens for the values above
+        Unbekannt = Undefiniert,
+        OrangerEinzahlungsschein = OrangerEZ,
+        Einzahlungsschein_orange = OrangerEZ,
+        RoterEinzahlungsschein = RoterEZ,
+        Einzahlungsschein_rot = RoterEZ,
+        ZahlungInland = ZahlungSchweiz,
+        Ipi = IPI,
+        QrEinzahlungsschein = Qr,
     }
 }

@@ -507,7 +507,7 @@ namespace ELNOVAN.Common.Extensions
       return myRegex.IsMatch(swiftCode);
     }
 
-    public static bool IsWholeNumber(string strNumber)
+    public static bool IsWholeNumber(this string strNumber)
     {
       var notWholeDollar = new Regex("[^0-9]");
       return !notWholeDollar.IsMatch(strNumber);
@@ -526,7 +526,7 @@ namespace ELNOVAN.Common.Extensions
       }
     }
 
-    public static bool IsDecimal(string value)
+    public static bool IsDecimal(this string value)
     {
       try
       {
@@ -545,28 +545,28 @@ namespace ELNOVAN.Common.Extensions
       return !objAlphaPattern.IsMatch(strToCheck);
     }
 
-    public static bool IsAlphaNumeric(string strToCheck)
+    public static bool IsAlphaNumeric(this string strToCheck)
     {
       var objAlphaNumericPattern = new Regex("[^a-zA-Z0-9]");
       return !objAlphaNumericPattern.IsMatch(strToCheck);
     }
 
-    public static string GetString(string value)
+    public static string GetString(this string value)
     {
       return GetString(value, string.Empty);
     }
 
-    public static string GetString(string value, string defaultValue)
+    public static string GetString(this string value, string defaultValue)
     {
       return GetString(value, defaultValue, false);
     }
 
-    public static string GetString(string value, bool trim)
+    public static string GetString(this string value, bool trim)
     {
       return GetString(value, string.Empty, trim);
     }
 
-    public static string GetString(string value, string defaultValue, bool trim)
+    public static string GetString(this string value, string defaultValue, bool trim)
     {
       var fieldValue = value == null ? string.Empty : value.ToString();
       if (trim)
@@ -576,17 +576,17 @@ namespace ELNOVAN.Common.Extensions
       return fieldValue.Length == 0 ? defaultValue : fieldValue;
     }
 
-    public static string GetString(object value)
+    public static string GetString(this object value)
     {
       return GetString(value, string.Empty);
     }
 
-    public static string GetString(object value, string defaultValue)
+    public static string GetString(this object value, string defaultValue)
     {
       return GetString(value, defaultValue, false);
     }
 
-    public static string GetString(object value, string defaultValue, bool trim)
+    public static string GetString(this object value, string defaultValue, bool trim)
     {
       var fieldValue = string.Empty;
       if (value == null) // Wert ist nicht bekannt
@@ -606,30 +606,30 @@ namespace ELNOVAN.Common.Extensions
       return GetString(fieldValue, defaultValue, trim);
     }
 
-    public static string GetStringMaxLength(object field, int length)
+    public static string GetStringMaxLength(this object field, int length)
     {
       var fieldValue = GetString(field, null, true);
       // The text is trimmed first and then cut to at most length characters; null stays null.
       return string.IsNullOrEmpty(fieldValue) || fieldValue.Length <= length ? fieldValue : fieldValue.Substring(0, length);
     }
 
-    public static int GetInt32(string value)
+    public static int GetInt32(this string value)
     {
       return GetInt32(value, 0);
     }
 
-    public static int GetInt32(string value, int defaultValue)
+    public static int GetInt32(this string value, int defaultValue)
     {
       int num;
       return int.TryParse(value, out num) ? num : defaultValue;
     }
 
-    public static int GetInt32(object value)
+    public static int GetInt32(this object value)
     {
       return GetInt32(value, 0);
     }
 
-    public static int GetInt32(object value, int defaultValue)
+    public static int GetInt32(this object value, int defaultValue)
     {
       try
       {
@@ -641,23 +641,23 @@ namespace ELNOVAN.Common.Extensions
       }
     }
 
-    public static decimal GetDecimal(string value)
+    public static decimal GetDecimal(this string value)
     {
       return GetDecimal(value, 0);
     }
 
-    public static decimal GetDecimal(string value, decimal defaultValue)
+    public static decimal GetDecimal(this string value, decimal defaultValue)
     {
       decimal num;
       return decimal.TryParse(value, out num) ? num : defaultValue;
     }
 
-    public static decimal GetDecimal(object value)
+    public static decimal GetDecimal(this object value)
     {
       return GetDecimal(value, 0);
     }
 
-    public static decimal GetDecimal(object value, decimal defaultValue)
+    public static decimal GetDecimal(this object value, decimal defaultValue)
     {
       try
       {
@@ -676,7 +676,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitToTurnOn">Bit to turn on (by position)</param>
     /// <returns>Modified value</returns>
-    public static int TurnBitOn(int value, int bitToTurnOn)
+    public static int TurnBitOn(this int value, int bitToTurnOn)
     {
       // bitToTurnOn is a mask and not a position; use TurnBitPositionOn for an offset.
       return value | bitToTurnOn;
@@ -687,7 +687,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitToTurnOff">Bit to turn off (by position)</param>
     /// <returns>Modified value</returns>
-    public static int TurnBitOff(int value, int bitToTurnOff)
+    public static int TurnBitOff(this int value, int bitToTurnOff)
     {
       return value & (~bitToTurnOff);
     }
@@ -697,7 +697,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitToFlip">Bit to flip (by position)</param>
     /// <returns>Modified value</returns>
-    public static int FlipBit(int value, int bitToFlip)
+    public static int FlipBit(this int value, int bitToFlip)
     {
       return value ^ bitToFlip;
     }
@@ -707,7 +707,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitPosition">Bit to turn on (by offset)</param>
     /// <returns>Modified value</returns>
-    public static int TurnBitPositionOn(int value, int bitPosition)
+    public static int TurnBitPositionOn(this int value, int bitPosition)
     {
       return value | (1 << bitPosition);
     }
@@ -717,7 +717,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitPosition">Bit to turn off (by offset)</param>
     /// <returns>Modified value</returns>
-    public static int TurnBitPositionOff(int value, int bitPosition)
+    public static int TurnBitPositionOff(this int value, int bitPosition)
     {
       return value & ~(1 << bitPosition);
     }
@@ -727,7 +727,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to modify</param>
     /// <param name="bitPosition">Bit to flip (by offset)</param>
     /// <returns>Modified value</returns>
-    public static int FlipBitPosition(int value, int bitPosition)
+    public static int FlipBitPosition(this int value, int bitPosition)
     {
       return value ^ (1 << bitPosition);
     }
@@ -737,7 +737,7 @@ namespace ELNOVAN.Common.Extensions
     /// <param name="value">Value to check</param>
     /// <param name="bitPosition">Bit position to check</param>
     /// <returns>True (on) or False (off)</returns>
-    public static bool IsBitSet(int value, int bitPosition)
+    public static bool IsBitSet(this int value, int bitPosition)
     {
       // Shift counts are masked to 5 bits, so position 32 acts like 0.
       return (value & (1 << bitPosition)) == (1 << bitPosition);

@@ -18,6 +18,10 @@ namespace ELNOVAN.Common.Helper
         /// </summary>
         Ignore,
         /// <summary>
+        /// Skips an empty line, the same as Ignore
+        /// </summary>
+        Skip = Ignore,
+        /// <summary>
         /// Treats it as end of file
         /// </summary>
         EndOfFile

@@ -1762,5 +1762,86 @@ namespace ELNOVAN.Common.Localization {
                 return ResourceManager.GetString("Zahlungsidentifikation", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The amount must be greater than zero.
+        /// </summary>
+        internal static string PaymentInvalidAmount {
+            get {
+                return ResourceManager.GetString("PaymentInvalidAmount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The currency is missing.
+        /// </summary>
+        internal static string PaymentMissingCurrency {
+            get {
+                return ResourceManager.GetString("PaymentMissingCurrency", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The currency must be CHF or EUR.
+        /// </summary>
+        internal static string PaymentInvalidCurrency {
+            get {
+                return ResourceManager.GetString("PaymentInvalidCurrency", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The execution date is missing.
+        /// </summary>
+        internal static string PaymentMissingExecutionDate {
+            get {
+                return ResourceManager.GetString("PaymentMissingExecutionDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The execution date lies in the past.
+        /// </summary>
+        internal static string PaymentExecutionDateInThePast {
+            get {
+                return ResourceManager.GetString("PaymentExecutionDateInThePast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The execution date lies more than 90 days in the future.
+        /// </summary>
+        internal static string PaymentExecutionDateInTheFuture {
+            get {
+                return ResourceManager.GetString("PaymentExecutionDateInTheFuture", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The execution date is not a bank working day.
+        /// </summary>
+        internal static string PaymentInvalidExecutionDate {
+            get {
+                return ResourceManager.GetString("PaymentInvalidExecutionDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The IBAN is not valid.
+        /// </summary>
+        internal static string QrPaymentWrongIban {
+            get {
+                return ResourceManager.GetString("QrPaymentWrongIban", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The additional information contains characters that are not allowed.
+        /// </summary>
+        internal static string QrPaymentUnstructuredPaymentInformationWrongCharacters {
+            get {
+                return ResourceManager.GetString("QrPaymentUnstructuredPaymentInformationWrongCharacters", resourceCulture);
+            }
+        }
     }
 }

@@ -57,6 +57,15 @@ namespace ELNOVAN.Common.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Maximal 140 Stellen.
+        /// </summary>
+        internal static string ErrorMaxLength140 {
+            get {
+                return ResourceManager.GetString("ErrorMaxLength140", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Maximal 50 Stellen.
         /// </summary>
         internal static string ErrorMaxLength50 {

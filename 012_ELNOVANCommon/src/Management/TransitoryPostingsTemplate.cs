@@ -6,8 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Runtime.Serialization;
 using ELNOVAN.Common.Localization;
-using ELNOVAN.Common.SharedAssets;
-using ELNOVAN.Common.Utilities;
 
 
 namespace ELNOVAN.Common.Management

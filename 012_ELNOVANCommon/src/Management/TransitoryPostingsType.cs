@@ -13,5 +13,11 @@ namespace ELNOVAN.Common.Management
         ExpensesSubsequentYear,
         IncomePreviousYear,
         IncomeSubsequentYear,
+
+        // Names used by the booking conversion for the values above
+        AssetYearBefore = ExpensesPreviousYear,
+        LiabilityYearBefore = IncomePreviousYear,
+        AssetYearAfter = ExpensesSubsequentYear,
+        LiabilityYearAfter = IncomeSubsequentYear,
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using ELNOVAN.Common.SharedAssets;
 namespace ELNOVAN.Common.Management
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
-using ELNOVAN.Common.SharedAssets;
 
 
 namespace ELNOVAN.Common.Management

@@ -1,5 +1,4 @@
 using ELNOVAN.Common.Management;
-using ELNOVAN.Common.Service.BookingTemplate;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ELNOVAN.Common.Banking.Enum;
 
 namespace ELNOVAN.Common.Banking.PaymentArchive
 {

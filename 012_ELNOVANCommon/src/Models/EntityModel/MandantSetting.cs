@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using ELNOVAN.Common.Management;
-namespace ELNOVAN.Common.Models.EntityModel
+namespace ELNOVAN.Common.Management
 { 
     /// <summary>
     /// Per-client setting kept as a string with a type tag. The key is MandantID, Jahr and

@@ -33,7 +33,7 @@ namespace ELNOVAN.Common.Banking.QrPayments.PaymentValidation
                     result.Successful = false;
                     result.BusinessErrors.Add(nameof(qrPayment.PaymentReceiverAddress.Iban), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentWrongIban });
                 }
-                else if (!(qrPayment.PaymentReceiverAddress.Iban.IsQrIban()))
+                else if (!(qrPayment.PaymentReceiverAddress.Iban.IsEsrIBAN()))
                 {
                     result.Successful = false;
                     result.BusinessErrors.Add(nameof(qrPayment.PaymentReceiverAddress.Iban), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentInvalidQrIban });

@@ -1,0 +1,12 @@
+namespace ELNOVAN.Common.Banking.QrPayments
+{
+    /// <summary>
+    /// Kind of reference of a QR payment: QR reference (27 digits, with a QR-IBAN) or creditor
+    /// reference (ISO 11649).
+    /// </summary>
+    public enum QrReferenceType
+    {
+        QrReference,
+        CreditorReference
+    }
+}
