@@ -27,7 +27,7 @@ namespace ELNOVAN.UI.Management.Reports
 
         public List<ExportBuchungRunAccountEntriesSummarizedData> GetAllAccountEntries(string exportBuchungRunId)
         {
-            Cashbook cashbookManager = new Cashbook();
+            CP.Cashbook.Cashbook cashbookManager = new CP.Cashbook.Cashbook();
             //weil alle Bewegungsbuchungen mit exportbuchungrunid = null bei der zusammenfassung nicht angezeigt werden sollen,
             //die Bewegungsbuchungen stehen auf Stunddifferenz durch FIFU, wird hier nach der ExportbuchungrunId gesucht.
             //Alle Buchungen mit exportbuchungrunid null sind keine sichtbaren Buchungen in der DATEV. (leerzeilen, geteilte und ungültige buchungen vom splitAlgo.)

@@ -72,7 +72,7 @@ namespace ELNOVAN.UI.Management.Reports
             result.ClxNovaCount = appsUsageDataArray.Sum(i => i.ClxNovaCount);
 
             var mandants = new List<Mandant>();
-            appsUsageDataArray.ForEach(i => mandants.AddRange(i.Mandants));
+            Array.ForEach(appsUsageDataArray, i => mandants.AddRange(i.Mandants));
 
             // Aggregate Client-Counts for every Day to get Average usage in future
             var clientCountsByDate = new List<ManagementOverviewClientCountItem>();

@@ -203,7 +203,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Offices
                 {
                     if (SecurityUserCache.Current.CheckAccess(Role.Agency))
                     {
-                        var createUpdateMenu = new MenuViewModel(ManagementLocalization.ImportUmkontierungsschemaMenu);
+                        var createUpdateMenu = new MenuViewModel(ManagementLocalization.ImportUmkontierungsschemaMenu, null);
                         createUpdateMenu.SubItems.Add(new MenuViewModel(ManagementLocalization.ImportUmkontierungsschema,
                             new ImportCommand(this.ManagementViewModel, this.CurrentOffice.OfficeID)));
                         // Restore uses the same import command with the bundled default scheme as
