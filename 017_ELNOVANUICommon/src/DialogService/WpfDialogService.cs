@@ -331,7 +331,7 @@ namespace ELNOVAN.UI.Common.DialogService
             where TItemType : struct
         {
             bool? dialogResult = null;
-            var dialog = new DialogService.SelectListItemDialog.SelectListItemDialog();
+            var dialog = new global::ELNOVAN.UI.Common.DialogService.SelectListItemDialog.SelectListItemDialog();
             var viewModel = new SelectListItemDialogViewModel<TItemType>() { ItemsSource = list, DialogTitle = title, DataColumnHeader = dataColumnHeader, DialogMessage = message, ItemFormatString = itemFormatString };
             dialog.DataContext = viewModel;
             dialog.Closed += (confirmDialog, eventArgs) => dialogResult = (bool?)eventArgs.DialogResult;
@@ -480,7 +480,7 @@ namespace ELNOVAN.UI.Common.DialogService
         public decimal? ShowExchangeCurrencyDialog(decimal foreignCurrency, decimal? localCurrency = default(decimal?))
         {
             decimal? result = null;
-            var dialog = new DialogService.ShowExchangeCurrencyDialog.ShowExchangeCurrencyDialog();
+            var dialog = new global::ELNOVAN.UI.Common.DialogService.ShowExchangeCurrencyDialog.ShowExchangeCurrencyDialog();
             var viewModel = new ShowExchangeCurrencyDialogViewModel(foreignCurrency, localCurrency);
             // Both paths detach the view model's own PropertyChanged handler before the method
             // returns.

@@ -27,7 +27,7 @@ namespace ELNOVAN.UI.Common.Extensions
         /// with the key in list order is returned, whatever its year. A null list or missing key
         /// yields default(T), for example 0 or null.
         /// </summary>
-        public static T GetMandantSetting<T>(List<MandantSetting> mandantSettings, string key, int? year = null)
+        public static T GetMandantSetting<T>(this List<MandantSetting> mandantSettings, string key, int? year = null)
         {
             MandantSetting setting;
 
@@ -47,7 +47,7 @@ namespace ELNOVAN.UI.Common.Extensions
         /// Enum.Parse is case-sensitive and also accepts numeric text and comma-separated flag
         /// names. An unknown name throws instead of returning default.
         /// </summary>
-        public static T GetMandantSettingAsEnum<T>(List<MandantSetting> mandantSettings, string key) where T : struct
+        public static T GetMandantSettingAsEnum<T>(this List<MandantSetting> mandantSettings, string key) where T : struct
         {
             MandantSetting setting = mandantSettings?.Find(u => u.Key == key);
 
@@ -57,7 +57,7 @@ namespace ELNOVAN.UI.Common.Extensions
             return default;
 
         }
-        public static T GetUserSetting<T>(List<UserSetting> userSettings, string key)
+        public static T GetUserSetting<T>(this List<UserSetting> userSettings, string key)
         {
             UserSetting setting = userSettings?.Find(u => u.Key == key);
 
@@ -72,7 +72,7 @@ namespace ELNOVAN.UI.Common.Extensions
         /// defaultValue is returned only for a null list or a missing key. A stored value that
         /// cannot be converted still throws.
         /// </summary>
-        public static T GetUserSetting<T>(List<UserSetting> userSettings, string key, T defaultValue)
+        public static T GetUserSetting<T>(this List<UserSetting> userSettings, string key, T defaultValue)
         {
             UserSetting setting = userSettings?.Find(u => u.Key == key);
 
@@ -86,7 +86,7 @@ namespace ELNOVAN.UI.Common.Extensions
         /// Unlike the other getters, this one never throws on bad data: unparsable text yields
         /// Guid.Empty.
         /// </summary>
-        public static Guid GetUserSettingAsGuid(List<UserSetting> userSettings, string key)
+        public static Guid GetUserSettingAsGuid(this List<UserSetting> userSettings, string key)
         {
             UserSetting setting = userSettings?.Find(u => u.Key == key);
 
@@ -100,7 +100,7 @@ namespace ELNOVAN.UI.Common.Extensions
 
             return default;
         }
-        public static T GetUserSettingAsEnum<T>(List<UserSetting> userSettings, string key) where T : struct
+        public static T GetUserSettingAsEnum<T>(this List<UserSetting> userSettings, string key) where T : struct
         {
             UserSetting setting = userSettings?.Find(u => u.Key == key);
 
@@ -158,7 +158,7 @@ namespace ELNOVAN.UI.Common.Extensions
                 StyleManager.ApplicationTheme = new FluentTheme();
                 rdTheme.Source = new Uri("pack://application:,,,/ELNOVAN.UI.Common;component/Resources/NorroriaResourcesWindowsFluent.xaml", UriKind.RelativeOrAbsolute);
             }
-            else if (themeName == ThemeNames.FluentJalleroTwin.ToString())
+            else if (themeName == ThemeNames.DorsaTo.ToString())
             {
                 // This uses the standard FluentTheme. Only the resource file and palette below
                 // make it differ from Fluent.

@@ -8,7 +8,7 @@ namespace ELNOVAN.UI.Common.ViewModels
     /// Base for view models with activation hooks; overrides of Deactivated must raise
     /// DeactivationCompleted themselves.
     /// </summary>
-    public class BaseViewModel : BindableBase
+    public class BaseViewModel : BindableBase, IBaseViewModel
     {
         public virtual void Activated()
         {

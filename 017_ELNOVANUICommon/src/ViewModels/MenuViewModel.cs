@@ -16,7 +16,7 @@ namespace ELNOVAN.UI.Common.ViewModels
 		private readonly ObservableCollection<MenuViewModel> _subItems =
 		new ObservableCollection<MenuViewModel>();
 
-		public MenuViewModel(string header, ICommand command,
+		public MenuViewModel(string header, ICommand command = null,
 		string toolTip = null,
 		bool isSeparator = false,
 		bool isCheckable = false,
