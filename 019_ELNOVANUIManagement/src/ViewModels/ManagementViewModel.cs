@@ -4,7 +4,6 @@ using ELNOVAN.UI.Common.Commands;
 using ELNOVAN.UI.Common.Consts;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
-using ELNOVAN.UI.Management.Infrastructure.Interfaces;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using ELNOVAN.UI.Management.ViewModels.Menu;
 using ELNOVAN.UI.Management.ViewModels.Offices;

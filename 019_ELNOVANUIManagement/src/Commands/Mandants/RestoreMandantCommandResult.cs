@@ -8,7 +8,6 @@ using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.Mvvm;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
-using ELNOVAN.UI.Management.Views.MandantenArchiv;
 using log4net;
 using System.Collections.Generic;
 using System.IO.Compression;
