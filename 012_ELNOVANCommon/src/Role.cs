@@ -13,6 +13,34 @@ namespace ELNOVAN.Common
 
         OfficeAdmin = 8,
 
-        SuperAdmin = 16
+        SuperAdmin = 16,
+
+        // Functions without an office level of their own
+        Support = 32,
+        ModuleSupport = 64,
+        OrderMgt = 128,
+        AgriProSetup = 256,
+        TelefoneDepartment = 512,
+        Advisor = 1024,
+
+        // Names the modules use for the roles above
+        Client = Mandant,
+        FarmdataTwin = Mandant,
+        SimpleUser = OfficeSimpleUser,
+        REGULARUSER = OfficeSimpleUser,
+        ProfiUser = OfficeProfiUser,
+        Manager = OfficeProfiUser,
+        Administrator = OfficeAdmin,
+        Admin = OfficeAdmin,
+        Agency = OfficeAdmin,
+        TAM = OfficeAdmin,
+        MandantAdministrator = OfficeAdmin,
+        MANDANTADMINISTRATOR = OfficeAdmin,
+        ADMIN_MGT = OfficeAdmin,
+        USERADMINISTRATION = OfficeAdmin,
+        BetriebsdatenAdministration = OfficeAdmin,
+        FinanceAdministration = OfficeAdmin,
+        Owner = SuperAdmin,
+        GlobalAdmin = SuperAdmin,
     }
 }

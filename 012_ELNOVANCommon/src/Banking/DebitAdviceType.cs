@@ -10,6 +10,14 @@ namespace ELNOVAN.Common.Banking
         DebitAdviceCwdBatchBooking = 102,
         DebitAdviceNoaBatchBooking = 103,
         DebitAdviceSia = 104,
-        DebitAdviceNoa = 105
+        DebitAdviceNoa = 105,
+
+        // Names used by the banking screens
+        Standard = None,
+        CndBatchbooking = DebitAdviceCndBatchBooking,
+        CwdBatchbooking = DebitAdviceCwdBatchBooking,
+        NoaSammelbuchung = DebitAdviceNoaBatchBooking,
+        SIA = DebitAdviceSia,
+        NOA = DebitAdviceNoa
     }
 }

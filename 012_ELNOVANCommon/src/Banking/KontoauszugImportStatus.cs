@@ -8,6 +8,9 @@ namespace ELNOVAN.Common.Banking
         None,
         Successful,
         NoFileDownloaded,
-        ImportNotSuccessful
+        ImportNotSuccessful,
+
+        // Name used by the bank statement import
+        CouldNotImport = ImportNotSuccessful
     }
 }

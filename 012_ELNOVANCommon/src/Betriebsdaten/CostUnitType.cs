@@ -14,6 +14,10 @@ namespace ELNOVAN.Common.Betriebsdaten
         NominalAccounts,
         CostCenters,
         CostUnits,
-        Facilities
+        Facilities,
+
+        // Names used by the DAL: general information divisors are stored as 0, DaldaRia divisors as 5
+        Allgemein = GlobalDivisor,
+        DaldaRia = CostUnits
     }
 }

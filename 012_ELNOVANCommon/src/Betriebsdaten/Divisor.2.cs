@@ -27,7 +27,20 @@ namespace ELNOVAN.Common.Betriebsdaten
         /// <summary>
         /// 99 is the code of a divisor that is set freely.
         /// </summary>
-        FreierDivisor = 99
+        FreierDivisor = 99,
+
+        GveEigen_1Jahr = 11,
+        Raufutterverzehrern = 12,
+        Arbeitskrafteinheiten_Standard = 15,
+
+        // Names used by the general information screen
+        GveEigen = GveEigene,
+        GVETotalEigene = GveTotalEigene,
+        GVETotalAnwesend = GveTotalAnwesend,
+        Arbeitskrafteinheiten = ArbeitskrafteinheitenTotal,
+        Verbrauchereinheiten = VerbrauchereinheitenTotal,
+        GlobalDivisorBetrieb = GlobaldivisorBetrieb,
+        Divisor_V = GlobaldivisorBetrieb
     }
 
     /// <summary>
@@ -50,6 +63,11 @@ namespace ELNOVAN.Common.Betriebsdaten
         /// <summary>
         /// Frei
         /// </summary>
-        Frei
+        Frei,
+
+        // Names used by the farm data screens
+        Size = Umfang,
+        Performance = Leistung,
+        Free = Frei
     }
 }

@@ -17,7 +17,11 @@ namespace ELNOVAN.Common.Betriebsdaten
         /// <summary>
         /// Final inventory (2)
         /// </summary>
-        FinalInventory
+        FinalInventory,
+
+        // Names used by the DAL
+        Opening = InitialInventory,
+        Final = FinalInventory
     }
 
     /// <summary>
@@ -40,6 +44,16 @@ namespace ELNOVAN.Common.Betriebsdaten
         /// <summary>
         /// Animals (3)
         /// </summary>
-        Animals
+        Animals,
+
+        /// <summary>
+        /// Assets (4), liabilities (5) and plants (6)
+        /// </summary>
+        Active = 4,
+        Passive = 5,
+        Plant = 6,
+
+        // Name used by the farm data screens
+        Capital = Finances
     }
 }

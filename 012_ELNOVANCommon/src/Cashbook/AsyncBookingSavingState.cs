@@ -8,6 +8,9 @@ namespace ELNOVAN.Common.Cashbook
         None,
         Saved,
         Saving,
-        Failed
+        Failed,
+
+        // Name used by the controlling screens
+        SavingFailed = Failed
     }
 }

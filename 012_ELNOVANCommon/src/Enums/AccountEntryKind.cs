@@ -14,6 +14,14 @@ namespace ELNOVAN.Common.Enums
         EarningsExpenses = 2,                   // Aufwand und Ertagsbuchungen (Personenkonto).
         PrivateExpenses = 3,                    // Privat Bereich.
         FinancialTransactions = 4,              // Finanzbuchung; Zahlungsbuchungen, FinBereich.
-        Investigations=5,                       // Abklärungen
+        Investigations=5,                       // Abklärungen,
+
+        Einnahme = 6,                            // Einnahme (Bank, Kasse)
+        Ausgabe = 7,                             // Ausgabe (Bank, Kasse)
+        Einlage = 8,                             // Einlage (Kasse)
+
+        // Names used by the cashbook and controlling screens
+        Balance = AccountBalance,
+        BuchungOhneOCRUndotypInKasseoderBank = Unspecified,
     }
 }

@@ -14,5 +14,19 @@ namespace ELNOVAN.Common.Enums
         AppBanking = 3,
         AppBetriebsdaten = 4,
         AppTaltanor = 5,
+
+        Controlling = 6,
+        All = 7,
+        UsagesReport = 8,
+
+        // Names the modules and the usage statistics use for the apps above
+        ADMINISTRATION = AppManagement,
+        FINANCEMANAGEMENT = AppStart,
+        BANKING = AppCash,
+        ONLINEBANKING = AppBanking,
+        ELNOVANBanking = AppBanking,
+        BETRIEBSDATEN = AppBetriebsdaten,
+        Betriebsdaten = AppBetriebsdaten,
+        TALTANOR = AppTaltanor,
     }
 }

@@ -11,6 +11,19 @@ namespace ELNOVAN.Common.Enums
         FinanzGegenbuchung  = 2,
         Exportiert          = 4,
         Gesperrt            = 8,
-        TransitoryBooking   = 16
+        TransitoryBooking   = 16,
+
+        PaymentRun          = 32,
+        EBDBanking          = 64,
+        Import              = 128,
+        Storno              = 256,
+        Korrektur           = 512,
+        SkontoNachträglich  = 1024,
+        Hauftrag            = 2048,
+        Hfonds              = 4096,
+        Haptbuchfonds       = 8192,
+
+        // Name used by the controlling screens
+        Saldovortrag        = Saldobuchung
     }
 }

@@ -16,6 +16,11 @@ namespace ELNOVAN.Common.Enums
         /// <summary>
         /// The downloaded file type is a mt940
         /// </summary>
-        Mt940 = 2
+        Mt940 = 2,
+
+        // Names used by the banking screens
+        NotSet = None,
+        CAMT053 = Camt053,
+        MT940 = Mt940
     }
 }

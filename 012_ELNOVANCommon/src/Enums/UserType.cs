@@ -9,6 +9,14 @@ namespace ELNOVAN.Common.Enums
         /// Jallero is the default value.
         /// </summary>
         Jallero,
-        Kmu
+        Kmu,
+
+        /// <summary>
+        /// No type chosen yet (new user)
+        /// </summary>
+        None = -1,
+
+        // Name used by the user screens
+        Default = Jallero
     }
 }

@@ -35,6 +35,18 @@ namespace ELNOVAN.Common.NovaPrivateService {
         /// </summary>
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Partial = 4,
+
+        
+        // Names used by the bank contract wizard: Ok is complete, Partial is initialised with one or both
+        
+        // letters still to confirm
+        
+        Ready = Ok,
+        
+        State1InitAck = Partial,
+        
+        State2InitAck = Partial
+        
     }
     
     /// <summary>
@@ -92,6 +104,14 @@ namespace ELNOVAN.Common.NovaPrivateService {
         /// </summary>
         [System.Runtime.Serialization.EnumMemberAttribute()]
         SessionIdle = 6,
+
+        
+        // Names used by the payment transmission
+        
+        Ended = Finished,
+        
+        WaitForInput = NeedsInput
+        
     }
     
     /// <summary>
@@ -852,5 +872,11 @@ namespace ELNOVAN.Common.NovaPrivateService {
         /// </summary>
         [System.Runtime.Serialization.EnumMemberAttribute()]
         XInit = 950,
+        
+        /// <summary>
+        /// Session listing the accounts of a contract
+        /// </summary>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Account_list = 960,
     }
 }

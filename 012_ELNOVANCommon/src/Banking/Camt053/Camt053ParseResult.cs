@@ -8,6 +8,10 @@ namespace ELNOVAN.Common.Banking.Camt053
         Unknown,
         Ok,
         InvalidFile,
-        NoTransactions
+        NoTransactions,
+
+        // Names used by the bank statement import
+        NotCamt053 = InvalidFile,
+        NoEntries = NoTransactions
     }
 }

@@ -18,13 +18,13 @@ namespace ELNOVAN.Common.Banking.Pain002
         }
 
         /// <summary>
-        /// Unrecognised content yields false without parsing twice, because no parser exists for
+        /// Unrecognised content yields None without parsing twice, because no parser exists for
         /// Invalid.
         /// </summary>
-        public static async Task<bool> IsValidResponseAsync(string fileContent)
+        public static async Task<TransferJournalLogViewType> IsValidResponseAsync(string fileContent)
         {
             var parser = GetParser(GetResponseFormat(fileContent));
-            return parser != null && await parser.IsValidResponse(fileContent);
+            return parser != null ? await parser.IsValidResponse(fileContent) : TransferJournalLogViewType.None;
         }
 
         /// <summary>

@@ -24,6 +24,11 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
         /// <summary>
         /// When a receiver is set for the filter
         /// </summary>
-        Receiver
+        Receiver,
+
+        // Names used by the payment archive screen
+        Interval = DateRange,
+        Stack = PaymentStack,
+        BookingState = BookEntries
     }
 }

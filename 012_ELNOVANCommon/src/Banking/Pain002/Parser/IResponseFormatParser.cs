@@ -10,8 +10,8 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
         Task<string> ConvertToHtmlAsync(string fileContent);
 
         /// <summary>
-        /// Tells whether the content is a response this parser can read.
+        /// Judges the response: which of its orders the bank accepted.
         /// </summary>
-        Task<bool> IsValidResponse(string fileContent);
+        Task<TransferJournalLogViewType> IsValidResponse(string fileContent);
     }
 }

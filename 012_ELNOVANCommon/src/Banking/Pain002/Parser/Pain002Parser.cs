@@ -316,21 +316,30 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
             return await Task.Run(() => ConvertToHtml(fileContent));
         }
 
-        public async Task<bool> IsValidResponse(string fileContent)
+        public async Task<TransferJournalLogViewType> IsValidResponse(string fileContent)
         {
             var doc = await Task.Run(() => Load(fileContent));
             if (doc != null)
             {
-                // Only ACCP, ACSC, ACSP, ACTC and ACWC count as accepted. If the report or its
-                // group status block is missing, the null-conditional comparison yields false.
-                return doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts == TransactionGroupStatus3Code.ACCP
-                    || doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts == TransactionGroupStatus3Code.ACSC
-                    || doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts == TransactionGroupStatus3Code.ACSP
-                    || doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts == TransactionGroupStatus3Code.ACTC
-                    || doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts == TransactionGroupStatus3Code.ACWC;
+                // Only ACCP, ACSC, ACSP, ACTC and ACWC count as accepted, PART as partly and RJCT
+                // as rejected. If the report or its group status block is missing, the verdict is
+                // None.
+                switch (doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts)
+                {
+                    case TransactionGroupStatus3Code.ACCP:
+                    case TransactionGroupStatus3Code.ACSC:
+                    case TransactionGroupStatus3Code.ACSP:
+                    case TransactionGroupStatus3Code.ACTC:
+                    case TransactionGroupStatus3Code.ACWC:
+                        return TransferJournalLogViewType.ValidOrders;
+                    case TransactionGroupStatus3Code.PART:
+                        return TransferJournalLogViewType.PartiallyValidProcessingErrorsAndOrders;
+                    case TransactionGroupStatus3Code.RJCT:
+                        return TransferJournalLogViewType.NotValidProcessingErrorsAndOrders;
+                }
             }
 
-            return false;
+            return TransferJournalLogViewType.None;
         }
 
         #endregion

@@ -84,15 +84,15 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
         }
 
         /// <summary>
-        /// Returns true only if the first complete error-number block holds "0"; later blocks are
+        /// Konsolidiert only if the first complete error-number block holds "0"; later blocks are
         /// never examined.
         /// </summary>
-        public async Task<bool> IsValidResponse(string fileContent)
+        public async Task<TransferJournalLogViewType> IsValidResponse(string fileContent)
         {
             // Null or empty content counts as a failed response and is never split.
             if (string.IsNullOrEmpty(fileContent))
             {
-                return false;
+                return TransferJournalLogViewType.NotValidProcessingErrorsAndOrders;
             }
 
             string[] lines = await Task.Run(() => fileContent.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
@@ -104,15 +104,15 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                     string errorNr = lines[i + 1];
                     if (errorNr == "0")
                     {
-                        return true;
+                        return TransferJournalLogViewType.Konsolidiert;
                     }
 
-                    return false;
+                    return TransferJournalLogViewType.NotValidProcessingErrorsAndOrders;
                 }
             }
 
             // A file without any error-number block is treated as not valid.
-            return false;
+            return TransferJournalLogViewType.NotValidProcessingErrorsAndOrders;
         }
     }
 }

@@ -16,6 +16,10 @@ namespace ELNOVAN.Common.Betriebsdaten.Model.AnimalInventory
         /// <summary>
         /// Price per piece
         /// </summary>
-        Piece
+        Piece,
+
+        // Names used by the animal inventory
+        Alter = Piece,
+        GewichtKg = Kilogram
     }
 }

@@ -26,6 +26,10 @@ namespace ELNOVAN.Common.Betriebsdaten.Model.InventoryReport
         /// </summary>
         InventoryList,
         CollectionList,
-        CompanyData
+        CompanyData,
+
+        // Names used by the farm data reports
+        ListOfInventory = InventoryList,
+        ShowBetriebsdatenOverview = CompanyData
     }
 }
