@@ -47,6 +47,16 @@ namespace Telerik.Windows.Controls
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadTreeViewItem;
     }
 
+    /// <summary>
+    /// Where a dragged item lands relative to the item under it.
+    /// </summary>
+    public enum DropPosition
+    {
+        Before,
+        Inside,
+        After
+    }
+
     public class RadTreeViewItem : TreeViewItem
     {
         protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
