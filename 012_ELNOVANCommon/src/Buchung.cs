@@ -396,6 +396,19 @@ namespace ELNOVAN.Common
             set { Set(() => Kontoauszug, ref kontoauszug, value); }
         }
 
+        private Guid? zahlungBuchungId;
+
+        /// <summary>
+        /// Optional link to the payment booking this booking was made from.
+        /// </summary>
+        [Index]
+        [DataMember()]
+        public Guid? ZahlungBuchungId
+        {
+            get { return zahlungBuchungId; }
+            set { Set(() => ZahlungBuchungId, ref zahlungBuchungId, value); }
+        }
+
         [NotMapped]
         public bool IsNew
         {

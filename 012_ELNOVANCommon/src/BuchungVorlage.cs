@@ -1,3 +1,4 @@
+using ELNOVAN.Common.Banking;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -163,6 +164,31 @@ namespace ELNOVAN.Common
         {
             get { return this.zahlungsverbindungId; }
             set { this.Set(() => this.ZahlungsverbindungId, ref zahlungsverbindungId, value); }
+        }
+
+        private Zahlungsverbindung zahlungsverbindung;
+
+        public virtual Zahlungsverbindung Zahlungsverbindung
+        {
+            get { return this.zahlungsverbindung; }
+            set { this.Set(() => this.Zahlungsverbindung, ref zahlungsverbindung, value); }
+        }
+
+        private Guid? qrPaymentAddressId;
+
+        [DataMember]
+        public Guid? QrPaymentAddressId
+        {
+            get { return this.qrPaymentAddressId; }
+            set { this.Set(() => this.QrPaymentAddressId, ref qrPaymentAddressId, value); }
+        }
+
+        private QrPaymentAddress qrPaymentAddress;
+
+        public virtual QrPaymentAddress QrPaymentAddress
+        {
+            get { return this.qrPaymentAddress; }
+            set { this.Set(() => this.QrPaymentAddress, ref qrPaymentAddress, value); }
         }
 
         [DataMember]

@@ -138,6 +138,7 @@ namespace ELNOVAN.Common
         public DateTime SessionEnd { get; set; }
 
         private bool showAccountKind;
+        private string currentMenuString;
 
         private Office office;
 
@@ -179,6 +180,15 @@ namespace ELNOVAN.Common
         {
             get { return showAccountKind; }
             set { Set(() => ShowAccountKind, ref showAccountKind, value); }
+        }
+        /// <summary>
+        /// The module last opened, kept in the user settings as CurrentMenu.
+        /// </summary>
+        [NotMapped]
+        public string CurrentMenuString
+        {
+            get { return currentMenuString; }
+            set { Set(() => CurrentMenuString, ref currentMenuString, value); }
         }
         [NotMapped]
         public bool AutoUpdateBelegNummer

@@ -629,12 +629,20 @@ namespace ELNOVAN.Common.Banking
             set { Set(ref isBookingInformationCorrect, value); }
         }
 
-        private ICollection<Stapel> paymentStacks;
+        private ICollection<Stapel> stapels;
 
+        [DataMember]
+        public ICollection<Stapel> Stapels
+        {
+            get { return stapels ?? (stapels = new List<Stapel>()); }
+            set { Set(ref stapels, value); }
+        }
+
+        [NotMapped]
         public ICollection<Stapel> PaymentStacks
         {
-            get { return paymentStacks ?? (paymentStacks = new List<Stapel>()); }
-            set { Set(ref paymentStacks, value); }
+            get { return Stapels; }
+            set { Stapels = value; }
         }
 
         [NotMapped]

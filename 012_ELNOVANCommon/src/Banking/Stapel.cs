@@ -17,8 +17,8 @@ namespace ELNOVAN.Common.Banking
 	/// Batch of payments sent to one bank for one client (MandantID), with total, currency,
 	/// transfer format and log files. Mapped by Entity Framework and sent over WCF.
 	/// </summary>
-	[DataContract]
-	public class Stapel : BindableBase
+	[DataContract(IsReference = true)]
+	public class Stapel : BusinessObject
 	{
 		#region Properties
 
@@ -239,6 +239,28 @@ namespace ELNOVAN.Common.Banking
 		}
         #endregion
 
+		#region public ICollection<QrPayment> QrPayments
+		/// <summary>
+		/// The QR payments of the batch; like Zahlungs, always stored as a new list.
+		/// </summary>
+		private ICollection<QrPayment> qrPayments;
+		[DataMemberAttribute()]
+		public ICollection<QrPayment> QrPayments
+		{
+			get
+			{
+				return this.qrPayments;
+			}
+			set
+			{
+				if (value == null)
+					value = new List<QrPayment>();
+
+				this.Set<ICollection<QrPayment>>(ref this.qrPayments, new List<QrPayment>(value), false, "QrPayments");
+			}
+		}
+        #endregion
+
         #endregion
         #region public ICollection<StapelLogFile> StapelLogFiles
         /// <summary>
@@ -308,6 +330,7 @@ namespace ELNOVAN.Common.Banking
 		{
 			this.StapelId = Guid.NewGuid();
             this.Zahlungs = new ObservableCollection<Zahlung>();
+            this.QrPayments = new List<QrPayment>();
         }
 
 		/// <summary>
@@ -326,6 +349,7 @@ namespace ELNOVAN.Common.Banking
             this.Währungszeichen = währungszeichen;
             this.WaehrungsCode = waehrungsCode;
             this.Zahlungs = new ObservableCollection<Zahlung>();
+            this.QrPayments = new List<QrPayment>();
         }
 
         #endregion

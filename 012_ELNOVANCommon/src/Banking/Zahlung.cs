@@ -16,7 +16,7 @@ namespace ELNOVAN.Common.Banking
     /// </summary>
     [Serializable]
     [DataContract(IsReference = true)]
-    public class Zahlung: DeleteableBusinessObject
+    public class Zahlung: DeleteableBusinessObject, IPayment
     {
         private Guid zahlungID;
         [Key]
@@ -279,6 +279,88 @@ namespace ELNOVAN.Common.Banking
                 Set(ref stapels, new List<Stapel>(value));
             }
         }
+
+        #region IPayment
+
+        [NotMapped]
+        public Guid PaymentId
+        {
+            get => ZahlungID;
+            set => ZahlungID = value;
+        }
+
+        [NotMapped]
+        public DateTime ExecutionDate
+        {
+            get => Ausführungsdatum;
+            set => Ausführungsdatum = value;
+        }
+
+        [NotMapped]
+        public decimal Amount
+        {
+            get => Betrag;
+            set => Betrag = value;
+        }
+
+        [NotMapped]
+        public decimal AmountChf
+        {
+            get => BetragEW;
+            set => BetragEW = value;
+        }
+
+        [NotMapped]
+        public Guid HomeBankId
+        {
+            get => HausbankID;
+            set => HausbankID = value;
+        }
+
+        [NotMapped]
+        public bool IsBookedToBooking
+        {
+            get => Verbucht;
+            set => Verbucht = value;
+        }
+
+        [NotMapped]
+        public bool IsBookingInformationCorrect
+        {
+            get => BuchhaltungsdatenOK;
+            set => BuchhaltungsdatenOK = value;
+        }
+
+        [NotMapped]
+        public ICollection<Stapel> PaymentStacks
+        {
+            get => Stapels;
+            set => Stapels = value;
+        }
+
+        [NotMapped]
+        public string Currency
+        {
+            get => WaehrungsCode;
+            set => WaehrungsCode = value;
+        }
+
+        [NotMapped]
+        public string CurrencySign => Waehrung?.Zeichen ?? WaehrungsCode;
+
+        [NotMapped]
+        public IPaymentAddress PaymentAddress => Zahlungsverbindung;
+
+        [NotMapped]
+        public ZahlungsArt PaymentType => ZahlungsArt;
+
+        [NotMapped]
+        public bool IsPayrollPayment => Lohnzahlung;
+
+        [NotMapped]
+        public string PaymentInfo => Zahlungszweck;
+
+        #endregion
 
         /// <summary>
         /// The execution date is based on the local clock, moved to the next bank working day from

@@ -70,6 +70,25 @@ namespace ELNOVAN.Common.Banking
         }
 
         /// <summary>
+        /// Optional link to the QR payment this booking was derived from, as ZahlungID for a payment.
+        /// </summary>
+        [DataMemberAttribute()]
+        [IndexAttribute]
+        public Guid? QrPaymentId
+        {
+            get
+            {
+                return this.qrPaymentId;
+            }
+            set
+            {
+                this.Set(() => QrPaymentId, ref qrPaymentId, value);
+            }
+        }
+
+        private Guid? qrPaymentId;
+
+        /// <summary>
         /// Optional link to a bank statement. It is copied on ConvertToBuchung, while ZahlungID is
         /// not.
         /// </summary>

@@ -14,7 +14,7 @@ namespace ELNOVAN.Common.Banking
     /// </summary>
     [Serializable()]
     [DataContract(IsReference = true)]
-    public class Zahlungsverbindung : DeleteableBusinessObject
+    public class Zahlungsverbindung : DeleteableBusinessObject, IPaymentAddress
     {
         #region Fields
         private Guid zahlungsverbindungID;
@@ -340,6 +340,51 @@ namespace ELNOVAN.Common.Banking
             // when empty, each with its separator. Example: "Muster AG, Bahnhofstr. 1, 8000
             // Zürich".
             get { return this.ZugunstenVonName + ", " + (!string.IsNullOrEmpty(this.ZugunstenVonAdresse) ? this.ZugunstenVonAdresse + ", " : string.Empty) + (!string.IsNullOrEmpty(this.ZugunstenVonStrasse) ? this.ZugunstenVonStrasse + ", " : string.Empty) + this.ZugunstenVonPLZ + " " + this.ZugunstenVonOrt; }
+        }
+        #endregion
+
+        #region IPaymentAddress
+
+        [NotMapped]
+        public Guid Id
+        {
+            get { return this.ZahlungsverbindungID; }
+            set { this.ZahlungsverbindungID = value; }
+        }
+
+        [NotMapped]
+        public string Iban
+        {
+            get { return this.ZugunstenVonKonto; }
+            set { this.ZugunstenVonKonto = value; }
+        }
+
+        [NotMapped]
+        public string PaymentSlipAccountNumber
+        {
+            get { return this.Teilnehmernummer; }
+            set { this.Teilnehmernummer = value; }
+        }
+
+        [NotMapped]
+        public string Name
+        {
+            get { return this.ZugunstenVonName; }
+            set { this.ZugunstenVonName = value; }
+        }
+
+        [NotMapped]
+        public string ZipCode
+        {
+            get { return this.ZugunstenVonPLZ; }
+            set { this.ZugunstenVonPLZ = value; }
+        }
+
+        [NotMapped]
+        public string City
+        {
+            get { return this.ZugunstenVonOrt; }
+            set { this.ZugunstenVonOrt = value; }
         }
         #endregion
     }

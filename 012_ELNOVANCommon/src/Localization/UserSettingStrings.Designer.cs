@@ -61,6 +61,12 @@ namespace ELNOVAN.Common.Localization {
             }
         }
         
+        public static string CurrentMenu {
+            get {
+                return ResourceManager.GetString("CurrentMenu", resourceCulture);
+            }
+        }
+        
         public static string CurrentYear {
             get {
                 return ResourceManager.GetString("CurrentYear", resourceCulture);

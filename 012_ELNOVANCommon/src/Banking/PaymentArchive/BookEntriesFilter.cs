@@ -25,7 +25,7 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
         /// Always returns a new list for the three known states, and the input list itself for any
         /// other state. A null list throws in the known states but is returned as null otherwise.
         /// </summary>
-        public override List<Zahlung> GetMatchingList(List<Zahlung> zahlungList)
+        public override List<IPayment> GetMatchingList(List<IPayment> zahlungList)
         {
             switch (State)
             {
@@ -33,17 +33,17 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
                     {
                         // Neither booked nor marked with valid accounting data, so no accounting
                         // data was created yet.
-                        return zahlungList.Where(zahlung => !zahlung.Verbucht && !zahlung.BuchhaltungsdatenOK).ToList();
+                        return zahlungList.Where(zahlung => !zahlung.IsBookedToBooking && !zahlung.IsBookingInformationCorrect).ToList();
                     }
                 case BookingEntryState.NotUpdatedBookingData:
                     {
                         // Not booked, whatever BuchhaltungsdatenOK holds, so this includes the
                         // payments matched by the previous case.
-                        return zahlungList.Where(zahlung => !zahlung.Verbucht).ToList();
+                        return zahlungList.Where(zahlung => !zahlung.IsBookedToBooking).ToList();
                     }
                 case BookingEntryState.UpdatedBookingData:
                     {
-                        return zahlungList.Where(zahlung => zahlung.Verbucht).ToList();
+                        return zahlungList.Where(zahlung => zahlung.IsBookedToBooking).ToList();
                     }
                 // Unknown states filter nothing.
                 default:

@@ -36,13 +36,13 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
 
         #region Methods
 
-        public override List<Zahlung> GetMatchingList(List<Zahlung> zahlungList)
+        public override List<IPayment> GetMatchingList(List<IPayment> zahlungList)
         {
             // A payment matches when one of its batches was transmitted on or after From and one
             // of its batches, not necessarily the same one, on or before To. Both bounds are
             // inclusive and compare the full DateTime, time of day included.
-            return zahlungList.Where(zahlung => zahlung.Stapels.Any(s => s.UebermittlungsDatum >= From) 
-                && zahlung.Stapels.Any(s => s.UebermittlungsDatum <= To)).ToList();
+            return zahlungList.Where(zahlung => zahlung.PaymentStacks.Any(s => s.UebermittlungsDatum >= From) 
+                && zahlung.PaymentStacks.Any(s => s.UebermittlungsDatum <= To)).ToList();
         }
 
         #endregion

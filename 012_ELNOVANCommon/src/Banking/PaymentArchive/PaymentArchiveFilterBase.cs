@@ -43,7 +43,7 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
         /// </summary>
         /// <param name="zahlungList">Zahlungsliste, die gefiltert werden soll.</param>
         /// <returns>Liste von gefilterten Zahlungen </returns>
-        public abstract List<Zahlung> GetMatchingList(List<Zahlung> zahlungList);
+        public abstract List<IPayment> GetMatchingList(List<IPayment> zahlungList);
 
         #endregion
     }

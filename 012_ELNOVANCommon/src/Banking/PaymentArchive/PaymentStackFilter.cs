@@ -40,12 +40,12 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
 
         #region Methods
 
-        public override List<Zahlung> GetMatchingList(List<Zahlung> zahlungList)
+        public override List<IPayment> GetMatchingList(List<IPayment> zahlungList)
         {
             // A payment must belong to the given batch and carry exactly this currency code. The
             // comparison is ordinal and case-sensitive, so "chf" does not match "CHF".
-            var resultList = zahlungList.Where(zahlung => zahlung.Stapels.Any(s => s.StapelId == StapelId) 
-                && zahlung.WaehrungsCode == WaehrungsCode);
+            var resultList = zahlungList.Where(zahlung => zahlung.PaymentStacks.Any(s => s.StapelId == StapelId) 
+                && zahlung.Currency == WaehrungsCode);
 
             // The limit is applied after filtering and keeps input order: with 10 matches and
             // MaxItems 3, the first 3 are returned. MaxItems 0 or below gives an empty list; null

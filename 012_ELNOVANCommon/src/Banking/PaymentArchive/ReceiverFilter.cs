@@ -32,7 +32,7 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
 
         #region Methods
 
-        public override List<Zahlung> GetMatchingList(List<Zahlung> zahlungList)
+        public override List<IPayment> GetMatchingList(List<IPayment> zahlungList)
         {
             // No recipient given means no filtering. The caller gets back the same list instance,
             // not a copy.
@@ -42,7 +42,7 @@ namespace ELNOVAN.Common.Banking.PaymentArchive
             var lowerReceiver = Receiver.ToLower();
             // Case-insensitive substring match on the recipient name, so "meier" matches "Hans
             // Meier AG". ToLower uses the current culture on both sides.
-            return zahlungList.Where(zahlung => zahlung.Zahlungsverbindung.ZugunstenVonName.ToLower().Contains(lowerReceiver)).ToList();
+            return zahlungList.Where(zahlung => zahlung.PaymentAddress.Name.ToLower().Contains(lowerReceiver)).ToList();
         }
 
         #endregion
