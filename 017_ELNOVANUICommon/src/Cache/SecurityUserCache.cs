@@ -1,3 +1,4 @@
+using System;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Enums;
 
@@ -9,7 +10,22 @@ namespace ELNOVAN.UI.Common.Cache
     /// </summary>
     public static class SecurityUserCache
     {
-        public static SecurityUser Current { get; set; }
+        private static SecurityUser current;
+
+        /// <summary>
+        /// Setting it raises CurrentUserChanged once the new user is stored.
+        /// </summary>
+        public static SecurityUser Current
+        {
+            get { return current; }
+            set
+            {
+                current = value;
+                CurrentUserChanged?.Invoke(null, EventArgs.Empty);
+            }
+        }
+
+        public static event EventHandler CurrentUserChanged;
 
         /// <summary>
         /// The kind of installation the client runs in; Office unless the start sets another.

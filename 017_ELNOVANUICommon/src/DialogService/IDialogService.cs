@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using ELNOVAN.Common;
-using ELNOVAN.Common.Apps;
 using ELNOVAN.UI.Common.DialogService.ConfirmNewFinanceAccountDialog;
 using ELNOVAN.UI.Common.DialogService.ConfirmOrCancelDialog;
 using ELNOVAN.UI.Common.DialogService.ConfirmOrDenyDialog;

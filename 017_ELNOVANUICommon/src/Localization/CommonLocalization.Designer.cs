@@ -836,6 +836,141 @@ namespace ELNOVAN.UI.Common.Localization {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to ImportExportMwstCodeZuordnung.
+        /// </summary>
+        public static string ImportExportMwstCodeZuordnung {
+            get {
+                return ResourceManager.GetString("ImportExportMwstCodeZuordnung", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportExportUmkontierungsschema.
+        /// </summary>
+        public static string ImportExportUmkontierungsschema {
+            get {
+                return ResourceManager.GetString("ImportExportUmkontierungsschema", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemAnimalInventory.
+        /// </summary>
+        public static string ImportFinalInventoryItemAnimalInventory {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemAnimalInventory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemDelivery.
+        /// </summary>
+        public static string ImportFinalInventoryItemDelivery {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemDelivery", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemDemands.
+        /// </summary>
+        public static string ImportFinalInventoryItemDemands {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemDemands", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemDivisors.
+        /// </summary>
+        public static string ImportFinalInventoryItemDivisors {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemDivisors", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemGeneralInformation.
+        /// </summary>
+        public static string ImportFinalInventoryItemGeneralInformation {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemGeneralInformation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemLandUse.
+        /// </summary>
+        public static string ImportFinalInventoryItemLandUse {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemLandUse", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemParcels.
+        /// </summary>
+        public static string ImportFinalInventoryItemParcels {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemParcels", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFinalInventoryItemStockInventory.
+        /// </summary>
+        public static string ImportFinalInventoryItemStockInventory {
+            get {
+                return ResourceManager.GetString("ImportFinalInventoryItemStockInventory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFromDaldaRiaItemAnimalInventory.
+        /// </summary>
+        public static string ImportFromDaldaRiaItemAnimalInventory {
+            get {
+                return ResourceManager.GetString("ImportFromDaldaRiaItemAnimalInventory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFromDaldaRiaItemDivisors.
+        /// </summary>
+        public static string ImportFromDaldaRiaItemDivisors {
+            get {
+                return ResourceManager.GetString("ImportFromDaldaRiaItemDivisors", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFromDaldaRiaItemGeneralInformation.
+        /// </summary>
+        public static string ImportFromDaldaRiaItemGeneralInformation {
+            get {
+                return ResourceManager.GetString("ImportFromDaldaRiaItemGeneralInformation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFromDaldaRiaItemLandUse.
+        /// </summary>
+        public static string ImportFromDaldaRiaItemLandUse {
+            get {
+                return ResourceManager.GetString("ImportFromDaldaRiaItemLandUse", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ImportFromDaldaRiaItemParcels.
+        /// </summary>
+        public static string ImportFromDaldaRiaItemParcels {
+            get {
+                return ResourceManager.GetString("ImportFromDaldaRiaItemParcels", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to ImportNotSuccessfulDescription {0}.
         /// </summary>
         public static string ImportNotSuccessfulDescription {
@@ -1277,6 +1412,42 @@ namespace ELNOVAN.UI.Common.Localization {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to TaltanorSettingsFileDialogTitle.
+        /// </summary>
+        public static string TaltanorSettingsFileDialogTitle {
+            get {
+                return ResourceManager.GetString("TaltanorSettingsFileDialogTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to TaltanorSettingsFileExtension.
+        /// </summary>
+        public static string TaltanorSettingsFileExtension {
+            get {
+                return ResourceManager.GetString("TaltanorSettingsFileExtension", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to TaltanorSettingsFileFilter|*.*.
+        /// </summary>
+        public static string TaltanorSettingsFileFilter {
+            get {
+                return ResourceManager.GetString("TaltanorSettingsFileFilter", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to TaltanorSettingsFileName.
+        /// </summary>
+        public static string TaltanorSettingsFileName {
+            get {
+                return ResourceManager.GetString("TaltanorSettingsFileName", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to TotalAmountChf {0}.
         /// </summary>
         public static string TotalAmountChf {
@@ -1471,6 +1642,15 @@ namespace ELNOVAN.UI.Common.Localization {
         public static string Yes {
             get {
                 return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to resx.
+        /// </summary>
+        public static string resx {
+            get {
+                return ResourceManager.GetString("resx", resourceCulture);
             }
         }
     }

@@ -4,7 +4,6 @@ namespace ELNOVAN.UI.Common.DialogService.ImportCashDialog
 
     using Telerik.Windows.Diagrams.Core;
 
-    using ELNOVAN.UI.Common.Contracts;
     using ELNOVAN.UI.Common.ViewModels;
 
     public class SelectImportYearViewModel : BaseViewModel

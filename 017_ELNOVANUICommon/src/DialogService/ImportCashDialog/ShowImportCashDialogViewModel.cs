@@ -3,7 +3,6 @@ namespace ELNOVAN.UI.Common.DialogService.ImportCashDialog
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using ELNOVAN.UI.Common.Contracts;
     using ELNOVAN.UI.Common.ViewModels;
     using Telerik.Windows.Diagrams.Core;
 

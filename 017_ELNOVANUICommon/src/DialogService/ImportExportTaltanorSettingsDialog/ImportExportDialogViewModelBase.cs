@@ -1,6 +1,5 @@
 using ELNOVAN.Common;
 using ELNOVAN.UI.Common.Localization;
-using ELNOVAN.UI.Common.Utility;
 using ELNOVAN.UI.Common.ViewModels;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
