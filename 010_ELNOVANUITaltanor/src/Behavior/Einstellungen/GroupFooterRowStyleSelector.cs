@@ -23,7 +23,7 @@ namespace ELNOVAN.UI.Taltanor.Behavior.Einstellungen
             {
                 // Only the first item is checked, so a group whose first row is unmapped gets the
                 // small style even if later rows are mapped.
-                if ((group.ItemCount > 0) && (group.Items.FirstOrDefault() is MwstCodeZuordnung rowData) && !string.IsNullOrEmpty(rowData.DorsaToMwstNr))
+                if ((group.ItemCount > 0) && (group.Items.FirstOrDefault() is MwstCodeZuordnung rowData) && !string.IsNullOrEmpty(rowData.JalleroTwinMwstNr))
                 {
                     return this.BigGroupStyle;
                 }

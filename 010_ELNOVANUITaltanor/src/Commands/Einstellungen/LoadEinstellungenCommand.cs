@@ -31,7 +31,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
         {
             // Restoring defaults replaces the current mappings, so it only proceeds after the user
             // confirms; a plain load skips the dialog.
-            if(restoreDefaults && !DialogService.Current.Confirm(TaltanorLocalization.ConfirmTaltanorSettingsRestoreDefaults, TaltanorLocalization.TaltanorSettingsRestoreOfficeDefaults, TaltanorLocalization.TaltanorRestoreOfficeDefaults, TaltanorLocalization.Cancel, addCancelCaption: false))
+            if(restoreDefaults && !DialogService.Current.Confirm(TaltanorLocalization.ConfirmTaltanorSettingsRestoreDefaults, TaltanorLocalization.TaltanorSettingsRestoreOfficeDefaults, TaltanorLocalization.TaltanorRestoreOfficeDefaults, TaltanorLocalization.Cancel))
             {
                 return;
             }

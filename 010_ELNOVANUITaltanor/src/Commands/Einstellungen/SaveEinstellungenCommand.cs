@@ -119,16 +119,16 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
             {
                 // Resolves the program VAT code object again from the shared list so the display
                 // name can be shown; this mutates the passed items.
-                invalidCode.DorsaToMwst = string.IsNullOrWhiteSpace(invalidCode.DorsaToMwstNr)
+                invalidCode.JalleroTwinMwst = string.IsNullOrWhiteSpace(invalidCode.JalleroTwinMwstNr)
                     ? null
-                    : ELNOVAN.Common.Taltanor.MwstCodeZuordnung.VatCodes?.Find(v => v.Code == invalidCode.DorsaToMwstNr);
+                    : ELNOVAN.Common.Taltanor.MwstCodeZuordnung.VatCodes?.Find(v => v.Code == invalidCode.JalleroTwinMwstNr);
 
                 // Falls back to the raw VAT number when no display name resolves, e.g. when the
                 // code is not in the cached list.
                 sb.Append(string.Format(TaltanorLocalization.InvalidCode,
                     invalidCode.TaltanorMwst,
                     invalidCode.TaltanorMwstDisplayName,
-                    string.IsNullOrWhiteSpace(invalidCode.DorsaToMwstDisplayName) ? invalidCode.DorsaToMwstNr : invalidCode.DorsaToMwstDisplayName));
+                    string.IsNullOrWhiteSpace(invalidCode.JalleroTwinMwstDisplayName) ? invalidCode.JalleroTwinMwstNr : invalidCode.JalleroTwinMwstDisplayName));
             }
 
             return sb.ToString();

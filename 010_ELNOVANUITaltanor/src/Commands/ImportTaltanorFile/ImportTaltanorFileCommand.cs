@@ -60,10 +60,10 @@ namespace ELNOVAN.UI.Taltanor.Commands.ImportTaltanorFile
                 }
                 var importer = new CP.Taltanor.Taltanor();
 
-                var showCostUnit = Cache.SecurityUserCache.Current.CurrentMandant.ShowCostUnit;
-                var vatMethod = Cache.SecurityUserCache.Current.CurrentMandant.VatMethod;
+                var showCostUnit = SecurityUserCache.Current.CurrentMandant.ShowCostUnit;
+                var vatMethod = SecurityUserCache.Current.CurrentMandant.VatMethod;
 
-                result = await importer.ImportTaltanorFilesAsync(Cache.SecurityUserCache.Current, fileContent, showCostUnit, vatMethod);
+                result = await importer.ImportTaltanorFilesAsync(SecurityUserCache.Current, fileContent, showCostUnit, vatMethod);
                 if (result.Successful && result.TaltanorImportFakturaResults != null && result.TaltanorImportFakturaResults.Count > 0)
                 {
                     // Dateien erfolgreich importiert. Bearbeitete Dateien werden aus der Liste entfernt

@@ -92,14 +92,18 @@ namespace ELNOVAN.UI.Taltanor.Commands.ImportTaltanorFile
                                 {
                                     bool valid = false;
                                     string fileContent = string.Empty;
-                                    // The header check consumes the first line, so ReadToEnd holds
-                                    // the content without the header line.
+                                    // Read whole, like a plain file, so a valid entry keeps its
+                                    // header line.
                                     using (var sr = new StreamReader(entry.Open(), Encoding.Default))
                                     {
+                                        fileContent = sr.ReadToEnd();
+                                    }
+                                    using (var sr = new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(fileContent))))
+                                    {
                                         valid = IsValidFaktura(sr);
-                                        if (valid)
+                                        if (!valid)
                                         {
-                                            fileContent = sr.ReadToEnd();
+                                            fileContent = string.Empty;
                                         }
                                     }
                                     // Invalid entries are still listed, with empty content and
@@ -122,8 +126,8 @@ namespace ELNOVAN.UI.Taltanor.Commands.ImportTaltanorFile
                                 valid = IsValidFaktura(sr);
                                 if (!valid)
                                 {
-                                    // Unlike zip entries, a valid plain file keeps its full
-                                    // content, header line included.
+                                    // A valid file keeps its full content, header line
+                                    // included.
                                     fileContent = string.Empty;
                                 }
                             }

@@ -55,7 +55,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
 
         public override void ExecuteAsync(object parameter, DoWorkEventArgs eventArgs)
         {
-            string archive = new ELNOVAN.CP.Taltanor.Taltanor().GetUmkontierungsschemaEntries(Cache.SecurityUserCache.Current, restoreDefaults);
+            string archive = new ELNOVAN.CP.Taltanor.Taltanor().GetUmkontierungsschemaEntries(SecurityUserCache.Current, restoreDefaults);
             // The server returns the list as a compressed string, unpacked here on the worker
             // thread.
             eventArgs.Result = Zip.DecompressList<UmkontierungsschemaEntry>(archive);

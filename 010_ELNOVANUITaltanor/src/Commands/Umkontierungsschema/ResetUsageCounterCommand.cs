@@ -50,7 +50,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
             // Counters are zeroed on the loaded entries themselves, so the view shows zero even if
             // the save then fails.
             this.viewModel.UnchangedUmkontierungsschemaEntries.ForEach(e => e.Zaehler = 0);
-            eventArgs.Result = convertedEntries.SaveUmkontierungsschemaEntries(Cache.SecurityUserCache.Current, this.viewModel.UnchangedUmkontierungsschemaEntries.ToList());
+            eventArgs.Result = convertedEntries.SaveUmkontierungsschemaEntries(SecurityUserCache.Current, this.viewModel.UnchangedUmkontierungsschemaEntries.ToList());
         }
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)

@@ -40,7 +40,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
             var convertedEntries = new ELNOVAN.CP.Taltanor.Taltanor();
             // Runs on the background worker; the result is expected to be a bool read in
             // ExecuteAsyncCompleted.
-            eventArgs.Result = convertedEntries.SaveUmkontierungsschemaEntries(Cache.SecurityUserCache.Current, this.viewModel.UmkontierungsschemaEntries.ToList());
+            eventArgs.Result = convertedEntries.SaveUmkontierungsschemaEntries(SecurityUserCache.Current, this.viewModel.UmkontierungsschemaEntries.ToList());
         }
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)

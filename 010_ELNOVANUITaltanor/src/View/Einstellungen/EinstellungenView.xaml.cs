@@ -84,9 +84,9 @@ namespace ELNOVAN.UI.Taltanor.View.Einstellungen
 
         private void OnMwstZuordnungPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only a change to DorsaToMwst refreshes the footers; other property changes leave
+            // Only a change to JalleroTwinMwst refreshes the footers; other property changes leave
             // the grouping untouched.
-            if (e.PropertyName == nameof(MwstCodeZuordnung.DorsaToMwst))
+            if (e.PropertyName == nameof(MwstCodeZuordnung.JalleroTwinMwst))
             {
                 // bug telerik? repopulate groups
                 ResetSelector();
@@ -121,7 +121,7 @@ namespace ELNOVAN.UI.Taltanor.View.Einstellungen
                         MwstCodeZuordnung firstItem = group.Items.OfType<MwstCodeZuordnung>().FirstOrDefault();
                         // A new mapping is only added when the last item of the group already has
                         // a partner code, so clicking "+" repeatedly does not pile up empty rows.
-                        if (firstItem != null && group.Items.OfType<MwstCodeZuordnung>().LastOrDefault().DorsaToMwst != null)
+                        if (firstItem != null && group.Items.OfType<MwstCodeZuordnung>().LastOrDefault().JalleroTwinMwst != null)
                         {
                             // issue in combo affecting last group item, it is not possible to remove the classification code
                             MwstCodeZuordnung newItem = new MwstCodeZuordnung()

@@ -89,7 +89,7 @@ namespace ELNOVAN.UI.Taltanor.ViewModels.Einstellungen
         /// </summary>
         public bool ShowVatCode
         {
-            get { return SecurityUserCache.Current.CurrentMandant.VatMethod == Enums.VatMethod.MwSt; }
+            get { return SecurityUserCache.Current.CurrentMandant.ShowVatCode; }
         }
 
         public bool ShowCostUnit
