@@ -37,10 +37,17 @@ namespace ELNOVAN.Common.ServiceInterface {
         /// pass every flag explicitly.
         /// </summary>
         [OperationContract()]
-        Buchung SaveAccountEntry(Buchung buchung, SecurityUser securityUser, bool showAccountKind, bool showCostUnit, bool showVatCode, bool checkOnly= false);
+        System.Threading.Tasks.Task<Buchung> SaveAccountEntryAsync(Buchung buchung, SecurityUser securityUser, bool showAccountKind, bool showCostUnit, bool showVatCode, bool checkOnly= false);
         
         [OperationContract()]
-        bool DeleteAccountEntry(Buchung buchung, SecurityUser securityUser);
+        System.Threading.Tasks.Task<bool> DeleteAccountEntryAsync(Buchung buchung, SecurityUser securityUser);
+
+        /// <summary>
+        /// Applies the checked values to each booking of the edit; the result lists the bookings
+        /// changed and those that failed.
+        /// </summary>
+        [OperationContract()]
+        System.Threading.Tasks.Task<Cashbook.MultipleAccountEntriesEditResult> SaveMultipleAccountEntryAsync(SecurityUser securityUser, Cashbook.MultipleAccountEntriesEdit multipleAccountEntriesEdit);
         
         [OperationContract()]
         int GetNextFreeBelegNummer(SecurityUser securityUser, string accountNumber, System.DateTime from, System.DateTime to);

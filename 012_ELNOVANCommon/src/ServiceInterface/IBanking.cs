@@ -16,6 +16,10 @@ namespace ELNOVAN.Common.ServiceInterface
     /// is only exposed to clients when it carries [OperationContract].
     /// </summary>
     [ServiceContract]
+    [ServiceKnownType(typeof(Zahlung))]
+    [ServiceKnownType(typeof(QrPayment))]
+    [ServiceKnownType(typeof(Zahlungsverbindung))]
+    [ServiceKnownType(typeof(QrPaymentAddress))]
     public interface IBanking
     {
         [OperationContract]
@@ -75,13 +79,13 @@ namespace ELNOVAN.Common.ServiceInterface
         Task<bool> IsInStapelAsync(SecurityUser securityUser, Guid zahlungId);
 
         [OperationContract]
-        List<Zahlung> GetAllZahlung(SecurityUser securityUser, bool isUeberwiesen, Hausbank hausbank = null);
+        Task<List<IPayment>> GetAllPaymentsAsync(SecurityUser securityUser, bool isUeberwiesen, Hausbank hausbank = null);
 
         [OperationContract]
-        List<Zahlung> GetAllFilteredZahlung(SecurityUser securityUser, PaymentArchiveFilterBase filter, Hausbank hausbank = null);
+        Task<List<IPayment>> GetAllFilteredPaymentsAsync(SecurityUser securityUser, PaymentArchiveFilterBase filter, Hausbank hausbank = null);
 
         [OperationContract]
-        Zahlung CheckCodierzeile(SecurityUser securityUser, string codierzeile);
+        IPayment CheckCodierzeile(SecurityUser securityUser, string codierzeile);
 
         [OperationContract]
         Zahlung CheckZahlung(SecurityUser securityUser, Zahlung zahlung);
@@ -90,30 +94,54 @@ namespace ELNOVAN.Common.ServiceInterface
         Zahlung SaveZahlung(SecurityUser securityUser, Zahlung zahlung);
 
         [OperationContract]
-        bool UpdateZahlung(SecurityUser securityUser, Zahlung zahlung);
+        Task<bool> UpdatePaymentAsync(SecurityUser securityUser, IPayment zahlung);
 
         [OperationContract]
-        bool DeleteZahlung(SecurityUser securityUser, Guid zahlungId);
+        Task<bool> DeletePaymentAsync(SecurityUser securityUser, Guid zahlungId, ZahlungsArt paymentType);
 
         /// <summary>
         /// Validation is on by default; passing false skips whatever checks the service applies
         /// before the file is built.
         /// </summary>
         [OperationContract]
-        ZahlungUebermittlungResultat DtaEzagErstellen(SecurityUser securityUser, List<Zahlung> zahlungen, Hausbank hausbank, DateTime erstellungsdatum, bool validate = true);
+        Task<ZahlungUebermittlungResultat> CreatePaymentFileAsync(SecurityUser securityUser, List<IPayment> zahlungen, Hausbank hausbank, DateTime erstellungsdatum, bool validate = true);
 
         /// <summary>
         /// Marks the given payments as transmitted and records the order number, format name and
         /// raw pain.002 bytes with them.
         /// </summary>
         [OperationContract]
-        bool ZahlungUebermittlungMarkieren(SecurityUser securityUser, List<Zahlung> zahlungen, Hausbank hausbank, DateTime übermittlungsdatum, int auftragNummer, string uebermittlungFormat, byte[] pain002Bytes);
+        Task<bool> MarkPaymentAsTransmittedAsync(SecurityUser securityUser, List<IPayment> zahlungen, Hausbank hausbank, DateTime übermittlungsdatum, int auftragNummer, string uebermittlungFormat, byte[] pain002Bytes);
 
         /// <summary>
         /// Has no [OperationContract], so this method is not part of the service contract and
         /// cannot be called by WCF clients, although implementations must still provide it.
         /// </summary>
         Task<List<QrPayment>> GetAllQrPaymentsAsync(SecurityUser securityUser, bool isUeberwiesen, Hausbank hausbank = null);
+
+        [OperationContract]
+        Task<List<QrPaymentAddress>> GetAllQrPaymentAddressesAsync(SecurityUser securityUser, bool loadInactive = false);
+
+        [OperationContract]
+        Task<QrPaymentAddress> SavePaymentAddressAsync(SecurityUser securityUser, QrPaymentAddress qrPaymentAddress);
+
+        [OperationContract]
+        Task<QrPaymentAddress> GetQrPaymentAddressByIbanAsync(SecurityUser securityUser, string iban);
+
+        [OperationContract]
+        Task<QrPayment> GetQrPaymentByIdAsync(SecurityUser securityUser, Guid qrPaymentId);
+
+        [OperationContract]
+        Task<QrPayment> SaveQrPaymentAsync(SecurityUser securityUser, QrPayment qrPayment);
+
+        /// <summary>
+        /// Moves the execution date of each payment to the next bank working day where needed.
+        /// </summary>
+        [OperationContract]
+        Task<List<IPayment>> UpdatePaymentsToNextBankWorkingDayAsync(SecurityUser securityUser, List<IPayment> payments);
+
+        [OperationContract]
+        Task<BankInstitute> GetByBcNumberAsync(SecurityUser securityUser, int bcNumber);
 
         [OperationContract]
         List<Zahlungsverbindung> FindAnyZahlungsverbindung(SecurityUser securityUser, string teilnehmerNummer, ZahlungsArt zahlungsArt);
@@ -135,7 +163,7 @@ namespace ELNOVAN.Common.ServiceInterface
         Task<Zahlungsverbindung> GetUniqueZahlungsverbindungAsync(SecurityUser securityUser, Zahlungsverbindung zahlungsverbindung);
 
         [OperationContract]
-        List<ZahlungBuchung> GetAllZahlungBuchung(SecurityUser securityUser, Guid zahlungID);
+        Task<List<ZahlungBuchung>> GetAllZahlungBuchungAsync(SecurityUser securityUser, Guid zahlungID);
 
         [OperationContract]
         List<ZahlungBuchung> GetAllZahlungBuchungByKontoNr(SecurityUser securityUser, string kontoNr, DateTime fromDate, DateTime toDate);
@@ -145,13 +173,13 @@ namespace ELNOVAN.Common.ServiceInterface
         /// both or neither.
         /// </summary>
         [OperationContract]
-        ZahlungBuchung SaveZahlungBuchung(SecurityUser securityUser, ZahlungBuchung zahlungBuchung, Guid? zahlungID = null, Guid? kontoabgleichId = null);
+        Task<ZahlungBuchung> SaveZahlungBuchungAsync(SecurityUser securityUser, ZahlungBuchung zahlungBuchung, ZahlungsArt? paymentType = null, Guid? zahlungID = null, Guid? kontoabgleichId = null);
 
         [OperationContract]
-        bool DeleteZahlungBuchung(SecurityUser securityUser, Guid buchungID);
+        Task<bool> DeleteZahlungBuchungAsync(SecurityUser securityUser, Guid buchungID);
 
         [OperationContract]
-        string ZahlungBuchungVerbuchen(SecurityUser securityUser, List<Zahlung> zahlungen);
+        Task<string> BookPaymentBookingsToBookingAsync(SecurityUser securityUser, List<IPayment> zahlungen);
 
         [OperationContract]
         Task<List<Kontoauszug>> GetAllKontoabgleichAsync(SecurityUser securityUser, KontoabgleichBank bank, DateTime from, DateTime to);
@@ -210,7 +238,7 @@ namespace ELNOVAN.Common.ServiceInterface
         Task<bool> DeleteContractAsync(SecurityUser securityUser, Guid contractId);
 
         [OperationContract]
-        Task<TransmissionResultDto> TransmitTransactionsAsync(SecurityUser securityUser, Hausbank hausbank, List<Zahlung> zahlungList);
+        Task<TransmissionResultDto> TransmitTransactionsAsync(SecurityUser securityUser, Hausbank hausbank, List<IPayment> zahlungList);
 
         [OperationContract]
         Task<TransmissionResultDto> ReceiveTransactionsAsync(SecurityUser securityUser, KontoabgleichBank hausbank);

@@ -2,6 +2,8 @@ using ELNOVAN.Common.Management;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.Threading.Tasks;
+using ELNOVAN.Common.Enums;
 
 namespace ELNOVAN.Common.ServiceInterface
 {
@@ -38,7 +40,7 @@ namespace ELNOVAN.Common.ServiceInterface
         List<BuchungVorlage> GetBookingTemplatesWithRegex(Guid mandantID);
 
         [OperationContract]
-        List<BuchungVorlage> FindBookingTemplates(SecurityUser securityUser, Guid zahlungsverbindungId, string zugunstenVonKonto, string teilnehmernummer);
+        Task<List<BuchungVorlage>> FindBookingTemplatesAsync(SecurityUser securityUser, ZahlungsArt paymentType, Guid zahlungsverbindungId, string zugunstenVonKonto, string teilnehmernummer);
 
         [OperationContract]
         List<BuchungVorlage> FindBookingTemplatesByRegex(SecurityUser securityUser, string buchungstext, string zusatzText);
@@ -66,7 +68,7 @@ namespace ELNOVAN.Common.ServiceInterface
         bool DeleteBookingTemplate(BuchungVorlage bookingTemplate, SecurityUser securityUser);
         
         [OperationContract]
-        decimal GetTotalBalance(SecurityUser securityUser, Guid mandantID, DateTime untilDate, string sachkontoNr);
+        Task<decimal> GetTotalBalanceAsync(SecurityUser securityUser, Guid mandantID, DateTime untilDate, string sachkontoNr);
 
         /// <summary>
         /// Same inputs as GetTotalBalance; it is a separate operation so the balance can be taken

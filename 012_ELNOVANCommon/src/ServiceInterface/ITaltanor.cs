@@ -4,6 +4,7 @@ using ELNOVAN.Common.Management;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.Threading.Tasks;
 
 namespace ELNOVAN.Common.ServiceInterface
 {
@@ -15,7 +16,7 @@ namespace ELNOVAN.Common.ServiceInterface
     public interface ITaltanor
     {
         [OperationContract]
-        TaltanorImportGlobalResult ImportTaltanorFiles(SecurityUser securityUser, List<string> files, bool showCostUnit, VatMethod vatMethod);
+        Task<TaltanorImportGlobalResult> ImportTaltanorFilesAsync(SecurityUser securityUser, List<string> files, bool showCostUnit, VatMethod vatMethod);
 
         /// <summary>
         /// Returns the schema as a single string rather than a list of entries; restoreDefaults
@@ -43,6 +44,6 @@ namespace ELNOVAN.Common.ServiceInterface
         SaveMwstCodeZuordnungResult ImportMwstCodeZuordnungList(SecurityUser securityUser, Guid officeId, List<MwstCodeZuordnung> mwstCodeZuordnungList);
 
         [OperationContract]
-        List<MandantSetting> GetAllEinstellungen(SecurityUser securityUser);
+        Task<List<MandantSetting>> GetAllEinstellungenAsync(SecurityUser securityUser);
     }
 }
