@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using ELNOVAN.CP.Accounting;
-using ELNOVAN.CP.Cashbook;
 
 namespace ELNOVAN.UI.Common.Cache
 {
@@ -70,7 +69,7 @@ namespace ELNOVAN.UI.Common.Cache
             var mandantId = CurrentMandantId();
             if (AccountsCache.AllBookingTemplates == null)
             {
-                AccountsCache.AllBookingTemplates = await Task.Run(() => new Cashbook().GetBookingTemplates(mandantId));
+                AccountsCache.AllBookingTemplates = await Task.Run(() => new ELNOVAN.CP.Cashbook.Cashbook().GetBookingTemplates(mandantId));
             }
         }
 
@@ -79,7 +78,7 @@ namespace ELNOVAN.UI.Common.Cache
             var mandantId = CurrentMandantId();
             if (AccountsCache.AllBookingTemplatesWithRegex == null)
             {
-                AccountsCache.AllBookingTemplatesWithRegex = await Task.Run(() => new Cashbook().GetBookingTemplatesWithRegex(mandantId));
+                AccountsCache.AllBookingTemplatesWithRegex = await Task.Run(() => new ELNOVAN.CP.Cashbook.Cashbook().GetBookingTemplatesWithRegex(mandantId));
             }
         }
     }
