@@ -143,7 +143,18 @@ namespace DorsaTo.eBanking.DAL.ISO20022.Pain002
     {
         [XmlElement("Cd", typeof(string))]
         [XmlElement("Prtry", typeof(string))]
+        [XmlChoiceIdentifier("ItemElementName")]
         public string Item { get; set; }
+
+        [XmlIgnore]
+        public StatusReasonChoiceType ItemElementName { get; set; }
+    }
+
+    [XmlType(Namespace = Document.Ns, IncludeInSchema = false)]
+    public enum StatusReasonChoiceType
+    {
+        Cd,
+        Prtry
     }
 
     [XmlType(Namespace = Document.Ns)]
