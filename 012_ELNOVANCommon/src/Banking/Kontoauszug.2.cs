@@ -404,7 +404,6 @@ namespace ELNOVAN.Common.Banking
         private QrReferenceType referenceType;
 
         [DataMember]
-        [MaxLength(4)]
         public QrReferenceType ReferenceType
         {
             get { return referenceType; }

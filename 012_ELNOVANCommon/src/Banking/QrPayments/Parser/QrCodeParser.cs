@@ -131,11 +131,10 @@ namespace ELNOVAN.Common.Banking.QrPayments.Parser
                         }
                         break;
 
-                    // Lines 11 to 17 are ignored. decimal.TryParse uses the current culture, so
-                    // the decimal separator depends on the machine, and an empty or unparsable
-                    // amount leaves Amount null.
+                    // Lines 11 to 17 are ignored. The amount is written with a decimal point
+                    // whatever the culture; an empty or unparsable amount leaves Amount null.
                     case 18:
-                        if (decimal.TryParse(line, out decimal amount))
+                        if (decimal.TryParse(line, System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out decimal amount))
                         {
                             r.Amount = amount;
                         }

@@ -210,7 +210,14 @@ namespace ELNOVAN.Common.Banking.QrPayments.PaymentValidation
                 if (!referenceNumber.Substring(referenceNumber.Length - 1, 1).Equals(modulo))
                 {
                     result.Successful = false;
-                    result.BusinessErrors.Add(nameof(qrPayment.ReferenceNumber), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentReferenceNumberWrongChecksum });
+                    if (result.BusinessErrors.ContainsKey(nameof(qrPayment.ReferenceNumber)))
+                    {
+                        result.BusinessErrors[nameof(qrPayment.ReferenceNumber)].Add(BankingLocalization.QrPaymentReferenceNumberWrongChecksum);
+                    }
+                    else
+                    {
+                        result.BusinessErrors.Add(nameof(qrPayment.ReferenceNumber), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentReferenceNumberWrongChecksum });
+                    }
                 }
             }
 
