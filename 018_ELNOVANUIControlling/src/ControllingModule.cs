@@ -13,6 +13,7 @@ using ELNOVAN.UI.Controlling.Views;
 using ELNOVAN.UI.Controlling.Views.Menu;
 using log4net;
 using Microsoft.Practices.Unity;
+using Unity.Lifetime;
 using static System.Reflection.MethodBase;
 
 namespace ELNOVAN.UI.Controlling
@@ -32,6 +33,15 @@ namespace ELNOVAN.UI.Controlling
         public ControllingModule(UnityContainer container)
         {
             this.viewModel = new ControllingViewModel(container);
+        }
+
+        /// <summary>
+        /// Registers the module in the shell's container; the shell builds its module list from
+        /// every registered IModule after the login.
+        /// </summary>
+        public static void RegisterModule(UnityContainer container)
+        {
+            container.RegisterFactory<IModule>(nameof(ControllingModule), c => new ControllingModule(container), new ContainerControlledLifetimeManager());
         }
 
         public string ModuleTitle => ControllingLocalization.ControllingModuleTitle;

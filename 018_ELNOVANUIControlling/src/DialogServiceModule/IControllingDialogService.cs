@@ -6,10 +6,10 @@ namespace ELNOVAN.UI.Controlling.DialogServiceModule
     public interface IControllingDialogService
     {
         /// <summary>
-        /// Shows a selection dialog for the given payment connections with one preselected, and
-        /// returns the chosen one.
+        /// Shows a selection dialog for the given payment connections and returns the chosen one,
+        /// or null when the dialog is cancelled.
         /// </summary>
-        Zahlungsverbindung ShowSelectZahlungsverbindungDialog(List<Zahlungsverbindung> zahlungsverbindungs, Zahlungsverbindung selectedZahlungsverbindung);
-        QrPaymentAddress ShowSelectQrPaymentAddressDialog(List<QrPaymentAddress> qrPaymentAddresses, QrPaymentAddress qrPaymentAddress);
+        Zahlungsverbindung ShowSelectZahlungsverbindungDialog(IEnumerable<Zahlungsverbindung> zahlungsverbindungs);
+        QrPaymentAddress ShowSelectQrPaymentAddressDialog(IEnumerable<QrPaymentAddress> qrPaymentAddresses);
     }
 }

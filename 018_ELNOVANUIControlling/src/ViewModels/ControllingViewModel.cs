@@ -104,11 +104,15 @@ namespace ELNOVAN.UI.Controlling.ViewModels
     }
 
     /// <summary>
-    /// Base activation is delayed by half a second; being async void, callers cannot await it and
-    /// exceptions are not returned to them.
+    /// Subscribes the change handlers that Deactivated removes and builds the side menu, whose
+    /// preselected entry opens its view. Base activation is delayed by half a second; being async
+    /// void, callers cannot await it and exceptions are not returned to them.
     /// </summary>
     public async override void Activated()
     {
+      base.PropertyChanging += new PropertyChangingEventHandler(OnPropertyChanging);
+      base.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+      await this.InitMenuAsync();
       await Task.Delay(500);
       base.Activated();
     }

@@ -163,7 +163,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       {
         // Selectable when entry kinds are shown and a non-Balance kind is chosen, or when kinds
         // are hidden and a template is being edited.
-        if (this.ShowAccountKind && this.SelectedAccountEntryKind != null && this.SelectedAccountEntryKind.AccountEntryKind != AccountEntryKind.Balance || this.CurrentBookingTemplate != null && !this.ShowAccountKind)
+        if (this.ShowAccountKind && this.SelectedAccountEntryKind != null && this.SelectedAccountEntryKind.AccountEntryKind != AccountEntryKind.AccountBalance || this.CurrentBookingTemplate != null && !this.ShowAccountKind)
           return true;
         return false;
       }
@@ -866,7 +866,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         // Saldobuchung follows the Balance kind. Note that the list built in Activated contains no
         // Balance entry, so the lookup for Balance can find nothing there.
         if (this.CurrentBookingTemplate != null && this.SelectedAccountEntryKind != null)
-          this.CurrentBookingTemplate.Saldobuchung = this.SelectedAccountEntryKind.AccountEntryKind == AccountEntryKind.Balance;
+          this.CurrentBookingTemplate.Saldobuchung = this.SelectedAccountEntryKind.AccountEntryKind == AccountEntryKind.AccountBalance;
         this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
       }
       // A ShowAccountKind change is passed on as a SelectedAccountEntryKind change, which rebuilds
@@ -903,7 +903,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         return;
       if (this.CurrentBookingTemplate.IsNew)
       {
-        AccountEntryKind accType = this.CurrentBookingTemplate.Saldobuchung ? AccountEntryKind.Balance : AccountEntryKind.EarningsExpenses;
+        AccountEntryKind accType = this.CurrentBookingTemplate.Saldobuchung ? AccountEntryKind.AccountBalance : AccountEntryKind.EarningsExpenses;
         this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
         return;
       }
@@ -911,7 +911,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       {
         AccountEntryKind accType = AccountEntryKind.Unspecified;
         if (this.CurrentBookingTemplate.Saldobuchung)
-          accType = AccountEntryKind.Balance;
+          accType = AccountEntryKind.AccountBalance;
         else if (this.SelectedContraAccount != null)
           accType = this.SelectedContraAccount.AccountEntryKind;
         this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
@@ -983,7 +983,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         // SelectedContraAccountNr.
         this.selectedContraAccountNr = string.Empty;
       }
-      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == AccountEntryKind.Balance));
+      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == AccountEntryKind.AccountBalance));
       this.SelectCurrentAccountEntryKind();
       this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
     }

@@ -148,7 +148,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 
 			try
 			{
-				var cashBook = new Cashbook();
+				var cashBook = new ELNOVAN.CP.Cashbook.Cashbook();
 				// The total balance is fetched off the UI thread. A failure is only logged, so the
 				// dialog still opens with the previous TotalBalance.
 				TotalBalance = await Task.Run(

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -43,6 +45,40 @@ namespace ELNOVAN.UI.Controlling.Views.CollectiveCorrections
                 // keep exactly one subscription.
                 viewModel.PropertyChanged -= this.ViewModel_PropertyChanged;
                 viewModel.PropertyChanged += this.ViewModel_PropertyChanged;
+                viewModel.SelectedBookings.CollectionChanged -= this.SelectedBookings_CollectionChanged;
+                viewModel.SelectedBookings.CollectionChanged += this.SelectedBookings_CollectionChanged;
+            }
+        }
+
+        private bool isSyncingSelection;
+
+        /// <summary>
+        /// Hands the rows selected in the grid to SelectedBookings, which the edit-many and
+        /// delete-many commands work on.
+        /// </summary>
+        private void gridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var viewModel = this.DataContext as CollectiveCorrectionsViewModel;
+            if (viewModel != null && !this.isSyncingSelection)
+            {
+                this.isSyncingSelection = true;
+                e.RemovedItems.OfType<Buchung>().ForEach(b => viewModel.SelectedBookings.Remove(b));
+                e.AddedItems.OfType<Buchung>().Where(b => !viewModel.SelectedBookings.Contains(b)).ForEach(viewModel.SelectedBookings.Add);
+                this.isSyncingSelection = false;
+            }
+        }
+
+        /// <summary>
+        /// Shows the view model's selection (select all, none, invert) in the grid.
+        /// </summary>
+        private void SelectedBookings_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (!this.isSyncingSelection)
+            {
+                this.isSyncingSelection = true;
+                this.gridView.SelectedItems.Clear();
+                ((IEnumerable<Buchung>)sender).ToList().ForEach(b => this.gridView.SelectedItems.Add(b));
+                this.isSyncingSelection = false;
             }
         }
 

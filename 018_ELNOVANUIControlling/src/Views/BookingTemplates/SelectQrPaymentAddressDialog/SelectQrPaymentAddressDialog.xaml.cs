@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using ELNOVAN.UI.Controlling.ViewModels.BookingTemplates.SelectQrPaymentAddressDialog;
+using ELNOVAN.UI.Banking.ViewModels.Zahlungen.SelectQrPaymentAddressDialog;
 using Telerik.Windows.Controls;
 
 namespace ELNOVAN.UI.Controlling.Views.BookingTemplates.SelectQrPaymentAddressDialog

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using ELNOVAN.UI.Controlling.ViewModels.BookingTemplates.SelectZahlungsverbindungDialog;
+using ELNOVAN.UI.Banking.ViewModels.Zahlungen.SelectZahlungsverbindungDialog;
 using Telerik.Windows.Controls;
 
 namespace ELNOVAN.UI.Controlling.Views.BookingTemplates.SelectZahlungsverbindungDialog
