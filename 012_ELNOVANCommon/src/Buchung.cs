@@ -259,6 +259,18 @@ namespace ELNOVAN.Common
         /// field and raises the change under IsTransistoryBooking, so both bindings stay
         /// consistent.
         /// </summary>
+        private Cashbook.AsyncBookingSavingState asyncBookingSavingState;
+
+        /// <summary>
+        /// State of a save running in the background, shown next to the booking.
+        /// </summary>
+        [NotMapped]
+        public Cashbook.AsyncBookingSavingState AsyncBookingSavingState
+        {
+            get { return asyncBookingSavingState; }
+            set { Set(() => AsyncBookingSavingState, ref asyncBookingSavingState, value); }
+        }
+
         [NotMapped]
         public bool IsTransistoryBookingUi
         {
