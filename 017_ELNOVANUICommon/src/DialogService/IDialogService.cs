@@ -35,8 +35,8 @@ namespace ELNOVAN.UI.Common.DialogService
         void Alert(string message, string titel, bool isHtml = false);
         ConfirmNewFinanceAccountDialogResult ConfirmNewFinanceAccount(string sachkontoNr, string sachkontoDescription);
         string SelectDirectory(string description, string selectedPath, bool showNewFolderButton);
-        string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex);
-        string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex);
+        string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1);
+        string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1);
         /// <summary>
         /// Plural form of OpenFileDialog that returns every chosen path.
         /// </summary>

@@ -221,7 +221,7 @@ namespace ELNOVAN.UI.Common.DialogService
             }
         }
 
-        public string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex)
+        public string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
         {
             var dlg = new System.Windows.Forms.SaveFileDialog();
 
@@ -255,7 +255,7 @@ namespace ELNOVAN.UI.Common.DialogService
             }
         }
 
-        public string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex)
+        public string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
         {
             var dlg = new System.Windows.Forms.OpenFileDialog();
 
