@@ -1,7 +1,5 @@
 using ELNOVAN.CP.Cashbook;
 using ELNOVAN.UI.Common.Cache;
-using ELNOVAN.UI.Common.Commands;
-using ELNOVAN.UI.Common.Consts;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.ViewModels.Mandants;

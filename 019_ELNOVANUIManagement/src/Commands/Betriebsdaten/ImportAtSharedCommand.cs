@@ -68,7 +68,7 @@ namespace ELNOVAN.UI.Management.Commands.Betriebsdaten
                 string file = DialogService.Current.OpenFileDialog(ManagementLocalization.ImportAtShared,
                     ManagementLocalization.ImportAtSharedFileNameSchema,
                     ManagementLocalization.ImportAtSharedDefaultExt,
-                    ManagementLocalization.ImportAtSharedPathFilter);
+                    ManagementLocalization.ImportAtSharedPathFilter, 1);
 
                 Log.Debug(
                     $"ImportAtSharedCommand => Finished opening file dialog. Selected File: {file}, FileName: {ManagementLocalization.ImportAtSharedFileNameSchema}.");

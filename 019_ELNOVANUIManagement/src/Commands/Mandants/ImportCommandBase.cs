@@ -5,7 +5,6 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.Utilities;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using log4net;
@@ -17,9 +16,6 @@ using System.Collections.Generic;
 using System.Windows;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common;
-using ELNOVAN.Common.Reporting;
-using ELNOVAN.UI.Common.Reporting;
-using ELNOVAN.Common.Core;
 using System.Linq;
 using Telerik.Reporting;
 

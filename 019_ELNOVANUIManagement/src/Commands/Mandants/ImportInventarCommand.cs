@@ -6,7 +6,6 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.Utilities;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using log4net;
@@ -22,8 +21,6 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.CP.Cashbook;
 using ELNOVAN.Common;
 using System.Windows;
-using ELNOVAN.Common.Exceptions;
-using ELNOVAN.Common.Accounting;
 using System.Security.Cryptography;
 using System.Linq;
 

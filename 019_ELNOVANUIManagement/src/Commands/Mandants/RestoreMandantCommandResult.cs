@@ -6,7 +6,6 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Extensions;
-using ELNOVAN.UI.Common.Mvvm;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using log4net;
 using System.Collections.Generic;

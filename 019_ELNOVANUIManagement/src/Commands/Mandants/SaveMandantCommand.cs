@@ -10,7 +10,6 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Extensions;
-using ELNOVAN.UI.Common.Mvvm;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.ViewModels;
 using ELNOVAN.UI.Management.ViewModels.Mandants;

@@ -1,5 +1,6 @@
 using ELNOVAN.CP.Management;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using ELNOVAN.UI.Common.DialogService;

@@ -4,7 +4,6 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
     using System.IO;
     using System.Threading.Tasks;
     using ELNOVAN.CP.Management;
-    using ELNOVAN.Common.Exceptions;
     using ELNOVAN.Common.Localization;
     using ELNOVAN.Common.Management;
     using ELNOVAN.UI.Common;

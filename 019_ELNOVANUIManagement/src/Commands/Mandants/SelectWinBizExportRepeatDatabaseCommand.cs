@@ -9,6 +9,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
   using ELNOVAN.UI.Common.DialogService;
   using ELNOVAN.UI.Management.Localization;
   using ELNOVAN.Common;
+  using ELNOVAN.Common.Management;
   using System;
   using System.Collections.Generic;
   using System.Collections.ObjectModel;

@@ -1,12 +1,9 @@
 using ELNOVAN.UI.Management.Localization;
-using ELNOVAN.Common.BetriebsdatenModel;
-using ELNOVAN.Common.Cache;
 using ELNOVAN.Common.Management;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.Mvvm;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using System.Collections.Generic;
 

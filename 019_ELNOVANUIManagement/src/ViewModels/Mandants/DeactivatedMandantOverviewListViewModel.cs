@@ -7,10 +7,7 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.Common.Management;
-using ELNOVAN.Common.Data.Banking;
 using ELNOVAN.UI.Management.Localization;
-using ELNOVAN.Common.Exceptions;
-using ELNOVAN.UI.Common.Exceptions;
 using ELNOVAN.UI.Common;
 
 namespace ELNOVAN.UI.Management.ViewModels.Mandants

@@ -1,16 +1,13 @@
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.Management;
-using ELNOVAN.Common.CashBook;
 using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.Common.WinBiz;
-using ELNOVAN.CP.Management.Extensions;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Common;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.Enums;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.Helper;
 using ELNOVAN.UI.Common.Interfaces;
@@ -34,7 +31,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ELNOVAN.CP.Management;
-using ELNOVAN.UI.Common.ViewModels.BusinessObjects;
 using MandantSettingStrings = ELNOVAN.Common.Localization.MandantSettingStrings;
 using UserSettingStrings = ELNOVAN.Common.Localization.UserSettingStrings;
 
@@ -93,7 +89,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
             MandantCount = 50;
             // The license comes from the user setting keyed by the EInventar license name and
             // defaults to false when that setting is missing.
-            HasLicenseEInventar = SecurityUserCache.Current.User.UserSettings.ToList().GetUserSetting(UserLicenseType.EInventar.ToString(), false);       // Check if user has licensed E-Inventar
+            HasLicenseEInventar = SecurityUserCache.Current.User.UserSettings.ToList().GetUserSetting(UserLicenseType.LicenseEInventar.ToString(), false);       // Check if user has licensed E-Inventar
             // The page size the user chose last time, as SaveMandantPageSize stored it.
             LastMandantPageSize = SecurityUserCache.Current.User.UserSettings.ToList().GetUserSetting(UserSettingStrings.MandantPageSize, LastMandantPageSize);
             // The view model listens to its own property changes.

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.DialogService.SelectBusinessObjectDialog;
 using ELNOVAN.UI.Management.Localization;
 

@@ -14,7 +14,6 @@ namespace ELNOVAN.UI.Management.ViewModels.Offices
     using ELNOVAN.UI.Common.DialogService;
     using ELNOVAN.UI.Common.Extensions;
     using ELNOVAN.UI.Common.Localization;
-    using ELNOVAN.UI.Common.Wrapper;
     using ELNOVAN.UI.Management;
     using ELNOVAN.UI.Management.Commands;
     using ELNOVAN.UI.Management.Commands.Offices;

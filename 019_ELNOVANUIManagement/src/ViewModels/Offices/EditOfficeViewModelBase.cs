@@ -11,7 +11,6 @@ using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Localization;
 using ELNOVAN.UI.Common.ViewModels;
-using ELNOVAN.UI.Common.Wrapper;
 using ELNOVAN.UI.Management.Commands;
 using ELNOVAN.UI.Management.Commands.Offices;
 using ELNOVAN.UI.Management.Localization;

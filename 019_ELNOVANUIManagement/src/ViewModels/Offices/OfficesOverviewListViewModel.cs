@@ -17,7 +17,6 @@ using ELNOVAN.UI.Management.Commands;
 using ELNOVAN.UI.Management.Commands.Offices;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.ViewModels.Common;
-using ELNOVAN.UI.Common.Commands;
 using ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog;
 
 namespace ELNOVAN.UI.Management.ViewModels.Offices
@@ -129,7 +128,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Offices
                 var settings = management.GetUserSettings(SecurityUserCache.Current.UserID);
                 // A missing or non-bool setting leaves Result not a bool, which the completion
                 // handler treats as no licence.
-                args.Result = settings.GetUserSetting<bool>(UserLicenseType.TaltanorModule.ToString());
+                args.Result = settings.GetUserSetting<bool>(UserLicenseType.LicenseTaltanorFakturaImport.ToString());
             };
             hasTaltanorAccessBackgroundWorker.RunWorkerCompleted += (sender, args) =>
             {

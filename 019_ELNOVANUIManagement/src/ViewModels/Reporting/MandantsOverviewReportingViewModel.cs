@@ -3,7 +3,6 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.ViewModels;
-using ELNOVAN.UI.Common.Wrapper;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.Reports;
 using Telerik.Reporting;

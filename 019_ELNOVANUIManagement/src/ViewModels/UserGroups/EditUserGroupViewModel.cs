@@ -1,7 +1,6 @@
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.ViewServices;
 using System.Linq;
 using System.Threading.Tasks;
 using ELNOVAN.Common.Management;
