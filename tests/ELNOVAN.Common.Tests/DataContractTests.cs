@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using ELNOVAN.Common.Banking;
+using Xunit;
+
+namespace ELNOVAN.Common.Tests
+{
+    public class DataContractTests
+    {
+        private static T RoundTrip<T>(T graph)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, graph);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
+        }
+
+        [Fact]
+        public void Payment_stack_with_its_payments_crosses_the_wire()
+        {
+            var stapel = new Stapel { AuftragNummer = 7 };
+            var zahlung = new Zahlung { Betrag = 250.50m, WaehrungsCode = "CHF" };
+            var qrPayment = new QrPayment { Amount = 1949.75m, Currency = "CHF" };
+            stapel.Zahlungs = new[] { zahlung };
+            stapel.QrPayments = new[] { qrPayment };
+            zahlung.Stapels = new[] { stapel };
+            qrPayment.Stapels.Add(stapel);
+
+            var copy = RoundTrip(stapel);
+
+            var zahlungCopy = copy.Zahlungs.Single();
+            Assert.Equal(250.50m, ((IPayment)zahlungCopy).Amount);
+            Assert.Same(copy, zahlungCopy.Stapels.Single());
+            Assert.Same(copy, copy.QrPayments.Single().PaymentStacks.Single());
+            Assert.False(copy.HasChanges);
+        }
+    }
+}
