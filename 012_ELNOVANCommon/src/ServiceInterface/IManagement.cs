@@ -204,6 +204,13 @@ namespace ELNOVAN.Common.ServiceInterface
         [OperationContract]
         Task<string> BackupMandantAsync(SecurityUser securityUser);
 
+        /// <summary>
+        /// Restores the current Mandant from a backup (the text BackupMandantAsync gives, compressed
+        /// with Zip.CompressString); returns the error text, empty on success.
+        /// </summary>
+        [OperationContract]
+        Task<string> RestoreMandantAsync(string backup, SecurityUser securityUser);
+
         [OperationContract]
         Task<bool> CopyMandantAsync(SecurityUser securityUser, int newMandantNumber, string mandantDescription, bool copyBasics = true, bool copyBanking = true, bool copyBooking = true, bool copyFarmdata = true);
 
