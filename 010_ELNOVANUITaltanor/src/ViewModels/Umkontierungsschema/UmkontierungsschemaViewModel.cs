@@ -5,8 +5,6 @@ using Microsoft.Practices.ObjectBuilder2;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Taltanor;
 using ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog;
-using ELNOVAN.UI.Common.Messaging;
-using ELNOVAN.UI.Common.Messaging.Messages.Taltanor;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema;
 using ELNOVAN.UI.Taltanor.Model.Umkontierungsschema;
