@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Helper;
+using ELNOVAN.Common.ServiceInterface;
+using ELNOVAN.Common.Taltanor;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.Interfaces;
+
+namespace ELNOVAN.UI.Taltanor.Tests
+{
+    // The host side of the tests: App.config maps ITaltanor to FakeTaltanor, and the tests set DialogService.Current
+    // to FakeDialogService. Each re-implements its interface over the real class and answers only what the tests call.
+
+    public class FakeTaltanor : CP.Taltanor.Taltanor, ITaltanor
+    {
+        public static List<UmkontierungsschemaEntry> Entries = new List<UmkontierungsschemaEntry>();
+
+        public new string GetUmkontierungsschemaEntries(SecurityUser securityUser, bool restoreDefaults = false)
+        {
+            return Zip.CompressList(Entries);
+        }
+    }
+
+    public class FakeDialogService : WpfDialogService, IDialogService
+    {
+        public List<string> FilesToOpen;
+
+        public new List<string> OpenFilesDialog(string title, string fileName, string defaultExt, string filter, int filterIndex)
+        {
+            return FilesToOpen;
+        }
+    }
+
+    public class FakeBusyContent : IBusyContentViewModel
+    {
+        public bool IsBusy { get; set; }
+        public string BusyContentName { get; set; }
+        public decimal? Progress { get; set; }
+        public bool IsIndeterminate { get; set; }
+    }
+}
