@@ -6,14 +6,10 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.CP.Management;
-using ELNOVAN.UI.Banking;
-using ELNOVAN.UI.Betriebsdaten;
-using ELNOVAN.UI.Cashbook;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
-using ELNOVAN.UI.Controlling;
 using ELNOVAN.UI.Management;
 using ELNOVAN.UI.Shell.Dialogs;
 using ELNOVAN.UI.Shell.UserAlarms;
@@ -86,17 +82,12 @@ namespace ELNOVAN.UI.Shell
 
 			// Each module joins the module list that MainWindowViewModel builds after login.
 			ManagementModule.RegisterModule(cont);
-			FarmDataModule.RegisterModule(cont);
-			CashbookModule.RegisterModule(cont);
-			BankingModule.RegisterModule(cont);
-			ControllingModule.RegisterModule(cont);
 			TaltanorModule.RegisterModule(cont);
 
 			var vm = win.DataContext as ELNOVAN.UI.Shell.ViewModels.MainWindowViewModel;
 
 			// The login sets the session user; the handlers below follow its changes from then on.
 			SecurityUserCache.CurrentUserChanged += OnCurrentUserChange;
-
 
 			// Only exceptions raised after this point reach the logging handler.
 			AppDomain.CurrentDomain.UnhandledException += UnhandledExceptionHandler;

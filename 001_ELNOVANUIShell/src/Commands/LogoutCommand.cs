@@ -4,7 +4,6 @@ using System.Windows;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.Common.ServiceInterface;
-using ELNOVAN.UI.Common.WaitindicatorService;
 using ELNOVAN.UI.Shell.ViewModels;
 using ELNOVAN.Common;
 

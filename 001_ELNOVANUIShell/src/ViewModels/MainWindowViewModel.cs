@@ -180,7 +180,9 @@ namespace ELNOVAN.UI.Shell.ViewModels
             {
                 SelectedModule.Module.ActivateAsync();
 
-                ModuleViewModel lastModule = Modules.FirstOrDefault(m => m.Module.ModuleID.ToString() == lastMenu);
+                ModuleViewModel lastModule = System.Enum.TryParse(lastMenu, out AppIdentification lastModuleId)
+                    ? Modules.FirstOrDefault(m => m.Module.ModuleID == lastModuleId)
+                    : null;
                 if (lastModule != null && lastModule != SelectedModule)
                 {
                     lastModule.ShowModuleViewCommand.Execute(null);
