@@ -17,6 +17,7 @@ using ELNOVAN.UI.Controlling.DialogServiceModule;
 using ELNOVAN.UI.Controlling.Localization;
 using ELNOVAN.UI.Controlling.ViewModels.Common;
 using log4net;
+using ConfirmOrCancelDialog = ELNOVAN.UI.Common.DialogService.ConfirmOrCancelDialog;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -513,7 +514,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           this.IgnoreUpdatingCurrentAccountEntry = false;
           if (bookingTemplates != null)
           {
-            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = this.ZahlungsverbindungList.Find((Func<Zahlungsverbindung, bool>) (z =>
+            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = this.ZahlungsverbindungList.Find((Predicate<Zahlungsverbindung>) (z =>
             {
               Guid zahlungsverbindungId = z.ZahlungsverbindungID;
               Guid? id = b.ZahlungsverbindungId;
@@ -521,7 +522,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
                 return false;
               return zahlungsverbindungId == id.GetValueOrDefault();
             }))));
-            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = this.QrPaymentAddresses.Find((Func<QrPaymentAddress, bool>) (q =>
+            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = this.QrPaymentAddresses.Find((Predicate<QrPaymentAddress>) (q =>
             {
               Guid qrPaymentAddressId = q.QrPaymentAddressId;
               Guid? id = b.QrPaymentAddressId;

@@ -4,7 +4,6 @@ using System.Reflection;
 
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.ExportService;
 using ELNOVAN.UI.Common.Model;
 using ELNOVAN.UI.Common.Localization;
 using ELNOVAN.UI.Common.ViewModels;
@@ -12,7 +11,6 @@ using ELNOVAN.UI.Common.Cache;
 
 using ELNOVAN.Common;
 using ELNOVAN.Common.Enums;
-using ELNOVAN.Common.ExportModel;
 using ELNOVAN.Common.Extensions;
 
 using ELNOVAN.CP.Accounting;
