@@ -393,6 +393,12 @@ namespace ELNOVAN.CP.Management
 			return await sf.GetManagementService().BackupMandantAsync(securityUser);
 		}
 
+		public async Task<string> RestoreMandantAsync(string backup, SecurityUser securityUser)
+		{
+			ServiceFactory sf = new ServiceFactory();
+			return await sf.GetManagementService().RestoreMandantAsync(backup, securityUser);
+		}
+
 		public async Task<bool> CopyMandantAsync(SecurityUser securityUser, int newMandantNumber, string mandantDescription, bool copyBasics = true, bool copyBanking = true, bool copyBooking = true, bool copyFarmdata = true)
 		{
 			ServiceFactory sf = new ServiceFactory();

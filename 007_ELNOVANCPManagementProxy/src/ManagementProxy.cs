@@ -390,6 +390,11 @@ namespace ELNOVAN.CP.Management.Proxy
 			return await service.BackupMandantAsync(securityUser);
 		}
 
+		public async Task<string> RestoreMandantAsync(string backup, SecurityUser securityUser)
+		{
+			return await service.RestoreMandantAsync(backup, securityUser);
+		}
+
 		/// <summary>
 		/// Optional copy flags default to true, so omitting them copies every part. Check the
 		/// number first with IsNewMandantNumberAsync if a clear answer is needed before copying.
