@@ -9,7 +9,8 @@ namespace ELNOVAN.UI.Management.Tests
 {
     /// <summary>
     /// The host side of the tests: App.config maps IManagement to it. It re-implements the interface over the facade
-    /// and answers the operations the report data reads from what the test put in, recording the user query.
+    /// and answers the operations the tests reach from what the test put in, recording the user query. An operation
+    /// it does not answer would reach the facade again, and so itself.
     /// </summary>
     public class FakeManagement : CP.Management.Management, IManagement
     {
@@ -17,6 +18,8 @@ namespace ELNOVAN.UI.Management.Tests
         public static List<AppsUsage> AppsUsages = new List<AppsUsage>();
         public static List<Office> Offices = new List<Office>();
         public static (bool OnlyDeleted, Role? Role, bool OnlySameMandant) LastUserQuery;
+        public static List<UserAlarm> UserAlarms = new List<UserAlarm>();
+        public static List<TransitoryPostingsTemplate> Templates = new List<TransitoryPostingsTemplate>();
 
         public new List<TreuhandstelleAppsUsageDataItem> GetTreuhandstelleAppsUsageDataItems(SecurityUser securityUser, DateTime keyDate)
         {
@@ -33,10 +36,43 @@ namespace ELNOVAN.UI.Management.Tests
             return Offices;
         }
 
+        public new Task<List<UserAlarm>> GetUserAlarmsAsync(SecurityUser securityUser, bool onlyActiveAlarms = true)
+        {
+            return Task.FromResult(onlyActiveAlarms ? new List<UserAlarm>() : UserAlarms);
+        }
+
+        public new Task<List<TransitoryPostingsTemplate>> GetAllTransitoryPostingTemplatesAsync(SecurityUser securityUser)
+        {
+            return Task.FromResult(Templates);
+        }
+
+        public new List<User> GetUsersByMandant(SecurityUser securityUser, Mandant mandant)
+        {
+            return new List<User>();
+        }
+
+        public new List<UserGroup> GetBelongingUserGroupsByMandant(SecurityUser securityUser, Mandant mandant)
+        {
+            return new List<UserGroup>();
+        }
+
+        public new Office GetOffice(Guid officeId, SecurityUser securityUser)
+        {
+            return new Office { OfficeID = officeId };
+        }
+
         public new List<User> GetUsers(SecurityUser securityUser, bool onlyDeleted, Role? role = null, bool showOnlySameMandant = false)
         {
             LastUserQuery = (onlyDeleted, role, showOnlySameMandant);
             return new List<User>();
+        }
+    }
+
+    public class FakeAccounting : CP.Accounting.Accounting, IAccounting
+    {
+        public new long CountNominalAccounts(Guid mandantID, bool loadOnlyActiveAccounts = true)
+        {
+            return 42;
         }
     }
 }

@@ -237,7 +237,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
             }
 
             Roles.Clear();
-            foreach (Role role in Enum.GetValues(typeof(Role)))
+            foreach (Role role in Enum.GetValues(typeof(Role)).Cast<Role>().Distinct())
             {
                 // The same rule as the role filter of the client list: only roles below the
                 // current user's.

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
+using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.Interfaces;
+using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Management.Commands.Mandants;
+using ELNOVAN.UI.Management.Model;
+using ELNOVAN.UI.Management.ViewModels;
+using Unity;
+using Xunit;
+
+namespace ELNOVAN.UI.Management.Tests
+{
+    /// <summary>
+    /// The administration area as the module starts it: ManagementViewModel with its side menu, the screens MainView
+    /// switches to, and their menus. The session user is static, so these tests share the collection of the report
+    /// tests and run one after the other.
+    /// </summary>
+    [Collection("report data")]
+    public class ManagementViewModelTests
+    {
+        [Theory]
+        [InlineData(Role.Owner, "OfficesOverviewList UsersOverviewList UserGroupsOverview MandantOverviewList UserAlarmsOverview None(OfficesOverviewReporting UsersOverviewReporting MandantsOverviewReporting AppsUsagesReporting TreuhandstelleAppsUsageInvoiceReporting ManagementOverviewReporting) None None")]
+        [InlineData(Role.Agency, "OfficesOverviewList UsersOverviewList UserGroupsOverview MandantOverviewList UserAlarmsOverview TransitoryPostingsOverview None(UsersOverviewReporting MandantsOverviewReporting AppsUsagesReporting)")]
+        [InlineData(Role.SimpleUser, "MandantOverviewList")]
+        public void SideMenu_OffersTheEntriesOfTheUsersRole(Role role, string expected)
+        {
+            var items = NewManagementViewModel(role).SideMenuViewModel.SideMenuItems;
+
+            Assert.Equal(expected, string.Join(" ", items.Select(i => i.MainViewType + (i.SubItems.Count > 0
+                ? "(" + string.Join(" ", i.SubItems.Cast<ManagementSideMenuItem>().Select(s => s.MainViewType)) + ")"
+                : string.Empty))));
+        }
+
+        [Fact]
+        public void UserAlarms_ListsTheAlarmsAndEditsTheSelectedOne()
+        {
+            var alarm = new UserAlarm { DisplayDataGerman = new byte[1], DisplayDataFrench = new byte[1] };
+            FakeManagement.UserAlarms = new List<UserAlarm> { new UserAlarm(), alarm };
+            var vm = NewManagementViewModel(Role.Owner);
+
+            vm.MainView = MainViewType.UserAlarmsOverview;
+            vm.UserAlarmsOverviewViewModel.CurrentUserAlarm = alarm;
+            Assert.Equal(2, vm.UserAlarmsOverviewViewModel.UserAlarmsList.Count);
+            Run(vm.Menu, ELNOVAN.UI.Management.Localization.ManagementLocalization.Edit);
+
+            Assert.Equal(MainViewType.EditUserAlarm, vm.MainView);
+            Assert.Same(alarm, vm.EditUserAlarmViewModel.UserAlarm);
+            Assert.NotNull(vm.EditUserAlarmViewModel.DocumentSourceGermanFile);
+        }
+
+        [Fact]
+        public void TransitoryPostings_ListsTheTemplatesAndEditsTheSelectedOne()
+        {
+            var template = new TransitoryPostingsTemplate { Name = "B" };
+            FakeManagement.Templates = new List<TransitoryPostingsTemplate> { new TransitoryPostingsTemplate { Name = "A" }, template };
+            var vm = NewManagementViewModel(Role.Agency);
+
+            vm.MainView = MainViewType.TransitoryPostingsOverview;
+            vm.TransitoryPostingsOverviewViewModel.CurrentTemplate = template;
+            Run(vm.Menu, ELNOVAN.UI.Management.Localization.ManagementLocalization.Edit);
+
+            Assert.Equal(MainViewType.TransitoryPostingsEdit, vm.MainView);
+            Assert.Same(template, vm.TransitoryPostingsEditViewModel.TransitoryPostingsTemplate);
+            // Leaving the overview takes its entries out of the menu: the edit screen has Save and Cancel.
+            Assert.Equal(2, vm.Menu.Count);
+        }
+
+        [Fact]
+        public void SelectedMandantConfirm_MakesClientAndYearCurrentAndClosesTheDialog()
+        {
+            var vm = NewManagementViewModel(Role.SimpleUser);
+            var list = vm.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel;
+            var mandant = new Mandant { MandantID = Guid.NewGuid(), OfficeID = Guid.NewGuid(), StartFinancialYear = new DateTime(2020, 1, 1) };
+            list.SelectedMandant = mandant;
+            list.SelectedBusinessYear = 2023;
+            bool closed = false;
+            var command = (SelectedMandantConfirmCommand)list.SelectedMandantConfirmCommand;
+            command.CloseAction = () => closed = true;
+
+            var work = new DoWorkEventArgs(null);
+            command.ExecuteAsync(null, work);
+            command.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Same(mandant, SecurityUserCache.Current.CurrentMandant);
+            Assert.Equal(2023, SecurityUserCache.Current.CurrentYear);
+            Assert.Equal(new DateTime(2023, 1, 1), SecurityUserCache.Current.CurrentAccountingDateBegin);
+            Assert.Equal(mandant.OfficeID, SecurityUserCache.Current.Office.OfficeID);
+            Assert.Equal(42, SecurityUserCache.Current.AccountCount);
+            Assert.True(closed);
+        }
+
+        private static ManagementViewModel NewManagementViewModel(Role role)
+        {
+            SecurityUserCache.Current = new SecurityUser(new User { RolesMember = (int)role, UserSettings = new List<UserSetting>() }, Guid.Empty, 2024);
+            var container = new UnityContainer();
+            container.RegisterSingleton<IBusyContentViewModel, BusyContentViewModel>();
+            return new ManagementViewModel(container);
+        }
+
+        private static void Run(IEnumerable<MenuViewModel> menu, string header)
+        {
+            menu.Single(m => m.Header == header).Command.Execute(null);
+        }
+    }
+}
