@@ -46,6 +46,11 @@ namespace ELNOVAN.UI.Management.Tests
             return Task.FromResult(Templates);
         }
 
+        public new Task<MandantSetting> GetMandantSettingAsync(SecurityUser securityUser, string key, int? year)
+        {
+            return Task.FromResult<MandantSetting>(null);
+        }
+
         public new List<User> GetUsersByMandant(SecurityUser securityUser, Mandant mandant)
         {
             return new List<User>();
