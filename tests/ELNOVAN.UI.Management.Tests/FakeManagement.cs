@@ -18,6 +18,7 @@ namespace ELNOVAN.UI.Management.Tests
         public static List<AppsUsage> AppsUsages = new List<AppsUsage>();
         public static List<Office> Offices = new List<Office>();
         public static (bool OnlyDeleted, Role? Role, bool OnlySameMandant) LastUserQuery;
+        public static (bool OnlyDeleted, string SearchPattern, int PageSize, int PageIndex, Role? Role) LastMandantQuery;
         public static List<UserAlarm> UserAlarms = new List<UserAlarm>();
         public static List<TransitoryPostingsTemplate> Templates = new List<TransitoryPostingsTemplate>();
 
@@ -44,6 +45,22 @@ namespace ELNOVAN.UI.Management.Tests
         public new Task<List<TransitoryPostingsTemplate>> GetAllTransitoryPostingTemplatesAsync(SecurityUser securityUser)
         {
             return Task.FromResult(Templates);
+        }
+
+        public new int GetMandantPageIndex(SecurityUser securityUser, bool onlyDeleted, string searchPattern, int pageSize, int pageIndex, Role? filterRole = null, User filterUser = null, bool showUnassociatedUsers = false, bool showOnlyAssignedToMe = false)
+        {
+            return 2;
+        }
+
+        public new List<Mandant> GetMandants(SecurityUser securityUser, bool onlyDeleted, string searchPattern, int pageSize, int pageIndex, Role? filterRole = null, User filterUser = null, bool showUnassociatedUsers = false, bool showOnlyAssignedToMe = false)
+        {
+            LastMandantQuery = (onlyDeleted, searchPattern, pageSize, pageIndex, filterRole);
+            return new List<Mandant> { new Mandant(), new Mandant() };
+        }
+
+        public new int GetMandantCount(SecurityUser securityUser, bool onlyDeleted, string searchPattern, Role? filterRole = null, User filterUser = null, bool showUnassociatedUsers = false, bool showOnlyAssignedToMe = false)
+        {
+            return 25;
         }
 
         public new Task<MandantSetting> GetMandantSettingAsync(SecurityUser securityUser, string key, int? year)

@@ -71,6 +71,28 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
+        public void MandantList_LoadsThePageOfTheCurrentClientWithSearchAndRoleFilter()
+        {
+            var vm = NewManagementViewModel(Role.Administrator);
+            var list = vm.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel;
+            list.DoNotReloadMandantList = true;
+            vm.MandantOverviewListViewModel.SelectedRole = new RoleViewModel { Role = Role.ProfiUser, RoleName = "profi" };
+            list.MandantListSearchPattern = "Hof";
+            list.SearchForActiveMandant = true;
+
+            var work = new DoWorkEventArgs(false);
+            list.LoadMandantDataCommand.ExecuteAsync(false, work);
+            list.LoadMandantDataCommand.ExecuteAsyncCompleted(false, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Equal((false, "Hof", 10, 2, (Role?)Role.ProfiUser), FakeManagement.LastMandantQuery);
+            Assert.Equal(2, list.MandantList.Count);
+            Assert.Equal(25, list.MandantCount);
+            // The page the server found is shown, and it is the page the list opens on next time.
+            Assert.Equal(2, list.MandantPageIndex);
+            Assert.Equal(2, list.LastMandantPageIndex);
+        }
+
+        [Fact]
         public void SelectedMandantConfirm_MakesClientAndYearCurrentAndClosesTheDialog()
         {
             var vm = NewManagementViewModel(Role.SimpleUser);
