@@ -49,7 +49,7 @@ namespace ELNOVAN.DAL.Tests
             string model = edmx.ToString();
             Assert.Contains("EntitySet Name=\"FarmdataDocumentNumbers\"", model);
             Assert.Contains("EntitySet Name=\"FarmdataDocumentNumberRanges\"", model);
-            Assert.Contains("EntitySet Name=\"MandantUser\"", model);
+            Assert.Contains("Table=\"MandantUser\"", model);
         }
 
         [Fact]
