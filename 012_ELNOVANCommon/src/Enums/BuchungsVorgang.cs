@@ -22,8 +22,11 @@ namespace ELNOVAN.Common.Enums
         Hauftrag            = 2048,
         Hfonds              = 4096,
         Haptbuchfonds       = 8192,
+        Buchhalterklammer   = 16384,
+        LohnbuchhaltungDTAKlammere = 32768,
 
-        // Name used by the controlling screens
-        Saldovortrag        = Saldobuchung
+        // Names used by the controlling and cashbook screens
+        Saldovortrag        = Saldobuchung,
+        Stornierung         = Storno
     }
 }
