@@ -9,7 +9,7 @@ namespace ELNOVAN.UI.Cashbook.Converters
     /// <summary>
     /// Converter for getting binded <see cref="BuchungVorlage.Buchungssatz" /> in FinanceAccountCashbook view.
     /// </summary>
-    [ValueConversion(typeof(BuchungVorlage), typeof(Buchungssatz))]
+    [ValueConversion(typeof(BuchungVorlage), typeof(BuchungVorlage))]
     public class BookingTemplateEntryConverter : MarkupExtension, IValueConverter
     {
         /// <summary>

@@ -1,29 +1,18 @@
-using ELNOVAN.UI.Cashbook.LoanManagementScreenDirectory.Models;
-using ELNOVAN.UI.Cashbook.LoanManagementScreenDirectory.ViewModels;
 using ELNOVAN.UI.Cashbook.ViewModels;
 using ELNOVAN.UI.Common.Base;
-using ELNOVAN.UI.Common.Base.ViewModel;
-using ELNOVAN.UI.Common.Commands;
 using System;
 using System.Windows.Input;
 using ELNOVAN.UI.Cashbook.Commands;
 using ELNOVAN.UI.Cashbook.Localization;
-using ELNOVAN.UI.Common.Presentation;
 using Microsoft.Practices.Unity;
-using ELNOVAN.UI.Common.Base.Dynamics;
 using ELNOVAN.UI.Common.Interfaces;
 using System.Windows.Controls;
 using System.Windows;
 using Telerik.Windows.Controls;
 using ELNOVAN.Common;
-using ELNOVAN.UI.Cashbook.Commands.LoanTransactionCommands;
 using ELNOVAN.UI.Common;
-using ELNOVAN.UI.Cashbook.Commands.Auszifferung;
-using ELNOVAN.UI.Cashbook.Events;
 using ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook;
-using ELNOVAN.UI.Cashbook.Commands.CostUnitCashbook;
 using ELNOVAN.UI.Common.Cache;
-using ELNOVAN.UI.Common.Events;
 
 namespace ELNOVAN.UI.Cashbook.Model
 {
@@ -48,7 +37,7 @@ namespace ELNOVAN.UI.Cashbook.Model
         /// <param name="cashbookViewType">Type of the view to show.</param>
         /// <param name="additionalAction">Additional action which should be executed when side menu item is pressed</param>
         public CashbookSideMenuItem(CashbookViewModel cashbookViewModel, string name, CashbookViewType cashbookViewType, ICommand additionalAction = null)
-        : base(name, isSelected: false)
+        : base(name)
         {
             this.CashbookViewType = cashbookViewType;
             // The command carries the owning view model, this item, the view type and the optional

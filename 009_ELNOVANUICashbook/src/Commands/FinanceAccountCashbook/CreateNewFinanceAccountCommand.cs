@@ -40,8 +40,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
       public override void ExecuteAsync(Object parameter, DoWorkEventArgs eventArgs)
       {
          ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-         // Unlike the side menu load, account calculation is left enabled here.
-         eventArgs.Result = cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, bDisableAccountCaculating: false);
+         // Unlike the side menu load, all finance accounts are listed, used or not.
+         eventArgs.Result = cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, showOnlyUsedAccounts: false);
       }
 
       public override void ExecuteAsyncCompleted(Object parameter, RunWorkerCompletedEventArgs e)

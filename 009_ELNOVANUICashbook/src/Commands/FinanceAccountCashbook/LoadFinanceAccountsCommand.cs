@@ -34,8 +34,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
          this.viewModel.IsBusy = true;
 
          ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-         // Account calculation is disabled for this list, which only needs names and numbers.
-         var list = await Task.Run(() => cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, bDisableAccountCaculating: true));
+         // Only the accounts in use are listed in the menu.
+         var list = await Task.Run(() => cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, showOnlyUsedAccounts: true));
          CashbookSideMenuItem financeAccountMenuItem = this.viewModel.SideMenuViewModel.SideMenuItems.ToList().Find(c => c.Name == CashbookLocalization.FinanceAccounts);
          if (financeAccountMenuItem == null)
          {

@@ -14,6 +14,7 @@ using System.ComponentModel;
 using System.Reflection;
 using ELNOVAN.Common.Enums;
 using ELNOVAN.UI.Common.Model;
+using ConfirmOrDenyDialog = ELNOVAN.UI.Common.DialogService.ConfirmOrDenyDialog;
 
 namespace ELNOVAN.UI.Cashbook.ViewModels.FinanceAccountCashbook
 {
