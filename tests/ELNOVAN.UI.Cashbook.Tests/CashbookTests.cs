@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Management;
+using ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook;
+using ELNOVAN.UI.Cashbook.Localization;
+using ELNOVAN.UI.Cashbook.Reports;
+using ELNOVAN.UI.Cashbook.ViewModels;
+using ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates;
+using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.ViewModels;
+using Xunit;
+
+namespace ELNOVAN.UI.Cashbook.Tests
+{
+    /// <summary>
+    /// The cash book's jobs that run without WPF: the opening balance of a new finance account, the journal report data,
+    /// the report parameter lists and the booking-template XML export and import. Services are the fakes of Fakes.cs.
+    /// </summary>
+    public class CashbookTests : IDisposable
+    {
+        private readonly string file = Path.GetTempFileName();
+        private readonly FakeDialogService dialogs = new FakeDialogService();
+
+        public CashbookTests()
+        {
+            dialogs.File = file;
+            DialogService.Current = dialogs;
+            // Financial year from July: in 2024 the accounting year runs from 1.7.2023.
+            SecurityUserCache.Current = new SecurityUser(new User(), Guid.NewGuid(), 2024)
+            {
+                CurrentMandant = new Mandant { StartFinancialYear = new DateTime(2020, 7, 1), DurationMonthsFirstFinancialYear = 12 }
+            };
+            AccountsCache.ResetCache();
+            FakeAccounting.NominalAccounts = new List<Sachkonto>();
+            FakeCashbook.Entries = new List<Buchung>();
+            FakeCashbook.FinancialAccounts = new List<Sachkonto>();
+            FakeCashbook.Balances = new Dictionary<string, decimal>();
+            FakeCashbook.Stored = new List<BuchungVorlage>();
+            FakeCashbook.Saved = new List<BuchungVorlage>();
+            FakeCashbook.Deleted = new List<BuchungVorlage>();
+        }
+
+        public void Dispose()
+        {
+            File.Delete(file);
+        }
+
+        [Theory]
+        [InlineData(-250, null, 250)]
+        [InlineData(300, 300, null)]
+        [InlineData(0, null, null)]
+        public void OpeningBalanceOfANewFinanceAccountIsBookedOnItsSideAtTheYearStart(int balance, int? soll, int? haben)
+        {
+            var entry = SelectNewFinanceAccountCommand.CreateAccountBalanceAccountEntry("1020", balance);
+
+            Assert.True(entry.Saldobuchung);
+            Assert.Equal("1020", entry.Konto);
+            Assert.Equal(new DateTime(2023, 7, 1), entry.Buchungsdatum);
+            Assert.Equal((decimal?)soll, entry.Soll);
+            Assert.Equal((decimal?)haben, entry.Haben);
+        }
+
+        [Fact]
+        public void JournalShowsEachAccountFromItsOpeningBalanceWithBookingsAgainstFinanceAccountsMirrored()
+        {
+            FakeCashbook.FinancialAccounts = new List<Sachkonto> { new Sachkonto { SachkontoNr = "1000", Description = "Kasse" } };
+            FakeAccounting.NominalAccounts = new List<Sachkonto> { new Sachkonto { SachkontoNr = "1000", Description = "Kasse" }, new Sachkonto { SachkontoNr = "4000", Description = "Futter" } };
+            FakeCashbook.Balances = new Dictionary<string, decimal> { ["1000"] = 100m, ["4000"] = 10m };
+            FakeCashbook.Entries = new List<Buchung>
+            {
+                new Buchung { Konto = "4000", Gegenkonto = "1000", Soll = 30m, Buchungsdatum = new DateTime(2023, 8, 1) },
+                new Buchung { Konto = "4000", Gegenkonto = "1000", Haben = 5m, Buchungsdatum = new DateTime(2023, 9, 1) },
+                new Buchung { Konto = "4000", Gegenkonto = "6000", Soll = 7m, Buchungsdatum = new DateTime(2023, 10, 1) },
+            };
+
+            var rows = new ReportManager().GetJournalData().ToList();
+
+            // Per account: the carried-forward balance, then its bookings with the running balance; 1000 holds the
+            // mirrored bookings (debit and credit swapped), the booking against 6000 (no finance account) is not mirrored.
+            Assert.Equal(new[] { "1000", "1000", "1000", "4000", "4000", "4000", "4000" }, rows.Select(r => r.Buchung.Konto));
+            Assert.Equal(new[] { 100m, 70m, 75m, 10m, 40m, 35m, 42m }, rows.Select(r => r.Saldo));
+            Assert.Equal(new[] { 0, 1, 2, 0, 3, 4, 5 }, rows.Select(r => r.ID));
+            Assert.Equal(CashbookLocalization.Saldovortrag, rows[0].Buchung.Buchungstext);
+            Assert.Equal(new DateTime(2023, 7, 1), rows[0].Buchung.Buchungsdatum);
+            Assert.Equal(30m, rows[1].Buchung.Haben);
+            Assert.Equal("4000", rows[1].Buchung.Gegenkonto);
+            Assert.Equal("Futter", rows[1].GegenkontoDescription);
+        }
+
+        [Fact]
+        public void ReportParametersOfferTheTwelveMonthsAndActiveOrInactive()
+        {
+            var manager = new ReportManager();
+            CultureInfo.CurrentCulture = new CultureInfo("de-CH");
+
+            Assert.Equal(Enumerable.Range(1, 12), manager.GetMonthData().Select(m => m.Monat));
+            Assert.Equal(new[] { "Januar", "Dezember" }, new[] { manager.GetMonthData().First().Monatname, manager.GetMonthData().Last().Monatname });
+            Assert.Equal(new[] { (true, "Aktiviert"), (false, "Deaktiviert") }, manager.GetTrueFalseData().Select(t => (t.Aktiv, t.TrueFalse)));
+        }
+
+        [Fact]
+        public async Task ExportedBookingTemplatesImportAgainWithTheirValues()
+        {
+            var template = new BuchungVorlage
+            {
+                Buchungstext = "Miete", Konto = "1000", Gegenkonto = "6000", Soll = 120.5m, Journal = "J1", SteuerArt = 1,
+                SteuerCode = "V77", SteuerSatz = 7.7m, SteuerBetrag = 8.62m, Kostenträger = "K1",
+            };
+            FakeCashbook.Stored = new List<BuchungVorlage> { template, new BuchungVorlage { Buchungstext = "Bar" } };
+            var screen = Screen();
+
+            screen.ExportCommand.Execute(null);
+            await AlertAsync(1);
+            screen.ImportAndAppendCommand.Execute(null);
+            await AlertAsync(2);
+
+            Assert.Equal(new[] { CashbookLocalization.ExportSuccessfullyFinishedTitle, CashbookLocalization.ImportSuccessfulTitle }, dialogs.AlertTitles);
+            Assert.Empty(FakeCashbook.Deleted);
+            var imported = FakeCashbook.Saved[0];
+            Assert.Equal(
+                new object[] { "Miete", "1000", "6000", 120.5m, null, "J1", 1, "V77", 7.7m, 8.62m, "K1" },
+                new object[] { imported.Buchungstext, imported.Konto, imported.Gegenkonto, imported.Soll, imported.Haben, imported.Journal, imported.SteuerArt, imported.SteuerCode, imported.SteuerSatz, imported.SteuerBetrag, imported.Kostenträger });
+            Assert.Equal("Bar", FakeCashbook.Saved[1].Buchungstext);
+            Assert.Null(FakeCashbook.Saved[1].Soll);
+        }
+
+        [Fact]
+        public async Task ImportAndDeleteRemovesTheListedTemplatesFirst()
+        {
+            FakeCashbook.Stored = new List<BuchungVorlage> { new BuchungVorlage { Buchungstext = "A" } };
+            File.WriteAllText(file, "<Buchungsvorlagen><Buchungsvorlage><Buchungstext>Neu</Buchungstext><Konto /><Gegenkonto /><Soll>abc</Soll><Haben />"
+                + "<Journal /><SteuerArt /><SteuerCode /><SteuerSatz /><SteuerBetrag /><Kostentraeger /></Buchungsvorlage></Buchungsvorlagen>");
+            var screen = Screen();
+
+            screen.ImportAndDeleteCommand.Execute(null);
+            await AlertAsync(1);
+
+            Assert.Equal("A", FakeCashbook.Deleted.Single().Buchungstext);
+            Assert.Equal("Neu", FakeCashbook.Saved.Single().Buchungstext);
+            Assert.Null(FakeCashbook.Saved.Single().Soll);
+        }
+
+        [Fact]
+        public async Task AFileWithoutAnElementImportsNothingAndSaysSo()
+        {
+            File.WriteAllText(file, "<Buchungsvorlagen><Buchungsvorlage><Buchungstext>Neu</Buchungstext></Buchungsvorlage></Buchungsvorlagen>");
+            var screen = Screen();
+
+            screen.ImportAndAppendCommand.Execute(null);
+            await AlertAsync(1);
+
+            Assert.Equal(CashbookLocalization.ImportNotSuccessfulTitle, dialogs.AlertTitles.Single());
+            Assert.Empty(FakeCashbook.Saved);
+        }
+
+        /// <summary>
+        /// The booking-template screen with the templates listed, as OpenBookingTemplatesCommand leaves it, and its menu
+        /// built by activation. The module view model's constructor also builds the booking-entry screen, whose grid is a
+        /// WPF type Mono cannot load; the screen gets the module view model without it.
+        /// </summary>
+        private static BookingTemplatesViewModel Screen()
+        {
+            var module = (CashbookViewModel)FormatterServices.GetUninitializedObject(typeof(CashbookViewModel));
+            typeof(CashbookViewModel).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, new ObservableCollection<MenuViewModel>());
+            var screen = new BookingTemplatesViewModel(module);
+            FakeCashbook.Stored.ForEach(screen.BookingTemplates.Add);
+            screen.Activated();
+            return screen;
+        }
+
+        private async Task AlertAsync(int count)
+        {
+            for (var i = 0; i < 400 && dialogs.AlertTitles.Count < count; i++)
+            {
+                await Task.Delay(50);
+            }
+
+            Assert.True(dialogs.AlertTitles.Count >= count);
+        }
+    }
+}
