@@ -6,6 +6,7 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.CP.Management;
+using ELNOVAN.UI.Cashbook;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.Interfaces;
@@ -82,6 +83,7 @@ namespace ELNOVAN.UI.Shell
 
 			// Each module joins the module list that MainWindowViewModel builds after login.
 			ManagementModule.RegisterModule(cont);
+			CashbookModule.RegisterModule(cont);
 			TaltanorModule.RegisterModule(cont);
 
 			var vm = win.DataContext as ELNOVAN.UI.Shell.ViewModels.MainWindowViewModel;
