@@ -3,7 +3,6 @@ using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels;
 using ELNOVAN.UI.Banking.Views;
 using ELNOVAN.UI.Banking.Views.Menu;
-using ELNOVAN.UI.Common.Enums;
 using ELNOVAN.UI.Common.Helper;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;

@@ -1,12 +1,9 @@
 using ELNOVAN.Common;
-using ELNOVAN.Common.ConfirmationTrail;
-using ELNOVAN.Common.Reports.DatamodelModels;
 using ELNOVAN.CP.Banking;
 using ELNOVAN.UI.Banking.ViewModels.AccountingData;
 using ELNOVAN.UI.Common.Model;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
-using ELNOVAN.UI.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

@@ -4,7 +4,6 @@ using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels.BookTransaction;
 using ELNOVAN.UI.Banking.ViewModels.Kontoabgleich;
 using ELNOVAN.UI.Common.Base;
-using ELNOVAN.UI.Common.Bookmarks;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using System;

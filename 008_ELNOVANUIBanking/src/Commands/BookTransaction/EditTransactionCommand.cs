@@ -6,12 +6,10 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Helper;
-using ELNOVAN.UI.Common.ViewModels.Buchung;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ELNOVAN.UI.Common.Enums;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Banking;
 

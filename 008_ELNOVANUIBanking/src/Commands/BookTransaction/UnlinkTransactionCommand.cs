@@ -12,10 +12,8 @@ using ELNOVAN.Common.Interfaces;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels.Kontoabgleich;
 using ELNOVAN.UI.Common.Base;
-using ELNOVAN.UI.Common.Behaviors;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
-using ELNOVAN.UI.Common.Services;
 using Telerik.Windows.Diagrams.Core;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction

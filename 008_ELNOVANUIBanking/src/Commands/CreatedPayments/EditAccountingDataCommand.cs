@@ -8,7 +8,6 @@ namespace ELNOVAN.UI.Banking.Commands.CreatedPayments
     using System.Threading.Tasks;
 
     using ELNOVAN.Common.Banking;
-    using ELNOVAN.Common.Banking.Interface;
     using ELNOVAN.UI.Common.Base;
     using ELNOVAN.UI.Common.Cache;
     using ELNOVAN.UI.Common.DialogService;

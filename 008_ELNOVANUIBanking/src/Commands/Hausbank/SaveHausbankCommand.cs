@@ -39,7 +39,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
         /// <value>
         /// The hausbank.
         /// </value>
-        public Common.Banking.Hausbank Hausbank { get; set; }
+        public ELNOVAN.Common.Banking.Hausbank Hausbank { get; set; }
     }
 
     /// <summary>

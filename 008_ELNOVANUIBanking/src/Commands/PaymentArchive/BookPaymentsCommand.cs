@@ -7,7 +7,6 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
     using System.Threading.Tasks;
 
     using ELNOVAN.Common.Banking;
-    using ELNOVAN.Common.Banking.Interface;
     using ELNOVAN.UI.Banking.ViewModels.PaymentArchive;
     using ELNOVAN.UI.Common.Base;
     using ELNOVAN.UI.Common.Cache;

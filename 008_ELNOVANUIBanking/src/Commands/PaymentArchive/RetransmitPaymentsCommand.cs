@@ -8,7 +8,6 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
     using System.Reflection;
     using System.Threading.Tasks;
 
-    using ELNOVAN.Common.Banking.Interface;
     using ELNOVAN.Common.Banking.PaymentArchive;
     using ELNOVAN.UI.Banking.Commands.SubmitPayments;
     using ELNOVAN.UI.Banking.Localization;

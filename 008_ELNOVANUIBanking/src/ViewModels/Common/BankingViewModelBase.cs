@@ -5,7 +5,6 @@ namespace ELNOVAN.UI.Banking.ViewModels.Common
     using System.Collections.ObjectModel;
     using System.Threading.Tasks;
 
-    using ELNOVAN.CP.Banking.Async.Interfaces;
     using ELNOVAN.Common.Banking;
     using ELNOVAN.UI.Banking.Cache;
 

@@ -18,6 +18,7 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.ViewModels.CreatedPayments
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     public class CreatedPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, IDeleteZahlungViewModel, IEditAccountingDataViewModel, IEditZahlungCommandViewModel
     {
         #region Fields

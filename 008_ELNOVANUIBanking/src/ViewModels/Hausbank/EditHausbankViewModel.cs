@@ -7,7 +7,6 @@ using ELNOVAN.UI.Banking.ViewModels.Common;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.ViewModels;
-using ELNOVAN.UI.Common.ViewModels.Common;
 using ELNOVAN.UI.Common.Views;
 
 namespace ELNOVAN.UI.Banking.ViewModels.Hausbank

@@ -11,6 +11,7 @@ using Telerik.Reporting;
 
 namespace ELNOVAN.UI.Banking.ViewModels.KontoauszugDrucken
 {
+    using Kontoauszug = ELNOVAN.Common.Banking.Kontoauszug;
 	/// <summary>
 	/// Shows the printable bank statement report for the current client, with language and title
 	/// taken from the client's settings.

@@ -1,6 +1,5 @@
 using ELNOVAN.Common.Banking;
 using ELNOVAN.CP.Banking;
-using ELNOVAN.UI.Banking.Commands.MainWindow;
 using ELNOVAN.UI.Banking.Commands.SubmitPayments;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.Model;
@@ -27,6 +26,7 @@ using ELNOVAN.UI.Banking.DialogService;
 
 namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     /// <summary>
     /// Represents the payments report view model.
     /// </summary>

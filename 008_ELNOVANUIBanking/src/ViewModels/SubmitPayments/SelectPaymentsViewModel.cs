@@ -26,6 +26,7 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     public class SelectPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, ISubmitPaymentsViewModel, IEditAccountingDataViewModel
     {
         public ObservableCollection<IPayment> ZahlungList { get; } = new ObservableCollection<IPayment>();

@@ -32,6 +32,7 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     public class TransmitToFinancialInstituteViewModel : BankingViewModelBase
     {
         private readonly SubmitPaymentsViewModel parentViewModel;

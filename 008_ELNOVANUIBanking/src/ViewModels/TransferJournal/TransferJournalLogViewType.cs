@@ -1,13 +1,9 @@
 using System.Linq.Expressions;
 using System.Windows;
 using ELNOVAN.CP.Banking;
-using ELNOVAN.CP.Banking.Configuration;
 using ELNOVAN.CP.Cashbook;
 using ELNOVAN.CP.Management;
-using ELNOVAN.UI.Banking.Commands.TransferJournal;
 using ELNOVAN.UI.Banking.Model;
-using ELNOVAN.UI.Banking.Model.Properties;
-using ELNOVAN.UI.Banking.ViewModels.Zahlungen.Overview;
 using Microsoft.Practices.Unity;
 
 using log4net;

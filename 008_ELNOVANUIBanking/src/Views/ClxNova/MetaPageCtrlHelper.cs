@@ -1,5 +1,4 @@
 using ELNOVAN.Common.NovaPrivateService;
-using ELNOVAN.UI.Common.Localization.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;

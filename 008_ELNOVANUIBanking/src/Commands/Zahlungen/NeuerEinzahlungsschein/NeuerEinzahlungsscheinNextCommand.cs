@@ -12,7 +12,6 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.NeuerEinzahlungsschein {
     using ELNOVAN.Common.Enums;
     using ELNOVAN.Common.Extensions;
     using ELNOVAN.UI.Banking.ViewModels;
-    using ELNOVAN.UI.Banking.Views.PopUps;
     using ELNOVAN.UI.Common.Cache;
 
     #endregion

@@ -1,9 +1,5 @@
-using ELNOVAN.Banking;
 using ELNOVAN.Common.Banking;
-using ELNOVAN.Common.ComponentModel;
 using ELNOVAN.Common.Extensions;
-using ELNOVAN.Common.Security;
-using ELNOVAN.UI.Banking.ViewModels.Data;
 
 namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.Base
 {

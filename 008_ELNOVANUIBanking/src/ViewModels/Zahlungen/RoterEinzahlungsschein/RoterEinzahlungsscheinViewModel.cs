@@ -1,10 +1,7 @@
 using System.ComponentModel;
 using System.Linq.Expressions;
-using ELNOVAN.Banking;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Extensions;
-using ELNOVAN.Common.Printing;
-using ELNOVAN.Common.Security;
 using ELNOVAN.UI.Banking.Commands.Zahlungen.RoterEinzahlungsschein;
 using ELNOVAN.UI.Banking.ViewModels.Zahlungen.Base;
 using ELNOVAN.UI.Common.Cache;

@@ -1,10 +1,8 @@
 using ELNOVAN.Common;
 using ELNOVAN.Common.Banking;
 using ELNOVAN.Common.Enums;
-using ELNOVAN.Common.HelperManager;
 using ELNOVAN.CP.Banking;
 using ELNOVAN.UI.Common.Cache;
-using ELNOVAN.UI.Common.Toolkit;
 using ELNOVAN.UI.Common.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Extensions;
-using ELNOVAN.UI.Banking.ViewModels.Comon;
 using ELNOVAN.UI.Banking.ViewModels.Zahlungen.Base;
 using ELNOVAN.UI.Common.Views;
 using Telerik.Windows.Controls;

@@ -1,0 +1,12 @@
+namespace ELNOVAN.UI.Banking.Views.TransferJournal
+{
+    using System.Windows.Controls;
+
+    public partial class TransferJournalLogView
+    {
+        public TransferJournalLogView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ELNOVAN.UI.Banking.Views.Zahlungen.ZahlungAusland
+{
+    using System.Windows.Controls;
+
+    public partial class ZahlungAuslandView
+    {
+        public ZahlungAuslandView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
