@@ -1880,6 +1880,96 @@ namespace ELNOVAN.UI.Banking.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Belegleser.
+        /// </summary>
+        public static string Belegleser {
+            get {
+                return ResourceManager.GetString("Belegleser", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CreatedPayments.
+        /// </summary>
+        public static string CreatedPayments {
+            get {
+                return ResourceManager.GetString("CreatedPayments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to IpiBelegMenuItem.
+        /// </summary>
+        public static string IpiBelegMenuItem {
+            get {
+                return ResourceManager.GetString("IpiBelegMenuItem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Kontoabgleich.
+        /// </summary>
+        public static string Kontoabgleich {
+            get {
+                return ResourceManager.GetString("Kontoabgleich", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Kontoauszug.
+        /// </summary>
+        public static string Kontoauszug {
+            get {
+                return ResourceManager.GetString("Kontoauszug", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to KontoauszugTransferJournal.
+        /// </summary>
+        public static string KontoauszugTransferJournal {
+            get {
+                return ResourceManager.GetString("KontoauszugTransferJournal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PaymentArchive.
+        /// </summary>
+        public static string PaymentArchive {
+            get {
+                return ResourceManager.GetString("PaymentArchive", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TransferJournal.
+        /// </summary>
+        public static string TransferJournal {
+            get {
+                return ResourceManager.GetString("TransferJournal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ZahlungAuslandMenuItem.
+        /// </summary>
+        public static string ZahlungAuslandMenuItem {
+            get {
+                return ResourceManager.GetString("ZahlungAuslandMenuItem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ZahlungSchweizMenuItem.
+        /// </summary>
+        public static string ZahlungSchweizMenuItem {
+            get {
+                return ResourceManager.GetString("ZahlungSchweizMenuItem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         public static System.Drawing.Bitmap Banking {

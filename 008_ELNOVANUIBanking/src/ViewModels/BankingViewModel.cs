@@ -32,6 +32,7 @@ using ELNOVAN.UI.Common.ViewModels;
 
 namespace ELNOVAN.UI.Banking.ViewModels
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     /// <summary>
     /// The banking area's view model: it holds one view model per screen, switches between them
     /// through BankingViewType (deactivating the screen left, activating the one shown), and holds

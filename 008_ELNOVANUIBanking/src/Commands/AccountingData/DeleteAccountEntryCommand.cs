@@ -18,6 +18,7 @@ using ELNOVAN.Common.Enums;
 
 namespace ELNOVAN.UI.Banking.Commands.AccountingData
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Deletes the current payment accounting entry. Entries created by payment run, EBD banking or
     /// import cannot be deleted here.

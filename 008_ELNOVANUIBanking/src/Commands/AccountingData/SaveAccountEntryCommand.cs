@@ -19,6 +19,8 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.Commands.AccountingData
 {
+    using Cashbook = ELNOVAN.CP.Cashbook.Cashbook;
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Saves the current payment accounting entry, reloads all entries of the payment, and can also
     /// store the entry as a booking template. When constructed without an entry, it prepares a new

@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Posts every pending payment booking of the current reconciliation as a definitive accounting
     /// entry, after optionally first booking and linking entries of statement lines that are not

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using ELNOVAN.Common.Enums;
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Deletes the selected pending payment booking and resets the editor to a fresh entry dated on
     /// the statement line.

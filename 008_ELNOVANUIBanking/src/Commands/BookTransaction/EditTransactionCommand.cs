@@ -15,6 +15,7 @@ using ELNOVAN.Common.Banking;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Opens the selected statement line for booking, loading its existing entries or proposing
     /// booking templates that match its texts.
@@ -157,7 +158,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                         var userHaben = viewModel.CurrentAccountEntry.Haben;
 
                         viewModel.SelectedBookingTemplate = result.BuchungVorlageList.FirstOrDefault();
-                        Common.Helper.BookingTemplateHelper.SetBookingTemplate(viewModel);
+                        ELNOVAN.UI.Common.Helper.BookingTemplateHelper.SetBookingTemplate(viewModel);
 
                         viewModel.CurrentAccountEntry.Soll = userSoll;
                         viewModel.CurrentAccountEntry.Haben = userHaben;
@@ -189,7 +190,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                         if (selectedTemplate != null)
                         {
                             viewModel.SelectedBookingTemplate = selectedTemplate;
-                            Common.Helper.BookingTemplateHelper.SetBookingTemplate(viewModel);
+                            ELNOVAN.UI.Common.Helper.BookingTemplateHelper.SetBookingTemplate(viewModel);
 
                             viewModel.CurrentAccountEntry.Soll = userSoll;
                             viewModel.CurrentAccountEntry.Haben = userHaben;

@@ -22,6 +22,7 @@ using Telerik.Windows.Diagrams.Core;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Links the selected ledger entries to the selected bank statement line, after checking their
     /// booking dates against the statement line's dates.

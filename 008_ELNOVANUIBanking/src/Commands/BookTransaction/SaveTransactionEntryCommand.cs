@@ -18,6 +18,7 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Saves a payment booking for the current statement line and, when set up for it, prepares a
     /// fresh entry for the next booking.

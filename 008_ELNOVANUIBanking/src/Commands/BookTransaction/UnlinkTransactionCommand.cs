@@ -18,6 +18,7 @@ using Telerik.Windows.Diagrams.Core;
 
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Unlinks the selected booked entries from the selected bank statement line after the user
     /// confirms, saving each entry without its statement reference.

@@ -83,7 +83,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
             // the background save reads it.
             if (this.CanExecute(parameter))
             {
-                Common.Banking.Hausbank hausbank = this.viewModel.Hausbank;
+                ELNOVAN.Common.Banking.Hausbank hausbank = this.viewModel.Hausbank;
 
                 if (this.viewModel.SelectedBankenstamm != null)
                 {
@@ -121,7 +121,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
             if (this.CanExecute(parameter))
             {
                 CP.Banking.Banking cp = new CP.Banking.Banking();
-                Common.Banking.Hausbank hausbank = this.viewModel.Hausbank;
+                ELNOVAN.Common.Banking.Hausbank hausbank = this.viewModel.Hausbank;
 
                 if (this.viewModel.SelectedBankenstamm != null)
                 {                    

@@ -1,6 +1,8 @@
 using ELNOVAN.UI.Banking.ViewModels.Zahlungen.QrEinzahlungsschein;
 namespace ELNOVAN.UI.Banking.Commands.Zahlungen
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
+    using ConfirmOrCancelDialog = ELNOVAN.UI.Common.DialogService.ConfirmOrCancelDialog;
     using System.Reflection;
     using System.Threading.Tasks;
     using ELNOVAN.Common.Banking.QrPayments.PaymentValidation;
@@ -173,7 +175,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
                     if (SecurityUserCache.Current.CurrentAccountingDateEnd < viewModel.QrPayment.ExecutionDate || SecurityUserCache.Current.CurrentAccountingDateBegin > viewModel.QrPayment.ExecutionDate)
                     {
                         DialogService.Current.Alert(
-                           string.Format(BankingLocalization.WrongYearDescription, SecurityUserCache.Current.CurrentYear, viewModel.Zahlung.Ausführungsdatum.Year),
+                           string.Format(BankingLocalization.WrongYearDescription, SecurityUserCache.Current.CurrentYear, viewModel.QrPayment.ExecutionDate.Year),
                            BankingLocalization.WrongYearTitle,
                            false);
                     }

@@ -12,6 +12,7 @@ using ELNOVAN.UI.Common.ViewModels;
 
 namespace ELNOVAN.UI.Banking.ViewModels.BankContract
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Uploads the attached files, sends the filled page, and either loops back for another page or
     /// offers Save.

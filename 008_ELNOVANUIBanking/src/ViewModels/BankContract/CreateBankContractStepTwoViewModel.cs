@@ -10,6 +10,7 @@ using ELNOVAN.UI.Common.ViewModels;
 
 namespace ELNOVAN.UI.Banking.ViewModels.BankContract
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Requests the first form page of a new contract, or shows a page that step three handed back.
     /// </summary>

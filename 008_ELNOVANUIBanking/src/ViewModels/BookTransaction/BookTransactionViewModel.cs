@@ -24,6 +24,7 @@ using Telerik.Windows.Diagrams.Core;
 
 namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     using Kontoauszug = ELNOVAN.Common.Banking.Kontoauszug;
     /// <summary>
     /// Responsible class for all in relation with the book transaction process.

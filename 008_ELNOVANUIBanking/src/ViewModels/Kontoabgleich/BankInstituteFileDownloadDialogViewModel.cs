@@ -10,6 +10,7 @@ using System.Windows.Input;
 
 namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Backs the dialog that sends the user to the bank's website to download statement files.
     /// </summary>

@@ -10,6 +10,8 @@ using ELNOVAN.UI.Common.DialogService;
 
 namespace ELNOVAN.UI.Banking.ViewModels.KontoabgleichBookingTemplate
 {
+    using Cashbook = ELNOVAN.CP.Cashbook.Cashbook;
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     public abstract class KontoabgleichBookingTemplateViewModelBase : Common.BankingViewModelBase
     {
         #region Fields

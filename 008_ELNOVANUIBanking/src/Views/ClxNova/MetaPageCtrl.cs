@@ -21,6 +21,7 @@ using ELNOVAN.CP.Banking;
 
 namespace ELNOVAN.UI.Banking.Views.ClxNova
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// Builds one grid from a page description by visiting each item. Every Handle method appends
     /// rows at the end of the grid and returns 0.

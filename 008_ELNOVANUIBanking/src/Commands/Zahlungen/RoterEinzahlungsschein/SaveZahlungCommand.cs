@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ELNOVAN.UI.Banking.Commands.CreatedPayments;
+using ELNOVAN.UI.Banking.DialogService;
 using ELNOVAN.UI.Banking.Commands.Common;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels;
@@ -13,6 +14,7 @@ using Microsoft.Practices.Unity;
 
 namespace ELNOVAN.UI.Banking.Commands.Zahlungen.RoterEinzahlungsschein
 {
+    using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     using ELNOVAN.Common.Banking;
     using ELNOVAN.CP.Banking;
     using ELNOVAN.UI.Common.Base;
