@@ -5,6 +5,7 @@ using ELNOVAN.UI.Betriebsdaten.Views.Menu;
 using ELNOVAN.UI.Common.Helper;
 using ELNOVAN.UI.Common.Interfaces;
 using Microsoft.Practices.Unity;
+using Unity.Lifetime;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -34,6 +35,15 @@ namespace ELNOVAN.UI.Betriebsdaten
 
         #endregion
 
+        /// <summary>
+        /// Registers the module in the shell's container; the shell builds its module list from
+        /// every registered IModule after the login.
+        /// </summary>
+        public static void RegisterModule(UnityContainer container)
+        {
+            container.RegisterFactory<IModule>(nameof(BetriebsdatenModule), c => new BetriebsdatenModule(container), new ContainerControlledLifetimeManager());
+        }
+
         #region Properties
 
         public string ModuleTitle { get { return BetriebsdatenLocalization.BetriebsdatenModuleTitle; } }
@@ -55,7 +65,7 @@ namespace ELNOVAN.UI.Betriebsdaten
             }
         }
 
-        public Common.ViewModels.BaseViewModel MainViewModel { get { return _viewModel; } }
+        public ELNOVAN.UI.Common.ViewModels.BaseViewModel MainViewModel { get { return _viewModel; } }
 
         public UserControl MenuUserControl
         {

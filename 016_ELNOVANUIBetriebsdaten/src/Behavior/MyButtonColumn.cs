@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 using ELNOVAN.UI.Betriebsdaten.Model.LandUse;
 
 namespace ELNOVAN.UI.Betriebsdaten.Behavior

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ELNOVAN.Common.Betriebsdaten;
-using ELNOVAN.CP.Management.Kostenstelle;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors;
 

@@ -1,6 +1,6 @@
 using ELNOVAN.Common.Betriebsdaten.DialogService;
 
-namespace ELNOVAN.UI.Betriebsdaten.DialogService
+namespace ELNOVAN.UI.Betriebsdaten.Dialogs
 {
     /// <summary>
     /// Process-wide access point for the dialog service. Callers go through Instance rather than

@@ -7,7 +7,7 @@ using ELNOVAN.UI.Common;
 using ELNOVAN.UI.Common.Base;
 using System.Collections.Generic;
 
-namespace ELNOVAN.UI.Betriebsdaten.DialogService
+namespace ELNOVAN.UI.Betriebsdaten.Dialogs
 {
 	/// <summary>
 	/// Opens the modal product picker and reports the user's choice back to the caller.

@@ -1,6 +1,5 @@
 using ELNOVAN.CP.Betriebsdaten;
 using ELNOVAN.UI.Betriebsdaten.Commands.Base;
-using ELNOVAN.UI.Betriebsdaten.Commands.InventoryOverview;
 using ELNOVAN.UI.Betriebsdaten.Localization;
 using ELNOVAN.UI.Betriebsdaten.ViewModels;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Common;

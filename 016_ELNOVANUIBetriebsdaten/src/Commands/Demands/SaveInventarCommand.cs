@@ -2,7 +2,6 @@ using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.CP.Betriebsdaten;
 using ELNOVAN.UI.Betriebsdaten.Commands.Base;
 using ELNOVAN.UI.Betriebsdaten.Localization;
-using ELNOVAN.UI.Betriebsdaten.Mapper;
 using ELNOVAN.UI.Betriebsdaten.ViewModels;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Common;
 using ELNOVAN.UI.Common.Cache;

@@ -1,6 +1,5 @@
 using ELNOVAN.CP.Management;
 using ELNOVAN.Common;
-using ELNOVAN.Common.Accounting;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.UI.Betriebsdaten.Commands.Common;
 using ELNOVAN.UI.Betriebsdaten.Localization;

@@ -1,10 +1,7 @@
-using ELNOVAN.CP.Management.Enumerations;
 using ELNOVAN.UI.Betriebsdaten.ViewModels;
 using ELNOVAN.UI.Common.Cache;
-using ELNOVAN.UI.Common.Enumerations;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
-using ELNOVAN.Common.SystemInspection;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
 {
     using ELNOVAN.UI.Common.Cache;
     using ELNOVAN.UI.Common.ViewModels;
-    using ELNOVAN.UI.Common.ViewModels.Base;
     using ELNOVAN.UI.Betriebsdaten.Common;
     using ELNOVAN.Common.Enums;
     using ELNOVAN.Common.Betriebsdaten;

@@ -4,13 +4,13 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
 
     using ELNOVAN.UI.Common.Cache;
     using ELNOVAN.UI.Common.ViewModels;
-    using ELNOVAN.UI.Common.ViewModels.Base;
     using ELNOVAN.UI.Betriebsdaten.Common;
     using ELNOVAN.Common.Enums;
     using ELNOVAN.Common.Betriebsdaten;
     using ELNOVAN.UI.Betriebsdaten.Commands;
     using ELNOVAN.UI.Betriebsdaten.Commands.Plot;
     using ELNOVAN.UI.Betriebsdaten.Localization;
+    using ELNOVAN.UI.Betriebsdaten.ViewModels.Common;
     using ELNOVAN.UI.Common.Base;
     using ELNOVAN.UI.Common.DialogService;
     using ELNOVAN.UI.Common.Localization;

@@ -4,7 +4,6 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Reporting
 
     using ELNOVAN.CP.Betriebsdaten;
     using ELNOVAN.CP.Management;
-    using ELNOVAN.Common.Betriebsdaten.Localization;
     using ELNOVAN.Common.Betriebsdaten.Model.InventoryReport;
     using ELNOVAN.Common.Localization;
     using ELNOVAN.UI.Betriebsdaten.Model.PrintInventory;
@@ -13,7 +12,6 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Reporting
     using ELNOVAN.UI.Common.Cache;
     using ELNOVAN.UI.Common.DialogService;
     using ELNOVAN.UI.Common.ViewModels;
-    using ELNOVAN.UI.Common.ViewModels.Base;
     using log4net;
     using System;
     using System.Collections.ObjectModel;

@@ -9,7 +9,7 @@ using ELNOVAN.Common.Betriebsdaten.Model.StockInventory;
 using ELNOVAN.UI.Betriebsdaten.Commands;
 using ELNOVAN.UI.Betriebsdaten.Commands.StockInventory;
 using ELNOVAN.UI.Betriebsdaten.Common;
-using ELNOVAN.UI.Betriebsdaten.DialogService;
+using ELNOVAN.UI.Betriebsdaten.Dialogs;
 using ELNOVAN.UI.Betriebsdaten.Localization;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Common;
 using ELNOVAN.UI.Common.Base;

@@ -1,6 +1,3 @@
-using ELNOVAN.Common.CommonCode;
-using ELNOVAN.Common.Data.Rechte;
-using ELNOVAN.Common.SecurityAndDataSets;
 using System.Collections.Generic;
 using ELNOVAN.Common.Betriebsdaten.Model.StockInventory;
 
