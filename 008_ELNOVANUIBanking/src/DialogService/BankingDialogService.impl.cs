@@ -67,7 +67,7 @@ namespace ELNOVAN.UI.Banking.DialogService
 
         // Loading runs fire-and-forget so the modal dialog can open at once; the list fills in
         // while it is shown.
-        _ = viewModel.LoadBankenstammAsync(true);
+        viewModel.LoadBankenstammAsync(true);
       }
 
       // Initialize dialog

@@ -1970,6 +1970,87 @@ namespace ELNOVAN.UI.Banking.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to FilterStack.
+        /// </summary>
+        public static string FilterStack {
+            get {
+                return ResourceManager.GetString("FilterStack", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FilterInterval.
+        /// </summary>
+        public static string FilterInterval {
+            get {
+                return ResourceManager.GetString("FilterInterval", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FilterBookingState.
+        /// </summary>
+        public static string FilterBookingState {
+            get {
+                return ResourceManager.GetString("FilterBookingState", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to BookingEntryStateNotCreated.
+        /// </summary>
+        public static string BookingEntryStateNotCreated {
+            get {
+                return ResourceManager.GetString("BookingEntryStateNotCreated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to BookingEntryStateNotUpdated.
+        /// </summary>
+        public static string BookingEntryStateNotUpdated {
+            get {
+                return ResourceManager.GetString("BookingEntryStateNotUpdated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to BookingEntryStateUpdated.
+        /// </summary>
+        public static string BookingEntryStateUpdated {
+            get {
+                return ResourceManager.GetString("BookingEntryStateUpdated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SaveFilter.
+        /// </summary>
+        public static string SaveFilter {
+            get {
+                return ResourceManager.GetString("SaveFilter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to RestoreFilter.
+        /// </summary>
+        public static string RestoreFilter {
+            get {
+                return ResourceManager.GetString("RestoreFilter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TransferJournalLog.
+        /// </summary>
+        public static string TransferJournalLog {
+            get {
+                return ResourceManager.GetString("TransferJournalLog", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         public static System.Drawing.Bitmap Banking {

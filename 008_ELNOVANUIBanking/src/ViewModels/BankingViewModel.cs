@@ -32,7 +32,6 @@ using ELNOVAN.UI.Common.ViewModels;
 
 namespace ELNOVAN.UI.Banking.ViewModels
 {
-    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     /// <summary>
     /// The banking area's view model: it holds one view model per screen, switches between them
     /// through BankingViewType (deactivating the screen left, activating the one shown), and holds
@@ -162,7 +161,7 @@ namespace ELNOVAN.UI.Banking.ViewModels
         /// </summary>
         public void GenerateQrCode()
         {
-            Hausbank hausbank = null;
+            ELNOVAN.Common.Banking.Hausbank hausbank = null;
             string defaultId = new CP.Management.Management()
                 .GetMandantSettings(SecurityUserCache.Current)?
                 .FirstOrDefault(s => s.Key == MandantSettingStrings.DefaultHausbank)?.Value;

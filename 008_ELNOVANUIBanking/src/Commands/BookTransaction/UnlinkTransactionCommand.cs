@@ -53,7 +53,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
 
         public override async Task ExecuteAsync(object parameter)
         {
-            if (base.CanExecute(parameter))
+            if (this.CanExecute(parameter))
             {
                 // Payment entries are not unlinked here. Their presence only produces an alert
                 // listing them, and nothing is changed.

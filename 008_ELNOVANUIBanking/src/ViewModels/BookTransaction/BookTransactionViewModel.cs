@@ -144,7 +144,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
             log.Debug("BookTransactionViewModel.Activated => Start property changed of property ShowBookedAccountEntries.");
             // ShowBookedAccountEntries is computed from the collection and raises nothing by
             // itself, so bindings must be told after the refill.
-            OnPropertyChanged(() => ShowBookedAccountEntries);
+            OnPropertyChanged(GetPropertyName(() => ShowBookedAccountEntries));
             log.Debug("BookTransactionViewModel.Activated => Finished property changed of property ShowBookedAccountEntries.");
 
             TotalAmountChf = 0.00M;
@@ -529,7 +529,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
 
             log.Debug("BookTransactionViewModel.Activated => Finished selecting account entry kind.");
 
-            OnPropertyChanged(() => ShowVatCode);
+            OnPropertyChanged(GetPropertyName(() => ShowVatCode));
         }
 
         /// <summary>

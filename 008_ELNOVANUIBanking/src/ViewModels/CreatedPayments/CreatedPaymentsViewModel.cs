@@ -124,7 +124,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.CreatedPayments
                 if (args.Result is List<Hausbank> result)
                 {
                     this.HausbankItemList.Clear();
-                    this.HausbankItemList.Add(new HausbankListItem(BankingLocalization.NoHausbankSelected));
+                    this.HausbankItemList.Add(new HausbankListItem(BankingLocalization.NoHausbankSelected, null));
                     // Deactivated house banks are never offered.
                     result.Where(h => !h.Deactivated).ToList().ForEach(r =>
                     {

@@ -26,6 +26,7 @@ using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 {
+    using UebermittlungsFormat = ELNOVAN.Common.Enums.UebermittlungsFormat;
     using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     using Hausbank = ELNOVAN.Common.Banking.Hausbank;
     public class SelectPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, ISubmitPaymentsViewModel, IEditAccountingDataViewModel

@@ -12,6 +12,7 @@ using System.Windows.Media.Imaging;
 using ELNOVAN.Common.Banking.ClxNova;
 using ELNOVAN.Common.NovaPrivateService;
 using ELNOVAN.UI.Common.Base;
+using ELNOVAN.UI.Common.Converter;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
