@@ -7,6 +7,7 @@ using ELNOVAN.UI.Common.Helper;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
 using Microsoft.Practices.Unity;
+using Unity.Lifetime;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -25,6 +26,15 @@ namespace ELNOVAN.UI.Banking
         public BankingModule(UnityContainer container)
         {
             _viewModel = new BankingViewModel(container);
+        }
+
+        /// <summary>
+        /// Registers the module in the shell's container; the shell builds its module list from
+        /// every registered IModule after the login.
+        /// </summary>
+        public static void RegisterModule(UnityContainer container)
+        {
+            container.RegisterFactory<IModule>(nameof(BankingModule), c => new BankingModule(container), new ContainerControlledLifetimeManager());
         }
 
         public string ModuleTitle

@@ -157,6 +157,21 @@ namespace ELNOVAN.UI.Banking.Views.Kontoabgleich
 			}
 		}
 
+		/// <summary>
+		/// Mirrors the bookings selected in the grid into the view model, which links and unlinks them.
+		/// </summary>
+		private void OnAccountEntriesSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+		{
+			if (this.DataContext is KontoabgleichViewModel viewModel)
+			{
+				viewModel.SelectedAccountEntries.Clear();
+				foreach (var entry in this.gridView.SelectedItems.OfType<ELNOVAN.Common.Interfaces.IBooking>())
+				{
+					viewModel.SelectedAccountEntries.Add(entry);
+				}
+			}
+		}
+
 		private void ExecuteSelectedTransaction()
 		{
 			var viewModel = this.DataContext as KontoabgleichViewModel;
