@@ -42,6 +42,66 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadTreeView : TreeView
     {
+        /// <summary>
+        /// The selected item, settable and two-way bindable (WPF's TreeView.SelectedItem is read-only).
+        /// </summary>
+        public static new readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(RadTreeView),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RadTreeView)d).Select(e.NewValue)));
+
+        public RadTreeView()
+        {
+            SelectedItemChanged += (s, e) => SetCurrentValue(SelectedItemProperty, base.SelectedItem);
+        }
+
+        public new object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
+
+        private void Select(object item)
+        {
+            if (Equals(base.SelectedItem, item))
+            {
+                return;
+            }
+
+            if (item == null)
+            {
+                if (ContainerOf(this, base.SelectedItem) is TreeViewItem selected)
+                {
+                    selected.IsSelected = false;
+                }
+            }
+            else if (ContainerOf(this, item) is TreeViewItem container)
+            {
+                container.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// The container of the item at any depth among the generated containers, or null.
+        /// </summary>
+        private static TreeViewItem ContainerOf(ItemsControl parent, object item)
+        {
+            if (parent.ItemContainerGenerator.ContainerFromItem(item) is TreeViewItem container)
+            {
+                return container;
+            }
+
+            foreach (object child in parent.Items)
+            {
+                if (parent.ItemContainerGenerator.ContainerFromItem(child) is TreeViewItem childContainer
+                    && ContainerOf(childContainer, item) is TreeViewItem found)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
         protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
 
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadTreeViewItem;
