@@ -19,7 +19,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Model.LandUse
         private List<LandUseItemBase> itemsToCalculate = new List<LandUseItemBase>();
 
         public CalculatedLandUseItem(LandUseViewModel viewModel, List<LandUseItemBase> itemsToCalculate, string title, int elementCode) : 
-            base(viewModel, title, elementCode)
+            base(viewModel, title, elementCode, false)
         {
             // With null nothing is subscribed, the list stays empty and the total is never
             // recalculated.

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
-using ELNOVAN.Common.Helpers.Cloning;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.WinBiz;
 using ELNOVAN.CP.Betriebsdaten;
