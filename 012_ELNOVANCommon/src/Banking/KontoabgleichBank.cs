@@ -43,6 +43,18 @@ namespace ELNOVAN.Common.Banking
             set { Set(() => KontoNr, ref kontoNr, value); }
         }
 
+        private string bankUrl;
+
+        /// <summary>
+        /// Address of the bank's e-banking.
+        /// </summary>
+        [DataMember]
+        public string BankUrl
+        {
+            get { return bankUrl; }
+            set { Set(() => BankUrl, ref bankUrl, value); }
+        }
+
         private string institute;
 
         /// <summary>

@@ -19,6 +19,8 @@ namespace ELNOVAN.Common.Enums
         Einnahme = 6,                            // Einnahme (Bank, Kasse)
         Ausgabe = 7,                             // Ausgabe (Bank, Kasse)
         Einlage = 8,                             // Einlage (Kasse)
+        Cash = 9,                                // Buchung auf ein Kassenkonto
+        Bank = 10,                               // Buchung auf ein Bankkonto
 
         // Names used by the cashbook and controlling screens
         Balance = AccountBalance,

@@ -24,6 +24,9 @@ namespace ELNOVAN.Common.Enums
         Haptbuchfonds       = 8192,
         Buchhalterklammer   = 16384,
         LohnbuchhaltungDTAKlammere = 32768,
+        Child               = 65536,
+        Sendung             = 131072,
+        Closed              = 262144,
 
         // Names used by the controlling and cashbook screens
         Saldovortrag        = Saldobuchung,
