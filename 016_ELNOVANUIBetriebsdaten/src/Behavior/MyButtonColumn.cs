@@ -78,7 +78,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Behavior
                                 }
                                 else
                                 {
-                                    Common.DialogService.DialogService.Current.Alert(BetriebsdatenLocalization.LandUseItemCannotBeDeletedDescription, BetriebsdatenLocalization.LandUseItemCannotBeDeletedTitle);
+                                    ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(BetriebsdatenLocalization.LandUseItemCannotBeDeletedDescription, BetriebsdatenLocalization.LandUseItemCannotBeDeletedTitle);
                                 }
 
                             }

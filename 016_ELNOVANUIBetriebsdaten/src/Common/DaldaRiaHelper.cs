@@ -50,19 +50,19 @@ namespace ELNOVAN.UI.Betriebsdaten.Common
                                 string key = null;
                                 switch (item.ItemType)
                                 {
-                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Tierregister:
+                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.AnimalInventory:
                                         key = ELNOVAN.Common.Localization.MandantSettingStrings.AteTierregister;
                                         break;
-                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Betriebsdaten:
+                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.GeneralInformation:
                                         key = ELNOVAN.Common.Localization.MandantSettingStrings.AteBetriebsdaten;
                                         break;
-                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Grundstücke:
+                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Parcels:
                                         key = ELNOVAN.Common.Localization.MandantSettingStrings.AteGrundstücke;
                                         break;
-                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Bodennutzung:
+                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.LandUse:
                                         key = ELNOVAN.Common.Localization.MandantSettingStrings.AteBodennutzung;
                                         break;
-                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Divisoren:
+                                    case ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia.ImportFromDaldaRiaItemType.Divisors:
                                         key = ELNOVAN.Common.Localization.MandantSettingStrings.AteDivisoren;
                                         break;
                                     default:

@@ -21,7 +21,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Model
         /// <summary>
         /// previewAction may be null, and the inventory type defaults to None.
         /// </summary>
-        public BetriebsdatenSideMenuItem(BetriebsdatenViewModel betriebsdatenViewModel, string name, BetriebsdatenViewType betriebsdatenViewType, 
+        public BetriebsdatenSideMenuItem(BetriebsdatenViewModel betriebsdatenViewModel, string name, BetriebsdatenViewType betriebsdatenViewType = BetriebsdatenViewType.None, 
             Action previewAction = null, InventoryType inventoryTypeInitial = InventoryType.None) : base(name, false)
         {
             // Both properties are assigned before OpenSideMenuCommand receives this instance, so

@@ -10,6 +10,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Model
         /// </summary>
         None,
         NoEntries,
-        WithEntries
+        WithEntries,
+
+        // Names used by the side menu
+        NoInventItems = NoEntries,
+        HasInventItems = WithEntries
     }
 }

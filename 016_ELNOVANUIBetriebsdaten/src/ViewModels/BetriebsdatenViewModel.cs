@@ -736,7 +736,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels
                     {
                         demandsItem.SubItems.Add(new InventorySideMenuItem(this,
                                 $"{demandAccount.KontoNr} - {demandAccount.Description}",
-                                BetriebsdatenViewType.DemandsOverview, demandAccount, (int) InventoryTypes.Demands,
+                                BetriebsdatenViewType.DemandsOverview, demandAccount, (int) ELNOVAN.Common.Betriebsdaten.InventoryClass.Finances,
                                 () =>
                                 {
                                     // The click action tells the overview which account and
@@ -764,7 +764,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels
                         stockInventoryItem.SubItems.Add(new InventorySideMenuItem(this,
                                 $"{stockInventoryAccount.KontoNr} - {stockInventoryAccount.Description}",
                                 BetriebsdatenViewType.StockInventoryOverview, stockInventoryAccount,
-                                (int) InventoryTypes.StockInventory, () =>
+                                (int) ELNOVAN.Common.Betriebsdaten.InventoryClass.Stocks, () =>
                                 {
                                     StockInventoryOverviewViewModel.Account = stockInventoryAccount;
                                     StockInventoryOverviewViewModel.IsOpeningInventory = isOpeningInventory;
@@ -787,7 +787,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels
                         animalInventoryItem.SubItems.Add(new InventorySideMenuItem(this,
                                 $"{animalInventoryAccount.KontoNr} - {animalInventoryAccount.Description}",
                                 BetriebsdatenViewType.AnimalInventoryOverview, animalInventoryAccount,
-                                (int) InventoryTypes.AnimalInventory, () =>
+                                (int) ELNOVAN.Common.Betriebsdaten.InventoryClass.Animals, () =>
                                 {
                                     AnimalInventoryOverviewViewModel.Account = animalInventoryAccount;
                                     AnimalInventoryOverviewViewModel.IsOpeningInventory = isOpeningInventory;

@@ -52,8 +52,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
             // Whether the entry is an opening or a closing inventory comes from the overview that
             // opened the editor.
             viewModel.InventarEntry.InventarArt = viewModel.BetriebsdatenViewModel.AnimalInventoryOverviewViewModel.IsOpeningInventory ?
-                ELNOVAN.Common.Betriebsdaten.Inventar.InventarArtType.Eröffnung : ELNOVAN.Common.Betriebsdaten.Inventar.InventarArtType.Abschluss;
-            viewModel.InventarEntry.InventarKlasse = (int)ELNOVAN.Common.Betriebsdaten.Inventar.InventarKlasseType.Tierbestand;
+                (int)ELNOVAN.Common.Betriebsdaten.InventoryKind.Opening : (int)ELNOVAN.Common.Betriebsdaten.InventoryKind.FinalInventory;
+            viewModel.InventarEntry.InventarKlasse = (int)ELNOVAN.Common.Betriebsdaten.InventoryClass.Animals;
 
             result.InventarEntry = await new ELNOVAN.CP.Betriebsdaten.Betriebsdaten().SaveInventarEntryAsync(SecurityUserCache.Current, viewModel.InventarEntry);
 

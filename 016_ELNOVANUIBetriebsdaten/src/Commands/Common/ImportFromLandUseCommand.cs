@@ -55,16 +55,16 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Common
             // Kostenträger give an area divisor of 8.
             foreach (var bodennutzungDetail in bodennutzungDetailList.GroupBy(g => g.Kostenträger))
             {
-                var divisorArea = divisorList.Find(d => d.KostenkontoNr == bodennutzungDetail.Key && d.Art == (int)Divisor.DivisorTypeEnum.WithGivenArea);
+                var divisorArea = divisorList.Find(d => d.KostenkontoNr == bodennutzungDetail.Key && d.Art == (int)DivisorArt.Umfang);
                 // An existing divisor of the same type and cost unit is updated, so running the
                 // import again overwrites values and does not add duplicates.
                 if (divisorArea == null)
                 {
                     divisorArea = new Divisor();
-                    divisorArea.Art = (int)Divisor.DivisorTypeEnum.WithGivenArea;
+                    divisorArea.Art = (int)DivisorArt.Umfang;
                     divisorArea.MandantID = SecurityUserCache.Current.CurrentMandantID;
                     divisorArea.Jahr = SecurityUserCache.Current.CurrentYear;
-                    divisorArea.KostenkontoType = (int)Sachkonto.KostenstellenArt.Kostenträger;
+                    divisorArea.KostenkontoType = (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Kostenträger;
                     divisorArea.KostenkontoNr = bodennutzungDetail.Key;
                 }
                 // Type and source are set on existing divisors as well, so a divisor entered by
@@ -74,14 +74,14 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Common
                 divisorArea.Value = bodennutzungDetail.Sum(b => b.Flaeche);
                 await service.SaveDivisorAsync(SecurityUserCache.Current, divisorArea);
 
-                var divisorRevenue = divisorList.Find(d => d.KostenkontoNr == bodennutzungDetail.Key && d.Art == (int)Divisor.DivisorTypeEnum.WithRevenue);
+                var divisorRevenue = divisorList.Find(d => d.KostenkontoNr == bodennutzungDetail.Key && d.Art == (int)DivisorArt.Leistung);
                 if (divisorRevenue == null)
                 {
                     divisorRevenue = new Divisor();
-                    divisorRevenue.Art = (int)Divisor.DivisorTypeEnum.WithRevenue;
+                    divisorRevenue.Art = (int)DivisorArt.Leistung;
                     divisorRevenue.MandantID = SecurityUserCache.Current.CurrentMandantID;
                     divisorRevenue.Jahr = SecurityUserCache.Current.CurrentYear;
-                    divisorRevenue.KostenkontoType = (int)Sachkonto.KostenstellenArt.Kostenträger;
+                    divisorRevenue.KostenkontoType = (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Kostenträger;
                     divisorRevenue.KostenkontoNr = bodennutzungDetail.Key;
                 }
                 divisorRevenue.Type = (int)Divisor.ModificationType.Multiply;

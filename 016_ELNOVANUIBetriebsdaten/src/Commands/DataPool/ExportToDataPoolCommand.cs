@@ -68,7 +68,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.DataPool
 				{
 					// Only whether a password is set is logged, never its value.
 					Log.Warn($"ExportToDatapoolCommand => Username and/or password has not been set. Username: {dataPoolUser?.Value}, Password set: {!string.IsNullOrEmpty(dataPoolPassword?.Value)}");
-					DialogService.Current.Alert(BetriebsdatenLocalization.DataPoolUserNotSet, BetriebsdatenLocalization.DataPoolUserNotSetTitle, withPriority: false);
+					DialogService.Current.Alert(BetriebsdatenLocalization.DataPoolUserNotSet, BetriebsdatenLocalization.DataPoolUserNotSetTitle);
 					if (viewModel != null)
 					{
 						viewModel.IsBusy = false;

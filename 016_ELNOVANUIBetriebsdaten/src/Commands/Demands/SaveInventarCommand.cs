@@ -65,10 +65,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Demands
             this.viewModel.InventarEntry.Geschäftsjahr = SecurityUserCache.Current.CurrentYear;
             // Whether this is an opening or a closing inventory follows the flag of the
             // receivables overview.
-            this.viewModel.InventarEntry.InventarArt = this.viewModel.BetriebsdatenViewModel.DemandsOverviewViewModel.IsOpeningInventory ? (int)InventarType.Opening : (int)InventarType.Closing;
+            this.viewModel.InventarEntry.InventarArt = this.viewModel.BetriebsdatenViewModel.DemandsOverviewViewModel.IsOpeningInventory ? (int)InventoryKind.Opening : (int)InventoryKind.FinalInventory;
             // Marks the entry as a receivable. This is the only value that differs from saving a
             // stock inventory entry.
-            this.viewModel.InventarEntry.InventarKlasse = (int)InventarListType.Demand;
+            this.viewModel.InventarEntry.InventarKlasse = (int)InventoryClass.Finances;
             ELNOVAN.CP.Betriebsdaten.Betriebsdaten service = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
             result.InventarEntry = await service.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.InventarEntry);
 

@@ -103,8 +103,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Divisors
 				else
 				{
 					DialogService.Current.Alert( BetriebsdatenLocalization.DivisorDeleteFailedDescription,
-														BetriebsdatenLocalization.DivisorDeleteFailedTitle,
-														withPriority : false );
+														BetriebsdatenLocalization.DivisorDeleteFailedTitle );
 				}
 			}
 		}

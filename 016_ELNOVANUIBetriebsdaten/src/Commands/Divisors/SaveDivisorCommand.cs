@@ -120,7 +120,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Divisors
 			else
 			{
 				viewModel.UpdateItem();
-				DialogService.Current.Alert( string.Format( BetriebsdatenLocalization.DivisorCannotBeSavedDescription, allErrorMessages.ToString().Replace( "\n", "<br/>" ) ), "Title", withPriority: true );
+				DialogService.Current.Alert( string.Format( BetriebsdatenLocalization.DivisorCannotBeSavedDescription, allErrorMessages.ToString().Replace( "\n", "<br/>" ) ), "Title" );
 			}
 
 			// The overview keeps this entry as its last selection whether or not the save

@@ -114,8 +114,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 				if ( !result )
 				{
 					DialogService.Current.Alert( BetriebsdatenLocalization.SaveGeneralInformationFailed, 
-												 BetriebsdatenLocalization.SaveGeneralInformationFailedTitle, 
-												 withPriority: false );
+												 BetriebsdatenLocalization.SaveGeneralInformationFailedTitle );
 				}
 				
 			}

@@ -65,8 +65,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.StockInventory
             this.viewModel.InventarEntry.Geschäftsjahr = SecurityUserCache.Current.CurrentYear;
             // Whether this is an opening or a closing inventory follows the flag of the overview,
             // not a value stored in the entry.
-            this.viewModel.InventarEntry.InventarArt = this.viewModel.BetriebsdatenViewModel.StockInventoryOverviewViewModel.IsOpeningInventory ? (int)InventarType.Opening : (int)InventarType.Closing;
-            this.viewModel.InventarEntry.InventarKlasse = (int)InventarListType.PricePerBookEntry; // Inventaraktuellwerte sind die, die mit den Buchungshauptkonten verodnet werden.
+            this.viewModel.InventarEntry.InventarArt = this.viewModel.BetriebsdatenViewModel.StockInventoryOverviewViewModel.IsOpeningInventory ? (int)InventoryKind.Opening : (int)InventoryKind.FinalInventory;
+            this.viewModel.InventarEntry.InventarKlasse = (int)InventoryClass.Stocks; // Inventaraktuellwerte sind die, die mit den Buchungshauptkonten verodnet werden.
             ELNOVAN.CP.Betriebsdaten.Betriebsdaten service = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
             result.InventarEntry = await service.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.InventarEntry);
 

@@ -21,6 +21,7 @@ using ELNOVAN.UI.Common.Model;
 using ELNOVAN.UI.Common.ViewModels;
 using log4net;
 using MenuViewModel = ELNOVAN.UI.Common.ViewModels.MenuViewModel;
+using ImportFinalInventoryDialog = ELNOVAN.UI.Common.DialogService.ImportFinalInventoryDialog;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.UI.Betriebsdaten.Commands.DataPool;
@@ -361,7 +362,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
             {
                 try
                 {
-                    const string key = MandantSettingStrings.ClientUserLocked;
+                    string key = MandantSettingStrings.ClientUserLocked;
 
                     Log.Info(
                         $"{nameof(DeliverToAccountantAsync)} => Start to save mandant setting {key} for user {SecurityUserCache.Current.UserName}, mandant {SecurityUserCache.Current.CurrentMandantID} and year {SecurityUserCache.Current.CurrentYear}.");
@@ -440,7 +441,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
                 {
                     Management management = new Management();
 
-                    const string key = MandantSettingStrings.ClientUserLocked;
+                    string key = MandantSettingStrings.ClientUserLocked;
 
                     Log.Info(
                         $"{nameof(ResetDeliverToAccountantAsync)} => Start to save mandant setting {key} for user {SecurityUserCache.Current.UserName}, mandant {SecurityUserCache.Current.CurrentMandantID} and year {SecurityUserCache.Current.CurrentYear}.");
@@ -512,7 +513,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
                 {
                     Management management = new Management();
 
-                    const string key = MandantSettingStrings.ClientUserLocked;
+                    string key = MandantSettingStrings.ClientUserLocked;
 
                     Log.Info(
                         $"{nameof(StopEditingFarmdataByMandantAsync)} => Start to save mandant setting {key} for user {SecurityUserCache.Current.UserName}, mandant {SecurityUserCache.Current.CurrentMandantID} and year {SecurityUserCache.Current.CurrentYear}.");
@@ -581,8 +582,8 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
             {
                 try
                 {
-                    const string keyProfiLocked = MandantSettingStrings.ProfiUserLocked;
-                    const string keyClientLocked = MandantSettingStrings.ClientUserLocked;
+                    string keyProfiLocked = MandantSettingStrings.ProfiUserLocked;
+                    string keyClientLocked = MandantSettingStrings.ClientUserLocked;
 
                     Log.Info(
                         $"{nameof(FinishFarmdataAsync)} => Start to save mandant setting {keyProfiLocked} for user {SecurityUserCache.Current.UserName}, mandant {SecurityUserCache.Current.CurrentMandantID} and year {SecurityUserCache.Current.CurrentYear}.");
@@ -661,7 +662,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
             {
                 try
                 {
-                    const string key = MandantSettingStrings.ProfiUserLocked;
+                    string key = MandantSettingStrings.ProfiUserLocked;
 
                     Log.Info(
                         $"{nameof(ResetFinishFarmdataAsync)} => Start to save mandant setting {key} for user {SecurityUserCache.Current.UserName}, mandant {SecurityUserCache.Current.CurrentMandantID} and year {SecurityUserCache.Current.CurrentYear}.");

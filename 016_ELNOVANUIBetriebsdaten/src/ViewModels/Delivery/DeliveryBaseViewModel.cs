@@ -180,23 +180,23 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Delivery
         /// </summary>
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountToCharge) && this.SelectedAccountToCharge != null)
+            if (e.PropertyName == nameof(this.SelectedAccountToCharge) && this.SelectedAccountToCharge != null)
             {
                 this.SelectedAccountNrToCharge = this.SelectedAccountToCharge.KontoNr;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountInFavor) && this.SelectedAccountInFavor != null)
+            else if (e.PropertyName == nameof(this.SelectedAccountInFavor) && this.SelectedAccountInFavor != null)
             {
                 this.SelectedAccountNrInFavor = this.SelectedAccountInFavor.KontoNr;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountForMediation) && this.SelectedAccountForMediation != null)
+            else if (e.PropertyName == nameof(this.SelectedAccountForMediation) && this.SelectedAccountForMediation != null)
             {
                 this.SelectedAccountNrForMediation = this.SelectedAccountForMediation.KontoNr;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedCostUnitToCharge) && this.SelectedCostUnitToCharge != null)
+            else if (e.PropertyName == nameof(this.SelectedCostUnitToCharge) && this.SelectedCostUnitToCharge != null)
             {
                 this.SelectedCostUnitNrToCharge = this.SelectedCostUnitToCharge.KontoNr;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedCostUnitInFavor) && this.SelectedCostUnitInFavor != null)
+            else if (e.PropertyName == nameof(this.SelectedCostUnitInFavor) && this.SelectedCostUnitInFavor != null)
             {
                 this.SelectedCostUnitNrInFavor = this.SelectedCostUnitInFavor.KontoNr;
             }
@@ -206,23 +206,23 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Delivery
                 return;
             }
 
-            if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountNrToCharge))
+            if (e.PropertyName == nameof(this.SelectedAccountNrToCharge))
             {
                 this.DeliveryEntry.Konto1 = this.SelectedAccountNrToCharge;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountNrInFavor))
+            else if (e.PropertyName == nameof(this.SelectedAccountNrInFavor))
             {
                 this.DeliveryEntry.Konto2 = this.SelectedAccountNrInFavor;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedAccountNrForMediation))
+            else if (e.PropertyName == nameof(this.SelectedAccountNrForMediation))
             {
                 this.DeliveryEntry.VermittlungsKonto = this.SelectedAccountNrForMediation;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedCostUnitNrToCharge))
+            else if (e.PropertyName == nameof(this.SelectedCostUnitNrToCharge))
             {
                 this.DeliveryEntry.Kostenkonto1 = this.SelectedCostUnitNrToCharge;
             }
-            else if (e.PropertyName == this.GetPropertyName(() => this.SelectedCostUnitNrInFavor))
+            else if (e.PropertyName == nameof(this.SelectedCostUnitNrInFavor))
             {
                 this.DeliveryEntry.Kostenkonto2 = this.SelectedCostUnitNrInFavor;
             }

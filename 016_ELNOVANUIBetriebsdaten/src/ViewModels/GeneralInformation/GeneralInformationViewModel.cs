@@ -472,7 +472,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
 
       // Only divisors of the IPZ cost account type are kept. All later divisor lookups, including
       // Divisor_V, search only these.
-      divisoren.Where(d => d.KostenkontoType == DivisorKostenkontoType.IPZ).ToList().ForEach(DivisorList.Add);
+      divisoren.Where(d => d.KostenkontoType == (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Globaldivisor).ToList().ForEach(DivisorList.Add);
 
       GveTotalEigene = GetDivisorValue(DivisorType.GVETotalEigene);
       GveTotalAnwesend = GetDivisorValue(DivisorType.GVETotalAnwesend);
