@@ -361,6 +361,14 @@ namespace Telerik.Windows.Controls.GridView
             return CommitEdit(DataGridEditingUnit.Row, true);
         }
 
+        /// <summary>
+        /// Commits the edit of the row; a row not in edit mode has nothing to commit.
+        /// </summary>
+        public bool CommitRowEdit(GridViewRow row)
+        {
+            return row == null || row != RowInEditMode || CommitRowEdit();
+        }
+
         public void BeginInsert()
         {
             CanUserAddRows = true;
