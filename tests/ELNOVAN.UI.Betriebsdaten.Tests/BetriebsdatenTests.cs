@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.Common.Extensions;
+using ELNOVAN.UI.Betriebsdaten.Common;
+using ELNOVAN.UI.Betriebsdaten.Converters;
+using ELNOVAN.UI.Betriebsdaten.Model.LandUse;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.LandUse;
+using ELNOVAN.UI.Common.Cache;
+using Xunit;
+
+namespace ELNOVAN.UI.Betriebsdaten.Tests
+{
+    /// <summary>
+    /// The farm data jobs that run without WPF: land use with its sums, the divisor rows, the animal inventory amounts,
+    /// and the At table lookups the screens rest on (reference prices, animal types, stock products, At properties,
+    /// plot lists). Services are the fakes of Fakes.cs.
+    /// </summary>
+    public class BetriebsdatenTests
+    {
+        private const int Year = 2024;
+
+        public BetriebsdatenTests()
+        {
+            SecurityUserCache.Current = new SecurityUser(new User(), Guid.NewGuid(), Year) { CurrentMandant = new Mandant() };
+            AccountsCache.AllActiveCostUnits = new List<Kostenkonto> { new Kostenkonto { KostenkontoNr = "8100", Description = "Weizen" } };
+            AtSharedCache.ClearCache();
+            FakeManagement.Settings = new List<ELNOVAN.Common.Management.MandantSetting>();
+            FakeBetriebsdaten.LandUse = new List<Bodennutzung>();
+            FakeBetriebsdaten.LandUseDetails = new List<BodennutzungDetail>();
+            FakeBetriebsdaten.Divisors = new List<Divisor>();
+            FakeBetriebsdaten.Saved = new List<object>();
+        }
+
+        [Fact]
+        public async Task LandUseShowsStoredAreasWithTheirSumsAndSavesAnEditedDetailRow()
+        {
+            FakeBetriebsdaten.LandUse = new List<Bodennutzung> { new Bodennutzung { ElementCode = 1, Flaeche = 10m } };
+            FakeBetriebsdaten.LandUseDetails = new List<BodennutzungDetail>
+            {
+                new BodennutzungDetail { ElementCode = 2, Flaeche = 1m, Kostenträger = "8100" },
+                new BodennutzungDetail { ElementCode = 2, Flaeche = 2m }
+            };
+            FakeBetriebsdaten.FarmAreaOfPlots = 15m;
+            var viewModel = new LandUseViewModel(null);
+
+            await viewModel.LoadLandUseAsync();
+
+            var items = viewModel.LandUseItems;
+            var corn = items.OfType<EditableLandUseItem>().Single(i => i.ElementCode == 2);
+            var sums = items.OfType<CalculatedLandUseItem>().ToList();
+            Assert.Equal(10m, items.Single(i => i.ElementCode == 1).TotalLandUse);
+            Assert.Equal(3m, corn.TotalLandUse);
+            Assert.Equal(new[] { 3m, 13m, -2m }, sums.Select(s => s.TotalLandUse));
+            Assert.True(sums.Last().IsErrorMsgVisible);
+            Assert.Equal("8100", corn.BodennutzungDetails[0].Kostenträger.KostenkontoNr);
+
+            corn.BodennutzungDetails[1].Flaeche = 4m;
+
+            Assert.Equal(new[] { 5m, 15m, 0m }, sums.Select(s => s.TotalLandUse));
+            Assert.False(sums.Last().IsErrorMsgVisible);
+            Assert.Contains(FakeBetriebsdaten.Saved.OfType<Bodennutzung>(), b => b.ElementCode == 2 && b.Flaeche == 5m);
+            Assert.Contains(FakeBetriebsdaten.Saved.OfType<BodennutzungDetail>(), d => d.ElementCode == 2 && d.Flaeche == 4m);
+        }
+
+        [Fact]
+        public void DivisorsAreShownOneRowPerCostUnitWithTheirThreeKinds()
+        {
+            var rows = ResultToResultListConverter.ConvertToDivisorResultList(new List<Divisor>
+            {
+                new Divisor { KostenkontoNr = "8100", Art = (int)DivisorArt.Umfang, Value = 12.5m, Type = 3, Text = 7, Decimals = 1 },
+                new Divisor { KostenkontoNr = "8100", Art = (int)DivisorArt.Leistung, Value = 40m },
+                new Divisor { KostenkontoNr = "8200", Art = (int)DivisorArt.Frei, Value = null }
+            });
+
+            Assert.Equal(new[] { "8100", "8200" }, rows.Select(r => r.KostenkontoNr));
+            Assert.Equal("Weizen", rows[0].KostenkontoBezeichnung);
+            Assert.Equal((12.5m, 3, 7, 1, 40m), (rows[0].DivisorUmfangValue.Value, rows[0].DivisorUmfangType, rows[0].DivisorUmfangUnit, rows[0].DivisorUmfangDecimals, rows[0].DivisorLeistungValue.Value));
+            Assert.Equal(0m, rows[1].DivisorFreeValue);
+        }
+
+        [Theory]
+        [InlineData(20, 5, null, 250, 1250)]
+        [InlineData(6, 10, 120, 4, 4800)]
+        public void AnimalInventoryAmountIsCountTimesPriceAndTheWeightUnlessPricedPerHead(int unit, int count, int? weight, int price, int amount)
+        {
+            var viewModel = new AnimalInventoryEditBaseViewModel(null);
+            var entry = new Inventar { Einheit = unit, Anzahl = count, Gewicht = weight, Preis = price };
+
+            viewModel.TierBetragBerechnen(entry);
+            Assert.Equal(amount, entry.Betrag);
+
+            entry.Preis = null;
+            viewModel.TierPreisBerechnen(entry);
+            Assert.Equal(price, entry.Preis);
+            Assert.False(entry.IsRichtpreis);
+        }
+
+        [Fact]
+        public void ReferencePriceIsTheOneRowOfYearCodeAndUnit()
+        {
+            AtSharedCache.AtRichtpreises.AddRange(new[]
+            {
+                new AtRichtpreis { Rechnungsjahr = Year, Code = 10, Preiseinheit = 20, Preis = 800m, PreisVon = 700m, PreisBis = 900m },
+                new AtRichtpreis { Rechnungsjahr = Year - 1, Code = 10, Preiseinheit = 20, Preis = 750m },
+                new AtRichtpreis { Rechnungsjahr = Year, Code = 11, Preiseinheit = 20, Preis = 1m },
+                new AtRichtpreis { Rechnungsjahr = Year, Code = 11, Preiseinheit = 20, Preis = 2m }
+            });
+
+            Assert.Equal(800m, PriceIndicationHelper.GetPriceIndication(Year, 10, 20, PriceIndicationHelper.IndicationType.Preis));
+            Assert.Equal(900m, PriceIndicationHelper.GetPriceIndication(Year, 10, 20, PriceIndicationHelper.IndicationType.PreisBis));
+            Assert.Null(PriceIndicationHelper.GetPriceIndication(Year, 10, 6, PriceIndicationHelper.IndicationType.Preis));
+            Assert.Equal(0m, PriceIndicationHelper.GetPriceIndication(Year, 11, 20, PriceIndicationHelper.IndicationType.Preis));
+        }
+
+        [Fact]
+        public void AnimalTypesAreThoseOfTheAccountLanguageAndYear()
+        {
+            AtSharedCache.AtTierarts.AddRange(new[]
+            {
+                new AtTierart { Code = 1, Bilanzkonto = "1280", Sprache = 0, GueltigAbJahr = Year, GueltigBisJahr = Year },
+                new AtTierart { Code = 2, Bilanzkonto = "1281", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtTierart { Code = 3, Bilanzkonto = "1280", Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtTierart { Code = 4, Bilanzkonto = "1280", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = Year - 1 }
+            });
+
+            Assert.Equal(new[] { 1 }, AnimalHelper.GetAnimalTypes(0, Year, "1280").Select(t => t.Code));
+        }
+
+        [Fact]
+        public void StockProductsAreGroupsOfTheAccountWithTheirValidProducts()
+        {
+            AtSharedCache.AtVorratInventarProdukts.AddRange(new[]
+            {
+                new AtVorratInventarProdukt { Ebene = 0, Node = "A", Code = 100, Name = "Futter", Bilanzkonto = "1200", Sprache = 0, SpracheParent = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtVorratInventarProdukt { Ebene = 1, ParentNode = "A", Node = "A1", Code = 101, Name = "Heu", Bilanzkonto = "1200", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtVorratInventarProdukt { Ebene = 1, ParentNode = "A", Node = "A2", Code = 102, Name = "Silage", Bilanzkonto = "1200", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = Year - 1 },
+                new AtVorratInventarProdukt { Ebene = 0, Node = "B", Code = 200, Name = "Dünger", Bilanzkonto = "1200", Sprache = 0, SpracheParent = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+            });
+
+            var groups = StockHelper.GetProducts(0, Year, "1200");
+
+            Assert.Equal("Futter", groups.Single().Name);
+            Assert.Equal(new[] { 101 }, groups.Single().SubProducts.Select(p => p.ProductNumber));
+        }
+
+        [Fact]
+        public void DivisorTypesAreTheStatusPropertiesWithoutHoursInSequence()
+        {
+            int status = (int)BetriebsdatenExtensions.DataType.Status;
+            AtSharedCache.AtEigenschafts.AddRange(new[]
+            {
+                new AtEigenschaft { Typ = status, ElementCode = 1, SequenzNummer = 2, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = status, ElementCode = 2, SequenzNummer = 1, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = status, ElementCode = (int)BetriebsdatenExtensions.Status.Stundenbeträge, SequenzNummer = 0, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = status, ElementCode = 3, SequenzNummer = 0, Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+            });
+
+            Assert.Equal(new[] { 2, 1 }, AtEigenschaftHelper.GetDivisorTypes(0, Year).Select(e => e.ElementCode));
+        }
+
+        [Fact]
+        public void PlotListsHoldTheSortedCantonsThenAbroadAndEmptyAndTheThreeKindsOfOwnership()
+        {
+            int canton = (int)BetriebsdatenExtensions.DataType.Canton;
+            AtSharedCache.AtEigenschafts.AddRange(new[]
+            {
+                new AtEigenschaft { Typ = canton, ElementCode = 2, Text = "Zürich", KurzText = "ZH", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = canton, ElementCode = 1, Text = "Bern", KurzText = "BE", Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+            });
+
+            var cantons = PlotHelper.GetCantons(0);
+
+            Assert.Equal(new[] { "BE", "ZH", null, null }, cantons.Select(c => c.CantonAbbreviation));
+            Assert.Equal(new int?[] { 1, 2, 0, null }, cantons.Select(c => c.CantonCode));
+            Assert.Equal(new[] { ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Eigentum, ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Vollpacht, ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Zupacht },
+                PlotHelper.GetPlotPropertyTypes().Select(p => p.PropertyTypeEnum));
+        }
+    }
+}

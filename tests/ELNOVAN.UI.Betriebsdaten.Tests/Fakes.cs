@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.Common.Management;
+using ELNOVAN.Common.ServiceInterface;
+
+namespace ELNOVAN.UI.Betriebsdaten.Tests
+{
+    // The host side of the tests: App.config maps the services to these. Each re-implements its interface over the
+    // real facade and answers only what the tests call.
+
+    /// <summary>
+    /// The client's land use, plots and divisors of the year on the server; saves are recorded.
+    /// </summary>
+    public class FakeBetriebsdaten : CP.Betriebsdaten.Betriebsdaten, IBetriebsdaten
+    {
+        public static List<Bodennutzung> LandUse = new List<Bodennutzung>();
+        public static List<BodennutzungDetail> LandUseDetails = new List<BodennutzungDetail>();
+        public static decimal FarmAreaOfPlots;
+        public static List<Divisor> Divisors = new List<Divisor>();
+        public static List<object> Saved = new List<object>();
+
+        public new Task<List<Bodennutzung>> GetBodennutzungListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Bodennutzung>(LandUse));
+
+        public new Task<List<BodennutzungDetail>> GetBodennutzungDetailListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<BodennutzungDetail>(LandUseDetails));
+
+        public new Task<decimal> GetBetriebsflächeAusGrundstückenAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(FarmAreaOfPlots);
+
+        public new Task<List<Divisor>> GetDivisorenListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Divisor>(Divisors));
+
+        public new Task<Bodennutzung> SaveBodennutzungAsync(SecurityUser securityUser, Bodennutzung bodennutzung)
+        {
+            Saved.Add(bodennutzung);
+            return Task.FromResult(bodennutzung);
+        }
+
+        public new Task<BodennutzungDetail> SaveBodennutzungDetailAsync(SecurityUser securityUser, BodennutzungDetail bodennutzungDetail)
+        {
+            Saved.Add(bodennutzungDetail);
+            return Task.FromResult(bodennutzungDetail);
+        }
+    }
+
+    /// <summary>
+    /// The client's settings on the server.
+    /// </summary>
+    public class FakeManagement : CP.Management.Management, IManagement
+    {
+        public static List<MandantSetting> Settings = new List<MandantSetting>();
+
+        public new List<MandantSetting> GetMandantSettings(SecurityUser securityUser, int? year = null) => new List<MandantSetting>(Settings);
+    }
+}
