@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.Extensions;
+using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Betriebsdaten.Converters;
 using ELNOVAN.UI.Betriebsdaten.Model.LandUse;
@@ -27,9 +28,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         public BetriebsdatenTests()
         {
             SecurityUserCache.Current = new SecurityUser(new User(), Guid.NewGuid(), Year) { CurrentMandant = new Mandant() };
-            AccountsCache.AllActiveCostUnits = new List<Kostenkonto> { new Kostenkonto { KostenkontoNr = "8100", Description = "Weizen" } };
+            AccountsCache.ResetCache();
+            FakeAccounting.CostUnits = new List<Kostenkonto> { new Kostenkonto { KostenkontoNr = "8100", Description = "Weizen" } };
             AtSharedCache.ClearCache();
-            FakeManagement.Settings = new List<ELNOVAN.Common.Management.MandantSetting>();
+            FakeManagement.Settings = new List<MandantSetting>();
             FakeBetriebsdaten.LandUse = new List<Bodennutzung>();
             FakeBetriebsdaten.LandUseDetails = new List<BodennutzungDetail>();
             FakeBetriebsdaten.Divisors = new List<Divisor>();
@@ -68,8 +70,9 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         }
 
         [Fact]
-        public void DivisorsAreShownOneRowPerCostUnitWithTheirThreeKinds()
+        public async Task DivisorsAreShownOneRowPerCostUnitWithTheirThreeKinds()
         {
+            await CacheHelper.LoadAllActiveCostUnitsAsync();
             var rows = ResultToResultListConverter.ConvertToDivisorResultList(new List<Divisor>
             {
                 new Divisor { KostenkontoNr = "8100", Art = (int)DivisorArt.Umfang, Value = 12.5m, Type = 3, Text = 7, Decimals = 1 },
@@ -177,8 +180,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
 
             Assert.Equal(new[] { "BE", "ZH", null, null }, cantons.Select(c => c.CantonAbbreviation));
             Assert.Equal(new int?[] { 1, 2, 0, null }, cantons.Select(c => c.CantonCode));
-            Assert.Equal(new[] { ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Eigentum, ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Vollpacht, ELNOVAN.Common.Enums.PlotPropertyTypeEnum.Zupacht },
-                PlotHelper.GetPlotPropertyTypes().Select(p => p.PropertyTypeEnum));
+            // Eigentum, Vollpacht, Zupacht
+            Assert.Equal(new[] { 1, 4, 2 }, PlotHelper.GetPlotPropertyTypes().Select(p => (int)p.PropertyTypeEnum));
         }
     }
 }

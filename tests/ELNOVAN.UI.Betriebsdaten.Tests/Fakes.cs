@@ -43,6 +43,16 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
     }
 
     /// <summary>
+    /// The client's cost units on the server.
+    /// </summary>
+    public class FakeAccounting : CP.Accounting.Accounting, IAccounting
+    {
+        public static List<Kostenkonto> CostUnits = new List<Kostenkonto>();
+
+        public new List<Kostenkonto> GetCostUnits(System.Guid mandantID, bool loadOnlyActiveCostUnits = true) => new List<Kostenkonto>(CostUnits);
+    }
+
+    /// <summary>
     /// The client's settings on the server.
     /// </summary>
     public class FakeManagement : CP.Management.Management, IManagement
