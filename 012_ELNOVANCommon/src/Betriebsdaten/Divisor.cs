@@ -136,5 +136,23 @@ namespace ELNOVAN.Common.Betriebsdaten
             get { return this.mandant; }
             set { this.Set(() => this.Mandant, ref this.mandant, value); }
         }
+
+        /// <summary>
+        /// How a divisor built from the land use acts on its cost unit.
+        /// </summary>
+        public enum ModificationType
+        {
+            Override,
+            Multiply
+        }
+
+        /// <summary>
+        /// Where the value of a divisor built from the land use comes from.
+        /// </summary>
+        public enum DatasourceEnum
+        {
+            BodennutzungBerechnung,
+            BodennutzungDurchHA
+        }
     }
 }

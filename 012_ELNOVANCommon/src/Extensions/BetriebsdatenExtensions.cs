@@ -54,5 +54,40 @@ namespace ELNOVAN.Common.Extensions
       // A missing list, key or value yields an empty string and never null.
       return list?.Find(m => m.Key == key)?.Value ?? string.Empty;
     }
+
+    /// <summary>
+    /// Type codes of the At properties (AtEigenschaft.Typ). Units are type 10, as the WinBiz export
+    /// reads them; the other types follow in the order of the farm data screens.
+    /// </summary>
+    public enum DataType
+    {
+      ProductionKatasterZone = 1,
+      ProductionForm = 2,
+      OperationType = 3,
+      Canton = 4,
+      Region = 5,
+      Size = 6,
+      PropertyRelation = 7,
+      AgriculturalStatistics = 8,
+      Status = 9,
+      Unit = 10
+    }
+
+    /// <summary>
+    /// Element codes of the units (AtEigenschaft.ElementCode of type Unit) the farm size uses.
+    /// </summary>
+    public enum Unit
+    {
+      HectareAnzahlBetriebsgrösse = 1,
+      StundenArbeitbetrag = 2
+    }
+
+    /// <summary>
+    /// Element codes of the status (AtEigenschaft.ElementCode of type Status).
+    /// </summary>
+    public enum Status
+    {
+      Stundenbeträge = 1
+    }
   }
 }
