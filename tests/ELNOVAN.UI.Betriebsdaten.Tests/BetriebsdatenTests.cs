@@ -157,13 +157,13 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             int status = (int)BetriebsdatenExtensions.DataType.Status;
             AtSharedCache.AtEigenschafts.AddRange(new[]
             {
-                new AtEigenschaft { Typ = status, ElementCode = 1, SequenzNummer = 2, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
-                new AtEigenschaft { Typ = status, ElementCode = 2, SequenzNummer = 1, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = status, ElementCode = 5, SequenzNummer = 2, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = status, ElementCode = 6, SequenzNummer = 1, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
                 new AtEigenschaft { Typ = status, ElementCode = (int)BetriebsdatenExtensions.Status.Stundenbeträge, SequenzNummer = 0, Sprache = 0, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
-                new AtEigenschaft { Typ = status, ElementCode = 3, SequenzNummer = 0, Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+                new AtEigenschaft { Typ = status, ElementCode = 7, SequenzNummer = 0, Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
             });
 
-            Assert.Equal(new[] { 2, 1 }, AtEigenschaftHelper.GetDivisorTypes(0, Year).Select(e => e.ElementCode));
+            Assert.Equal(new[] { 6, 5 }, AtEigenschaftHelper.GetDivisorTypes(0, Year).Select(e => e.ElementCode));
         }
 
         [Fact]
