@@ -20,16 +20,24 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
 
             if (InventarEntry != null)
             {
-                SelectedContraAccount = AllAccounts.Find(a => a.KontoNr == InventarEntry.Gegenkonto);
-                SelectedContraAccountNr = InventarEntry.Gegenkonto;
-                SelectedCostUnit = AllCostUnits.Find(c => c.KontoNr == InventarEntry.Kostenträger);
-                SelectedCostUnitNr = InventarEntry.Kostenträger;
-                SelectedPricePerUnitType = PricePerUnitTypes.Find(u => u.Id == InventarEntry.Einheit);
-
-                // The stored booking text is kept when the animal type is restored.
+                // The animal type is restored first: choosing a type sets the type's weight,
+                // contra account and cost unit, so the stored ones are put back afterwards, and
+                // the stored booking text is kept.
+                var weight = InventarEntry.Gewicht;
+                var contraAccountNr = InventarEntry.Gegenkonto;
+                var costUnitNr = InventarEntry.Kostenträger;
                 UpdateDescription = false;
                 SelectedAnimalType = AnimalTypes.Find(t => t.Code == InventarEntry.Tierkategorie);
                 UpdateDescription = true;
+                InventarEntry.Gewicht = weight;
+
+                SelectedContraAccount = AllAccounts.Find(a => a.KontoNr == contraAccountNr);
+                SelectedContraAccountNr = contraAccountNr;
+                SelectedCostUnit = AllCostUnits.Find(c => c.KontoNr == costUnitNr);
+                SelectedCostUnitNr = costUnitNr;
+                InventarEntry.Gegenkonto = contraAccountNr;
+                InventarEntry.Kostenträger = costUnitNr;
+                SelectedPricePerUnitType = PricePerUnitTypes.Find(u => u.Id == InventarEntry.Einheit);
             }
         }
     }
