@@ -6,11 +6,14 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.CP.Management;
+using ELNOVAN.UI.Banking;
+using ELNOVAN.UI.Betriebsdaten;
 using ELNOVAN.UI.Cashbook;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Extensions;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Controlling;
 using ELNOVAN.UI.Management;
 using ELNOVAN.UI.Shell.Dialogs;
 using ELNOVAN.UI.Shell.UserAlarms;
@@ -83,7 +86,10 @@ namespace ELNOVAN.UI.Shell
 
 			// Each module joins the module list that MainWindowViewModel builds after login.
 			ManagementModule.RegisterModule(cont);
+			BetriebsdatenModule.RegisterModule(cont);
 			CashbookModule.RegisterModule(cont);
+			BankingModule.RegisterModule(cont);
+			ControllingModule.RegisterModule(cont);
 			TaltanorModule.RegisterModule(cont);
 
 			var vm = win.DataContext as ELNOVAN.UI.Shell.ViewModels.MainWindowViewModel;
