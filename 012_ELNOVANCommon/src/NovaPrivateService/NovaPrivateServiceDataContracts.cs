@@ -491,6 +491,14 @@ namespace ELNOVAN.Common.NovaPrivateService
             set { hostName = value; this.RaisePropertyChanged("HostName"); }
         }
 
+        /// <summary>
+        /// The host name under the label the viewer shows.
+        /// </summary>
+        public string Host
+        {
+            get { return HostName; }
+        }
+
         public int Port
         {
             get { return port; }
