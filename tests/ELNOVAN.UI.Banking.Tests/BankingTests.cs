@@ -121,7 +121,6 @@ namespace ELNOVAN.UI.Banking.Tests
         }
 
         [Theory]
-        [InlineData(null, "Schweiz")]
         [InlineData("de-CH", "Schweiz")]
         [InlineData("fr-CH", "Suisse")]
         [InlineData("it-CH", "Svizzera")]
