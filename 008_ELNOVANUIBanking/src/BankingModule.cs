@@ -103,6 +103,7 @@ namespace ELNOVAN.UI.Banking
                 _viewModel.BankingViewType = BankingViewType.None;
                 //hier Startview festlegen
                 _viewModel.BankingViewType = BankingViewType.Belegleser;
+                _viewModel.GenerateQrCode();
             }
         }
 
