@@ -14,6 +14,7 @@ using ELNOVAN.UI.Cashbook.Localization;
 using ELNOVAN.UI.Cashbook.Reports;
 using ELNOVAN.UI.Cashbook.ViewModels;
 using ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates;
+using ELNOVAN.UI.Cashbook.ViewModels.CostUnit;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.ViewModels;
@@ -47,6 +48,7 @@ namespace ELNOVAN.UI.Cashbook.Tests
             FakeCashbook.Stored = new List<BuchungVorlage>();
             FakeCashbook.Saved = new List<BuchungVorlage>();
             FakeCashbook.Deleted = new List<BuchungVorlage>();
+            FakeCashbook.SavedCostUnits = null;
         }
 
         public void Dispose()
@@ -162,19 +164,55 @@ namespace ELNOVAN.UI.Cashbook.Tests
             Assert.Empty(FakeCashbook.Saved);
         }
 
+        [Fact]
+        public async Task SwitchingATopCostUnitSwitchesItsSubUnitsOnConfirmationAndTheSaveSendsTheChanged()
+        {
+            FakeAccounting.CostUnits = new List<Kostenkonto>
+            {
+                new Kostenkonto { KostenkontoNr = "12", Aktiv = true },
+                new Kostenkonto { KostenkontoNr = "120", Aktiv = true },
+                new Kostenkonto { KostenkontoNr = "13", Aktiv = true },
+            };
+            var module = Module();
+            var screen = new CostUnitListViewModel(module);
+            screen.Activated();
+            for (var i = 0; i < 400 && (screen.IsBusy || screen.AllCostUnits.Count == 0); i++)
+            {
+                await Task.Delay(50);
+            }
+
+            screen.AllCostUnits[0].Aktiv = false;
+            module.Menu.Single().Command.Execute(null);
+            for (var i = 0; i < 400 && FakeCashbook.SavedCostUnits == null; i++)
+            {
+                await Task.Delay(50);
+            }
+
+            Assert.Equal(new[] { false, false, true }, screen.AllCostUnits.Select(c => c.Aktiv));
+            Assert.Equal(new[] { "12", "120" }, FakeCashbook.SavedCostUnits.Select(c => c.KostenkontoNr));
+        }
+
         /// <summary>
         /// The booking-template screen with the templates listed, as OpenBookingTemplatesCommand leaves it, and its menu
-        /// built by activation. The module view model's constructor also builds the booking-entry screen, whose grid is a
-        /// WPF type Mono cannot load; the screen gets the module view model without it.
+        /// built by activation.
         /// </summary>
         private static BookingTemplatesViewModel Screen()
         {
-            var module = (CashbookViewModel)FormatterServices.GetUninitializedObject(typeof(CashbookViewModel));
-            typeof(CashbookViewModel).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, new ObservableCollection<MenuViewModel>());
-            var screen = new BookingTemplatesViewModel(module);
+            var screen = new BookingTemplatesViewModel(Module());
             FakeCashbook.Stored.ForEach(screen.BookingTemplates.Add);
             screen.Activated();
             return screen;
+        }
+
+        /// <summary>
+        /// The module view model with its menu. Its constructor also builds the booking-entry screen, whose grid is a WPF
+        /// type Mono cannot load; the screens get the module view model without it.
+        /// </summary>
+        private static CashbookViewModel Module()
+        {
+            var module = (CashbookViewModel)FormatterServices.GetUninitializedObject(typeof(CashbookViewModel));
+            typeof(CashbookViewModel).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, new ObservableCollection<MenuViewModel>());
+            return module;
         }
 
         private async Task AlertAsync(int count)

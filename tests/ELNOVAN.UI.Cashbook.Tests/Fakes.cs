@@ -17,7 +17,13 @@ namespace ELNOVAN.UI.Cashbook.Tests
 
         public new List<Sachkonto> GetNominalAccounts(Guid mandantID, bool loadOnlyActiveAccounts = true) => new List<Sachkonto>(NominalAccounts);
 
-        public new List<Kostenkonto> GetCostUnits(Guid mandantID, bool loadOnlyActiveCostUnits = true) => new List<Kostenkonto>();
+        public static List<Kostenkonto> CostUnits = new List<Kostenkonto>();
+
+        public new List<Kostenkonto> GetCostUnits(Guid mandantID, bool loadOnlyActiveCostUnits = true)
+        {
+            CostUnits.ForEach(c => c.ResetChanges());
+            return new List<Kostenkonto>(CostUnits);
+        }
 
         public new List<Mehrwertsteuer> GetVatCodes(Guid mandantID, bool loadOnlyActiveVatCodes = true) => new List<Mehrwertsteuer>();
     }
@@ -33,6 +39,7 @@ namespace ELNOVAN.UI.Cashbook.Tests
         public static List<BuchungVorlage> Stored = new List<BuchungVorlage>();
         public static List<BuchungVorlage> Saved = new List<BuchungVorlage>();
         public static List<BuchungVorlage> Deleted = new List<BuchungVorlage>();
+        public static List<Kostenkonto> SavedCostUnits;
 
         public new List<Buchung> GetAccountEntries(SecurityUser securityUser, Guid mandantID, DateTime accountingDateBegin, DateTime accountingDateEnd, string sachkontoNr = null) =>
             Entries.Select(e => (Buchung)e.Clone()).ToList();
@@ -48,6 +55,12 @@ namespace ELNOVAN.UI.Cashbook.Tests
         {
             Saved.Add(bookingTemplate);
             return bookingTemplate;
+        }
+
+        public new bool SaveCostUnits(List<Kostenkonto> costUnits)
+        {
+            SavedCostUnits = costUnits;
+            return true;
         }
 
         public new bool DeleteBookingTemplate(BuchungVorlage bookingTemplate, SecurityUser securityUser)

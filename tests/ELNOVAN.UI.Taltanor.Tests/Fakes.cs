@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Helper;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.Common.Taltanor;
@@ -14,20 +16,34 @@ namespace ELNOVAN.UI.Taltanor.Tests
     public class FakeTaltanor : CP.Taltanor.Taltanor, ITaltanor
     {
         public static List<UmkontierungsschemaEntry> Entries = new List<UmkontierungsschemaEntry>();
+        public static List<string> Imported;
+        public static TaltanorImportGlobalResult ImportResult;
 
         public new string GetUmkontierungsschemaEntries(SecurityUser securityUser, bool restoreDefaults = false)
         {
             return Zip.CompressList(Entries);
+        }
+
+        public new Task<TaltanorImportGlobalResult> ImportTaltanorFilesAsync(SecurityUser securityUser, List<string> files, bool showCostUnit, VatMethod vatMethod)
+        {
+            Imported = files;
+            return Task.FromResult(ImportResult);
         }
     }
 
     public class FakeDialogService : WpfDialogService, IDialogService
     {
         public List<string> FilesToOpen;
+        public readonly List<string> AlertTitles = new List<string>();
 
         public new List<string> OpenFilesDialog(string title, string fileName, string defaultExt, string filter, int filterIndex)
         {
             return FilesToOpen;
+        }
+
+        public new void Alert(string message, string titel, bool isHtml = false)
+        {
+            AlertTitles.Add(titel);
         }
     }
 

@@ -72,6 +72,37 @@ namespace ELNOVAN.UI.Taltanor.Tests
             Assert.Equal(csv + "; " + zip + "; " + other, screen.Path);
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task ImportingSendsTheInvoicesAndRemovesTheImportedFilesAndZipEntries()
+        {
+            var csv = Write("a.csv", "[WIN3000],1\nrow");
+            var zip = Path.Combine(dir, "b.zip");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                WriteEntry(archive, "x.csv", "[BISON],2\nrow");
+                WriteEntry(archive, "y.txt", "no invoice");
+            }
+            var screen = OpenImportScreen();
+            dialogs.FilesToOpen = new List<string> { csv, zip };
+            Run(screen.SelectTaltanorFileCommand);
+            FakeTaltanor.ImportResult = new TaltanorImportGlobalResult(new List<TaltanorImportFakturaResult>
+            {
+                new TaltanorImportFakturaResult(new List<TaltanorImportError>(), 0, "F1", DateTime.Today, true),
+                new TaltanorImportFakturaResult(new List<TaltanorImportError>(), 1, "F2", DateTime.Today, true),
+            });
+
+            await ((BaseAsyncCommand)screen.ImportTaltanorFileCommand).ExecuteAsync(null);
+
+            Assert.Equal(new[] { "[WIN3000],1\nrow", "[BISON],2\nrow" }, FakeTaltanor.Imported);
+            Assert.False(File.Exists(csv));
+            using (var archive = ZipFile.OpenRead(zip))
+            {
+                Assert.Equal("y.txt", archive.Entries.Single().FullName);
+            }
+            Assert.Empty(screen.ImportFiles);
+            Assert.Equal(Localization.TaltanorLocalization.ImportTaltanorFilesSuccessfulTitle, dialogs.AlertTitles.Single());
+        }
+
         [Theory]
         [InlineData("[WIN3000],x,y\nrow", true)]
         [InlineData("[BISON]", true)]
