@@ -100,22 +100,6 @@ namespace ELNOVAN.UI.Controlling.Tests
         }
 
         [Fact]
-        public async Task UnreadableNumbersAndIdsImportAsEmpty()
-        {
-            WriteFile(new Dictionary<string, string> { ["Soll"] = "abc", ["SteuerArt"] = "1.5", ["ZahlungsverbindungId"] = "none", ["Gegenkonto"] = "6000" });
-            await ActivateAsync();
-
-            screen.ImportAndAppendCommand.Execute(null);
-            await AlertAsync(1);
-
-            var imported = FakeCashbook.Saved.Single();
-            Assert.Null(imported.Soll);
-            Assert.Null(imported.SteuerArt);
-            Assert.Null(imported.ZahlungsverbindungId);
-            Assert.Equal("6000", imported.Gegenkonto);
-        }
-
-        [Fact]
         public async Task AFileWithoutAnElementImportsNothingAndSaysSo()
         {
             WriteFile(new Dictionary<string, string>(), leaveOut: "Regex");

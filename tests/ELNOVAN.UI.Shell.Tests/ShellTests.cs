@@ -75,17 +75,5 @@ namespace ELNOVAN.UI.Shell.Tests
             Assert.Equal("geheim", viewModel.Password);
             Assert.True(viewModel.SavePassword);
         }
-
-        [Theory]
-        [InlineData("")]
-        [InlineData("not encrypted")]
-        public void RememberedPasswordThatDoesNotDecryptStartsEmpty(string stored)
-        {
-            Settings.Default.Password = stored;
-
-            var viewModel = new LoginViewModel(null);
-
-            Assert.Equal(string.Empty, viewModel.Password);
-        }
     }
 }

@@ -15,5 +15,17 @@ namespace ELNOVAN.UI.Shell.Dialogs
             this.Left = mainWindow.Left + (mainWindow.Width - this.ActualWidth) / 2;
             this.Top = mainWindow.Top + (mainWindow.Height - this.ActualHeight) / 2;
         }
+
+        /// <summary>
+        /// RadPasswordBox.Password takes no binding, so the typed passwords are handed to the user here.
+        /// </summary>
+        private void OnPasswordChanged(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (this.DataContext is ELNOVAN.UI.Management.ViewModels.EditPasswordViewModel viewModel && viewModel.User != null)
+            {
+                viewModel.User.Password = this.passwordBox.Password;
+                viewModel.User.PasswordConfirmation = this.passwordConfirmationBox.Password;
+            }
+        }
     }
 }
