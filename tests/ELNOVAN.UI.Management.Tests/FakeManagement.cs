@@ -21,6 +21,7 @@ namespace ELNOVAN.UI.Management.Tests
         public static (bool OnlyDeleted, string SearchPattern, int PageSize, int PageIndex, Role? Role) LastMandantQuery;
         public static List<UserAlarm> UserAlarms = new List<UserAlarm>();
         public static List<TransitoryPostingsTemplate> Templates = new List<TransitoryPostingsTemplate>();
+        public static Office SavedOffice;
 
         public new List<TreuhandstelleAppsUsageDataItem> GetTreuhandstelleAppsUsageDataItems(SecurityUser securityUser, DateTime keyDate)
         {
@@ -76,6 +77,17 @@ namespace ELNOVAN.UI.Management.Tests
         public new List<UserGroup> GetBelongingUserGroupsByMandant(SecurityUser securityUser, Mandant mandant)
         {
             return new List<UserGroup>();
+        }
+
+        public new Office SaveOffice(Office office, SecurityUser securityUser)
+        {
+            SavedOffice = office;
+            return office;
+        }
+
+        public new List<UserSetting> GetUserSettings(Guid userId)
+        {
+            return new List<UserSetting>();
         }
 
         public new Office GetOffice(Guid officeId, SecurityUser securityUser)

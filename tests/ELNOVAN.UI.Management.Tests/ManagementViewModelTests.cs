@@ -8,6 +8,7 @@ using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.Commands.Mandants;
+using ELNOVAN.UI.Management.Commands.Offices;
 using ELNOVAN.UI.Management.Model;
 using ELNOVAN.UI.Management.ViewModels;
 using Unity;
@@ -114,6 +115,22 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(mandant.OfficeID, SecurityUserCache.Current.Office.OfficeID);
             Assert.Equal(42, SecurityUserCache.Current.AccountCount);
             Assert.True(closed);
+        }
+
+        [Fact]
+        public void OfficeSave_StoresTheOfficeAndReturnsToTheOfficeList()
+        {
+            var vm = NewManagementViewModel(Role.Owner);
+            var office = new Office { OfficeNumber = 9, Description = "Neu" };
+            vm.CreateOfficeViewModel.EditOffice = office;
+            var command = new SaveOfficeCommand(vm.CreateOfficeViewModel);
+
+            var work = new DoWorkEventArgs(null);
+            command.ExecuteAsync(null, work);
+            command.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Same(office, FakeManagement.SavedOffice);
+            Assert.Equal(MainViewType.OfficesOverviewList, vm.MainView);
         }
 
         private static ManagementViewModel NewManagementViewModel(Role role)
