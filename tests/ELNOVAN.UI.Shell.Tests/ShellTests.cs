@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Text.RegularExpressions;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Enums;
@@ -61,6 +62,28 @@ namespace ELNOVAN.UI.Shell.Tests
 
             Assert.StartsWith(ShellLocalization.LicenseDialogNotLicensedFor, overview);
             Assert.Equal(Enum.GetValues(typeof(UserLicenseType)).Length, Regex.Matches(overview, "<li>").Count);
+        }
+
+        [Fact]
+        public void LoginFillsTheSessionWithTheUsersClientOfficeAndAccountCount()
+        {
+            var mandant = new Mandant { MandantID = Guid.NewGuid() };
+            var office = new Office { OfficeID = Guid.NewGuid() };
+            var user = new SecurityUser(new User { RolesMember = (int)Role.MANDANTADMINISTRATOR, OfficeID = office.OfficeID }, mandant.MandantID, 2023);
+            var viewModel = new LoginViewModel(new FakeManagement { User = user, Mandant = mandant, Office = office }) { Username = "muster", Password = "geheim" };
+            bool closed = false;
+            viewModel.LoginCommand.CloseAction = () => closed = true;
+
+            var work = new DoWorkEventArgs(null);
+            viewModel.LoginCommand.ExecuteAsync(null, work);
+            viewModel.LoginCommand.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Same(user, SecurityUserCache.Current);
+            Assert.Same(mandant, SecurityUserCache.Current.CurrentMandant);
+            Assert.Equal(2023, SecurityUserCache.Current.CurrentYear);
+            Assert.Same(office, SecurityUserCache.Current.Office);
+            Assert.Equal(42, SecurityUserCache.Current.AccountCount);
+            Assert.True(closed);
         }
 
         [Fact]
