@@ -87,6 +87,25 @@ namespace ELNOVAN.UI.Shell.Tests
         }
 
         [Fact]
+        public void TanConfirmationMovesAClientAdministratorToTheChosenOfficeAndGoesOn()
+        {
+            var office = new Office { OfficeID = Guid.NewGuid() };
+            SecurityUserCache.Current = new SecurityUser(new User { RolesMember = (int)Role.MANDANTADMINISTRATOR }, Guid.Empty, 2024);
+            FakeManagement.StoredUser = new User { Password = "alt" };
+            bool confirmed = false;
+            var viewModel = new TanLoginDialogViewModel(() => confirmed = true) { TanNumber = "123456", SelectedOffice = office };
+
+            var work = new DoWorkEventArgs(null);
+            viewModel.ConfirmTanCommand.ExecuteAsync(null, work);
+            viewModel.ConfirmTanCommand.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Equal(office.OfficeID, FakeManagement.SavedUser.OfficeID);
+            Assert.Equal("alt", FakeManagement.SavedUser.PasswordConfirmation);
+            Assert.Same(office, SecurityUserCache.Current.Office);
+            Assert.True(confirmed);
+        }
+
+        [Fact]
         public void LoginStartsWithTheRememberedUserAndPassword()
         {
             Settings.Default.UserName = "muster";
