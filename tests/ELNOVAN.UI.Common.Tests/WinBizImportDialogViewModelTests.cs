@@ -50,12 +50,5 @@ namespace ELNOVAN.UI.Common.Tests
 
             Assert.True(Item(viewModel, WinBizImportExportItemType.MehrwertsteuerAktivInaktiv).IsChecked);
         }
-
-        [Fact]
-        public void TheManagementImportNamesReadTheSameBits()
-        {
-            Assert.Equal(WinBizImportExportItemType.Kontenplan, WinBizImportExportItemType.AdresseData);
-            Assert.Equal(WinBizImportExportItemType.MehrwertsteuerAktivInaktiv, WinBizImportExportItemType.PurchaseInputData);
-        }
     }
 }

@@ -374,9 +374,11 @@ namespace ELNOVAN.UI.Common.DialogService
             dialog.DataContext = viewModel;
             dialog.Owner = Application.Current.MainWindow;
 
-            // This dialog only picks a template, so edit and delete are hidden.
+            // This dialog only picks a template, so edit, delete and the switch to all templates
+            // are hidden.
             dialog.editButton.Visibility = Visibility.Collapsed;
             dialog.deleteButton.Visibility = Visibility.Collapsed;
+            dialog.showAllTemplates.Visibility = Visibility.Collapsed;
             // Enabled only when a template is selected and a booking is current, because the
             // helper writes the template into that booking. Both commands replace any commands the
             // view model already had.
