@@ -22,6 +22,8 @@ namespace ELNOVAN.UI.Management.Tests
         public static List<UserAlarm> UserAlarms = new List<UserAlarm>();
         public static List<TransitoryPostingsTemplate> Templates = new List<TransitoryPostingsTemplate>();
         public static Office SavedOffice;
+        public static Mandant SavedMandant;
+        public static List<MandantSetting> SavedMandantSettings;
 
         public new List<TreuhandstelleAppsUsageDataItem> GetTreuhandstelleAppsUsageDataItems(SecurityUser securityUser, DateTime keyDate)
         {
@@ -77,6 +79,24 @@ namespace ELNOVAN.UI.Management.Tests
         public new List<UserGroup> GetBelongingUserGroupsByMandant(SecurityUser securityUser, Mandant mandant)
         {
             return new List<UserGroup>();
+        }
+
+        public new Task<bool> IsNewMandantNumberAsync(SecurityUser securityUser, int mandantNumber)
+        {
+            return Task.FromResult(true);
+        }
+
+        public new Task<Mandant> SaveMandantAsync(Mandant mandant, SecurityUser securityUser)
+        {
+            SavedMandant = mandant;
+            mandant.MandantID = Guid.NewGuid();
+            return Task.FromResult(mandant);
+        }
+
+        public new Task<bool> SaveMandantSettingsAsync(List<MandantSetting> mandantSettings, SecurityUser securityUser)
+        {
+            SavedMandantSettings = mandantSettings;
+            return Task.FromResult(true);
         }
 
         public new Office SaveOffice(Office office, SecurityUser securityUser)

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
+using ELNOVAN.Common.Localization;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Cache;
@@ -115,6 +117,28 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(mandant.OfficeID, SecurityUserCache.Current.Office.OfficeID);
             Assert.Equal(42, SecurityUserCache.Current.AccountCount);
             Assert.True(closed);
+        }
+
+        [Fact]
+        public async Task MandantSave_StoresANewClientWithItsUsersAndSettingsAndMakesItCurrent()
+        {
+            var vm = NewManagementViewModel(Role.Administrator);
+            var edit = vm.CreateMandantViewModel;
+            var user = new User { UserName = "u" };
+            edit.EditMandant = new Mandant { MandantNumber = 7, Description = "Hof", Sprache = "de-CH" };
+            edit.SelectedUsers.Add(user);
+            edit.AtePath = "ate";
+            SecurityUserCache.Current.AccountCount = 5;
+
+            await edit.SaveMandantCommand.ExecuteAsync(null);
+
+            Assert.Same(user, FakeManagement.SavedMandant.Users.Single());
+            Assert.Contains(FakeManagement.SavedMandantSettings, s => s.Key == MandantSettingStrings.AtePath && s.Value == "ate" && s.MandantID == FakeManagement.SavedMandant.MandantID);
+            // An empty path is not stored, so it does not overwrite one stored before.
+            Assert.DoesNotContain(FakeManagement.SavedMandantSettings, s => s.Key == MandantSettingStrings.WinBiz9ImportPath);
+            Assert.Same(FakeManagement.SavedMandant, SecurityUserCache.Current.CurrentMandant);
+            Assert.Equal(0, SecurityUserCache.Current.AccountCount);
+            Assert.Equal(MainViewType.MandantOverviewList, vm.MainView);
         }
 
         [Fact]
