@@ -24,6 +24,8 @@ namespace ELNOVAN.UI.Management.Tests
         public static Office SavedOffice;
         public static Mandant SavedMandant;
         public static List<MandantSetting> SavedMandantSettings;
+        public static User SavedUser;
+        public static List<UserSetting> SavedUserSettings = new List<UserSetting>();
 
         public new List<TreuhandstelleAppsUsageDataItem> GetTreuhandstelleAppsUsageDataItems(SecurityUser securityUser, DateTime keyDate)
         {
@@ -103,6 +105,19 @@ namespace ELNOVAN.UI.Management.Tests
         {
             SavedOffice = office;
             return office;
+        }
+
+        public new User SaveUser(User user, SecurityUser securityUser)
+        {
+            SavedUser = user;
+            user.UserID = Guid.NewGuid();
+            return user;
+        }
+
+        public new bool SaveUserSettings(List<UserSetting> userSettings, SecurityUser securityUser)
+        {
+            SavedUserSettings.AddRange(userSettings);
+            return true;
         }
 
         public new List<UserSetting> GetUserSettings(Guid userId)

@@ -142,6 +142,36 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
+        public void UserSave_StoresTheUserWithRoleAndGroupsAndItsSettings()
+        {
+            var vm = NewManagementViewModel(Role.Administrator);
+            SecurityUserCache.Current.UserID = Guid.NewGuid();
+            var edit = vm.CreateUserViewModel;
+            var group = new UserGroup();
+            edit.User = new User { UserName = "AB-muster", Password = "Geheim-123" };
+            edit.SelectedRole = new RoleViewModel { Role = Role.ProfiUser };
+            edit.SelectedOffice = new Office { OfficeID = Guid.NewGuid(), OfficePrefix = "AB" };
+            edit.SelectedUserGroups.Add(group);
+            edit.SelectedLanguage = edit.Languages[1];
+            edit.DataPoolUserName = "dp";
+            bool closed = false;
+            edit.SaveUserCommand.CloseAction = () => closed = true;
+
+            var work = new DoWorkEventArgs(null);
+            edit.SaveUserCommand.ExecuteAsync(null, work);
+            edit.SaveUserCommand.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            var saved = FakeManagement.SavedUser;
+            Assert.Equal((int)Role.ProfiUser, saved.RolesMember);
+            Assert.Equal("Geheim-123", saved.Password);
+            Assert.Same(group, saved.UserGroups.Single());
+            // The settings are stored under the ID the save gave the new user.
+            Assert.Contains(FakeManagement.SavedUserSettings, s => s.Key == UserSettingStrings.Language && s.Value == "fr-CH" && s.UserID == saved.UserID);
+            Assert.Contains(FakeManagement.SavedUserSettings, s => s.Key == UserSettingStrings.DataPoolUser && s.Value == "dp" && s.UserID == saved.UserID);
+            Assert.True(closed);
+        }
+
+        [Fact]
         public void OfficeSave_StoresTheOfficeAndReturnsToTheOfficeList()
         {
             var vm = NewManagementViewModel(Role.Owner);
