@@ -201,6 +201,15 @@ namespace Telerik.Windows.Controls
     {
         public DataTemplate CellTemplate { get; set; }
 
+        /// <summary>
+        /// Whether the column is shown.
+        /// </summary>
+        public bool IsVisible
+        {
+            get => Visibility == Visibility.Visible;
+            set => Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+
         public DataTemplate GroupFooterTemplate { get; set; }
 
         public DataTemplate FooterTemplate { get; set; }
