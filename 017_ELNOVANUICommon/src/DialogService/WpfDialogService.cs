@@ -374,11 +374,12 @@ namespace ELNOVAN.UI.Common.DialogService
             dialog.DataContext = viewModel;
             dialog.Owner = Application.Current.MainWindow;
 
-            // This dialog only picks a template, so edit, delete and the switch to all templates
-            // are hidden.
+            // This dialog only picks a template, so edit, delete, the switch to all templates and
+            // the regex column are hidden.
             dialog.editButton.Visibility = Visibility.Collapsed;
             dialog.deleteButton.Visibility = Visibility.Collapsed;
             dialog.showAllTemplates.Visibility = Visibility.Collapsed;
+            dialog.regexColumn.IsVisible = false;
             // Enabled only when a template is selected and a booking is current, because the
             // helper writes the template into that booking. Both commands replace any commands the
             // view model already had.
@@ -406,6 +407,7 @@ namespace ELNOVAN.UI.Common.DialogService
 
             // The filtered list is prepared by the caller, so the free-text filter is hidden.
             dialog.filterText.Visibility = Visibility.Collapsed;
+            dialog.regexColumn.IsVisible = filteredBookingTemplateDialogViewModel.IsRegexVisible;
             dialog.DataContext = filteredBookingTemplateDialogViewModel;
             dialog.Owner = Application.Current.MainWindow;
 
