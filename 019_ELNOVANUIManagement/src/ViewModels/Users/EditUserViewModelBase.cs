@@ -110,7 +110,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
 
         public ObservableCollection<UserGroup> SelectedUserGroups { get; } = new ObservableCollection<UserGroup>();
 
-        public List<UserType> UserTypes { get; } = Enum.GetValues(typeof(UserType)).Cast<UserType>().ToList();
+        public List<UserType> UserTypes { get; } = Enum.GetValues(typeof(UserType)).Cast<UserType>().Distinct().ToList();
 
         /// <summary>
         /// The chosen type is written to the user, which is what the save sends.
