@@ -112,9 +112,9 @@ namespace ELNOVAN.UI.Shell.Commands
                     }
                     finally
                     {
-                        // Busy stays on only when switching to AppCash; for every other module, and
-                        // for the early returns, it is cleared here.
-                        this._mainWindowViewModel.BusyContentViewModel.IsBusy = _moduleViewModel.Module.ModuleID == AppIdentification.AppCash;
+                        // Busy stays on only when switching to AppCash; for every other module it is
+                        // cleared here, and the early returns have cleared it already.
+                        this._mainWindowViewModel.BusyContentViewModel.IsBusy &= _moduleViewModel.Module.ModuleID == AppIdentification.AppCash;
                     }
                 }
                 this._mainWindowViewModel.IsMenuVisible = System.Windows.Visibility.Collapsed;
