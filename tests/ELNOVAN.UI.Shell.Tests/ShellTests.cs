@@ -106,6 +106,18 @@ namespace ELNOVAN.UI.Shell.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task WelcomePageStoresWhetherTheUserWantsItAgain()
+        {
+            var user = new User();
+            var viewModel = new ShowWelcomeDialogViewModel(user, new FakeManagement()) { ShowWelcomeScreenAgain = false };
+
+            await viewModel.NextAsync();
+
+            Assert.Same(user, FakeManagement.SavedUser);
+            Assert.False(FakeManagement.SavedUser.ShowWelcomeScreenAgain);
+        }
+
+        [Fact]
         public void LoginStartsWithTheRememberedUserAndPassword()
         {
             Settings.Default.UserName = "muster";

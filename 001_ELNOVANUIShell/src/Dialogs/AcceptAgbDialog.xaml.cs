@@ -6,5 +6,13 @@ namespace ELNOVAN.UI.Shell.Dialogs
         {
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// Accepting closes the dialog with true; declining (Ablehnen, Esc or closing) leaves it false.
+        /// </summary>
+        private void OnAcceptClicked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

@@ -90,8 +90,9 @@ namespace ELNOVAN.UI.Shell.ViewModels
         public RelayCommand ShowMenuCommand { get; private set; }
 
         /// <summary>
-        /// Login, then the TAN confirmation; on success the user's settings are restored, the
-        /// modules are loaded and the alarm check starts. False when the user gives up.
+        /// Login, then the TAN confirmation, the terms (until accepted) and the welcome page (until
+        /// the user turns it off); on success the user's settings are restored, the modules are
+        /// loaded and the alarm check starts. False when the user gives up or declines the terms.
         /// </summary>
         public bool Login()
         {
@@ -108,7 +109,7 @@ namespace ELNOVAN.UI.Shell.ViewModels
 
             userSettings = management.GetUserSettings(SecurityUserCache.Current.UserID) ?? new List<UserSetting>();
 
-            if (!ConfirmTan())
+            if (!ConfirmTan() || !AcceptAgbAndWelcome())
             {
                 return false;
             }
@@ -141,6 +142,36 @@ namespace ELNOVAN.UI.Shell.ViewModels
             tanLoginDialog.DataContext = tanLoginDialogViewModel;
             tanLoginDialog.ShowDialog();
             return confirmed;
+        }
+
+        /// <summary>
+        /// The terms, while the user has not accepted them: accepting stores the date, declining
+        /// ends the start. Then the welcome page, unless the user turned it off there.
+        /// </summary>
+        private bool AcceptAgbAndWelcome()
+        {
+            User user = management.GetUser(SecurityUserCache.Current.UserID, SecurityUserCache.Current);
+            // Saving the user keeps the stored password, as the office change of the TAN step does.
+            user.PasswordConfirmation = user.Password;
+            user.OldPassword = user.OriginalPassword;
+
+            if (user.AgbAcceptedOn == null)
+            {
+                if (new AcceptAgbDialog().ShowDialog() != true)
+                {
+                    return false;
+                }
+
+                user.AgbAcceptedOn = System.DateTime.Now;
+                management.SaveUser(user, SecurityUserCache.Current);
+            }
+
+            if (user.ShowWelcomeScreenAgain != false)
+            {
+                new ShowWelcomeDialog { DataContext = new ShowWelcomeDialogViewModel(user, management) }.ShowDialog();
+            }
+
+            return true;
         }
 
         /// <summary>
