@@ -108,6 +108,7 @@ namespace ELNOVAN.UI.Shell.ViewModels
             }
 
             userSettings = management.GetUserSettings(SecurityUserCache.Current.UserID) ?? new List<UserSetting>();
+            SecurityUserCache.InstallationType = management.GetInstallationType();
 
             if (!ConfirmTan() || !AcceptAgbAndWelcome())
             {
