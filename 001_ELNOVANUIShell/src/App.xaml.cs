@@ -69,6 +69,7 @@ namespace ELNOVAN.UI.Shell
 		protected override async void OnStartup(StartupEventArgs e)
 		{
 			base.OnStartup(e);
+			log4net.Config.XmlConfigurator.Configure();
 
 			MainWindow win = new MainWindow();
 			UnityContainer cont = new UnityContainer();		
