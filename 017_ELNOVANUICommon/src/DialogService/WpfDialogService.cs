@@ -334,6 +334,9 @@ namespace ELNOVAN.UI.Common.DialogService
             var dialog = new global::ELNOVAN.UI.Common.DialogService.SelectListItemDialog.SelectListItemDialog();
             var viewModel = new SelectListItemDialogViewModel<TItemType>() { ItemsSource = list, DialogTitle = title, DataColumnHeader = dataColumnHeader, DialogMessage = message, ItemFormatString = itemFormatString };
             dialog.DataContext = viewModel;
+            // The single column shows each value itself; a column takes no binding from the dialog's view model.
+            dialog.dataColumn.Header = viewModel.DataColumnHeader;
+            dialog.dataColumn.DataFormatString = viewModel.ItemFormatString;
             dialog.Closed += (confirmDialog, eventArgs) => dialogResult = (bool?)eventArgs.DialogResult;
             dialog.Owner = Application.Current.MainWindow;
             dialog.ShowDialog();
