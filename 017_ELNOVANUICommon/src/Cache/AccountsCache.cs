@@ -5,7 +5,8 @@ namespace ELNOVAN.UI.Common.Cache
 {
     /// <summary>
     /// The current client's chart of accounts, cost units, VAT codes and booking templates, filled by
-    /// CacheHelper. A list set to null is loaded again by the next CacheHelper call.
+    /// CacheHelper. A list set to null, or a template list emptied, is loaded again by the next
+    /// CacheHelper call.
     /// </summary>
     public static class AccountsCache
     {

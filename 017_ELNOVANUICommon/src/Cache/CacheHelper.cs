@@ -7,7 +7,8 @@ namespace ELNOVAN.UI.Common.Cache
     /// <summary>
     /// Loads the lists of AccountsCache for the current client of SecurityUserCache. A list that is
     /// already loaded for that client is kept; callers set it to null (or call ResetCache) to force a
-    /// reload. When the current client has changed since the last load, every list is dropped first.
+    /// reload, or empty a template list. When the current client has changed since the last load,
+    /// every list is dropped first.
     /// </summary>
     public static class CacheHelper
     {
@@ -67,7 +68,7 @@ namespace ELNOVAN.UI.Common.Cache
         public static async Task LoadAllActiveBookingTemplatesAsync()
         {
             var mandantId = CurrentMandantId();
-            if (AccountsCache.AllBookingTemplates == null)
+            if (AccountsCache.AllBookingTemplates == null || AccountsCache.AllBookingTemplates.Count == 0)
             {
                 AccountsCache.AllBookingTemplates = await Task.Run(() => new ELNOVAN.CP.Cashbook.Cashbook().GetBookingTemplates(mandantId));
             }
@@ -76,7 +77,7 @@ namespace ELNOVAN.UI.Common.Cache
         public static async Task LoadAllActiveBookingTemplatesWithRegexAsync()
         {
             var mandantId = CurrentMandantId();
-            if (AccountsCache.AllBookingTemplatesWithRegex == null)
+            if (AccountsCache.AllBookingTemplatesWithRegex == null || AccountsCache.AllBookingTemplatesWithRegex.Count == 0)
             {
                 AccountsCache.AllBookingTemplatesWithRegex = await Task.Run(() => new ELNOVAN.CP.Cashbook.Cashbook().GetBookingTemplatesWithRegex(mandantId));
             }
