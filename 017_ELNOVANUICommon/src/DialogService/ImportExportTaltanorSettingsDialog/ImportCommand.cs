@@ -13,7 +13,8 @@ namespace ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog
     /// Imports the rebooking scheme and/or the VAT code mapping from a settings file, or from the
     /// given defaults text (restore defaults). With an office the parts go to that office;
     /// otherwise they are saved for the current client and the screen reloads them through its load
-    /// command. A part is offered only where it has a target and the source holds it.
+    /// command. A part is offered only where it has a target and the source holds it; an empty rebooking scheme
+    /// (as the bundled defaults are) counts as none.
     /// </summary>
     public class ImportCommand : BaseAsyncCommand
     {
@@ -59,7 +60,7 @@ namespace ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog
 
                 var dialogViewModel = new ImportExportDialogViewModel(
                     defaults != null ? ImportExportDialogPurpose.RestoreDefaults : ImportExportDialogPurpose.Import,
-                    umkontierungsschema != null && (officeId != null || loadUmkontierungsschemaCommand != null),
+                    umkontierungsschema?.Count > 0 && (officeId != null || loadUmkontierungsschemaCommand != null),
                     mwstCodeZuordnung != null && (officeId != null || loadEinstellungenCommand != null));
                 if (!DialogService.Current.ShowImportExportTaltanorSettingsDialog(dialogViewModel))
                 {
