@@ -25,14 +25,20 @@ namespace ELNOVAN.UI.Betriebsdaten.Common
         /// </summary>
         public const int MissingDataPoolUser = 2;
 
+        /// <summary>
+        /// The checks passed, but the transfer of the ATE data is not in this code: nothing was sent.
+        /// </summary>
+        public const int TransferNotAvailable = 3;
+
         public static string DefaultAteSharedPath { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ATE", "AtShared.mdb");
 
         public static string DefaultAteSharedPath2 { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "ATE", "AtShared.mdb");
 
         /// <summary>
         /// Checks what the transfer needs and returns the first missing part's code. The transfer
-        /// itself reads the client's ATE (Access) data, which this build does not hold: it is refused
-        /// with a NotSupportedException, which the callers report as a failed transfer.
+        /// itself (reading the client's ATE data and handing it to the DataPool receiver) is not in
+        /// this code: once the checks pass, nothing is sent and TransferNotAvailable is returned, which
+        /// the result dialog shows as a failed DaldaRia row while the rest of the run goes on.
         /// </summary>
         public static int SendDaldaRiaToDataPool(int mandantNumber, int officeNumber, int year, int language, string mandantSetupPath,
             string ateSharedPath, string userName, string password)
@@ -47,7 +53,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Common
                 return MissingDataPoolUser;
             }
 
-            throw new NotSupportedException($"The DaldaRia transfer of client {mandantNumber} (office {officeNumber}, year {year}) needs the ATE transfer, which this build does not hold.");
+            return TransferNotAvailable;
         }
     }
 }
