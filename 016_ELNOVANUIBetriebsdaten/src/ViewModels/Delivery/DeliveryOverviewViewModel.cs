@@ -117,6 +117,15 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Delivery
 		protected override async Task ActivateAsync()
 		{
             await base.ActivateAsync();
+
+			// Loaded before the handlers are attached, so filling the list saves nothing.
+			await LoadDeliveryListAsync();
+
+			IsSwitchingToEditView = false;
+			PropertyChanged += OnPropertyChanged;
+			PropertyChanging += OnPropertyChanging;
+
+			InitMenu();
         }
 
         protected override async Task InitDataAsync()

@@ -137,6 +137,43 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Demands
             ActivateAsync();
         }
 
+        protected override async Task ActivateAsync()
+        {
+            await base.ActivateAsync();
+
+            SetTitle();
+            // Loaded before the handlers are attached, so filling the list saves nothing.
+            await LoadInventoryListAsync();
+
+            InventoryList.CollectionChanged += InventoryListOnCollectionChanged;
+            foreach (Inventar inventar in InventoryList)
+            {
+                inventar.PropertyChanged += InventoryOnPropertyChanged;
+            }
+
+            IsSwitchingToEditView = false;
+            PropertyChanged += OnPropertyChanged;
+            PropertyChanging += OnPropertyChanging;
+            SecurityUserCache.Current.PropertyChanged += CurrentMandant_PropertyChanged;
+
+            InitMenu();
+        }
+
+        public override void Deactivated()
+        {
+            base.Deactivated();
+
+            InventoryList.CollectionChanged -= InventoryListOnCollectionChanged;
+            foreach (Inventar inventar in InventoryList)
+            {
+                inventar.PropertyChanged -= InventoryOnPropertyChanged;
+            }
+
+            PropertyChanged -= OnPropertyChanged;
+            PropertyChanging -= OnPropertyChanging;
+            SecurityUserCache.Current.PropertyChanged -= CurrentMandant_PropertyChanged;
+        }
+
         protected override async Task InitDataAsync()
         {
             await LoadInventoryListAsync();
