@@ -131,6 +131,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
         {
             base.Activated();
 
+            this.IsAnimalInventoryFromDaldaRia = this.BetriebsdatenViewModel.AnimalInventoryOverviewViewModel.IsAnimalInventoryFromDaldaRia;
             this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.ShowCostUnit));
 
             // prepare data for comboboxes

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -9,12 +10,17 @@ using System.Windows.Input;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.CP.Betriebsdaten;
+using ELNOVAN.CP.Management;
+using ELNOVAN.Common.Extensions;
+using ELNOVAN.Common.Localization;
+using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Betriebsdaten.Commands;
 using ELNOVAN.UI.Betriebsdaten.Commands.Common;
 using ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Betriebsdaten.Localization;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Common;
+using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.ViewModels;
 using log4net;
@@ -44,6 +50,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
         private bool isUndoing;
         private bool isSwitchingToEditView;
         private bool showFooter;
+        private bool isAnimalInventoryFromDaldaRia;
 
         private ICommand newCommand;
         private ICommand editCommand;
@@ -111,6 +118,17 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
             private set { base.Set(ref showFooter, value); }
         }
 
+        /// <summary>
+        /// An animal inventory taken from the DaldaRia animal register is shown read-only.
+        /// </summary>
+        public override bool FarmdataLocked => base.FarmdataLocked || IsAnimalInventoryFromDaldaRia;
+
+        public bool IsAnimalInventoryFromDaldaRia
+        {
+            get { return isAnimalInventoryFromDaldaRia; }
+            private set { Set(ref isAnimalInventoryFromDaldaRia, value); }
+        }
+
         public ICommand NewCommand
         {
             get { return newCommand; }
@@ -144,6 +162,11 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
         protected override async Task ActivateAsync()
         {
             await base.ActivateAsync();
+
+            // Read before the menu is built, as the New entry and the edit header depend on it.
+            var mandantSettings = await Task.Run(() => new Management().GetMandantSettings(SecurityUserCache.Current));
+            IsAnimalInventoryFromDaldaRia = mandantSettings.GetBoolValue(MandantSettingStrings.AteTierregister);
+            OnPropertyChanged(nameof(FarmdataLocked));
 
             SetTitle();
 
@@ -289,7 +312,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
                 // The edit entry's header depends on FarmdataLocked, so this lookup has to use the
                 // same choice as the header added below.
                 var editMenuEntry = BetriebsdatenViewModel.Menu.Find(m => m.Header == 
-                    (SecurityUserCache.Current.FarmdataLocked
+                    (FarmdataLocked
                     ? BetriebsdatenLocalization.View
                     : BetriebsdatenLocalization.Edit));
                 var deleteMenuEntry = BetriebsdatenViewModel.Menu.Find(m => m.Header ==
@@ -308,7 +331,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
                 {
                     if (editMenuEntry == null)
                     {
-                        AddMenuEntry(new MenuViewModel(SecurityUserCache.Current.FarmdataLocked
+                        AddMenuEntry(new MenuViewModel(FarmdataLocked
                             ? BetriebsdatenLocalization.View : BetriebsdatenLocalization.Edit, EditCommand), true);
                     }
 
@@ -371,6 +394,45 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
         private void InitMenu()
         {
             AddMenuEntry(new MenuViewModel(BetriebsdatenLocalization.New, NewCommand), false);
+
+            if (SecurityUserCache.Current.CheckAccess(Role.Advisor) && !BetriebsdatenViewModel.Menu.Any(m => m.Header == BetriebsdatenLocalization.DaldaRia))
+            {
+                var daldaRiaMenu = new MenuViewModel(BetriebsdatenLocalization.DaldaRia);
+                daldaRiaMenu.SubItems.Add(new MenuViewModel(BetriebsdatenLocalization.AnimalInventoryInDaldaRia, new RelayCommand(async p => await ChangeAnimalInventoryCreatedInDaldaRiaAsync()), null, false, true, IsAnimalInventoryFromDaldaRia));
+                BetriebsdatenViewModel.Menu.Add(daldaRiaMenu);
+            }
+        }
+
+        /// <summary>
+        /// Switches the client setting that the animal inventory comes from the DaldaRia animal register, saves it
+        /// and reloads.
+        /// </summary>
+        private async Task ChangeAnimalInventoryCreatedInDaldaRiaAsync()
+        {
+            try
+            {
+                BetriebsdatenViewModel.IsBusy = true;
+                IsAnimalInventoryFromDaldaRia = !IsAnimalInventoryFromDaldaRia;
+                await new Management().SaveMandantSettingsAsync(new List<MandantSetting>
+                {
+                    new MandantSetting
+                    {
+                        Key = MandantSettingStrings.AteTierregister,
+                        Value = IsAnimalInventoryFromDaldaRia.ToString(),
+                        MandantID = SecurityUserCache.Current.CurrentMandantID
+                    }
+                }, SecurityUserCache.Current);
+                Deactivated();
+                await ActivateAsync();
+            }
+            catch (Exception ex)
+            {
+                log.Debug($"{nameof(ChangeAnimalInventoryCreatedInDaldaRiaAsync)} => Exception occured while saving animal inventory setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
+            }
+            finally
+            {
+                BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         private void SetTitle()
