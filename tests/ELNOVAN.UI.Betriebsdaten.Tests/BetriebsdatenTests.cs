@@ -6,20 +6,27 @@ using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Management;
+using ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Betriebsdaten.Converters;
 using ELNOVAN.UI.Betriebsdaten.Model.LandUse;
+using ELNOVAN.UI.Betriebsdaten.ViewModels;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors;
+using ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.LandUse;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.Interfaces;
+using ELNOVAN.UI.Common.ViewModels;
+using Unity;
 using Xunit;
 
 namespace ELNOVAN.UI.Betriebsdaten.Tests
 {
     /// <summary>
-    /// The farm data jobs that run without WPF: land use with its sums, the divisor rows, the animal inventory amounts,
-    /// and the At table lookups the screens rest on (reference prices, animal types, stock products, At properties,
-    /// plot lists). Services are the fakes of Fakes.cs.
+    /// The farm data jobs that run without WPF: land use with its sums, the divisor rows, the general information's
+    /// divisors, the animal inventory amounts, and the At table lookups the screens rest on (reference prices, animal
+    /// types, stock products, At properties, plot lists). Services are the fakes of Fakes.cs.
     /// </summary>
     public class BetriebsdatenTests
     {
@@ -84,6 +91,34 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             Assert.Equal("Weizen", rows[0].KostenkontoBezeichnung);
             Assert.Equal((12.5m, 3, 7, 1, 40m), (rows[0].DivisorUmfangValue.Value, rows[0].DivisorUmfangType, rows[0].DivisorUmfangUnit, rows[0].DivisorUmfangDecimals, rows[0].DivisorLeistungValue.Value));
             Assert.Equal(0m, rows[1].DivisorFreeValue);
+        }
+
+        [Fact]
+        public async Task GeneralInformationReadsBackItsDivisorsWhichTheDivisorListLeavesOut()
+        {
+            var container = new UnityContainer();
+            container.RegisterType<IBusyContentViewModel, BusyContentViewModel>();
+            var screen = new ReloadableGeneralInformation(new BetriebsdatenViewModel(container))
+            {
+                GveTotalEigene = 12.5m, GveTotalAnwesend = 10m, ArbeitskrafteinheitenTotal = 1.5m, VerbrauchereinheitenTotal = 3m
+            };
+            await ((SaveGeneralInformationCommand)screen.SaveCommand).ExecuteAsync(null);
+            FakeBetriebsdaten.Divisors = FakeBetriebsdaten.Saved.OfType<Divisor>().ToList();
+            FakeBetriebsdaten.Divisors.Add(new Divisor { KostenkontoNr = "8100", KostenkontoType = 5, Art = (int)DivisorArt.Umfang, Value = 4m });
+
+            await screen.Reload();
+            var divisors = new DivisorOverviewViewModel(null);
+            await divisors.LoadDivisorsListAsync();
+
+            Assert.Equal(new decimal?[] { 12.5m, 10m, 1.5m, 3m }, new[] { screen.GveTotalEigene, screen.GveTotalAnwesend, screen.ArbeitskrafteinheitenTotal, screen.VerbrauchereinheitenTotal });
+            Assert.Equal(new[] { "8100" }, divisors.DivisorListItems.Select(r => r.KostenkontoNr));
+        }
+
+        private class ReloadableGeneralInformation : GeneralInformationViewModel
+        {
+            public ReloadableGeneralInformation(BetriebsdatenViewModel main) : base(main) { }
+
+            public Task Reload() => InitDataAsync();
         }
 
         [Theory]

@@ -29,6 +29,12 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
 
         public new Task<List<Divisor>> GetDivisorenListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Divisor>(Divisors));
 
+        public new Task<Divisor> SaveDivisorAsync(SecurityUser securityUser, Divisor divisor)
+        {
+            Saved.Add(divisor);
+            return Task.FromResult(divisor);
+        }
+
         public new Task<Bodennutzung> SaveBodennutzungAsync(SecurityUser securityUser, Bodennutzung bodennutzung)
         {
             Saved.Add(bodennutzung);
@@ -53,12 +59,14 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
     }
 
     /// <summary>
-    /// The client's settings on the server.
+    /// The client's settings on the server; saves succeed.
     /// </summary>
     public class FakeManagement : CP.Management.Management, IManagement
     {
         public static List<MandantSetting> Settings = new List<MandantSetting>();
 
         public new List<MandantSetting> GetMandantSettings(SecurityUser securityUser, int? year = null) => new List<MandantSetting>(Settings);
+
+        public new Task<bool> SaveMandantSettingsAsync(List<MandantSetting> mandantSettings, SecurityUser securityUser) => Task.FromResult(true);
     }
 }

@@ -95,17 +95,16 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 					result = await SaveDivisorAsync( betriebsdaten, DivisorType.GlobalDivisorBetrieb, viewModel.GveTotalAnwesend, 26, result );
 				}
 
-				// GveEigen and GveEigen_1Jahr both receive the own GVE total, and
-				// Raufutterverzehrern and Verbrauchereinheiten both receive the present GVE total.
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveEigen, viewModel.GveTotalEigene, 26, result );
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveEigen_1Jahr, viewModel.GveTotalEigene, 26, result );
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.Raufutterverzehrern, viewModel.GveTotalAnwesend, 26, result );
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.Verbrauchereinheiten, viewModel.GveTotalAnwesend, 26, result );
+				// The general-information divisor types (24, 3, 4, 13, 14, 6, 8), the ones the view
+				// model reads back: GveEigene and GveTotalEigene both receive the own GVE total, and
+				// GveAnwesend and GveTotalAnwesend both receive the present GVE total.
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveEigene, viewModel.GveTotalEigene, 26, result );
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveTotalEigene, viewModel.GveTotalEigene, 26, result );
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveAnwesend, viewModel.GveTotalAnwesend, 26, result );
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.GveTotalAnwesend, viewModel.GveTotalAnwesend, 26, result );
 
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.Arbeitskrafteinheiten, viewModel.ArbeitskrafteinheitenTotal, 47, result );
-				// The standard work-unit divisor is filled from VerbrauchereinheitenTotal, not
-				// from the work-unit total used one line above.
-				result = await SaveDivisorAsync( betriebsdaten, DivisorType.Arbeitskrafteinheiten_Standard, viewModel.VerbrauchereinheitenTotal, 48, result );
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.ArbeitskrafteinheitenTotal, viewModel.ArbeitskrafteinheitenTotal, 47, result );
+				result = await SaveDivisorAsync( betriebsdaten, DivisorType.VerbrauchereinheitenTotal, viewModel.VerbrauchereinheitenTotal, 48, result );
 
 				// The busy flag is cleared before the alert, so the dialog is not shown over a
 				// blocked view; an exception in any save above leaves the flag set.

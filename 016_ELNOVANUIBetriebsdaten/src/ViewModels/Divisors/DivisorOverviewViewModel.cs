@@ -173,9 +173,11 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors
 
             if (divisors != null)
             {
-                DivisorList = divisors;
+                // Only the cost-unit divisors: the general information stores its divisors with
+                // KostenkontoType 0 and the type number as KostenkontoNr.
+                DivisorList = divisors.Where(d => d.KostenkontoType == (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Kostenträger).ToList();
                 DivisorListItems.Clear();
-                ResultToResultListConverter.ConvertToDivisorResultList(divisors).ForEach(DivisorListItems.Add);
+                ResultToResultListConverter.ConvertToDivisorResultList(DivisorList).ForEach(DivisorListItems.Add);
             }
 
             SelectedDivisorListItem = LastSelectedDivisorListItem == null
