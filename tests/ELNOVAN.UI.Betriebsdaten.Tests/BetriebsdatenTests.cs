@@ -1,19 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.Extensions;
+using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Betriebsdaten.Converters;
+using ELNOVAN.UI.Betriebsdaten.Localization;
 using ELNOVAN.UI.Betriebsdaten.Model.LandUse;
 using ELNOVAN.UI.Betriebsdaten.ViewModels;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors;
-using ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.LandUse;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.Interfaces;
@@ -42,6 +44,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             FakeBetriebsdaten.LandUse = new List<Bodennutzung>();
             FakeBetriebsdaten.LandUseDetails = new List<BodennutzungDetail>();
             FakeBetriebsdaten.Divisors = new List<Divisor>();
+            FakeBetriebsdaten.Inventory = new List<Inventar>();
+            FakeBetriebsdaten.Deliveries = new List<Lieferung>();
             FakeBetriebsdaten.Saved = new List<object>();
         }
 
@@ -94,19 +98,46 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         }
 
         [Fact]
+        public async Task DemandsAndDeliveriesAreListedOnActivationWithTheirNewEntry()
+        {
+            FakeBetriebsdaten.Inventory = new List<Inventar> { new Inventar { Konto = "1100" }, new Inventar { Konto = "1200" } };
+            FakeBetriebsdaten.Deliveries = new List<Lieferung> { new Lieferung() };
+            var main = NewMainViewModel();
+            main.DemandsOverviewViewModel.Account = new Sachkonto { KontoNr = "1100" };
+
+            await Run(main.DemandsOverviewViewModel);
+            Assert.Single(main.DemandsOverviewViewModel.InventoryList);
+            Assert.Contains(main.Menu, m => m.Header == BetriebsdatenLocalization.New);
+
+            main.DemandsOverviewViewModel.Deactivated();
+            await Run(main.DeliveryOverviewViewModel);
+            Assert.Single(main.DeliveryOverviewViewModel.DeliveryList);
+            Assert.Contains(main.Menu, m => m.Header == BetriebsdatenLocalization.New);
+        }
+
+        [Fact]
+        public async Task AnimalInventoryFromTheDaldaRiaRegisterIsReadOnly()
+        {
+            FakeManagement.Settings = new List<MandantSetting> { new MandantSetting { Key = MandantSettingStrings.AteTierregister, Value = "True" } };
+            var main = NewMainViewModel();
+            main.AnimalInventoryOverviewViewModel.Account = new Sachkonto { KontoNr = "1300" };
+
+            await Run(main.AnimalInventoryOverviewViewModel);
+
+            Assert.True(main.AnimalInventoryOverviewViewModel.FarmdataLocked);
+            Assert.DoesNotContain(main.Menu, m => m.Header == BetriebsdatenLocalization.New);
+        }
+
+        [Fact]
         public async Task GeneralInformationReadsBackItsDivisorsWhichTheDivisorListLeavesOut()
         {
-            var container = new UnityContainer();
-            container.RegisterType<IBusyContentViewModel, BusyContentViewModel>();
-            var screen = new ReloadableGeneralInformation(new BetriebsdatenViewModel(container))
-            {
-                GveTotalEigene = 12.5m, GveTotalAnwesend = 10m, ArbeitskrafteinheitenTotal = 1.5m, VerbrauchereinheitenTotal = 3m
-            };
+            var screen = NewMainViewModel().GeneralInformationViewModel;
+            (screen.GveTotalEigene, screen.GveTotalAnwesend, screen.ArbeitskrafteinheitenTotal, screen.VerbrauchereinheitenTotal) = (12.5m, 10m, 1.5m, 3m);
             await ((SaveGeneralInformationCommand)screen.SaveCommand).ExecuteAsync(null);
             FakeBetriebsdaten.Divisors = FakeBetriebsdaten.Saved.OfType<Divisor>().ToList();
             FakeBetriebsdaten.Divisors.Add(new Divisor { KostenkontoNr = "8100", KostenkontoType = 5, Art = (int)DivisorArt.Umfang, Value = 4m });
 
-            await screen.Reload();
+            await Run(screen, "InitDataAsync");
             var divisors = new DivisorOverviewViewModel(null);
             await divisors.LoadDivisorsListAsync();
 
@@ -114,12 +145,16 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             Assert.Equal(new[] { "8100" }, divisors.DivisorListItems.Select(r => r.KostenkontoNr));
         }
 
-        private class ReloadableGeneralInformation : GeneralInformationViewModel
+        private static BetriebsdatenViewModel NewMainViewModel()
         {
-            public ReloadableGeneralInformation(BetriebsdatenViewModel main) : base(main) { }
-
-            public Task Reload() => InitDataAsync();
+            var container = new UnityContainer();
+            container.RegisterType<IBusyContentViewModel, BusyContentViewModel>();
+            return new BetriebsdatenViewModel(container);
         }
+
+        // A screen's protected activation (as the view switch starts it) or reload, awaited.
+        private static Task Run(object screen, string method = "ActivateAsync") =>
+            (Task)screen.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, null);
 
         [Theory]
         [InlineData(20, 5, null, 250, 1250)]

@@ -11,7 +11,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
     // real facade and answers only what the tests call.
 
     /// <summary>
-    /// The client's land use, plots and divisors of the year on the server; saves are recorded.
+    /// The client's land use, plots, divisors, inventory and deliveries of the year on the server; saves are recorded.
     /// </summary>
     public class FakeBetriebsdaten : CP.Betriebsdaten.Betriebsdaten, IBetriebsdaten
     {
@@ -19,6 +19,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         public static List<BodennutzungDetail> LandUseDetails = new List<BodennutzungDetail>();
         public static decimal FarmAreaOfPlots;
         public static List<Divisor> Divisors = new List<Divisor>();
+        public static List<Inventar> Inventory = new List<Inventar>();
+        public static List<Lieferung> Deliveries = new List<Lieferung>();
         public static List<object> Saved = new List<object>();
 
         public new Task<List<Bodennutzung>> GetBodennutzungListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Bodennutzung>(LandUse));
@@ -28,6 +30,14 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         public new Task<decimal> GetBetriebsflächeAusGrundstückenAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(FarmAreaOfPlots);
 
         public new Task<List<Divisor>> GetDivisorenListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Divisor>(Divisors));
+
+        public new Task<List<Inventar>> GetInventarAsync(SecurityUser securityUser, string accountNumber, int businessYear, bool isOpeningInventory) => Task.FromResult(Inventory.FindAll(i => i.Konto == accountNumber));
+
+        public new Task<List<Lieferung>> GetLieferungenListAsync(SecurityUser securityUser, int businessYear) => Task.FromResult(new List<Lieferung>(Deliveries));
+
+        public new Task<bool> CanCopyInventoryDataAsync(SecurityUser securityUser, int fromYear, int toYear) => Task.FromResult(false);
+
+        public new Task<bool> CanDeleteInventoryDataAsync(SecurityUser securityUser, int yearToDelete) => Task.FromResult(false);
 
         public new Task<Divisor> SaveDivisorAsync(SecurityUser securityUser, Divisor divisor)
         {
