@@ -285,6 +285,33 @@ namespace ELNOVAN.UI.Common.Localization {
                 return ResourceManager.GetString("DataPoolExportDivisorTitle", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Die ATE-Daten fehlen: die AtShared.mdb oder der ATE-Pfad des Mandanten ist nicht vorhanden.
+        /// </summary>
+        public static string DataPoolExportErrorCode1 {
+            get {
+                return ResourceManager.GetString("DataPoolExportErrorCode1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Kein DataPool-Benutzer oder kein Passwort hinterlegt.
+        /// </summary>
+        public static string DataPoolExportErrorCode2 {
+            get {
+                return ResourceManager.GetString("DataPoolExportErrorCode2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Die DaldaRia-Daten wurden nicht übermittelt: die Übermittlung der ATE-Daten an den DataPool ist in diesem Programm nicht enthalten.
+        /// </summary>
+        public static string DataPoolExportErrorCode3 {
+            get {
+                return ResourceManager.GetString("DataPoolExportErrorCode3", resourceCulture);
+            }
+        }
 
         /// <summary>
         ///   Looks up a localized string similar to DataPoolExportErrorCode901.
