@@ -1724,7 +1724,7 @@ namespace ELNOVAN.UI.Banking.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to WarningCouldNotDefinitelyBookMessage {0} {1} {2} {3}.
+        ///   Looks up a localized string similar to WarningCouldNotDefinitelyBookMessage {0} {1} {2}.
         /// </summary>
         public static string WarningCouldNotDefinitelyBookMessage {
             get {

@@ -8,6 +8,7 @@ using System.Windows.Input;
 
 using ELNOVAN.Common;
 using ELNOVAN.Common.Banking;
+using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Interfaces;
 using ELNOVAN.UI.Banking.Commands.BookTransaction;
 using ELNOVAN.UI.Banking.Localization;
@@ -69,7 +70,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
         }
 
         /// <summary>
-        /// The bookings on the bank's ledger account that no statement line references yet.
+        /// The bookings on the bank's ledger account, linked or not, and its pending payment bookings.
         /// </summary>
         public ObservableCollection<IBooking> AccountingEntries => accountingEntries;
 
@@ -150,28 +151,41 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
             var banking = new CP.Banking.Banking();
 
             List<Kontoauszug> lines = await banking.GetAllKontoabgleichAsync(user, bank, from, to);
-            SelectedSachkonto = AccountsCache.AllActiveNominalAccounts?.Find(s => s.KontoNr == bank.KontoNr);
+            // The bank's account is the statement's; its ledger account is the house bank's.
+            var hausbank = (await Task.Run(() => banking.GetAllHausbank(user)))?.Find(h => h.BankKonto.GetIBANunformatiert() == bank.KontoNr.GetIBANunformatiert());
+            SelectedSachkonto = hausbank == null ? null : AccountsCache.AllActiveNominalAccounts?.Find(s => s.KontoNr == hausbank.Sachkonto);
             var bookings = new List<IBooking>();
             if (SelectedSachkonto != null)
             {
                 List<Buchung> ledger = await new CP.Cashbook.Cashbook().GetAccountEntriesBySachkontoAsync(user, user.CurrentMandantID, from, to, SelectedSachkonto.SachkontoNr);
                 ledger?.ForEach(bookings.Add);
+
+                List<ZahlungBuchung> pending = await Task.Run(() => banking.GetAllZahlungBuchungByKontoNr(user, SelectedSachkonto.SachkontoNr, from, to));
+                pending?.ForEach(bookings.Add);
             }
 
-            List<ZahlungBuchung> pending = await Task.Run(() => banking.GetAllZahlungBuchungByKontoNr(user, bank.KontoNr, from, to));
-            pending?.ForEach(bookings.Add);
-
+            // A line without linked bookings gets the unlinked bookings of its date and amount as proposals.
+            var proposed = new List<IBooking>();
             KontoabgleichList.Clear();
             foreach (var line in (lines ?? new List<Kontoauszug>()).OrderBy(k => k.TransactionDate).ThenBy(k => k.SequenzNummer))
             {
                 line.ReferencedBookingList.Clear();
-                bookings.Where(b => b.KontoauszugID == line.KontoauszugID).ToList().ForEach(line.ReferencedBookingList.Add);
+                var referenced = bookings.Where(b => b.KontoauszugID == line.KontoauszugID).ToList();
+                if (!referenced.Any())
+                {
+                    referenced = bookings.OfType<Buchung>().Where(b => !b.KontoauszugID.HasValue && !proposed.Contains(b)
+                        && b.Buchungsdatum?.Date == line.TransactionDate.Date
+                        && (b.Soll ?? 0) - (b.Haben ?? 0) == (line.Gutschrift ?? 0) - (line.Belastung ?? 0)).Take(1).Cast<IBooking>().ToList();
+                    proposed.AddRange(referenced);
+                }
+
+                referenced.ForEach(line.ReferencedBookingList.Add);
                 line.RaiseReferencedBookingListChanged();
                 KontoabgleichList.Add(line);
             }
 
             AccountingEntries.Clear();
-            bookings.Where(b => !b.KontoauszugID.HasValue).ToList().ForEach(AccountingEntries.Add);
+            bookings.ForEach(AccountingEntries.Add);
             SelectedAccountEntries.Clear();
 
             AbgleichSaldo = CalculateAbgleichSaldo(KontoabgleichList, bookings);
