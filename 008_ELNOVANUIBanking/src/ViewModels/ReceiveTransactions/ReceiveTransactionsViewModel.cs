@@ -7,7 +7,9 @@ using ELNOVAN.Common.Banking.ClxNova;
 using ELNOVAN.Common.NovaPrivateService;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels.Common;
+using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.ViewModels;
 using log4net;
 
 namespace ELNOVAN.UI.Banking.ViewModels.ReceiveTransactions
@@ -17,12 +19,16 @@ namespace ELNOVAN.UI.Banking.ViewModels.ReceiveTransactions
     /// <summary>
     /// Receives the statements of a bank online: starts the download job at the bank, polls the
     /// batch once a second until it has ended, imports the received file and shows the result page.
+    /// When the bank asks for input, its page is shown and each choice becomes a menu entry.
     /// </summary>
     public class ReceiveTransactionsViewModel : BankingViewModelBase
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private KontoabgleichBank selectedKontoabgleichBank;
         private BankingViewType lastViewType;
+        private MetaDataPageDTO metaPage;
+        private bool isMetaPageVisible;
+        private string token;
 
         public ReceiveTransactionsViewModel(BankingViewModel bankingViewModel)
             : base(bankingViewModel)
@@ -47,19 +53,43 @@ namespace ELNOVAN.UI.Banking.ViewModels.ReceiveTransactions
             set => Set(() => LastViewType, ref lastViewType, value);
         }
 
+        public MetaDataPageDTO MetaPage
+        {
+            get => metaPage;
+            set => Set(() => MetaPage, ref metaPage, value);
+        }
+
+        public bool IsMetaPageVisible
+        {
+            get => isMetaPageVisible;
+            set => Set(() => IsMetaPageVisible, ref isMetaPageVisible, value);
+        }
+
+        public string Token
+        {
+            get => token;
+            set => Set(() => Token, ref token, value);
+        }
+
         public override async void Activated()
         {
             base.Activated();
             BankingViewModel.Menu.Clear();
+            IsMetaPageVisible = false;
             if (SelectedKontoabgleichBank == null)
             {
                 return;
             }
 
+            await RunAsync(ReceiveAsync);
+        }
+
+        private async Task RunAsync(Func<Task> step)
+        {
             BankingViewModel.IsBusy = true;
             try
             {
-                await ReceiveAsync();
+                await step();
             }
             catch (Exception exception)
             {
@@ -82,12 +112,34 @@ namespace ELNOVAN.UI.Banking.ViewModels.ReceiveTransactions
                 return;
             }
 
+            Token = transmission.Token;
+            await SuperviseAsync(transmission);
+        }
+
+        private async Task SuperviseAsync(TransmissionResultDto transmission)
+        {
+            var banking = new CP.Banking.Banking();
             while (true)
             {
                 var batchState = await banking.GetBatchStateAsync(SecurityUserCache.Current, transmission.BatchId, transmission.Token);
                 if (batchState?.State == JobStates.Ended)
                 {
                     break;
+                }
+
+                if (batchState?.State == JobStates.WaitForInput)
+                {
+                    var input = (BatchInputDTO)batchState;
+                    MetaPage = input.MetaData.MetaPage;
+                    IsMetaPageVisible = true;
+                    BankingViewModel.IsBusy = false;
+                    BankingViewModel.Menu.Clear();
+                    foreach (var it in ((MetaDataChoiceDTO)input.MetaData.Buttons).Items)
+                    {
+                        BankingViewModel.Menu.Add(new MenuViewModel(it.Name, new RelayCommand(async p => await RunAsync(() => ConfirmUserInputAsync(it, input, transmission))), null, false, false, false));
+                    }
+
+                    return;
                 }
 
                 await Task.Delay(1000);
@@ -109,6 +161,19 @@ namespace ELNOVAN.UI.Banking.ViewModels.ReceiveTransactions
             BankingViewModel.FinishedReceivingTransactionsViewModel.Result = result;
             BankingViewModel.IsBusy = false;
             BankingViewModel.BankingViewType = BankingViewType.FinishedReceivingTransactions;
+        }
+
+        /// <summary>
+        /// Saves the user's choice to the bank and polls again.
+        /// </summary>
+        private async Task ConfirmUserInputAsync(MetaDataChoiceDTO.Item it, BatchInputDTO input, TransmissionResultDto transmission)
+        {
+            IsMetaPageVisible = false;
+            BankingViewModel.Menu.Clear();
+            ((MetaDataSingleChoiceDTO)input.MetaData.Buttons).Data = it;
+            it.IsSelected = true;
+            await new CP.Banking.Banking().SaveUserInputAsync(SecurityUserCache.Current, input, transmission.Token);
+            await SuperviseAsync(transmission);
         }
     }
 }
