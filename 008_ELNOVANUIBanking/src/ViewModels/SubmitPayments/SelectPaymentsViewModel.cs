@@ -29,7 +29,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
     using UebermittlungsFormat = ELNOVAN.Common.Enums.UebermittlungsFormat;
     using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     using Hausbank = ELNOVAN.Common.Banking.Hausbank;
-    public class SelectPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, ISubmitPaymentsViewModel, IEditAccountingDataViewModel
+    public class SelectPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, ISubmitPaymentsViewModel, IEditAccountingDataViewModel, IEditZahlungCommandViewModel
     {
         public ObservableCollection<IPayment> ZahlungList { get; } = new ObservableCollection<IPayment>();
 
@@ -58,6 +58,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
         {
             this.parentViewModel = parentViewModel;
             this.EditAccountingDataCommand = new EditAccountingDataCommand(this);
+            this.EditPaymentCommand = new EditZahlungCommand(this, BankingViewType.SubmitPayments);
         }
 
         public ObservableCollection<IPayment> SelectedZahlungen

@@ -1,12 +1,27 @@
 namespace ELNOVAN.UI.Banking.Views.SubmitPayments
 {
+    using System.Linq;
     using System.Windows.Controls;
+    using ELNOVAN.Common.Banking;
+    using ELNOVAN.UI.Banking.ViewModels.SubmitPayments;
 
     public partial class SubmitPaymentsView
     {
         public SubmitPaymentsView()
         {
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Mirrors the payments selected in the grid into the view model, which submits and archives them.
+        /// </summary>
+        private void OnZahlungenSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (sender is DataGrid grid && grid.DataContext is SelectPaymentsViewModel viewModel)
+            {
+                viewModel.SelectedZahlungen.Clear();
+                grid.SelectedItems.OfType<IPayment>().ToList().ForEach(viewModel.SelectedZahlungen.Add);
+            }
         }
     }
 }
