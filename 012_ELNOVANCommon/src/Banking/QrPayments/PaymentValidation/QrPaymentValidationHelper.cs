@@ -300,7 +300,14 @@ namespace ELNOVAN.Common.Banking.QrPayments.PaymentValidation
                     if (regExMatch.Value.Length != qrPayment.UnstructuredPaymentInformation.Length)
                     {
                         result.Successful = false;
-                        result.BusinessErrors.Add(nameof(qrPayment.UnstructuredPaymentInformation), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentUnstructuredPaymentInformationWrongCharacters });
+                        if (result.BusinessErrors.ContainsKey(nameof(qrPayment.UnstructuredPaymentInformation)))
+                        {
+                            result.BusinessErrors[nameof(qrPayment.UnstructuredPaymentInformation)].Add(BankingLocalization.QrPaymentUnstructuredPaymentInformationWrongCharacters);
+                        }
+                        else
+                        {
+                            result.BusinessErrors.Add(nameof(qrPayment.UnstructuredPaymentInformation), new System.Collections.Generic.List<string>() { BankingLocalization.QrPaymentUnstructuredPaymentInformationWrongCharacters });
+                        }
                     }
                 }
             }
