@@ -92,13 +92,17 @@ namespace ELNOVAN.Common.Tests
             };
         }
 
-        [Fact]
-        public void QrPayment_with_qr_iban_and_qr_reference_is_valid()
+        [Theory]
+        [InlineData("CH4431999123000889012", "210000000003139471430009017", QrReferenceType.QrReference)]
+        [InlineData("CH9300762011623852957", "RF18539007547034", QrReferenceType.CreditorReference)]
+        [InlineData("CH9300762011623852957", null, QrReferenceType.NoReference)]
+        public void QrPayment_reference_type_follows_the_reference_and_is_valid(string iban, string reference, QrReferenceType expected)
         {
-            var payment = Payment("CH4431999123000889012", QrReferenceType.QrReference, "210000000003139471430009017");
+            var payment = Payment(iban, QrReferenceType.QrReference, reference);
 
             var result = PaymentValidationHelper.ValidateQrPayment(payment);
 
+            Assert.Equal(expected, payment.ReferenceType);
             Assert.True(result.Successful, string.Join(", ", result.BusinessErrors.Keys));
             Assert.Equal(ZahlungsArt.QrEinzahlungsschein, ((IPayment)payment).PaymentType);
         }
@@ -130,15 +134,18 @@ namespace ELNOVAN.Common.Tests
             Assert.Equal(new[] { "Amount", "Currency", "ExecutionDate", "HomeBankId" }, result.BusinessErrors.Keys);
         }
 
-        [Fact]
-        public void QrPayment_unstructured_information_with_other_characters_is_rejected()
+        [Theory]
+        [InlineData(0, 1)]
+        [InlineData(140, 2)]  // too long as well: both messages under one key
+        public void QrPayment_unstructured_information_with_other_characters_is_rejected(int padding, int messages)
         {
             var payment = Payment("CH9300762011623852957", QrReferenceType.CreditorReference, "RF18539007547034");
-            payment.UnstructuredPaymentInformation = "Rechnung 12|";
+            payment.UnstructuredPaymentInformation = new string('a', padding) + "Rechnung 12|";
 
             var result = QrPaymentValidationHelper.ValidateUnstructuredPaymentInformation(payment);
 
             Assert.False(result.Successful);
+            Assert.Equal(messages, result.BusinessErrors[nameof(payment.UnstructuredPaymentInformation)].Count);
         }
     }
 }

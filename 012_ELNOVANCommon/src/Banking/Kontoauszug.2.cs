@@ -424,7 +424,12 @@ namespace ELNOVAN.Common.Banking
         public string ReferenceNumber
         {
             get { return referenceNumber; }
-            set { Set(ref referenceNumber, value); }
+            set
+            {
+                Set(ref referenceNumber, value);
+                ReferenceType = string.IsNullOrWhiteSpace(value) ? QrReferenceType.NoReference
+                    : value.Trim().StartsWith("RF", StringComparison.OrdinalIgnoreCase) ? QrReferenceType.CreditorReference : QrReferenceType.QrReference;
+            }
         }
 
 
