@@ -6,15 +6,17 @@ namespace ELNOVAN.Common.Tests
 {
     public class Pain002Tests
     {
-        private static string Pain002(string groupStatus, string reason)
+        private static string Pain002(string groupStatus, string reason, params string[] paymentStatuses)
         {
             return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
                    "<Document xmlns=\"http://www.six-interbank-clearing.com/de/pain.002.001.03.ch.02.xsd\"><CstmrPmtStsRpt>" +
                    "<GrpHdr><MsgId>MSG-1</MsgId><CreDtTm>2024-01-03T10:00:00</CreDtTm><InitgPty><Nm>Testbank</Nm></InitgPty></GrpHdr>" +
                    "<OrgnlGrpInfAndSts><OrgnlMsgId>PAIN001-7</OrgnlMsgId><OrgnlMsgNmId>pain.001.001.03.ch.02</OrgnlMsgNmId>" +
-                   "<GrpSts>" + groupStatus + "</GrpSts>" +
+                   (groupStatus == null ? string.Empty : "<GrpSts>" + groupStatus + "</GrpSts>") +
                    (reason == null ? string.Empty : "<StsRsnInf><Rsn><Cd>" + reason + "</Cd></Rsn></StsRsnInf>") +
-                   "</OrgnlGrpInfAndSts></CstmrPmtStsRpt></Document>";
+                   "</OrgnlGrpInfAndSts>" +
+                   string.Concat(System.Array.ConvertAll(paymentStatuses, p => "<OrgnlPmtInfAndSts><OrgnlPmtInfId>P</OrgnlPmtInfId><PmtInfSts>" + p + "</PmtInfSts></OrgnlPmtInfAndSts>")) +
+                   "</CstmrPmtStsRpt></Document>";
         }
 
         [Fact]
@@ -40,6 +42,16 @@ namespace ELNOVAN.Common.Tests
         public async Task Pain002_verdict_follows_the_group_status(string groupStatus, TransferJournalLogViewType expected)
         {
             Assert.Equal(expected, await Pain002Validator.IsValidResponseAsync(Pain002(groupStatus, null)));
+        }
+
+        [Theory]
+        [InlineData(new[] { "RJCT" }, TransferJournalLogViewType.NotValidProcessingErrorsAndOrders)]
+        [InlineData(new[] { "ACCP", "RJCT" }, TransferJournalLogViewType.PartiallyValidProcessingErrorsAndOrders)]
+        [InlineData(new[] { "ACCP" }, TransferJournalLogViewType.ValidOrders)]
+        [InlineData(new string[0], TransferJournalLogViewType.None)]
+        public async Task Pain002_without_group_status_is_judged_by_its_payment_blocks(string[] paymentStatuses, TransferJournalLogViewType expected)
+        {
+            Assert.Equal(expected, await Pain002Validator.IsValidResponseAsync(Pain002(null, null, paymentStatuses)));
         }
 
         [Theory]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
@@ -322,9 +323,18 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
             if (doc != null)
             {
                 // Only ACCP, ACSC, ACSP, ACTC and ACWC count as accepted, PART as partly and RJCT
-                // as rejected. If the report or its group status block is missing, the verdict is
-                // None.
-                switch (doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts?.GrpSts)
+                // as rejected. Without a group status the payment blocks decide: all rejected,
+                // some rejected, or else the first block's status; without either the verdict is None.
+                var group = doc.CstmrPmtStsRpt?.OrgnlGrpInfAndSts;
+                var status = group?.GrpStsSpecified == true ? group.GrpSts : (TransactionGroupStatus3Code?)null;
+                var blocks = doc.CstmrPmtStsRpt?.OrgnlPmtInfAndSts?.Where(p => p.PmtInfStsSpecified).Select(p => p.PmtInfSts).ToList();
+                if (status == null && blocks?.Count > 0)
+                {
+                    status = blocks.All(b => b == TransactionGroupStatus3Code.RJCT) ? TransactionGroupStatus3Code.RJCT
+                        : blocks.Any(b => b == TransactionGroupStatus3Code.RJCT || b == TransactionGroupStatus3Code.PART) ? TransactionGroupStatus3Code.PART : blocks[0];
+                }
+
+                switch (status)
                 {
                     case TransactionGroupStatus3Code.ACCP:
                     case TransactionGroupStatus3Code.ACSC:
