@@ -71,6 +71,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
         /// </param>
         public override async Task ExecuteAsync(object parameter)
         {
+            var accountingDataEntered = false;
             try
             {
                 // Null-conditional access keeps this log line from throwing before the null checks
@@ -158,8 +159,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
                             else
                             {
                                 Log.Debug("SaveQrPaymentCommand => User has cancelled the saving process because he pressed cancel in the dialog of changing the address.");
-                                // Cancel returns without saving; busy is reset in finally only
-                                // when accounting data is not entered afterwards.
+                                // Cancel returns without saving; busy is reset in finally.
                                 return;
                             }
                         }
@@ -215,6 +215,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
                             ? (BankingViewType?)viewModel.LastViewType : null;
 
                     var editAccountingDataCommand = new EditAccountingDataCommand(viewModel, refreshViewType);
+                    accountingDataEntered = true;
                     editAccountingDataCommand.Execute(qrPayment);
                 }
                 else
@@ -234,9 +235,8 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
             }
             finally
             {
-                // When accounting data follows, the accounting step owns the busy state, so it is
-                // left raised here, even after an exception or cancel.
-                if (!enterAccountingData)
+                // Once the accounting step has started, it owns the busy state.
+                if (!accountingDataEntered)
                     viewModel.BankingViewModel.IsBusy = false;
             }
         }

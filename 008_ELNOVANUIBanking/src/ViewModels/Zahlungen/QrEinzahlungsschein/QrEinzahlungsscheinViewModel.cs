@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -16,6 +19,8 @@ using ELNOVAN.UI.Common.ViewModels;
 
 namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.QrEinzahlungsschein
 {
+    using Hausbank = ELNOVAN.Common.Banking.Hausbank;
+
     /// <summary>
     /// Entry of a QR bill read by the document reader or opened from the created payments: save,
     /// save and enter the accounting data, cancel, and pick a stored payee address.
@@ -42,6 +47,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.QrEinzahlungsschein
             get => qrPayment;
             set => Set(() => QrPayment, ref qrPayment, value);
         }
+
+        public ObservableCollection<Hausbank> HausbankList { get; } = new ObservableCollection<Hausbank>();
 
         public IPayment SelectedZahlung
         {
@@ -77,13 +84,21 @@ namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.QrEinzahlungsschein
 
         public ICommand EditAccountingDataCommand { get; }
 
-        public override void Activated()
+        public override async void Activated()
         {
             base.Activated();
             BankingViewModel.Menu.Clear();
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.MenuSave, SaveCommand));
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.AccountingDataMenuItem, SaveAndEnterAccountingDataCommand));
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.MenuCancel, CancelCommand));
+
+            List<Hausbank> hausbanks = await Task.Run(() => new CP.Banking.Banking().GetAllHausbank(SecurityUserCache.Current));
+            HausbankList.Clear();
+            hausbanks?.ForEach(HausbankList.Add);
+            if (QrPayment != null && QrPayment.HausbankId == Guid.Empty)
+            {
+                QrPayment.HausbankId = (HausbankList.FirstOrDefault(h => h.IsDefault) ?? HausbankList.FirstOrDefault())?.HausbankID ?? Guid.Empty;
+            }
         }
 
         public override void Deactivated()
