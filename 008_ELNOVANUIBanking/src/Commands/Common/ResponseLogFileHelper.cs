@@ -32,9 +32,9 @@ namespace ELNOVAN.UI.Banking.Commands.Common
                 viewModel.HtmlContent = await Pain002Validator.GetResponseAsHtmlAsync(content);
                 viewModel.LogViewType = await Pain002Validator.IsValidResponseAsync(content);
 
-                // Only a consolidated response counts as success; every other view type is a
-                // failure.
-                viewModel.IsSuccess = viewModel.LogViewType == TransferJournalLogViewType.Konsolidiert;
+                // An accepted pain.002 or an error-free consolidated protocol counts as success;
+                // every other view type is a failure.
+                viewModel.IsSuccess = viewModel.LogViewType == TransferJournalLogViewType.Konsolidiert || viewModel.LogViewType == TransferJournalLogViewType.ValidOrders;
             }
 
             // Standard use case only one stapel (trsff, zahlungsountroll) and one log

@@ -369,10 +369,10 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 
                         }
 
-                        // Payments are marked as sent when no pain.002 reply was found, or when
-                        // the reply reports valid, partially valid or rejected orders. Any other
-                        // result leaves them unmarked.
-                        if (!foundPain002Response || transferJournalLogViewType == TransferJournalLogViewType.NotValidProcessingErrorsAndOrders || transferJournalLogViewType == TransferJournalLogViewType.PartiallyValidProcessingErrorsAndOrders || transferJournalLogViewType == TransferJournalLogViewType.ValidOrders)
+                        // Payments are marked as sent when no reply was found, or when the reply
+                        // reports valid, partially valid or rejected orders or is an error-free
+                        // consolidated protocol. Any other result leaves them unmarked.
+                        if (!foundPain002Response || transferJournalLogViewType == TransferJournalLogViewType.NotValidProcessingErrorsAndOrders || transferJournalLogViewType == TransferJournalLogViewType.PartiallyValidProcessingErrorsAndOrders || transferJournalLogViewType == TransferJournalLogViewType.ValidOrders || transferJournalLogViewType == TransferJournalLogViewType.Konsolidiert)
                         {
                             // The raw pain.002 bytes are passed along when present and null when
                             // no reply was found, so the sent mark can carry the bank's reply.
