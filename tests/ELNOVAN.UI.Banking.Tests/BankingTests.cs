@@ -10,7 +10,10 @@ using ELNOVAN.Common.Banking.Pain002;
 using ELNOVAN.Common.Banking.PaymentArchive;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Management;
+using ELNOVAN.Common.Banking.QrPayments;
+using ELNOVAN.Common.Interfaces;
 using ELNOVAN.UI.Banking.Commands.Common;
+using ELNOVAN.UI.Banking.Commands.Zahlungen;
 using ELNOVAN.UI.Banking.Extensions;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.Model;
@@ -32,6 +35,9 @@ namespace ELNOVAN.UI.Banking.Tests
     public class BankingTests : IDisposable
     {
         private const string Iban = "CH9300762011623852957";
+        private const string Pain002Head = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Document xmlns=\"http://www.six-interbank-clearing.com/de/pain.002.001.03.ch.02.xsd\"><CstmrPmtStsRpt>" +
+            "<GrpHdr><MsgId>MSG-1</MsgId><CreDtTm>2024-01-03T10:00:00</CreDtTm><InitgPty><Nm>Testbank</Nm></InitgPty></GrpHdr><OrgnlGrpInfAndSts><OrgnlMsgId>P-7</OrgnlMsgId><OrgnlMsgNmId>pain.001</OrgnlMsgNmId>";
+        private const string Pain002Tail = "</OrgnlGrpInfAndSts></CstmrPmtStsRpt></Document>";
         private readonly string dir = Path.Combine(Path.GetTempPath(), "banking-" + Guid.NewGuid().ToString("N"));
         private readonly FakeDialogService dialogs = new FakeDialogService();
         private readonly BankingViewModel module;
@@ -43,6 +49,7 @@ namespace ELNOVAN.UI.Banking.Tests
             SecurityUserCache.Current = new SecurityUser(new User(), Guid.NewGuid(), 2024) { CurrentMandant = new Mandant() };
             FakeBanking.Imported.Clear();
             FakeBanking.Hausbanks = new List<Hausbank>();
+            FakeBanking.Lines.Clear();
             module = (BankingViewModel)FormatterServices.GetUninitializedObject(typeof(BankingViewModel));
         }
 
@@ -186,6 +193,8 @@ namespace ELNOVAN.UI.Banking.Tests
         [InlineData(null, TransferJournalLogViewType.KeineAntwort, true)]
         [InlineData("BEGIN_HEADER\nPOSTFINANCE\nEND_HEADER\nBEGIN_ERROR_NUMB\n0\nEND_ERROR_NUMB\n", TransferJournalLogViewType.Konsolidiert, true)]
         [InlineData("BEGIN_HEADER\nPOSTFINANCE\nEND_HEADER\nBEGIN_ERROR_NUMB\n17\nEND_ERROR_NUMB\n", TransferJournalLogViewType.NotValidProcessingErrorsAndOrders, false)]
+        [InlineData(Pain002Head + "<GrpSts>ACCP</GrpSts>" + Pain002Tail, TransferJournalLogViewType.ValidOrders, true)]
+        [InlineData(Pain002Head + "<GrpSts>RJCT</GrpSts>" + Pain002Tail, TransferJournalLogViewType.NotValidProcessingErrorsAndOrders, false)]
         public async Task TheTransferLogShowsTheBanksVerdict(string response, TransferJournalLogViewType verdict, bool success)
         {
             var log = new TransferJournalLogViewModel(module);
@@ -199,6 +208,46 @@ namespace ELNOVAN.UI.Banking.Tests
             Assert.Equal(response ?? string.Empty, log.LogFileContent);
             Assert.Equal("Testbank, 8000 Zürich", log.HausbankAddress);
             Assert.True(log.IsHeaderSelected);
+        }
+
+        [Fact]
+        public async Task AccountMatchingListsTheBookingsOfTheHouseBanksLedgerAccountAndProposesUnlinkedOnes()
+        {
+            var linkedLine = new ELNOVAN.Common.Banking.Kontoauszug { KontoauszugID = Guid.NewGuid(), TransactionDate = new DateTime(2024, 1, 2), Gutschrift = 250.50m };
+            var openLine = new ELNOVAN.Common.Banking.Kontoauszug { KontoauszugID = Guid.NewGuid(), TransactionDate = new DateTime(2024, 1, 3), Belastung = 80m };
+            var linked = new Buchung { KontoauszugID = linkedLine.KontoauszugID, Buchungsdatum = linkedLine.TransactionDate, Soll = 250.50m };
+            var proposal = new Buchung { Buchungsdatum = openLine.TransactionDate, Haben = 80m };
+            var other = new Buchung { Buchungsdatum = openLine.TransactionDate, Haben = 81m };
+            var pending = new ZahlungBuchung { KontoauszugID = linkedLine.KontoauszugID, Buchungsdatum = linkedLine.TransactionDate };
+            FakeBanking.Hausbanks = new List<Hausbank> { new Hausbank { BankKonto = "CH93 0076 2011 6238 5295 7", Sachkonto = "1020" } };
+            FakeBanking.Lines.AddRange(new[] { linkedLine, openLine });
+            FakeBanking.Pending = new List<ZahlungBuchung> { pending };
+            FakeCashbook.Ledger = new List<Buchung> { linked, proposal, other };
+            AccountsCache.AllActiveNominalAccounts = new List<Sachkonto> { new Sachkonto { SachkontoNr = "1000" }, new Sachkonto { SachkontoNr = "1020" } };
+            var matching = new ELNOVAN.UI.Banking.ViewModels.Kontoabgleich.KontoabgleichViewModel(module) { SelectedKontoabgleichBank = new KontoabgleichBank { KontoNr = Iban } };
+
+            await matching.Init();
+
+            Assert.Equal("1020", matching.SelectedSachkonto.SachkontoNr);
+            Assert.Equal(("1020", "1020"), (FakeCashbook.SachkontoNr, FakeBanking.PendingKontoNr));
+            Assert.Equal(new IBooking[] { linked, proposal, other, pending }, matching.AccountingEntries);
+            Assert.Equal(new IBooking[] { linked, pending }, linkedLine.ReferencedBookingList);
+            Assert.Equal(new IBooking[] { proposal }, openLine.ReferencedBookingList);
+            Assert.True(matching.DefinitelyBookCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public async Task SavingAQrPaymentThatFailsValidationReleasesTheScreen()
+        {
+            var qr = new ELNOVAN.UI.Banking.ViewModels.Zahlungen.QrEinzahlungsschein.QrEinzahlungsscheinViewModel(module)
+            {
+                QrPayment = new QrPayment { PaymentReceiverAddress = new QrPaymentAddress { Iban = Iban } }
+            };
+
+            await ((SaveQrPaymentCommand)qr.SaveAndEnterAccountingDataCommand).ExecuteAsync(null);
+
+            Assert.False(module.IsBusy);
+            Assert.Single(dialogs.Alerts);
         }
 
         private ELNOVAN.UI.Banking.ViewModels.Kontoauszug.KontoauszugViewModel OpenStatements(string content)

@@ -9,8 +9,8 @@ using ELNOVAN.UI.Common.DialogService;
 
 namespace ELNOVAN.UI.Banking.Tests
 {
-    // The host side of the tests: App.config maps IBanking to FakeBanking, and the tests set DialogService.Current
-    // to FakeDialogService. Each re-implements its interface over the real class and answers only what the tests call.
+    // The host side of the tests: App.config maps IBanking to FakeBanking and ICashbook to FakeCashbook, and the
+    // tests set DialogService.Current to FakeDialogService. Each re-implements its interface over the real class and answers only what the tests call.
 
     public class FakeBanking : CP.Banking.Banking, IBanking
     {
@@ -18,6 +18,9 @@ namespace ELNOVAN.UI.Banking.Tests
         public static List<string> Imported = new List<string>();
         public static List<IPayment> Payments = new List<IPayment>();
         public static PaymentArchiveFilterBase LastFilter;
+        public static List<Kontoauszug> Lines = new List<Kontoauszug>();
+        public static List<ZahlungBuchung> Pending = new List<ZahlungBuchung>();
+        public static string PendingKontoNr;
 
         public new List<Hausbank> GetAllHausbank(SecurityUser securityUser) => Hausbanks;
 
@@ -35,13 +38,31 @@ namespace ELNOVAN.UI.Banking.Tests
 
         public new Task<List<Kontoauszug>> GetAllKontoabgleichAsync(SecurityUser securityUser, KontoabgleichBank bank, DateTime from, DateTime to)
         {
-            return Task.FromResult(new List<Kontoauszug>());
+            return Task.FromResult(new List<Kontoauszug>(Lines));
+        }
+
+        public new List<ZahlungBuchung> GetAllZahlungBuchungByKontoNr(SecurityUser securityUser, string kontoNr, DateTime fromDate, DateTime toDate)
+        {
+            PendingKontoNr = kontoNr;
+            return new List<ZahlungBuchung>(Pending);
         }
 
         public new Task<List<IPayment>> GetAllFilteredPaymentsAsync(SecurityUser securityUser, PaymentArchiveFilterBase filter, Hausbank hausbank = null)
         {
             LastFilter = filter;
             return Task.FromResult(new List<IPayment>(Payments));
+        }
+    }
+
+    public class FakeCashbook : CP.Cashbook.Cashbook, ICashbook
+    {
+        public static List<Buchung> Ledger = new List<Buchung>();
+        public static string SachkontoNr;
+
+        public new List<Buchung> GetAccountEntries(SecurityUser securityUser, Guid mandantID, DateTime accountingDateBegin, DateTime accountingDateEnd, string sachkontoNr = null)
+        {
+            SachkontoNr = sachkontoNr;
+            return new List<Buchung>(Ledger);
         }
     }
 
