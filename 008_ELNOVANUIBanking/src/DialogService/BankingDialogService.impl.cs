@@ -191,12 +191,8 @@ namespace ELNOVAN.UI.Banking.DialogService
       }
       else
       {
-        // On cancel, a new empty connection carrying only the Teilnehmernummer is returned instead
-        // of null; callers cannot tell cancel by null.
-        return new Zahlungsverbindung()
-        {
-          Teilnehmernummer = viewModel.Teilnehmernummer
-        };
+        // On cancel nothing is chosen, so the payment stays as it was.
+        return null;
       }
     }
 
