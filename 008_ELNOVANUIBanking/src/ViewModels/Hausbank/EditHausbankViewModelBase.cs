@@ -575,17 +575,17 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
       // No type is treated like a bank account: both ISO 20022 and DTA are offered.
       if (SelectedHausbankType == null)
       {
-        UebermittlungsFormatList.Add(new UebermittlungsFormat(ELNOVAN.Common.Enums.UebermittlungsFormat.Default.ToString(), BankingLocalization.ÜbermittlingsFormatISO20022));
-        UebermittlungsFormatList.Add(new UebermittlungsFormat(ELNOVAN.Common.Enums.UebermittlungsFormat.Dta.ToString(), BankingLocalization.ÜbermittlingsFormatDTA));
+        UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
+        UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.DtaId, BankingLocalization.ÜbermittlingsFormatDTA));
       }
       else if (SelectedHausbankType.Id == 1)
       {
-        UebermittlungsFormatList.Add(new UebermittlungsFormat(ELNOVAN.Common.Enums.UebermittlungsFormat.Default.ToString(), BankingLocalization.ÜbermittlingsFormatISO20022));
-        UebermittlungsFormatList.Add(new UebermittlungsFormat(ELNOVAN.Common.Enums.UebermittlungsFormat.Dta.ToString(), BankingLocalization.ÜbermittlingsFormatDTA));
+        UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
+        UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.DtaId, BankingLocalization.ÜbermittlingsFormatDTA));
       }
       else if (SelectedHausbankType.Id == 2)
       {
-        UebermittlungsFormatList.Add(new UebermittlungsFormat(ELNOVAN.Common.Enums.UebermittlungsFormat.Default.ToString(), BankingLocalization.ÜbermittlingsFormatISO20022));
+        UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
       }
 
       // DtaTeilnehmer holds the enum name used as the format Id. A stored value not allowed for

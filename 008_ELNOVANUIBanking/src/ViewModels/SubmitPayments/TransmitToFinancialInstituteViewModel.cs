@@ -154,7 +154,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                     {
                         // Bank participants using pain.001 XML get an .xml file and its pain.001
                         // content; all others get .dta and the plain file content.
-                        string text = selectedHausbank.DtaTeilnehmer == UebermittlungsFormat.Pain001Xml.ToString() ? "xml" : "dta";
+                        string text = selectedHausbank.DtaTeilnehmer == UebermittlungsFormat.ISO20022.ToString() ? "xml" : "dta";
 
                         string filedefaultLocation = Path.Combine(
                             Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), @"Downloads\");
@@ -189,10 +189,10 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                         Log.Debug(
                             $"{nameof(TransmitToFinancialInstituteViewModel)} => Write to file: " +
                             fileName + " the content:\n" +
-                            (SelectedHausbank.DtaTeilnehmer == UebermittlungsFormat.Pain001Xml.ToString() ? zahlungUebermittlungResultat.Pain001Content : zahlungUebermittlungResultat.FileContent));
+                            (SelectedHausbank.DtaTeilnehmer == UebermittlungsFormat.ISO20022.ToString() ? zahlungUebermittlungResultat.Pain001Content : zahlungUebermittlungResultat.FileContent));
 
                         await Task.Run(() =>
-                            File.WriteAllText(fileName, SelectedHausbank.DtaTeilnehmer == UebermittlungsFormat.Pain001Xml.ToString() ? zahlungUebermittlungResultat.Pain001Content : zahlungUebermittlungResultat.FileContent));
+                            File.WriteAllText(fileName, SelectedHausbank.DtaTeilnehmer == UebermittlungsFormat.ISO20022.ToString() ? zahlungUebermittlungResultat.Pain001Content : zahlungUebermittlungResultat.FileContent));
 
                         // Set path to file in clibboard
                         DataObject dataObj = new DataObject();

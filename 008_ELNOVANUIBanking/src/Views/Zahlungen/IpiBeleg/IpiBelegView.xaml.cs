@@ -46,7 +46,7 @@ namespace ELNOVAN.UI.Banking.Views.Zahlungen.IpiBeleg
         }
 
         /// <summary>
-        /// Only for house banks with transfer format D: a creditor reference has its spaces removed
+        /// Only for house banks with transfer format DTA: a creditor reference has its spaces removed
         /// and is upper-cased, for example "rf18 5390 0754 7034" becomes "RF18539007547034". Any
         /// null along the path is ignored.
         /// </summary>
@@ -56,7 +56,7 @@ namespace ELNOVAN.UI.Banking.Views.Zahlungen.IpiBeleg
             {
                 try
                 {
-                    if (viewModel.Zahlung.Hausbank.DtaTeilnehmer == UebermittlungsFormat.D.ToString()
+                    if (viewModel.Zahlung.Hausbank.DtaTeilnehmer == UebermittlungsFormat.DTA.ToString()
                         && viewModel.Zahlung.Zahlungszweck.IsCreditorReference())
                     {
                         viewModel.Zahlung.Zahlungszweck = viewModel.Zahlung.Zahlungszweck.Replace(" ", string.Empty).ToUpper();
