@@ -605,15 +605,15 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
 
     private void LoadDownloadFileType()
     {
-      // NotSet is a marker for "no choice" and is never offered. The display text is the resource
-      // whose name equals the enum member name.
+      // NotSet is a marker for "no choice" and is never offered; each value is offered once, though
+      // the enum names it twice. The display text is the resource named after the value, else its name.
       var downloadFileTypes =
-        Enum.GetValues(typeof(HausbankDownloadFileType)).OfType<HausbankDownloadFileType>().Where(n => n != HausbankDownloadFileType.NotSet);
+        Enum.GetValues(typeof(HausbankDownloadFileType)).OfType<HausbankDownloadFileType>().Where(n => n != HausbankDownloadFileType.NotSet).Distinct();
 
       DownloadFileTypeList.Clear();
       foreach (var downloadFileType in downloadFileTypes)
       {
-        DownloadFileTypeList.Add(new HausbankDownloadType(BankingLocalization.ResourceManager.GetString(downloadFileType.ToString()), downloadFileType));
+        DownloadFileTypeList.Add(new HausbankDownloadType(BankingLocalization.ResourceManager.GetString(downloadFileType.ToString()) ?? downloadFileType.ToString(), downloadFileType));
       }
 
       // A missing or NotSet value selects the first entry, so a saved Hausbank always ends up with
