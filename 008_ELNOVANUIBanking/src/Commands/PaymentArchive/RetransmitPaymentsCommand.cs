@@ -65,6 +65,7 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
                 log.Debug($"RetransmitPaymentsCommand => ZahlungList.Count: {this.viewModel.ZahlungList.Count}, SelectPaymentsViewModel.SelectedZahlungen: {submitPaymentsViewModel.SelectPaymentsViewModel.SelectedZahlungen.Count}, PaymentsReportViewModel.SelectedZahlungen: {submitPaymentsViewModel.PaymentsReportViewModel.SelectedZahlungen.Count}");
 
                 submitPaymentsViewModel.CommingFromViewType = BankingViewType.PaymentArchive;
+                submitPaymentsViewModel.SwitchDirectlyToReport = true;
                 // The home bank of the first payment stands for the whole stack.
                 await submitPaymentsViewModel.SelectPaymentsViewModel.ShowPaymentsReportAsync(
                     this.viewModel.ZahlungList.FirstOrDefault()?.Hausbank,
