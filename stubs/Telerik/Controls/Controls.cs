@@ -398,12 +398,36 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// Pages through a source; the stand-in shows the page index.
     /// </summary>
+    /// <summary>
+    /// A pager: page size, page index and item count take bindings; it draws no page buttons.
+    /// </summary>
     public class RadDataPager : Control
     {
+        public static readonly DependencyProperty PageSizeProperty = DependencyProperty.Register(nameof(PageSize), typeof(int), typeof(RadDataPager));
+
+        public static readonly DependencyProperty PageIndexProperty = DependencyProperty.Register(
+            nameof(PageIndex), typeof(int), typeof(RadDataPager), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public static readonly DependencyProperty ItemCountProperty = DependencyProperty.Register(nameof(ItemCount), typeof(int), typeof(RadDataPager));
+
         public IEnumerable Source { get; set; }
 
-        public int PageSize { get; set; }
+        public int PageSize
+        {
+            get => (int)GetValue(PageSizeProperty);
+            set => SetValue(PageSizeProperty, value);
+        }
 
-        public int PageIndex { get; set; }
+        public int PageIndex
+        {
+            get => (int)GetValue(PageIndexProperty);
+            set => SetValue(PageIndexProperty, value);
+        }
+
+        public int ItemCount
+        {
+            get => (int)GetValue(ItemCountProperty);
+            set => SetValue(ItemCountProperty, value);
+        }
     }
 }
