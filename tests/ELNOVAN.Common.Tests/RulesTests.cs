@@ -142,6 +142,11 @@ namespace ELNOVAN.Common.Tests
             Assert.True(compressed.Length < text.Length);
             Assert.Equal(text, Zip.DecompressString(compressed));
             Assert.Equal(list, Zip.DecompressList<string>(Zip.CompressList(list)));
+
+            // After the length, the ZLIB stream a server expects: header, deflate data, Adler-32 of the text.
+            var bytes = Convert.FromBase64String(Zip.CompressString("Wikipedia"));
+            Assert.Equal(new byte[] { 0x78, 0x9C }, bytes.Skip(4).Take(2));
+            Assert.Equal(new byte[] { 0x11, 0xE6, 0x03, 0x98 }, bytes.Skip(bytes.Length - 4));
         }
 
         [Fact]
