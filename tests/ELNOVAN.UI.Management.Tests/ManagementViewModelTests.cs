@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common;
@@ -13,6 +14,7 @@ using ELNOVAN.UI.Management.Commands.Mandants;
 using ELNOVAN.UI.Management.Commands.Offices;
 using ELNOVAN.UI.Management.Model;
 using ELNOVAN.UI.Management.ViewModels;
+using ELNOVAN.UI.Management.ViewModels.Mandants;
 using Unity;
 using Xunit;
 
@@ -93,6 +95,17 @@ namespace ELNOVAN.UI.Management.Tests
             // The page the server found is shown, and it is the page the list opens on next time.
             Assert.Equal(2, list.MandantPageIndex);
             Assert.Equal(2, list.LastMandantPageIndex);
+        }
+
+        [Fact]
+        public void MandantList_OffersEachRoleBelowTheUsersOnceWithItsName()
+        {
+            var list = NewManagementViewModel(Role.Owner).MandantOverviewListViewModel;
+            typeof(MandantOverviewListViewModel).GetMethod("LoadRoles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, null);
+
+            var roles = list.AllRoles.Skip(1).ToList();
+            Assert.Equal(roles.Select(r => r.Role).Distinct(), roles.Select(r => r.Role));
+            Assert.All(roles, r => Assert.False(string.IsNullOrEmpty(r.RoleName)));
         }
 
         [Fact]

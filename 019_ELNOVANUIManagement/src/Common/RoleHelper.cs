@@ -9,6 +9,13 @@ namespace ELNOVAN.UI.Management.Common
     /// </summary>
     public static class RoleHelper
     {
+        static RoleHelper()
+        {
+            // An alias may give the name in another case than its key, e.g. MANDANTADMINISTRATOR for
+            // the key RoleMandantAdministrator.
+            ManagementLocalization.ResourceManager.IgnoreCase = true;
+        }
+
         /// <summary>
         /// A role without a resource key is shown by its enum name.
         /// </summary>

@@ -2082,15 +2082,6 @@ namespace ELNOVAN.UI.Management.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to RoleMANDANTADMINISTRATOR.
-        /// </summary>
-        public static string RoleMANDANTADMINISTRATOR {
-            get {
-                return ResourceManager.GetString("RoleMANDANTADMINISTRATOR", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to RoleManager.
         /// </summary>
         public static string RoleManager {

@@ -3,12 +3,14 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.ViewModels;
+using ELNOVAN.UI.Management.Common;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Text;
 
 namespace ELNOVAN.UI.Management.ViewModels.Mandants {
@@ -273,13 +275,13 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants {
       AllRoles.Clear();
       AllRoles.Add(new RoleViewModel { RoleName = ManagementLocalization.NoRole });
 
-      foreach (Role role in Enum.GetValues(typeof (Role))) {
+      foreach (Role role in Enum.GetValues(typeof (Role)).Cast<Role>().Distinct()) {
         // Only roles whose value is below the current user's RolesMember are offered. For example,
         // a RolesMember of 3 lists the roles with values 0, 1 and 2.
         if ((int) role < SecurityUserCache.Current.RolesMember) {
           AllRoles.Add(new RoleViewModel {
             Role = role,
-            RoleName = ManagementLocalization.ResourceManager.GetString("Role" + role)
+            RoleName = RoleHelper.GetRoleMemberName(role)
           });
         }
       }

@@ -11,6 +11,7 @@ using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.Commands.Users;
+using ELNOVAN.UI.Management.Common;
 using ELNOVAN.UI.Management.Localization;
 using ELNOVAN.UI.Management.Model;
 using ELNOVAN.UI.Management.ViewModels.Common;
@@ -243,7 +244,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
                 // current user's.
                 if ((int)role < SecurityUserCache.Current.RolesMember)
                 {
-                    Roles.Add(new RoleViewModel { Role = role, RoleName = ManagementLocalization.ResourceManager.GetString("Role" + role) });
+                    Roles.Add(new RoleViewModel { Role = role, RoleName = RoleHelper.GetRoleMemberName(role) });
                 }
             }
 
