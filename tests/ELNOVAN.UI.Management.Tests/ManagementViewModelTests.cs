@@ -17,6 +17,7 @@ using ELNOVAN.UI.Management.ViewModels;
 using ELNOVAN.UI.Management.ViewModels.Mandants;
 using Unity;
 using Xunit;
+using Texts = ELNOVAN.UI.Management.Localization.ManagementLocalization;
 
 namespace ELNOVAN.UI.Management.Tests
 {
@@ -109,7 +110,7 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
-        public void SelectedMandantConfirm_MakesClientAndYearCurrentAndClosesTheDialog()
+        public void SelectedMandantConfirm_MakesClientAndYearCurrentOffersItsToolsAndClosesTheDialog()
         {
             var vm = NewManagementViewModel(Role.SimpleUser);
             var list = vm.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel;
@@ -129,6 +130,7 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(new DateTime(2023, 1, 1), SecurityUserCache.Current.CurrentAccountingDateBegin);
             Assert.Equal(mandant.OfficeID, SecurityUserCache.Current.Office.OfficeID);
             Assert.Equal(42, SecurityUserCache.Current.AccountCount);
+            Assert.Contains(vm.Menu, m => m.Header == Texts.Edit);
             Assert.True(closed);
         }
 

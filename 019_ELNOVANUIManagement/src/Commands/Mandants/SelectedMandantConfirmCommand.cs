@@ -11,8 +11,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
     /// <summary>
     /// Confirms the client selected in the list and the business year chosen in the year dialog:
     /// loads the client's office and account count, then makes the client and year current in the
-    /// session (the shell stores both as user settings and loads the client settings) and closes
-    /// the dialog.
+    /// session (the shell stores both as user settings and loads the client settings), offers the
+    /// client's tools and closes the dialog.
     /// </summary>
     public class SelectedMandantConfirmCommand : BaseBackgroundWorkerCommand, ICloseActionCommand
     {
@@ -63,6 +63,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
                 SecurityUserCache.Current.AccountCount = result.AccountCount;
                 SecurityUserCache.Current.CurrentMandant = viewModel.SelectedMandant;
                 viewModel.RefreshMandantList();
+                viewModel.UpdateMandantToolsMenu();
             }
 
             CloseAction?.Invoke();

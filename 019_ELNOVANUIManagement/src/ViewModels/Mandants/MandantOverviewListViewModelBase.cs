@@ -386,7 +386,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
         /// selected one: edit, the import and export menus (by role), backup, restore, copy and
         /// one click to DataPool.
         /// </summary>
-        protected void UpdateMandantToolsMenu()
+        internal void UpdateMandantToolsMenu()
         {
             this.mandantToolsMenu.ForEach(m => this.ManagementViewModel.Menu.Remove(m));
             this.mandantToolsMenu.Clear();
