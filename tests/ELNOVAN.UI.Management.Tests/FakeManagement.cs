@@ -130,6 +130,21 @@ namespace ELNOVAN.UI.Management.Tests
             return new Office { OfficeID = officeId };
         }
 
+        public new List<UserGroup> GetUserGroups(SecurityUser securityUser)
+        {
+            return new List<UserGroup>();
+        }
+
+        public new List<User> GetUsersByUserGroup(SecurityUser securityUser, UserGroup userGroup)
+        {
+            return new List<User> { new User { UserName = "member" } };
+        }
+
+        public new List<Mandant> GetMandantsByUserGroup(SecurityUser securityUser, UserGroup userGroup)
+        {
+            return new List<Mandant> { new Mandant() };
+        }
+
         public new List<User> GetUsers(SecurityUser securityUser, bool onlyDeleted, Role? role = null, bool showOnlySameMandant = false)
         {
             LastUserQuery = (onlyDeleted, role, showOnlySameMandant);

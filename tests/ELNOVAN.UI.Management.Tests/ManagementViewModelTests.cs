@@ -8,6 +8,7 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.Commands.Mandants;
@@ -157,6 +158,29 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
+        public async Task OfficeAndUserGroupLists_FollowTheSelection()
+        {
+            var vm = NewManagementViewModel(Role.Owner | Role.Agency);
+            var office = new Office { OfficeID = Guid.NewGuid() };
+            vm.OfficesOverviewListViewModel.CurrentOffice = new Office { OfficeID = Guid.NewGuid() };
+            vm.OfficesOverviewListViewModel.CurrentOffice = office;
+            // The scheme import goes to the office selected last.
+            var import = vm.Menu.Single(m => m.Header == Texts.ImportUmkontierungsschemaMenu).SubItems[0].Command;
+            Assert.Equal(office.OfficeID, typeof(ImportCommand).GetField("officeId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import));
+
+            var groups = vm.UserGroupsOverviewViewModel;
+            await groups.ActivateAsync();
+            var group = new UserGroup();
+            groups.CurrentUserGroup = new UserGroup();
+            groups.CurrentUserGroup = group;
+            await Until(() => !group.IsLoadingData);
+
+            Assert.Equal(new[] { Texts.New, Texts.Edit, Texts.Delete }, vm.Menu.Select(m => m.Header));
+            Assert.Equal("member", group.Users.Single().UserName);
+            Assert.Single(group.Mandants);
+        }
+
+        [Fact]
         public void UserSave_StoresTheUserWithRoleAndGroupsAndItsSettings()
         {
             var vm = NewManagementViewModel(Role.Administrator);
@@ -208,6 +232,14 @@ namespace ELNOVAN.UI.Management.Tests
             var container = new UnityContainer();
             container.RegisterSingleton<IBusyContentViewModel, BusyContentViewModel>();
             return new ManagementViewModel(container);
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 500 && !condition(); i++)
+            {
+                await Task.Delay(10);
+            }
         }
 
         private static void Run(IEnumerable<MenuViewModel> menu, string header)

@@ -188,13 +188,12 @@ namespace ELNOVAN.UI.Management.ViewModels.Offices
 
         /// <summary>
         /// The import menu needs a selected office, because both commands capture its OfficeID when
-        /// they are created. Switching offices keeps the existing entry and its old ID, because the
-        /// header is already present.
+        /// they are created. Switching offices builds the entry anew for the office now selected.
         /// </summary>
         private void AddImportMenu()
         {
-            if (ManagementViewModel.Menu.ToList().All(m => m.Header != ManagementLocalization.ImportUmkontierungsschemaMenu)
-                && CurrentOffice != null)
+            ManagementViewModel.Menu.Remove(ManagementViewModel.Menu.ToList().Find(m => m.Header == ManagementLocalization.ImportUmkontierungsschemaMenu));
+            if (CurrentOffice != null)
             {
                 // A Taltanor licence or the Owner role passes this first gate, but the Agency
                 // check below must also succeed.

@@ -130,16 +130,24 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
 
         // Events
 
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
+        private async void OnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
             if (propertyChangedEventArgs.PropertyName == "CurrentUserGroup")
             {
                 if (CurrentUserGroup != null)
                 {
-                    // Each change to a non-null group adds another pair of items; the menu is not
-                    // checked for an existing Edit or Delete first.
-                    this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Edit, new RelayCommand(async p => await EditUserGroupAsync())));
-                    this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Delete, new RelayCommand(async p => await DeleteUserGroupAsync())));
+                    // The header check keeps repeated selections from adding a second Edit or Delete.
+                    if (this.ManagementViewModel.Menu.All(m => m.Header != ManagementLocalization.Edit))
+                    {
+                        this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Edit, new RelayCommand(async p => await EditUserGroupAsync())));
+                    }
+
+                    if (this.ManagementViewModel.Menu.All(m => m.Header != ManagementLocalization.Delete))
+                    {
+                        this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Delete, new RelayCommand(async p => await DeleteUserGroupAsync())));
+                    }
+
+                    await this.LoadingDetailsAsync(this.CurrentUserGroup);
                 }
                 else
                 {

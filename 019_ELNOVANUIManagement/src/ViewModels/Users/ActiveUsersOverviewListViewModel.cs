@@ -105,7 +105,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
         }
 
         #region Private Methods
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private async void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == BindableBase.GetPropertyName(() => CurrentUser))
             {
@@ -125,6 +125,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
                     {
                         ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Delete, new SelectDeleteUserMethodCommand(this.ManagementViewModel, this)));
                     }
+
+                    await LoadingDetailsAsync(CurrentUser);
                 }
                 else
                 {

@@ -164,14 +164,14 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
         /// </summary>
         /// <param name="sender">This object.</param>
         /// <param name="e">The changed property.</param>
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private async void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Only a change of CurrentUser adjusts the menu; other property notifications from
             // this view model are ignored.
             if (e.PropertyName == BindableBase.GetPropertyName(() => CurrentUser))
             {
-                // A non-null selection adds the Reactivate, Edit and Delete entries; clearing the
-                // selection removes them again.
+                // A non-null selection adds the Reactivate, Edit and Delete entries and loads the
+                // user's clients and groups; clearing the selection removes the entries again.
                 if (CurrentUser != null)
                 {
                     // Data context from details from share, because the database model is used for the edit details view. Since the database model does not support Undo and Cancel.
@@ -191,6 +191,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
                     {
                         this.ManagementViewModel.Menu.Add(new MenuViewModel(ManagementLocalization.Delete, new ConfirmDeleteDeactivatedUserCommand(this.ManagementViewModel, this), null));
                     }
+
+                    await this.LoadingDetailsAsync(this.CurrentUser);
                 }
                 else
                 {
