@@ -136,7 +136,7 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
-        public async Task MandantSave_StoresANewClientWithItsUsersAndSettingsAndMakesItCurrent()
+        public async Task MandantSave_StoresANewClientWithItsUsersAndSettingsAndMakesItCurrentAndTheNextStartsAnew()
         {
             var vm = NewManagementViewModel(Role.Administrator);
             var edit = vm.CreateMandantViewModel;
@@ -155,6 +155,14 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Same(FakeManagement.SavedMandant, SecurityUserCache.Current.CurrentMandant);
             Assert.Equal(0, SecurityUserCache.Current.AccountCount);
             Assert.Equal(MainViewType.MandantOverviewList, vm.MainView);
+
+            // The next new client starts without these settings, and the main view follows busy.
+            var raised = new List<string>();
+            vm.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            edit.ActivateAsync();
+            Assert.Null(edit.AtePath);
+            Assert.Contains(nameof(vm.IsMainViewVisible), raised);
+            await Until(() => !vm.IsBusy);
         }
 
         [Fact]

@@ -174,6 +174,7 @@ namespace ELNOVAN.UI.Management.ViewModels
             set
             {
                 Set(() => IsBusy, ref _isBusy, value);
+                OnPropertyChanged(GetPropertyName(() => IsMainViewVisible));
             }
         }
 
@@ -207,8 +208,8 @@ namespace ELNOVAN.UI.Management.ViewModels
         }
 
         /// <summary>
-        /// Computed from IsBusy on each read, not stored, so the main view and the busy indicator
-        /// are never both visible.
+        /// Computed from IsBusy on each read, not stored, and raised with it, so the main view and
+        /// the busy indicator are never both visible.
         /// </summary>
         public bool IsMainViewVisible
         {

@@ -41,6 +41,10 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
         {
             this.ManagementViewModel.IsBusy = true;
             Mandant mandant = new Mandant { IsDemoMandant = false };
+            // A new client starts without the paths and ATE choices of the client edited or saved
+            // before.
+            WinBizPath = AtePath = null;
+            AteBetriebsdaten = AteBodennutzung = AteDivisoren = AteGrundstuecke = AteTierregister = false;
 
             
 
