@@ -3,7 +3,8 @@ using Telerik.Reporting;
 namespace ELNOVAN.UI.Management.Reports
 {
     /// <summary>
-    /// Report of the one WinBiz export run with the file it was written to: its data comes from ExportBuchungRunReportManager.GetData.
+    /// Report of the one WinBiz export run with the file it was written to: its data comes from ExportBuchungRunReportManager.GetData,
+    /// the table of its booked accounts from GetAllAccountEntries.
     /// </summary>
     public class ExportBuchungRunReport : Report
     {
@@ -15,6 +16,9 @@ namespace ELNOVAN.UI.Management.Reports
             dataSource.Parameters.Add(new ObjectDataSourceParameter("exportBuchungRunId", typeof(string), "= Parameters.ExportBuchungRunId.Value"));
             dataSource.Parameters.Add(new ObjectDataSourceParameter("fileName", typeof(string), "= Parameters.FileName.Value"));
             DataSource = dataSource;
+            var accountEntries = new ObjectDataSource { DataSource = typeof(ExportBuchungRunReportManager), DataMember = nameof(ExportBuchungRunReportManager.GetAllAccountEntries) };
+            accountEntries.Parameters.Add(new ObjectDataSourceParameter("exportBuchungRunId", typeof(string), "= Parameters.ExportBuchungRunId.Value"));
+            Items.Add(new DetailSection { Name = "detail", Items = { new Table { Name = "accountEntriesTable", DataSource = accountEntries } } });
         }
     }
 }

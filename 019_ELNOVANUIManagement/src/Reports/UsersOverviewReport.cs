@@ -3,7 +3,8 @@ using Telerik.Reporting;
 namespace ELNOVAN.UI.Management.Reports
 {
     /// <summary>
-    /// Report of the users per office: its data comes from UsersOverviewReportManager.GetUsersOverviewData.
+    /// Report of the users per office: its data comes from UsersOverviewReportManager.GetUsersOverviewData, the office in its
+    /// header from GetOfficesOverviewData.
     /// </summary>
     public class UsersOverviewReport : Report
     {
@@ -11,6 +12,8 @@ namespace ELNOVAN.UI.Management.Reports
         {
             var dataSource = new ObjectDataSource { DataSource = typeof(UsersOverviewReportManager), DataMember = nameof(UsersOverviewReportManager.GetUsersOverviewData) };
             DataSource = dataSource;
+            var offices = new ObjectDataSource { DataSource = typeof(UsersOverviewReportManager), DataMember = nameof(UsersOverviewReportManager.GetOfficesOverviewData) };
+            Items.Add(new PageHeaderSection { Name = "pageHeader", Items = { new Table { Name = "officeTable", DataSource = offices } } });
         }
     }
 }
