@@ -29,12 +29,7 @@ namespace ELNOVAN.Common.Betriebsdaten
         /// </summary>
         FreierDivisor = 99,
 
-        GveEigen_1Jahr = 11,
-        Raufutterverzehrern = 12,
-        Arbeitskrafteinheiten_Standard = 15,
-
         // Names used by the general information screen
-        GveEigen = GveEigene,
         GVETotalEigene = GveTotalEigene,
         GVETotalAnwesend = GveTotalAnwesend,
         Arbeitskrafteinheiten = ArbeitskrafteinheitenTotal,
