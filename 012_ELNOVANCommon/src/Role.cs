@@ -32,7 +32,9 @@ namespace ELNOVAN.Common
         Manager = OfficeProfiUser,
         Administrator = OfficeAdmin,
         Admin = OfficeAdmin,
-        Agency = OfficeAdmin,
+        // Agency keeps to offices and users and never selects a client: it holds no bit of the
+        // administrators, who select clients and import or export them.
+        Agency = OfficeSimpleUser | OfficeProfiUser,
         TAM = OfficeAdmin,
         MandantAdministrator = OfficeAdmin,
         MANDANTADMINISTRATOR = OfficeAdmin,

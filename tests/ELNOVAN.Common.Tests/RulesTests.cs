@@ -76,6 +76,8 @@ namespace ELNOVAN.Common.Tests
         [InlineData(Role.OfficeAdmin | Role.Mandant, Role.OfficeProfiUser, false)]
         [InlineData(Role.OfficeProfiUser, Role.ProfiUser, true)]
         [InlineData(Role.OfficeProfiUser, Role.Owner, false)]
+        [InlineData(Role.Administrator, Role.Agency, false)]
+        [InlineData(Role.Agency, Role.MandantAdministrator, false)]
         public void Role_bits_grant_access(Role userRoles, Role needed, bool expected)
         {
             Assert.Equal(expected, RoleCheck.Access((int)userRoles, needed));
