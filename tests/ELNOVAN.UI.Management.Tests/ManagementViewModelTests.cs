@@ -219,6 +219,31 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
+        public void PasswordSave_KeepsTheStoredPasswordAsOldAndTheSessionGoingOn()
+        {
+            var mandant = new Mandant { MandantID = Guid.NewGuid(), StartFinancialYear = new DateTime(2020, 1, 1), DurationMonthsFirstFinancialYear = 12 };
+            var office = new Office { OfficeID = Guid.NewGuid() };
+            SecurityUserCache.Current = new SecurityUser(new User(), mandant.MandantID, 2023) { Office = office, AccountCount = 7, ShowAccountKind = true };
+            SecurityUserCache.Current.CurrentMandant = mandant;
+            var user = new User { Password = "Alt-1234" };
+            user.Password = "Neu-12345";
+            var edit = new EditPasswordViewModel { User = user };
+            edit.SavePasswordCommand.CloseAction = () => { };
+            var command = (Commands.Users.SavePasswordCommand)edit.SavePasswordCommand;
+
+            var work = new DoWorkEventArgs(null);
+            command.ExecuteAsync(null, work);
+            command.ExecuteAsyncCompleted(null, new RunWorkerCompletedEventArgs(work.Result, null, false));
+
+            Assert.Equal("Alt-1234", FakeManagement.SavedUser.OldPassword);
+            Assert.Same(mandant, SecurityUserCache.Current.CurrentMandant);
+            Assert.Equal(2023, SecurityUserCache.Current.CurrentYear);
+            Assert.Same(office, SecurityUserCache.Current.Office);
+            Assert.Equal(7, SecurityUserCache.Current.AccountCount);
+            Assert.True(SecurityUserCache.Current.ShowAccountKind);
+        }
+
+        [Fact]
         public void OfficeSave_StoresTheOfficeAndReturnsToTheOfficeList()
         {
             var vm = NewManagementViewModel(Role.Owner);

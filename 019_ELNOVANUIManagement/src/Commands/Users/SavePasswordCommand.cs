@@ -65,6 +65,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
             var entity = _viewModel.User;
             entity.Password = _viewModel.User.Password;
+            entity.OldPassword = entity.OriginalPassword;
             
             var result = new SavePasswordCommandResult();
             result.User = management.SaveUser(entity, SecurityUserCache.Current);
@@ -84,9 +85,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
                 if (!updatedUser.HasErrors)
                 {
-                    // The cached security user is rebuilt with the current mandant and year taken
-                    // from the reloaded settings.
-                    SecurityUserCache.Current = new ELNOVAN.Common.SecurityUser(updatedUser, result.UserSettings.GetUserSettingAsGuid(ELNOVAN.Common.Localization.UserSettingStrings.CurrentMandant), result.UserSettings.GetUserSetting<int>(ELNOVAN.Common.Localization.UserSettingStrings.CurrentYear));
+                    SaveUserCommand.RenewSecurityUser(updatedUser, SecurityUserCache.Current.CurrentThemeName);
                     CloseAction.Invoke();
                 }
                 else

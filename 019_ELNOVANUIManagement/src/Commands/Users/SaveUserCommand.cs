@@ -169,14 +169,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
                 // The cache is rebuilt only when the edited user is the signed-in one.
                 if (SecurityUserCache.Current == null || (SecurityUserCache.Current != null && SecurityUserCache.Current.UserID == updatedUser.UserID))
                 {
-                    var mandant = SecurityUserCache.Current.CurrentMandant;
-                    var accountCount = SecurityUserCache.Current.AccountCount;
-
-                    // Mandant and account count are carried over from the old cached user because
-                    // the new SecurityUser is built from the saved entity and settings only.
-                    SecurityUserCache.Current = new ELNOVAN.Common.SecurityUser(updatedUser, userSettings.GetUserSettingAsGuid(ELNOVAN.Common.Localization.UserSettingStrings.CurrentMandant), userSettings.GetUserSetting<int>(ELNOVAN.Common.Localization.UserSettingStrings.CurrentYear));
-                    SecurityUserCache.Current.CurrentMandant = mandant;
-                    SecurityUserCache.Current.AccountCount = accountCount;
+                    RenewSecurityUser(updatedUser, _viewModel.IsVisibleTheme == true ? _viewModel.SelectedTheme : SecurityUserCache.Current.CurrentThemeName);
                 }
 			}
 
@@ -192,6 +185,25 @@ namespace ELNOVAN.UI.Management.Commands.Users
                 CloseAction();
             }
 
+        }
+
+        /// <summary>
+        /// The cached security user is rebuilt from the saved entity; the session goes on with its client, year,
+        /// office, account count and options, and with the given theme.
+        /// </summary>
+        internal static void RenewSecurityUser(User updatedUser, string themeName)
+        {
+            var session = SecurityUserCache.Current;
+            SecurityUserCache.Current = new ELNOVAN.Common.SecurityUser(updatedUser, session.CurrentMandantID, session.CurrentYear)
+            {
+                Office = session.Office,
+                AccountCount = session.AccountCount,
+                ShowAccountKind = session.ShowAccountKind,
+                ShowSimpleBookingTemplates = session.ShowSimpleBookingTemplates,
+                AutoUpdateBelegNummer = session.AutoUpdateBelegNummer,
+                CurrentThemeName = themeName
+            };
+            SecurityUserCache.Current.CurrentMandant = session.CurrentMandant;
         }
 
 		public override bool CanExecute(object parameter)
