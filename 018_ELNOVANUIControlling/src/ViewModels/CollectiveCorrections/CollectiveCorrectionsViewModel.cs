@@ -356,6 +356,9 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				base.Activated();
 				ControllingViewModel.IsBusy = true;
 				SortButtonText = CommonLocalization.TransactionView;
+				await CacheHelper.LoadAllActiveNominalAccountsAsync();
+				await CacheHelper.LoadAllActiveCostUnitsAsync();
+				await CacheHelper.LoadAllActiveVatCodesAsync();
 				AllAccounts.Clear();
 				AccountsCache.AllActiveNominalAccounts.ForEach(AllAccounts.Add);
 				AllCostUnits.Clear();
