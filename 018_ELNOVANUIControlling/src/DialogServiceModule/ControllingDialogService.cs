@@ -21,8 +21,8 @@ namespace ELNOVAN.UI.Controlling.DialogServiceModule
 
     /// <summary>
     /// Shows the pickers of the booking templates as modal windows over the main window. Confirm
-    /// (button, double click, Return) and New close with DialogResult true and hand back the
-    /// selected item; Cancel hands back null.
+    /// (button, double click, Return) hands back the selected item; Cancel hands back null, and so
+    /// does New, whose fresh entry is no stored payee and is not in the list.
     /// </summary>
     public class WpfControllingDialogService : IControllingDialogService
     {
@@ -36,7 +36,7 @@ namespace ELNOVAN.UI.Controlling.DialogServiceModule
                 dialog.Close();
             }, p => viewModel.SelectedItem != null);
 
-            return dialog.ShowDialog() == true ? viewModel.SelectedItem : null;
+            return dialog.ShowDialog() == true && viewModel.ItemsSource.Contains(viewModel.SelectedItem) ? viewModel.SelectedItem : null;
         }
 
         public QrPaymentAddress ShowSelectQrPaymentAddressDialog(IEnumerable<QrPaymentAddress> qrPaymentAddresses)
@@ -49,7 +49,7 @@ namespace ELNOVAN.UI.Controlling.DialogServiceModule
                 dialog.Close();
             }, p => viewModel.SelectedItem != null);
 
-            return dialog.ShowDialog() == true ? viewModel.SelectedItem : null;
+            return dialog.ShowDialog() == true && viewModel.ItemsSource.Contains(viewModel.SelectedItem) ? viewModel.SelectedItem : null;
         }
     }
 }
