@@ -83,13 +83,12 @@ namespace ELNOVAN.UI.Cashbook.Commands.NominalAccounts
                     // before the finance accounts are refreshed from the saved data.
                     await viewModel.LoadAllNominalAccounts();
                     log.Debug($"SaveNominalAccountListCommand: ExecuteAsync => Finished loading nominal accounts again. Count: {viewModel.AllNominalAccounts.Count}");
-                    log.Debug("SaveNominalAccountListCommand: ExecuteAsync => Starting to load finance accounts.");
-                    await new LoadFinanceAccountsCommand(viewModel.ParentViewModel).ExecuteAsync(true);
-                    log.Debug("SaveNominalAccountListCommand: ExecuteAsync => Finished loading finance accounts.");
-                                   
                     // Clearing the cache forces the active nominal accounts to be read again on
                     // next use, so the change shows up in lookups elsewhere.
                     AccountsCache.AllActiveNominalAccounts = null; 
+                    log.Debug("SaveNominalAccountListCommand: ExecuteAsync => Starting to load finance accounts.");
+                    await new LoadFinanceAccountsCommand(viewModel.ParentViewModel).ExecuteAsync(true);
+                    log.Debug("SaveNominalAccountListCommand: ExecuteAsync => Finished loading finance accounts.");
                     log.Info("SaveNominalAccountListCommand: ExecuteAsync => Successfully finished.");
                 }
                 else
