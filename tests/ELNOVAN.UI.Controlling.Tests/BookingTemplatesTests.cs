@@ -20,7 +20,8 @@ namespace ELNOVAN.UI.Controlling.Tests
 {
     /// <summary>
     /// The booking-template screen of the Controlling module: its XML export and its import (append or replace), run
-    /// from the menu commands as the user runs them. Dialogs and services are the fakes of Fakes.cs.
+    /// from the menu commands as the user runs them, and its unsaved edits when the module is left. Dialogs and services
+    /// are the fakes of Fakes.cs.
     /// </summary>
     public class BookingTemplatesTests : IDisposable
     {
@@ -110,6 +111,25 @@ namespace ELNOVAN.UI.Controlling.Tests
 
             Assert.Equal(CommonLocalization.ImportNotSuccessfulTitle, dialogs.AlertTitles.Single());
             Assert.Empty(FakeCashbook.Saved);
+        }
+
+        [Fact]
+        public async Task LeavingTheModuleAsksAboutUnsavedTemplateEdits()
+        {
+            var template = new BuchungVorlage { Buchungstext = "A" };
+            FakeCashbook.Stored = new List<BuchungVorlage> { template };
+            var module = screen.ControllingViewModel;
+            typeof(ControllingViewModel).GetField("bookingTemplatesViewModel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, screen);
+            typeof(ControllingViewModel).GetField("viewType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, ControllingViewType.BookingTemplates);
+            await ActivateAsync();
+            screen.CurrentBookingTemplate = template;
+            template.Buchungstext = "B";
+
+            module.Deactivated();
+
+            // The fake answers Cancel: the edit is undone.
+            Assert.Equal(1, dialogs.Questions);
+            Assert.Equal("A", template.Buchungstext);
         }
 
         private static void AssertSameValues(BuchungVorlage expected, BuchungVorlage actual)

@@ -5,6 +5,7 @@ using ELNOVAN.Common;
 using ELNOVAN.Common.Banking;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.DialogService.ConfirmOrCancelDialog;
 
 namespace ELNOVAN.UI.Controlling.Tests
 {
@@ -57,6 +58,14 @@ namespace ELNOVAN.UI.Controlling.Tests
         public readonly List<string> AlertTitles = new List<string>();
 
         public new bool Confirm(string message, string title, string okButtonContent = null, string cancelButtonContent = null, bool isHtml = false) => true;
+
+        public int Questions;
+
+        public new ConfirmOrCancelDialogResult ConfirmOrCancel(string message, string titel, bool isHtml = false, string yesButtonString = null, string noButtonString = null, string cancelButtonString = null)
+        {
+            Questions++;
+            return ConfirmOrCancelDialogResult.Cancel;
+        }
 
         public new string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1) => File;
 

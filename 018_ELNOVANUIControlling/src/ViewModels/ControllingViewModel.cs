@@ -119,13 +119,14 @@ namespace ELNOVAN.UI.Controlling.ViewModels
 
     /// <summary>
     /// Unsubscribes the change handlers so a deactivated module no longer activates or deactivates
-    /// children on ViewType changes.
+    /// children on ViewType changes, and deactivates the open child.
     /// </summary>
     public override void Deactivated()
     {
       base.Deactivated();
       base.PropertyChanged -= new PropertyChangedEventHandler(OnPropertyChanged);
       base.PropertyChanging -= new PropertyChangingEventHandler(OnPropertyChanging);
+      this.GetViewModel()?.Deactivated();
     }
 
     /// <summary>
