@@ -564,15 +564,15 @@ namespace ELNOVAN.UI.Cashbook.Reports
         private Table table1;
         private TextBox txtCode;
         private TextBox txtBezeichnung;
-        private TextBox txtKostenkonto;
+        protected TextBox txtKostenkonto;
         private TextBox lblCode;
         private TextBox lblBezeichnung;
-        private TextBox lblKostenkonto;
+        protected TextBox lblKostenkonto;
         private ObjectDataSource nominalAccountsDataSource;
         private TextBox txtGruppentitel;
         private TextBox lblAktiv;
-        private TextBox txtSteuercode;
-        private TextBox lblSteuercode;
+        protected TextBox txtSteuercode;
+        protected TextBox lblSteuercode;
         private CheckBox chkAktiv;
         public ObjectDataSource trueFalseDataSource;
     }
