@@ -9,12 +9,15 @@ using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Management;
+using ELNOVAN.Common.WinBiz;
 using ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook;
 using ELNOVAN.UI.Cashbook.Localization;
 using ELNOVAN.UI.Cashbook.Reports;
+using ELNOVAN.UI.Cashbook.Services.CostUnitInformation;
 using ELNOVAN.UI.Cashbook.ViewModels;
 using ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates;
 using ELNOVAN.UI.Cashbook.ViewModels.CostUnit;
+using ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.ViewModels;
@@ -24,7 +27,8 @@ namespace ELNOVAN.UI.Cashbook.Tests
 {
     /// <summary>
     /// The cash book's jobs that run without WPF: the opening balance of a new finance account, the journal report data,
-    /// the report parameter lists and the booking-template XML export and import. Services are the fakes of Fakes.cs.
+    /// the report parameter lists, the cost-unit information and the booking-template XML export and import. Services
+    /// are the fakes of Fakes.cs.
     /// </summary>
     public class CashbookTests : IDisposable
     {
@@ -190,6 +194,65 @@ namespace ELNOVAN.UI.Cashbook.Tests
 
             Assert.Equal(new[] { false, false, true }, screen.AllCostUnits.Select(c => c.Aktiv));
             Assert.Equal(new[] { "12", "120" }, FakeCashbook.SavedCostUnits.Select(c => c.KostenkontoNr));
+        }
+
+        [Fact]
+        public async Task CostUnitInformationComparesTheLedgerOfTheCostUnitAccountsWithTheCostUnits()
+        {
+            var service = new WinBizCostUnitInformationService();
+            typeof(WinBizCostUnitInformationService).GetField("winBizData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, new WinBizDataPoolEntity
+            {
+                CostUnits = new List<WinBizCostUnit> { new WinBizCostUnit { AccountNumber = "K1" }, new WinBizCostUnit { AccountNumber = "K2" } },
+                NominalAccounts = new[] { "1000", "2000", "3000", "4000" }.Select(n => new WinBizNominalAccount { AccountNumber = n }).ToList(),
+                JournalEntries = new List<WinBizJournalEntry>
+                {
+                    new WinBizJournalEntry { DebitAccount = "4000", CreditAccount = "1000", Amount = 100m, CostJournal = new WinBizCostJournal { CostUnitAccountNr = "K1", AmountDebit = 100m } },
+                    new WinBizJournalEntry { DebitAccount = "1000", CreditAccount = "3000", Amount = 200m, CostJournal = new WinBizCostJournal { CostUnitAccountNr = "K2", AmountCredit = 200m } },
+                    new WinBizJournalEntry { DebitAccount = "4000", CreditAccount = "1000", Amount = 50m },
+                    new WinBizJournalEntry { DebitAccount = "1000", CreditAccount = "2000", Amount = 500m },
+                },
+            });
+            var module = Module();
+            module.Menu.Add(new MenuViewModel("Save", null));
+            var screen = new CostUnitInformationViewModel(module);
+            typeof(CostUnitInformationViewModel).GetField("costUnitInformationService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(screen, new ReadableService(service));
+
+            screen.Activated();
+            for (var i = 0; i < 400 && screen.NominalAccounts.Count == 0; i++)
+            {
+                await Task.Delay(50);
+            }
+
+            // The unsplit 50 on 4000 shows as the difference; the balance-sheet booking 1000/2000 stays out.
+            Assert.Empty(module.Menu);
+            Assert.Equal(new[] { null, "3000", "4000" }, screen.NominalAccounts.Select(n => n.SachkontoNr));
+            Assert.Equal((50m, 100m, 50m), (screen.ProfitFinancialAccounts, screen.BalanceCostUnits, screen.Difference));
+            screen.NominalAccount = screen.NominalAccounts[2];
+            Assert.Equal(new[] { ("1000", "K1") }, screen.AccountingDataList.Select(a => (a.Konto, a.Kostenträger)));
+        }
+
+        /// <summary>
+        /// The WinBiz service with its data read: the check for the WinBiz database answers yes.
+        /// </summary>
+        private class ReadableService : ICostUnitInformationService
+        {
+            private readonly WinBizCostUnitInformationService service;
+
+            public ReadableService(WinBizCostUnitInformationService service) => this.service = service;
+
+            public Task<bool> CanReadFromAccountingSoftwareAsync() => Task.FromResult(true);
+
+            public Task<List<Kostenkonto>> GetCostUnitsAsync() => service.GetCostUnitsAsync();
+
+            public Task<List<Sachkonto>> GetNominalAccountsAsync() => service.GetNominalAccountsAsync();
+
+            public Task<List<WinBizBuchung>> GetAccountingDataAsync() => service.GetAccountingDataAsync();
+
+            public Task<decimal> GetDebitFinancialAccountingAsync(List<WinBizBuchung> winBizAccounts) => service.GetDebitFinancialAccountingAsync(winBizAccounts);
+
+            public Task<decimal> GetCreditFinancialAccountingAsync(List<WinBizBuchung> winBizAccounts) => service.GetCreditFinancialAccountingAsync(winBizAccounts);
+
+            public Task<decimal> GetBalanceCostUnitsAsync() => service.GetBalanceCostUnitsAsync();
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace ELNOVAN.UI.Cashbook.Services.CostUnitInformation
     /// <summary>
     /// Reads the cost-unit information from the client's WinBiz database (the mandant setting
     /// WinBiz9ImportPath, for the current year) through WinBizToDataPoolHelper. The bookings are
-    /// the WinBiz journal with the cost-unit split of each entry: Konto is the debit account,
-    /// Gegenkonto the credit account, Soll and Haben the cost-unit amounts.
+    /// the WinBiz journal entries with a cost-unit split: Gegenkonto is the account on the side of
+    /// the split, Konto the other one, Soll and Haben the cost-unit amounts.
     /// </summary>
     public class WinBizCostUnitInformationService : ICostUnitInformationService
     {
@@ -73,8 +73,8 @@ namespace ELNOVAN.UI.Cashbook.Services.CostUnitInformation
                 .Where(j => j.CostJournal != null)
                 .Select(j => new WinBizBuchung
                 {
-                    Konto = j.DebitAccount,
-                    Gegenkonto = j.CreditAccount,
+                    Konto = j.CostJournal.AmountDebit != 0 ? j.CreditAccount : j.DebitAccount,
+                    Gegenkonto = j.CostJournal.AmountDebit != 0 ? j.DebitAccount : j.CreditAccount,
                     Kostenträger = j.CostJournal.CostUnitAccountNr,
                     Soll = j.CostJournal.AmountDebit,
                     Haben = j.CostJournal.AmountCredit
@@ -82,14 +82,24 @@ namespace ELNOVAN.UI.Cashbook.Services.CostUnitInformation
                 .ToList());
         }
 
+        /// <summary>
+        /// The journal amounts debited to the accounts that the given bookings split to cost units,
+        /// the entries without a split included, so the difference to the cost units shows them.
+        /// </summary>
         public Task<decimal> GetDebitFinancialAccountingAsync(List<WinBizBuchung> winBizAccounts)
         {
-            return Task.FromResult(winBizAccounts.Sum(a => a.Soll ?? 0));
+            return Task.FromResult((this.winBizData.JournalEntries ?? new List<WinBizJournalEntry>())
+                .Where(j => winBizAccounts.Any(a => a.Gegenkonto == j.DebitAccount)).Sum(j => j.Amount));
         }
 
+        /// <summary>
+        /// The journal amounts credited to the accounts that the given bookings split to cost units,
+        /// the entries without a split included.
+        /// </summary>
         public Task<decimal> GetCreditFinancialAccountingAsync(List<WinBizBuchung> winBizAccounts)
         {
-            return Task.FromResult(winBizAccounts.Sum(a => a.Haben ?? 0));
+            return Task.FromResult((this.winBizData.JournalEntries ?? new List<WinBizJournalEntry>())
+                .Where(j => winBizAccounts.Any(a => a.Gegenkonto == j.CreditAccount)).Sum(j => j.Amount));
         }
 
         /// <summary>

@@ -178,6 +178,7 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation
 		public override void Activated()
 		{
 			base.Activated();
+			CashbookViewModel.Menu.Clear();
 
 			// The task is not awaited, so Activated returns before data is loaded. Failures are
 			// logged inside ActivateAsync.
@@ -241,10 +242,10 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation
 					// A placeholder meaning "no nominal account filter", kept at index 0 like the
 					// cost unit placeholder.
 					NominalAccounts.Add(new Sachkonto { Description = CashbookLocalization.All });
-					// Only accounts that appear as Konto in at least one booking are offered,
-					// ordered by SachkontoNr. Later rebuilds in OnPropertyChanged match on
-					// Gegenkonto instead.
-					UnfilteredNominalAccountList.Where(n => AccountingDataList.Any(a => a.Konto == n.SachkontoNr)).OrderBy(n => n.SachkontoNr).ForEach(NominalAccounts.Add);
+					// Only accounts that appear as Gegenkonto in at least one booking are offered,
+					// ordered by SachkontoNr, as the filter and the rebuilds in OnPropertyChanged
+					// match on Gegenkonto.
+					UnfilteredNominalAccountList.Where(n => AccountingDataList.Any(a => a.Gegenkonto == n.SachkontoNr)).OrderBy(n => n.SachkontoNr).ForEach(NominalAccounts.Add);
 
 					log.Debug($"Getting fibu soll. User: {SecurityUserCache.Current.UserName}, MandantId: {SecurityUserCache.Current.CurrentMandantID}");
 					var fibuSoll = await CostUnitInformationService.GetDebitFinancialAccountingAsync(accountingData);
