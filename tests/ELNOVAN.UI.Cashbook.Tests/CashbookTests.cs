@@ -140,6 +140,18 @@ namespace ELNOVAN.UI.Cashbook.Tests
         }
 
         [Fact]
+        public void ChoosingAVatCodeForATemplateSetsItsKindRateAndAmount()
+        {
+            var screen = Screen();
+            screen.CurrentBookingTemplate = new BuchungVorlage { Soll = 100m };
+
+            screen.SelectedVat = new Mehrwertsteuer { Code = "V77", Art = 1, Satz = 7.7m };
+
+            var template = screen.CurrentBookingTemplate;
+            Assert.Equal(new object[] { 1, "V77", 7.7m, 7.7m }, new object[] { template.SteuerArt, template.SteuerCode, template.SteuerSatz, template.SteuerBetrag });
+        }
+
+        [Fact]
         public async Task ImportAndDeleteRemovesTheListedTemplatesFirst()
         {
             FakeCashbook.Stored = new List<BuchungVorlage> { new BuchungVorlage { Buchungstext = "A" } };

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Input;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Enums;
+using ELNOVAN.Common.Helper;
 using ELNOVAN.UI.Cashbook.Commands.BookingTemplates;
 using ELNOVAN.UI.Cashbook.Localization;
 using ELNOVAN.UI.Common.Base;
@@ -125,7 +126,12 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates
                 this.Set(() => this.SelectedVat, ref this.selectedVat, value);
                 if (!this.isLoadingTemplate && this.CurrentBookingTemplate != null)
                 {
-                    this.CurrentBookingTemplate.SteuerCode = value?.Code;
+                    var template = this.CurrentBookingTemplate;
+                    template.SteuerArt = value?.Art;
+                    template.SteuerCode = value?.Code;
+                    template.SteuerSatz = value?.Satz;
+                    template.SteuerBetrag = value == null ? (decimal?)null
+                        : VatHelper.CalculateVat(value, (template.Soll > 0 ? template.Soll : template.Haben) ?? 0, SecurityUserCache.Current.CurrentMandant.VatRounding);
                 }
             }
         }
