@@ -130,6 +130,8 @@ namespace ELNOVAN.UI.Cashbook.Tests
             await AlertAsync(2);
 
             Assert.Equal(new[] { CashbookLocalization.ExportSuccessfullyFinishedTitle, CashbookLocalization.ImportSuccessfulTitle }, dialogs.AlertTitles);
+            // The import offers the file type the export wrote.
+            Assert.Single(dialogs.Filters.Distinct());
             Assert.Empty(FakeCashbook.Deleted);
             var imported = FakeCashbook.Saved[0];
             Assert.Equal(

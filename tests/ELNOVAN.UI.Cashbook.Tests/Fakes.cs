@@ -77,9 +77,19 @@ namespace ELNOVAN.UI.Cashbook.Tests
 
         public new bool Confirm(string message, string title, string okButtonContent = null, string cancelButtonContent = null, bool isHtml = false) => true;
 
-        public new string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1) => File;
+        public readonly List<string> Filters = new List<string>();
 
-        public new string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1) => File;
+        public new string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
+        {
+            Filters.Add(defaultExt + " " + filter);
+            return File;
+        }
+
+        public new string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
+        {
+            Filters.Add(defaultExt + " " + filter);
+            return File;
+        }
 
         public new void Alert(string message, string titel, bool isHtml = false)
         {

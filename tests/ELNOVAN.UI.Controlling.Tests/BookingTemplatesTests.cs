@@ -76,6 +76,8 @@ namespace ELNOVAN.UI.Controlling.Tests
             await AlertAsync(2);
 
             Assert.Equal(new[] { CommonLocalization.ExportSuccessfullyFinishedTitle, CommonLocalization.ImportSuccessfulTitle }, dialogs.AlertTitles);
+            // The import offers the file type the export wrote.
+            Assert.Single(dialogs.Filters.Distinct());
             Assert.Empty(FakeCashbook.Deleted);
             Assert.Equal(2, FakeCashbook.Saved.Count);
             AssertSameValues(full, FakeCashbook.Saved[0]);

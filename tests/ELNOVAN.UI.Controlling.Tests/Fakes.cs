@@ -67,9 +67,19 @@ namespace ELNOVAN.UI.Controlling.Tests
             return ConfirmOrCancelDialogResult.Cancel;
         }
 
-        public new string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1) => File;
+        public readonly List<string> Filters = new List<string>();
 
-        public new string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1) => File;
+        public new string SaveFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
+        {
+            Filters.Add(defaultExt + " " + filter);
+            return File;
+        }
+
+        public new string OpenFileDialog(string title, string fileName, string defaultExt, string filter, int filterIndex = 1)
+        {
+            Filters.Add(defaultExt + " " + filter);
+            return File;
+        }
 
         public new void Alert(string message, string titel, bool isHtml = false)
         {

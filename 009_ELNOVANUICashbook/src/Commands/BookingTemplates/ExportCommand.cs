@@ -39,8 +39,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
     {
       base.BeforeExecute(parameter);
       this.fileName = DialogService.Current.SaveFileDialog(CashbookLocalization.ExportCommandFileDialogTitle,
-        CashbookLocalization.ExportCommandFileName, CashbookLocalization.ExportCommandFileExtension,
-        CashbookLocalization.ExportCommandFileFilter);
+        CashbookLocalization.ExportCommandFileName, CashbookLocalization.ImportCommandFileExtension,
+        CashbookLocalization.ImportCommandFileFilter);
       // IsBusy is set only when a file was chosen. ExecuteAsyncCompleted checks the same
       // condition, so the indicator is always switched off again.
       if (CanExecute(parameter) && !string.IsNullOrWhiteSpace(this.fileName))

@@ -598,7 +598,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       string fileName = string.Empty;
       try
       {
-        fileName = DialogService.Current.SaveFileDialog(CommonLocalization.ExportCommandFileDialogTitle, CommonLocalization.ExportCommandFileName, CommonLocalization.ExportCommandFileExtension, CommonLocalization.ExportCommandFileFilter);
+        fileName = DialogService.Current.SaveFileDialog(CommonLocalization.ExportCommandFileDialogTitle, CommonLocalization.ExportCommandFileName, CommonLocalization.ImportCommandFileExtension, CommonLocalization.ImportCommandFileFilter);
         if (!string.IsNullOrWhiteSpace(fileName))
         {
           this.ControllingViewModel.IsBusy = true;
