@@ -114,6 +114,18 @@ namespace ELNOVAN.UI.Cashbook.Tests
         }
 
         [Fact]
+        public void EachNominalAccountReportVariantShowsOnlyItsColumns()
+        {
+            bool Shows(Telerik.Reporting.Report report, string item) =>
+                ((Telerik.Reporting.TextBox)typeof(NominalAccountsBasicsReportCostsVats).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(report)).Style.Visible;
+
+            var variants = new Telerik.Reporting.Report[] { new NominalAccountsBasicsReport(), new NominalAccountsBasicsReportCosts(), new NominalAccountsBasicsReportVats(), new NominalAccountsBasicsReportCostsVats() };
+
+            Assert.Equal(new[] { false, true, false, true }, variants.Select(r => Shows(r, "txtKostenkonto")));
+            Assert.Equal(new[] { false, false, true, true }, variants.Select(r => Shows(r, "txtSteuercode")));
+        }
+
+        [Fact]
         public async Task ExportedBookingTemplatesImportAgainWithTheirValues()
         {
             var template = new BuchungVorlage

@@ -517,10 +517,19 @@ namespace Telerik.Reporting
     }
 
     /// <summary>
-    /// A report: its sections, data source, parameters, groups and style sheet.
+    /// A report: its sections, data source, parameters, groups and style sheet. The designer code brackets its
+    /// initialization with ISupportInitialize, which has nothing to do here.
     /// </summary>
-    public class Report : ReportItemBase
+    public class Report : ReportItemBase, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
         public object DataSource { get; set; }
 
         public FilterCollection Filters { get; } = new FilterCollection();
