@@ -156,7 +156,9 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(0, SecurityUserCache.Current.AccountCount);
             Assert.Equal(MainViewType.MandantOverviewList, vm.MainView);
 
-            // The next new client starts without these settings, and the main view follows busy.
+            // The next new client starts without these settings, and the main view follows busy (once the client list
+            // has loaded, so busy changes).
+            await Until(() => !vm.IsBusy);
             var raised = new List<string>();
             vm.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
             edit.ActivateAsync();
