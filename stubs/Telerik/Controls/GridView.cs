@@ -228,6 +228,9 @@ namespace Telerik.Windows.Controls
         {
             var gridViewCell = new GridViewCell { Column = this };
             gridViewCell.Content = CreateCellElement(gridViewCell, dataItem);
+
+            // Telerik hands a cell that sits in the grid: a cell left empty asks again once it is loaded there.
+            gridViewCell.Loaded += (s, e) => gridViewCell.Content = gridViewCell.Content ?? CreateCellElement(gridViewCell, dataItem);
             return gridViewCell;
         }
 
@@ -235,6 +238,7 @@ namespace Telerik.Windows.Controls
         {
             var gridViewCell = new GridViewCell { Column = this };
             gridViewCell.Content = CreateCellEditElement(gridViewCell, dataItem);
+            gridViewCell.Loaded += (s, e) => gridViewCell.Content = gridViewCell.Content ?? CreateCellEditElement(gridViewCell, dataItem);
             return gridViewCell;
         }
     }
