@@ -396,10 +396,7 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// Pages through a source; the stand-in shows the page index.
-    /// </summary>
-    /// <summary>
-    /// A pager: page size, page index and item count take bindings; it draws no page buttons.
+    /// Pages through a source: page size, page index and item count take bindings; the stand-in draws no page buttons.
     /// </summary>
     public class RadDataPager : Control
     {
