@@ -16,8 +16,8 @@ using ELNOVAN.Common;
 namespace ELNOVAN.UI.Management.Commands.Users
 {
     /// <summary>
-    /// Saves a changed password and refreshes the cached security user from the saved entity and
-    /// reloaded settings.
+    /// Saves a changed password and refreshes the cached security user from the saved entity, keeping
+    /// the session.
     /// </summary>
     public class SavePasswordCommand : BaseBackgroundWorkerCommand, ICloseActionCommand, ICommand
     {
@@ -69,8 +69,6 @@ namespace ELNOVAN.UI.Management.Commands.Users
             
             var result = new SavePasswordCommandResult();
             result.User = management.SaveUser(entity, SecurityUserCache.Current);
-            // reload user settings
-            result.UserSettings = management.GetUserSettings(SecurityUserCache.Current.UserID);
 
             eventArgs.Result = result;
 		}
@@ -116,6 +114,5 @@ namespace ELNOVAN.UI.Management.Commands.Users
     {
         public ELNOVAN.Common.Management.User User { get; set; }
 
-        public List<ELNOVAN.Common.Management.UserSetting> UserSettings { get; set; }
     }
 }

@@ -79,8 +79,6 @@ namespace ELNOVAN.UI.Management.Commands.Users
 		{
 			if (CanExecute(parameter))
 			{
-                var existingUserSettings = _management.GetUserSettings(SecurityUserCache.Current.UserID);
-
                 // A user cannot change their own role; the selected role is applied only to other
                 // users.
                 if (_viewModel.User.UserID != SecurityUserCache.Current.UserID)
@@ -108,7 +106,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
                 {
                     // On validation errors the entity goes back with an empty list and settings
                     // are not saved.
-                    eventArgs.Result = new SaveUserCommandResult { User = entity, LoadedUserList = new List<ELNOVAN.Common.Management.User>(), UserSettings = existingUserSettings };
+                    eventArgs.Result = new SaveUserCommandResult { User = entity, LoadedUserList = new List<ELNOVAN.Common.Management.User>() };
                     return;
                 }
 
@@ -133,7 +131,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
                 var loadedUserList = _management.GetUsers(SecurityUserCache.Current, false);
 
-                eventArgs.Result = new SaveUserCommandResult { User = entity, LoadedUserList = loadedUserList, UserSettings = existingUserSettings };
+                eventArgs.Result = new SaveUserCommandResult { User = entity, LoadedUserList = loadedUserList };
 
                 if (_viewModel.IsVisibleTheme == true)
                 {
@@ -164,7 +162,6 @@ namespace ELNOVAN.UI.Management.Commands.Users
 			{
 				var updatedUser = (eventArgs.Result as SaveUserCommandResult).User;
                 var loadedUserList = (eventArgs.Result as SaveUserCommandResult).LoadedUserList;
-                var userSettings = (eventArgs.Result as SaveUserCommandResult).UserSettings;
 
                 // The cache is rebuilt only when the edited user is the signed-in one.
                 if (SecurityUserCache.Current == null || (SecurityUserCache.Current != null && SecurityUserCache.Current.UserID == updatedUser.UserID))
@@ -234,6 +231,5 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
         public List<ELNOVAN.Common.Management.User> LoadedUserList { get; set; }
 
-        public List<ELNOVAN.Common.Management.UserSetting> UserSettings { get; set; }
     }
 }
