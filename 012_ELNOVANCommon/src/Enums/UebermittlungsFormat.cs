@@ -10,13 +10,6 @@ namespace ELNOVAN.Common.Enums
         /// </summary>
         ISO20022,
         DTA,
-
-        // Formats the banking screens name; the names are stored as text (Hausbank.DtaTeilnehmer),
-        // so each value has one name only.
-        Default,
-        Dta,
-        Pain001Xml,
-        Giro800,
-        D
+        Giro800
     }
 }
