@@ -164,7 +164,7 @@ namespace ELNOVAN.UI.Shell.ViewModels
                 }
 
                 user.AgbAcceptedOn = System.DateTime.Now;
-                management.SaveUser(user, SecurityUserCache.Current);
+                user = management.SaveUser(user, SecurityUserCache.Current);
             }
 
             if (user.ShowWelcomeScreenAgain != false)
