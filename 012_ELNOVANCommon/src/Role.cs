@@ -3,7 +3,7 @@ namespace ELNOVAN.Common
     public enum Role
     {
         /// <summary>
-        /// Values are distinct powers of two, so each role has its own bit.
+        /// Each level and function has its own power-of-two bit; only Agency holds two of them.
         /// </summary>
         Mandant = 1,
 
@@ -32,9 +32,10 @@ namespace ELNOVAN.Common
         Manager = OfficeProfiUser,
         Administrator = OfficeAdmin,
         Admin = OfficeAdmin,
-        // Agency keeps to offices and users and never selects a client: it holds no bit of the
-        // administrators, who select clients and import or export them.
-        Agency = OfficeSimpleUser | OfficeProfiUser,
+        // Agency ranks between the administrators and Owner: it holds the administrator's bit,
+        // but an administrator's value does not contain Agency's, so administrators are not
+        // offered Agency and select clients, which Agency does not.
+        Agency = OfficeAdmin | OfficeProfiUser,
         TAM = OfficeAdmin,
         MandantAdministrator = OfficeAdmin,
         MANDANTADMINISTRATOR = OfficeAdmin,

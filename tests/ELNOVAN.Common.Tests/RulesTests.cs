@@ -77,7 +77,7 @@ namespace ELNOVAN.Common.Tests
         [InlineData(Role.OfficeProfiUser, Role.ProfiUser, true)]
         [InlineData(Role.OfficeProfiUser, Role.Owner, false)]
         [InlineData(Role.Administrator, Role.Agency, false)]
-        [InlineData(Role.Agency, Role.MandantAdministrator, false)]
+        [InlineData(Role.Agency, Role.MandantAdministrator, true)]
         public void Role_bits_grant_access(Role userRoles, Role needed, bool expected)
         {
             Assert.Equal(expected, RoleCheck.Access((int)userRoles, needed));

@@ -99,15 +99,18 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(2, list.LastMandantPageIndex);
         }
 
-        [Fact]
-        public void MandantList_OffersEachRoleBelowTheUsersOnceWithItsName()
+        [Theory]
+        [InlineData(Role.Owner, true)]
+        [InlineData(Role.Administrator, false)]
+        public void MandantList_OffersEachRoleBelowTheUsersOnceWithItsName(Role role, bool agencyOffered)
         {
-            var list = NewManagementViewModel(Role.Owner).MandantOverviewListViewModel;
+            var list = NewManagementViewModel(role).MandantOverviewListViewModel;
             typeof(MandantOverviewListViewModel).GetMethod("LoadRoles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, null);
 
             var roles = list.AllRoles.Skip(1).ToList();
             Assert.Equal(roles.Select(r => r.Role).Distinct(), roles.Select(r => r.Role));
             Assert.All(roles, r => Assert.False(string.IsNullOrEmpty(r.RoleName)));
+            Assert.Equal(agencyOffered, roles.Any(r => r.Role == Role.Agency));
         }
 
         [Fact]
