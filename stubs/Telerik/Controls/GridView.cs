@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
@@ -148,6 +149,19 @@ namespace Telerik.Windows.Controls
         public DataGridColumn Column { get; internal set; }
 
         public bool? Cancel { get; set; }
+    }
+
+    public class SelectionChangeEventArgs : EventArgs
+    {
+        public SelectionChangeEventArgs(IList<object> addedItems, IList<object> removedItems)
+        {
+            AddedItems = new ReadOnlyCollection<object>(addedItems);
+            RemovedItems = new ReadOnlyCollection<object>(removedItems);
+        }
+
+        public ReadOnlyCollection<object> AddedItems { get; }
+
+        public ReadOnlyCollection<object> RemovedItems { get; }
     }
 
     public enum GroupingEventAction
@@ -341,6 +355,8 @@ namespace Telerik.Windows.Controls.GridView
 
         public event EventHandler<GridViewGroupingEventArgs> Grouping;
 
+        public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+
         public SortDescriptorCollection SortDescriptors { get; } = new SortDescriptorCollection();
 
         public FilterDescriptorCollection FilterDescriptors { get; } = new FilterDescriptorCollection();
@@ -464,6 +480,15 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             base.OnKeyDown(e);
+        }
+
+        /// <summary>
+        /// Telerik's grid tells of its own selection only, with the rows added and removed.
+        /// </summary>
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            SelectionChanged?.Invoke(this, new SelectionChangeEventArgs(e.AddedItems.Cast<object>().ToList(), e.RemovedItems.Cast<object>().ToList()));
         }
 
         protected override void OnBeginningEdit(DataGridBeginningEditEventArgs e)

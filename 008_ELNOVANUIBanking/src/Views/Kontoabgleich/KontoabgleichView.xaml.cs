@@ -160,7 +160,7 @@ namespace ELNOVAN.UI.Banking.Views.Kontoabgleich
 		/// <summary>
 		/// Mirrors the bookings selected in the grid into the view model, which links and unlinks them.
 		/// </summary>
-		private void OnAccountEntriesSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+		private void OnAccountEntriesSelectionChanged(object sender, SelectionChangeEventArgs e)
 		{
 			if (this.DataContext is KontoabgleichViewModel viewModel)
 			{

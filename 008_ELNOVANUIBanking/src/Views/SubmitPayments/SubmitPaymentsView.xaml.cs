@@ -1,9 +1,9 @@
 namespace ELNOVAN.UI.Banking.Views.SubmitPayments
 {
     using System.Linq;
-    using System.Windows.Controls;
     using ELNOVAN.Common.Banking;
     using ELNOVAN.UI.Banking.ViewModels.SubmitPayments;
+    using Telerik.Windows.Controls;
 
     public partial class SubmitPaymentsView
     {
@@ -15,9 +15,9 @@ namespace ELNOVAN.UI.Banking.Views.SubmitPayments
         /// <summary>
         /// Mirrors the payments selected in the grid into the view model, which submits and archives them.
         /// </summary>
-        private void OnZahlungenSelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void OnZahlungenSelectionChanged(object sender, SelectionChangeEventArgs e)
         {
-            if (sender is DataGrid grid && grid.DataContext is SelectPaymentsViewModel viewModel)
+            if (sender is RadGridView grid && grid.DataContext is SelectPaymentsViewModel viewModel)
             {
                 viewModel.SelectedZahlungen.Clear();
                 grid.SelectedItems.OfType<IPayment>().ToList().ForEach(viewModel.SelectedZahlungen.Add);

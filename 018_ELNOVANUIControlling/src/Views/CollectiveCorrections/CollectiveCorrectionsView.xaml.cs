@@ -56,7 +56,7 @@ namespace ELNOVAN.UI.Controlling.Views.CollectiveCorrections
         /// Hands the rows selected in the grid to SelectedBookings, which the edit-many and
         /// delete-many commands work on.
         /// </summary>
-        private void gridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void gridView_SelectionChanged(object sender, SelectionChangeEventArgs e)
         {
             var viewModel = this.DataContext as CollectiveCorrectionsViewModel;
             if (viewModel != null && !this.isSyncingSelection)
