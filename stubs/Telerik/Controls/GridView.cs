@@ -333,6 +333,8 @@ namespace Telerik.Windows.Controls.GridView
     {
         public GridViewDataControl()
         {
+            // Like Telerik's grid, it selects one row unless SelectionMode says otherwise.
+            SelectionMode = DataGridSelectionMode.Single;
             SortDescriptors.CollectionChanged += (s, e) => ApplySortDescriptors();
             FilterDescriptors.CollectionChanged += (s, e) => ApplyFilterDescriptors();
             GroupDescriptors.CollectionChanged += OnGroupDescriptorsChanged;
