@@ -166,6 +166,19 @@ namespace ELNOVAN.UI.Cashbook.Tests
         }
 
         [Fact]
+        public void AChosenVatAmountFollowsTheTemplatesDebitOrCredit()
+        {
+            var screen = Screen();
+            screen.CurrentBookingTemplate = new BuchungVorlage { Soll = 100m };
+            screen.SelectedVat = new Mehrwertsteuer { Code = "V77", Art = 1, Satz = 7.7m };
+
+            screen.CurrentBookingTemplate.Soll = null;
+            screen.CurrentBookingTemplate.Haben = 200m;
+
+            Assert.Equal(15.4m, screen.CurrentBookingTemplate.SteuerBetrag);
+        }
+
+        [Fact]
         public async Task ImportAndDeleteRemovesTheListedTemplatesFirst()
         {
             FakeCashbook.Stored = new List<BuchungVorlage> { new BuchungVorlage { Buchungstext = "A" } };

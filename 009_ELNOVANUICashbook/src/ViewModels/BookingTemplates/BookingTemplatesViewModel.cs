@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using ELNOVAN.Common;
@@ -69,7 +70,17 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates
                     return;
                 }
 
+                if (this.currentBookingTemplate != null)
+                {
+                    this.currentBookingTemplate.PropertyChanged -= this.OnCurrentBookingTemplatePropertyChanged;
+                }
+
                 this.Set(() => this.CurrentBookingTemplate, ref this.currentBookingTemplate, value);
+                if (value != null)
+                {
+                    value.PropertyChanged += this.OnCurrentBookingTemplatePropertyChanged;
+                }
+
                 this.LoadSelectors();
             }
         }
@@ -228,6 +239,17 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates
                 : SelectedContraAccount?.AccountEntryKind ?? AccountEntryKind.EarningsExpenses;
             SelectedAccountEntryKind = AccountEntryKinds.FirstOrDefault(k => k.AccountEntryKind == kind) ?? AccountEntryKinds.FirstOrDefault();
             this.isLoadingTemplate = false;
+        }
+
+        /// <summary>
+        /// A changed debit or credit recomputes the VAT amount of the chosen VAT code, as choosing it does.
+        /// </summary>
+        private void OnCurrentBookingTemplatePropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if ((e.PropertyName == nameof(BuchungVorlage.Soll) || e.PropertyName == nameof(BuchungVorlage.Haben)) && this.SelectedVat != null)
+            {
+                this.SelectedVat = this.SelectedVat;
+            }
         }
     }
 }
