@@ -319,7 +319,7 @@ namespace ELNOVAN.UI.Cashbook.Reports
             // 
             // txtGültigAb
             // 
-            this.txtGültigAb.Format = "{0:N2}";
+            this.txtGültigAb.Format = "{0:d}";
             this.txtGültigAb.Name = "txtGültigAb";
             this.txtGültigAb.Size = new Telerik.Reporting.Drawing.SizeU(Telerik.Reporting.Drawing.Unit.Mm(23D), Telerik.Reporting.Drawing.Unit.Mm(5.000000476837158D));
             this.txtGültigAb.Style.BorderStyle.Bottom = Telerik.Reporting.Drawing.BorderType.Dotted;
@@ -330,7 +330,7 @@ namespace ELNOVAN.UI.Cashbook.Reports
             // 
             // txtGültigBis
             // 
-            this.txtGültigBis.Format = "{0:N2}";
+            this.txtGültigBis.Format = "{0:d}";
             this.txtGültigBis.Name = "txtGültigBis";
             this.txtGültigBis.Size = new Telerik.Reporting.Drawing.SizeU(Telerik.Reporting.Drawing.Unit.Mm(23.000001907348633D), Telerik.Reporting.Drawing.Unit.Mm(5.000000476837158D));
             this.txtGültigBis.Style.BorderStyle.Bottom = Telerik.Reporting.Drawing.BorderType.Dotted;
