@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
+using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.WinBiz;
 using ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook;
@@ -18,6 +19,7 @@ using ELNOVAN.UI.Cashbook.ViewModels;
 using ELNOVAN.UI.Cashbook.ViewModels.BookingTemplates;
 using ELNOVAN.UI.Cashbook.ViewModels.CostUnit;
 using ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation;
+using ELNOVAN.UI.Cashbook.ViewModels.Reporting;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.ViewModels;
@@ -123,6 +125,49 @@ namespace ELNOVAN.UI.Cashbook.Tests
 
             Assert.Equal(new[] { false, true, false, true }, variants.Select(r => Shows(r, "txtKostenkonto")));
             Assert.Equal(new[] { false, false, true, true }, variants.Select(r => Shows(r, "txtSteuercode")));
+        }
+
+        [Fact]
+        public void EveryReportTheReportScreensNameBuildsWithTheTextsItsDesignerLeavesToItsResources()
+        {
+            // The report screens as CashbookViewModel creates them (its constructor needs WPF).
+            CultureInfo.CurrentCulture = new CultureInfo("de-CH");
+            var module = Module();
+            var screens = new BaseViewModel[]
+            {
+                new ReportingViewModel(module, "JournalReport", true, true), new ReportingViewModel(module, "CostUnitReport", false, true),
+                new ReportingViewModel(module, "VatJournalReport", true, false), new ReportingViewModel(module, "AccountsSummaryReport", true, true),
+                new ReportingViewModel(module, "JournalReportWithSaldo", false, false), new NominalAccountBasicsReportingViewModel(module),
+                new CostUnitBasicsReportingViewModel(module), new ReportingViewModel(module, "VatCodesBasicsReport", false, false),
+                new ReportingViewModel(module, "BookingTemplatesBasicsReport", true, true),
+            };
+            var typeNames = new HashSet<string>();
+            foreach (var (costs, vats) in new[] { (false, VatMethod.None), (true, VatMethod.None), (false, VatMethod.Effective), (true, VatMethod.Effective) })
+            {
+                SecurityUserCache.Current.CurrentMandant.ShowCostUnit = costs;
+                SecurityUserCache.Current.CurrentMandant.VatMethod = vats;
+                foreach (var screen in screens)
+                {
+                    screen.Activated();
+                    typeNames.Add(((Telerik.Reporting.TypeReportSource)screen.GetType().GetProperty("JournalReportSource").GetValue(screen)).TypeName);
+                    screen.Deactivated();
+                }
+            }
+
+            var emptyBoxes = new HashSet<string>();
+            foreach (var typeName in typeNames)
+            {
+                var report = Activator.CreateInstance(Type.GetType(typeName, true));
+                for (var type = report.GetType(); type != typeof(Telerik.Reporting.Report); type = type.BaseType)
+                {
+                    emptyBoxes.UnionWith(type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                        .Select(f => f.GetValue(report)).OfType<Telerik.Reporting.TextBox>().Where(b => b.Value == null).Select(b => b.Name));
+                }
+            }
+
+            // 23 variants of 9 screens; only upper header cells that the designer gives no text, in code or in resources, stay empty.
+            Assert.Equal(23, typeNames.Count);
+            Assert.Equal(new[] { "lblBuchungstext1", "lblGegenkonto1", "lblKostenkonto1", "lblSachkonto1" }, emptyBoxes.OrderBy(n => n));
         }
 
         [Fact]
