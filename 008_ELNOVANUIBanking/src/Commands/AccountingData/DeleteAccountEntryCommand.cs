@@ -42,6 +42,8 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
         {
             this.viewModel.ModuleViewModel.IsBusy = true;
 
+            try
+            {
             ELNOVAN.CP.Banking.Banking banking = new ELNOVAN.CP.Banking.Banking();
 
             // Only SuccessfulDeleted is filled from the call. Balance keeps its default of 0, and
@@ -72,8 +74,12 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
                 }
             }
 
-            // The busy flag is not cleared if the delete call throws.
-            this.viewModel.ModuleViewModel.IsBusy = false;
+            }
+            finally
+            {
+                // The busy flag is cleared even if the delete call throws.
+                this.viewModel.ModuleViewModel.IsBusy = false;
+            }
         }
     }
 
