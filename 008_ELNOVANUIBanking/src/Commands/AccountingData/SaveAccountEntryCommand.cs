@@ -65,6 +65,8 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
             this.lastExecution = now;
 
             this.viewModel.ModuleViewModel.IsBusy = true;
+            try
+            {
             this.viewModel.IsAccountEntryDateFocused = false;
 
             SaveAccoungEntryCommandResult result = new SaveAccoungEntryCommandResult();
@@ -231,15 +233,19 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
                 }
             }
 
+            }
+            finally
+            {
             log.Debug($"{nameof(SaveAccountEntryCommand)} => Finishing up.");
             // These fields are reset so the next run binds to the current entry and creates a new
             // one after saving, whatever was passed to the constructor.
             this.currentAccountEntry = null;
             this.createNewAfterSaving = true;
-            // The busy flag stays set if any awaited call above throws.
+            // The busy flag is cleared even if an awaited call above throws.
             this.viewModel.ModuleViewModel.IsBusy = false;
             this.viewModel.IsAccountEntryDateFocused = true;
             log.Debug($"{nameof(SaveAccountEntryCommand)} => End of finishing up.");
+            }
 
             if (this.additionalAction != null)
             {
