@@ -124,12 +124,15 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                         SecurityUserCache.Current.CurrentMandant.ShowVatCode,
                         false);
 
-                    // The pending booking is marked deleted and saved regardless of whether the
-                    // definitive save reported errors.
-                    zahlungBuchung.DeleteTS = DateTime.Now;
-                    zahlungBuchung.DeleteUser = SecurityUserCache.Current.UserName;
-                    await new ELNOVAN.CP.Banking.Banking().SaveZahlungBuchungAsync(SecurityUserCache.Current,
-                            zahlungBuchung, null, null, zahlungBuchung.KontoauszugID);
+                    // The pending booking is marked deleted and saved only when the
+                    // definitive save reported no errors.
+                    if (!savedBuchung.HasErrors)
+                    {
+                        zahlungBuchung.DeleteTS = DateTime.Now;
+                        zahlungBuchung.DeleteUser = SecurityUserCache.Current.UserName;
+                        await new ELNOVAN.CP.Banking.Banking().SaveZahlungBuchungAsync(SecurityUserCache.Current,
+                                zahlungBuchung, null, null, zahlungBuchung.KontoauszugID);
+                    }
 
                     if (savedBuchung.HasErrors)
                     {
