@@ -75,7 +75,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                     if (viewModel.SelectedKontoabgleich.ValutaDate.Date != viewModel.SelectedKontoabgleich.TransactionDate.Date)
                     {
                         var valutaMessage = new StringBuilder();
-                        foreach (var a in viewModel.SelectedAccountEntries.Where(a => { return a.Buchungsdatum == viewModel.SelectedKontoabgleich.ValutaDate; }))
+                        foreach (var a in viewModel.SelectedAccountEntries.Where(a => { return a.Buchungsdatum.HasValue && a.Buchungsdatum.Value.Date == viewModel.SelectedKontoabgleich.ValutaDate.Date; }))
                         {
                             // The amount shown is Soll, or Haben when Soll is null or zero. The
                             // same rule is used for every listed entry.
@@ -93,7 +93,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                         // date, so the strict date check below no longer rejects them.
                         if (isValutaChanged)
                         {
-                            foreach (var a in viewModel.SelectedAccountEntries.Where(a => { return a.Buchungsdatum == viewModel.SelectedKontoabgleich.ValutaDate; }))
+                            foreach (var a in viewModel.SelectedAccountEntries.Where(a => { return a.Buchungsdatum.HasValue && a.Buchungsdatum.Value.Date == viewModel.SelectedKontoabgleich.ValutaDate.Date; }))
                             {
                                 a.Buchungsdatum = viewModel.SelectedKontoabgleich.TransactionDate.Date;
                             }
