@@ -49,6 +49,8 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
         public async override Task ExecuteAsync(object parameter)
         {
             viewModel.ModuleViewModel.IsBusy = true;
+            try
+            {
             viewModel.IsAccountEntryDateFocused = false;
 
             if (currentAccountEntry == null)
@@ -139,8 +141,11 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
             // creates a new one afterwards, even if an explicit entry was passed in.
             currentAccountEntry = null;
             createNewAfterSaving = true;
-
-            viewModel.ModuleViewModel.IsBusy = false;
+            }
+            finally
+            {
+                viewModel.ModuleViewModel.IsBusy = false;
+            }
             viewModel.IsAccountEntryDateFocused = true;
 
             additionalAction?.Invoke(parameter);
