@@ -42,6 +42,8 @@ namespace ELNOVAN.UI.Banking.Commands.CreatedPayments
             if (this.CanExecute(parameter) || zahlung != null)
             {
                 this.viewModel.BankingViewModel.IsBusy = true;
+                try
+                {
                 if (zahlung == null)
                 {
                     zahlung = this.viewModel.SelectedZahlung;
@@ -137,9 +139,8 @@ namespace ELNOVAN.UI.Banking.Commands.CreatedPayments
                     accountingDataViewModel.CurrentAccountEntry.Buchungsdatum = accountingDataViewModel.Zahlung.ExecutionDate;
                 }
 
-                // This throws if GetAllZahlungBuchungAsync returned null, since the list is not
-                // null-checked here.
-                if (result.ZahlungBuchungList.Any() == false)
+                // A null list from GetAllZahlungBuchungAsync is treated as having no entries.
+                if (result.ZahlungBuchungList == null || result.ZahlungBuchungList.Any() == false)
                 {
                     if (result.BuchungVorlageList != null && result.BuchungVorlageList.Any())
                     {
@@ -191,7 +192,11 @@ namespace ELNOVAN.UI.Banking.Commands.CreatedPayments
                     }
                 }
 
-                this.viewModel.BankingViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    this.viewModel.BankingViewModel.IsBusy = false;
+                }
             }
         }
     }
