@@ -2,6 +2,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Threading.Tasks;
     using ELNOVAN.Common.Banking;
     using ELNOVAN.Common.Localization;
@@ -55,14 +56,15 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
         /// <returns></returns>
         public override async Task ExecuteAsync(object parameter)
         {
-            if (this.CanExecute(parameter))
+            Hausbank hausbank = parameter as Hausbank;
+            CP.Management.Management cp = new CP.Management.Management();
+            // A house bank marked as default becomes the tenant-wide default; an unmarked one
+            // clears it only when it held it so far, so saving another house bank leaves it.
+            if (this.CanExecute(parameter) && (hausbank.IsDefault || cp.GetMandantSettings(SecurityUserCache.Current)?
+                    .FirstOrDefault(s => s.Key == MandantSettingStrings.DefaultHausbank)?.Value == hausbank.HausbankID.ToString()))
             {
-                Hausbank hausbank = parameter as Hausbank;
-                CP.Management.Management cp = new CP.Management.Management();
                 List<MandantSetting> mandantSettingsList = new List<MandantSetting>();
 
-                // Clearing IsDefault saves a null value, which removes the tenant-wide default
-                // instead of leaving the old ID.
                 var mandantSetting = new MandantSetting
                 {
                     Key = MandantSettingStrings.DefaultHausbank,
