@@ -48,10 +48,11 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
 
         public override async Task ExecuteAsync(object parameter)
         {
-            // IsBusy is reset only inside the CanExecute branch, so if the check fails here the
-            // view stays busy.
+            // IsBusy is reset in the finally block, so the view is released on every path.
             viewModel.BankingViewModel.IsBusy = true;
 
+            try
+            {
             if (this.CanExecute(parameter))
             {
                 var banking = new ELNOVAN.CP.Banking.Banking();
@@ -102,6 +103,11 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
                             result.Message != null && result.Message.Contains("<p>"));
                     }
                 }
+            }
+            }
+            finally
+            {
+                viewModel.BankingViewModel.IsBusy = false;
             }
         }
 
