@@ -69,9 +69,9 @@ namespace ELNOVAN.UI.Banking.Commands.SubmitPayments
                 {
                     StringBuilder sb = new StringBuilder();
 
-                    // ValidationErrors is enumerated unchecked, which throws when the result
-                    // itself is null.
-                    foreach (ZahlungUebermittlungError bankingError in zahlungUebermittlungResult.ValidationErrors)
+                    // ValidationErrors is enumerated only when the result itself is present;
+                    // otherwise no error lines are listed.
+                    foreach (ZahlungUebermittlungError bankingError in zahlungUebermittlungResult?.ValidationErrors ?? Enumerable.Empty<ZahlungUebermittlungError>())
                     {
                         sb.AppendLine("- " + bankingError.ErrorMessage);
                     }
