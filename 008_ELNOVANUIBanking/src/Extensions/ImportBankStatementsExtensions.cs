@@ -48,6 +48,8 @@ namespace ELNOVAN.UI.Banking.Extensions
 
         // Files are imported one by one; an empty or mismatching file returns at once, so later
         // files are skipped while earlier ones stay imported.
+        try
+        {
         foreach (string fileName in res)
         {
           // File Stream --> Text
@@ -79,7 +81,7 @@ namespace ELNOVAN.UI.Banking.Extensions
             string convertedAccountDescription;
             // Account given as "bank code/account number": the part before the slash is parsed as
             // an int and used to build the IBAN, so a non-numeric code throws FormatException,
-            // which nothing here catches.
+            // which the catch below reports.
             if (mt940TransactionStack.AccountDescription.Contains("/"))
             {
               string[] parts = mt940TransactionStack.AccountDescription.Split('/');
@@ -132,6 +134,16 @@ namespace ELNOVAN.UI.Banking.Extensions
           // The raw file text is passed on, not the parse result; parsing above only serves the
           // checks.
           await banking.ImportMt940Async(SecurityUserCache.Current, fileData, fileName);
+        }
+        }
+        catch (Exception ex)
+        {
+          // Set idle
+          viewModel.BankingViewModel.IsBusy = false;
+
+          // Inform the user
+          DialogService.Current.Alert(ex.Message, BankingLocalization.NoEntriesToImportTitle, false);
+          return;
         }
 
         // Refresh the list only after all files have been imported.
