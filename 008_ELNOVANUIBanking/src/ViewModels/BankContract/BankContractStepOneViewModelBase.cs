@@ -107,7 +107,14 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
             PartnerList.Clear();
             ProtocolList.Clear();
             AuthList.Clear();
-            data = await new ELNOVAN.CP.Banking.Banking().LoadFinancialInstitutionsAsync(SecurityUserCache.Current);
+            try
+            {
+                data = await new ELNOVAN.CP.Banking.Banking().LoadFinancialInstitutionsAsync(SecurityUserCache.Current);
+            }
+            finally
+            {
+                BankingViewModel.IsBusy = false;
+            }
             // Sorted by name, then city, so banks sharing a name are told apart by location. A
             // null result leaves the list empty.
             data?.PartnerList.OrderBy(p => p.Name).ThenBy(p => p.City).ForEach(PartnerList.Add);
