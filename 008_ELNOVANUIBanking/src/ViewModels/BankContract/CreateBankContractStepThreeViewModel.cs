@@ -57,23 +57,32 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
 
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.Cancel, new RelayCommand(p => { BankingViewModel.BankingViewType = BankingViewType.HausbankOverview; })));
 
-            // Files must be uploaded first, so their file store ids are in the page before it is
-            // sent.
-            await TransmitFilesAsync(BankingViewModel.CreateBankContractStepTwoViewModel.EditPage.CurrentPage.Items);
-
-            EditMetaDataPageDTO editMetaDataPageDto = await banking.ContinueEditContractAsync(SecurityUserCache.Current,
-                BankingViewModel.CreateBankContractStepTwoViewModel.EditPage, Token);
-            EditPage = editMetaDataPageDto;
-            // The server still has pages to fill: go back to step two and show that page instead
-            // of creating a new contract.
-            if (editMetaDataPageDto.CurrentPage != null)
+            try
             {
-                BankingViewModel.CreateBankContractStepTwoViewModel.ShouldCreateContract = false;
-                BankingViewModel.CreateBankContractStepTwoViewModel.EditPage = editMetaDataPageDto;
-                BankingViewModel.BankingViewType = BankingViewType.CreateBankContractStepTwo;
-            }
+                // Files must be uploaded first, so their file store ids are in the page before it is
+                // sent.
+                await TransmitFilesAsync(BankingViewModel.CreateBankContractStepTwoViewModel.EditPage.CurrentPage.Items);
 
-            BankingViewModel.IsBusy = false;
+                EditMetaDataPageDTO editMetaDataPageDto = await banking.ContinueEditContractAsync(SecurityUserCache.Current,
+                    BankingViewModel.CreateBankContractStepTwoViewModel.EditPage, Token);
+                EditPage = editMetaDataPageDto;
+                // The server still has pages to fill: go back to step two and show that page instead
+                // of creating a new contract.
+                if (editMetaDataPageDto.CurrentPage != null)
+                {
+                    BankingViewModel.CreateBankContractStepTwoViewModel.ShouldCreateContract = false;
+                    BankingViewModel.CreateBankContractStepTwoViewModel.EditPage = editMetaDataPageDto;
+                    BankingViewModel.BankingViewType = BankingViewType.CreateBankContractStepTwo;
+                }
+            }
+            catch (Exception)
+            {
+                DialogService.Current.Alert(BankingLocalization.CouldNotCreateContract, BankingLocalization.CouldNotCreateContractTitle);
+            }
+            finally
+            {
+                BankingViewModel.IsBusy = false;
+            }
         }
 
         /// <summary>
