@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using ELNOVAN.CP.Banking;
 using ELNOVAN.Common.NovaPrivateService;
@@ -32,7 +33,21 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
         public override void Activated()
         {
             base.Activated();
-            ActivateAsync();
+            RunActivateAsync();
+        }
+
+        private async Task RunActivateAsync()
+        {
+            try
+            {
+                await ActivateAsync();
+            }
+            catch (Exception)
+            {
+                ShouldCreateContract = true;
+                BankingViewModel.IsBusy = false;
+                DialogService.Current.Alert(BankingLocalization.CouldNotCreateContract, BankingLocalization.CouldNotCreateContractTitle);
+            }
         }
 
         private async Task ActivateAsync()
