@@ -388,7 +388,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
                         List<BuchungVorlage> filteredList2 =
                             !string.IsNullOrEmpty(CurrentBooking?.Buchungstext)
                                 ? AllTmpBuchungVorlage.Where(l =>
-                                                                l.Buchungstext.ToLower().Contains(CurrentBooking.Buchungstext.ToLower()))
+                                                                (l.Buchungstext ?? String.Empty).ToLower().Contains(CurrentBooking.Buchungstext.ToLower()))
                                                        .ToList()
                                 : new List<BuchungVorlage>();
                         log.Debug($"{nameof(BookTransactionViewModel)}.{nameof(ShowBookingTemplatesCommand)} => Finished selecting filtered list");
