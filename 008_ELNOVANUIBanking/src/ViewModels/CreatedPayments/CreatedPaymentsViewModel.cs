@@ -15,6 +15,7 @@ using ELNOVAN.UI.Banking.ViewModels.Zahlungen;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using Telerik.ReportViewer.Common;
+using log4net;
 
 namespace ELNOVAN.UI.Banking.ViewModels.CreatedPayments
 {
@@ -22,6 +23,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.CreatedPayments
     public class CreatedPaymentsViewModel : BankingViewModelBase, ILoadZahlungViewModel, IDeleteZahlungViewModel, IEditAccountingDataViewModel, IEditZahlungCommandViewModel
     {
         #region Fields
+
+        private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private IPayment selectedZahlung;
 
@@ -119,6 +122,13 @@ namespace ELNOVAN.UI.Banking.ViewModels.CreatedPayments
             // thread, so the bound collections are only changed here and never in DoWork.
             backgroundWorker.RunWorkerCompleted += (sender, args) =>
             {
+                if (args.Error != null)
+                {
+                    log.Warn("CreatedPaymentsViewModel => Exception occured while loading the house banks. Exception: " + args.Error.Message + ", StackTrace: " + args.Error.StackTrace);
+                    this.BankingViewModel.IsBusy = false;
+                    return;
+                }
+
                 // Any result that is not a List<Hausbank>, including null, leaves the current list
                 // and selection unchanged.
                 if (args.Result is List<Hausbank> result)
