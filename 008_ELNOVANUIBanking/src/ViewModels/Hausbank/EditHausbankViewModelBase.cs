@@ -481,19 +481,29 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
       {
         BankingViewModel.IsBusy = true;
 
-        var banking = new ELNOVAN.CP.Banking.Banking();
-        if (await banking.DeleteContractAsync(SecurityUserCache.Current, Hausbank.BankschluesselId.Value))
+        try
         {
-          Hausbank.BankschluesselId = null;
-          Hausbank.Bankschluessel = null;
-          Hausbank = await Task.Run(() => banking.SaveHausbank(SecurityUserCache.Current, Hausbank));
-          BankingViewModel.IsBusy = false;
-          UI.Common.DialogService.DialogService.Current.Alert(BankingLocalization.DeleteBankContractSuccessful,
-                                                              BankingLocalization.DeleteBankContractSuccessfulTitle);
+          var banking = new ELNOVAN.CP.Banking.Banking();
+          if (await banking.DeleteContractAsync(SecurityUserCache.Current, Hausbank.BankschluesselId.Value))
+          {
+            Hausbank.BankschluesselId = null;
+            Hausbank.Bankschluessel = null;
+            Hausbank = await Task.Run(() => banking.SaveHausbank(SecurityUserCache.Current, Hausbank));
+            BankingViewModel.IsBusy = false;
+            UI.Common.DialogService.DialogService.Current.Alert(BankingLocalization.DeleteBankContractSuccessful,
+                                                                BankingLocalization.DeleteBankContractSuccessfulTitle);
+          }
+          else
+          {
+            BankingViewModel.IsBusy = false;
+            UI.Common.DialogService.DialogService.Current.Alert(BankingLocalization.DeleteBankContractFailed,
+                                                                BankingLocalization.DeleteBankContractFailedTitle);
+          }
         }
-        else
+        catch (Exception ex)
         {
           BankingViewModel.IsBusy = false;
+          log.Warn("EditHausbankViewModelBase => Exception occured while deleting bank contract. Exception: " + ex.Message + ", StackTrace: " + ex.StackTrace);
           UI.Common.DialogService.DialogService.Current.Alert(BankingLocalization.DeleteBankContractFailed,
                                                               BankingLocalization.DeleteBankContractFailedTitle);
         }
@@ -557,8 +567,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
       {
         SelectedHausbankType = HausbankTypeList.Find(h => h.Id == (int)Hausbank.HausbankType);
       }
-
-      if (SelectedHausbankType == null)
+      else
       {
         SelectedHausbankType = Hausbank != null && Hausbank.BCNummer == PostClearingNummer ? HausbankTypeList[1] : HausbankTypeList[0];
       }
@@ -594,8 +603,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
       {
         SelectedUebermittlungsFormat = UebermittlungsFormatList.Find(h => h.Id == Hausbank.DtaTeilnehmer);
       }
-
-      if (SelectedUebermittlungsFormat == null)
+      else
       {
         SelectedUebermittlungsFormat = UebermittlungsFormatList.FirstOrDefault();
       }
@@ -834,6 +842,12 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
           };
           worker.RunWorkerCompleted += (o, args) =>
           {
+            if (args.Error != null)
+            {
+              log.Warn("EditHausbankViewModelBase => Exception occured while loading bank master data. Exception: " + args.Error.Message + ", StackTrace: " + args.Error.StackTrace);
+              return;
+            }
+
             var bankenstamm = args.Result as Bankenstamm;
             if (bankenstamm != null)
             {
