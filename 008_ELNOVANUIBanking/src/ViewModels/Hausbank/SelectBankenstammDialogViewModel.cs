@@ -45,6 +45,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         private int pageSize;
         private int itemCount;
         private bool isLoading;
+        private int loadVersion;
 
         private bool resetPageIndex;
         private bool isInitializing;
@@ -160,6 +161,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         public void LoadBankenstammAsync(bool resetPageIndex)
         {
             this.IsLoading = true;
+            var loadId = ++this.loadVersion;
 
             // -1 means there is no bank to reselect. Only IDs above zero are matched after
             // loading.
@@ -187,10 +189,10 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
                             : -1;
                 }
 
-                var pageIndex = this.PageIndex;
+                var pageIndex = resetPageIndex ? 0 : this.PageIndex;
                 // The page index is only looked up when the prefiltered bank was found. Otherwise
-                // the current PageIndex is used, and result.PageIndex stays 0 and is applied
-                // below.
+                // a reset load uses page 0, which result.PageIndex keeps and is applied below;
+                // other loads use the current PageIndex.
                 if (resetPageIndex && this.SelectedBankenstamm != null)
                 {
                     // -1 stands for "all groups", which matches the default entry in
@@ -211,11 +213,16 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
             };
             backgroundWorker.RunWorkerCompleted += (o, args) =>
             {
+                if (loadId != this.loadVersion)
+                {
+                    return;
+                }
+
                 this.IsLoading = false;
 
                 // The list, the selection and ItemCount only change when the worker returned a
                 // result object.
-                if (args.Result is SelectBankenstammDialogResult)
+                if (args.Error == null && args.Result is SelectBankenstammDialogResult)
                 {
                     var result = (SelectBankenstammDialogResult)args.Result;
 
@@ -250,9 +257,13 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
                         this.resetPageIndex = false;
                     }
                 }
+                else if (resetPageIndex)
+                {
+                    this.resetPageIndex = false;
+                }
 
-                // This is raised after every completed load, including one that produced no
-                // result.
+                // This is raised after every completed load that was not superseded, including
+                // one that produced no result.
                 if (this.FinishedActivating != null)
                 {
                     this.FinishedActivating(this, EventArgs.Empty);
@@ -330,8 +341,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         private void Init()
         {
             // This stays set until stored settings arrive. While it is set, page-size and group
-            // changes neither save nor reload. It is cleared only when a settings list is
-            // returned.
+            // changes neither save nor reload. It is cleared when a settings list is returned or
+            // when loading the settings fails.
             this.isInitializing = true;
 
             var backgroundWorker = new BackgroundWorker();
@@ -342,7 +353,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
             };
             backgroundWorker.RunWorkerCompleted += (sender, args) =>
             {
-                if (args.Result is List<UserSetting>)
+                if (args.Error == null && args.Result is List<UserSetting>)
                 {
                     var userSettings = (List<UserSetting>)args.Result;
 
@@ -355,6 +366,10 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
                         this.PageSize = size;
                     }
 
+                    this.isInitializing = false;
+                }
+                else if (args.Error != null)
+                {
                     this.isInitializing = false;
                 }
             };
