@@ -18,6 +18,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         : SelectBusinessObjectViewModelBase<DebitAdvice>
     {
         private readonly ObservableCollection<DebitAdvice> unfilteredItemsSource;
+        private bool isRefilling;
 
         /// <summary>
         /// Initializes a new Instance of <see cref="SelectBelastungsAnzeigeViewModel"/>.
@@ -28,7 +29,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
             ItemsSource = itemsSource;
             ItemsSource.CollectionChanged += OnItemsSourceCollectionChanged;
 
-            this.unfilteredItemsSource = itemsSource;
+            this.unfilteredItemsSource = new ObservableCollection<DebitAdvice>(itemsSource);
 
             this.Columns = new List<SelectBusinessObjectDialogColumn> {
                 new SelectBusinessObjectDialogColumn("Code", BankingLocalization.DebitAdviceCode),
@@ -68,10 +69,12 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
                     return b.Type.ToString().ToLower().Contains(this.SearchText.ToLower()) || b.Description.ToLower().Contains(this.SearchText.ToLower());
                 });
 
+                isRefilling = true;
                 ItemsSource.Clear();
                 filteredDebitAdvice.ForEach(delegate (DebitAdvice i) {
                     ItemsSource.Add(i);
                 });
+                isRefilling = false;
             }
         }
 
@@ -84,6 +87,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         {
             // Only Add and Remove are mirrored. Reset (raised by Clear), Replace and Move leave
             // the full list unchanged.
+            if (isRefilling)
+            {
+                return;
+            }
+
             if (notifyCollectionChangedEventArgs.Action == NotifyCollectionChangedAction.Add)
             {
                 notifyCollectionChangedEventArgs.NewItems.OfType<DebitAdvice>().ToList().ForEach(unfilteredItemsSource.Add);
