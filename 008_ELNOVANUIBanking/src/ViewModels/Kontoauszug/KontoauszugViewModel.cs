@@ -54,7 +54,15 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoauszug
             : base(bankingViewModel)
         {
             this.ExecuteFilterCommand = new RelayCommand(
-                async p => await this.ExecuteFilter());
+                async p =>
+                {
+                    if (this.KontoabgleichBank == null)
+                    {
+                        return;
+                    }
+
+                    await this.ExecuteFilter();
+                });
         }
 
         public ReportSource ReportSource
@@ -346,7 +354,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoauszug
 
         /// <summary>
         /// The file is read in 4096-byte chunks, and each chunk is decoded as UTF-8 before it is
-        /// appended.
+        /// appended. The decoder carries incomplete characters over to the next chunk.
         /// </summary>
         private async Task<string> ReadTextAsync(string filePath)
         {
@@ -361,12 +369,17 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoauszug
                 var sb = new StringBuilder();
 
                 var buffer = new byte[0x1000];
+                var decoder = Encoding.UTF8.GetDecoder();
+                var chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
                 int numRead;
                 while ((numRead = await sourceStream.ReadAsync(buffer, 0, buffer.Length)) != 0)
                 {
-                    var text = Encoding.UTF8.GetString(buffer, 0, numRead);
-                    sb.Append(text);
+                    var charCount = decoder.GetChars(buffer, 0, numRead, chars, 0);
+                    sb.Append(chars, 0, charCount);
                 }
+
+                var remaining = decoder.GetChars(buffer, 0, 0, chars, 0, true);
+                sb.Append(chars, 0, remaining);
 
                 return sb.ToString();
             }
