@@ -440,10 +440,9 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                         this.HausbankItemList.Clear();
 
                         // The "select house bank" placeholder is added unless the call returned
-                        // exactly one house bank. With a single bank it is preselected directly.
-                        // The count includes deactivated banks, so if that one bank is deactivated
-                        // the list stays empty.
-                        if (result.Count != 1)
+                        // exactly one active house bank. With a single bank it is preselected directly.
+                        // Deactivated banks are not counted, so the list is never left empty.
+                        if (result.Count(h => !h.Deactivated) != 1)
                         {
                             this.HausbankItemList.Add(new HausbankListItem(BankingLocalization.SelectHausbank, null));
                         }
@@ -454,7 +453,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                           });
 
                         // Selecting the first item raises PropertyChanged, which loads the
-                        // payments. If the list is empty, this throws an index error.
+                        // payments.
                         this.SelectedHausbankListItem = this.HausbankItemList[0];
                     }
                 });
