@@ -139,11 +139,23 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
             {
                 Log.Debug(
                     $"{nameof(TransmitToFinancialInstituteViewModel)} => SelectedZahlungen.Count: {SelectedZahlungen.Count}, SelectedHausbank: {SelectedHausbank?.Kurzbezeichnung}");
-                var zahlungUebermittlungResultat = await banking.CreatePaymentFileAsync(SecurityUserCache.Current,
+                var createPaymentFileTask = banking.CreatePaymentFileAsync(SecurityUserCache.Current,
                           SelectedZahlungen.ToList<IPayment>(),
                           SelectedHausbank,
                           DateTime.Now,
                           true);
+                try
+                {
+                    await createPaymentFileTask;
+                }
+                catch (Exception ex)
+                {
+                    BankingViewModel.IsBusy = false;
+                    ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(string.Format(BankingLocalization.ExportPaymentsForTransferError, ex.Message), BankingLocalization.ExportPaymentsForTransferErrorTitle, false);
+                    return;
+                }
+
+                var zahlungUebermittlungResultat = createPaymentFileTask.Result;
 
                 Log.Debug(
                     $"{nameof(TransmitToFinancialInstituteViewModel)} => zahlungUebermittlungResultat: Pain001: {zahlungUebermittlungResultat?.Pain001Content}");
@@ -349,9 +361,9 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                                 {
                                     byte[] fileContent = new byte[file.Length];
                                     var reader = new BinaryReader(file.Open());
-                                    // The whole entry is read by a single Read call into a buffer
-                                    // sized from the entry length.
-                                    reader.Read(fileContent, 0, fileContent.Length);
+                                    // The whole entry is read up to the entry length, repeating
+                                    // reads until all bytes have arrived.
+                                    fileContent = reader.ReadBytes(fileContent.Length);
 
                                     string contentAsString = System.Text.Encoding.UTF8.GetString(fileContent);
                                     if (Pain002Validator.IsResponse(contentAsString))
@@ -463,7 +475,18 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
             it.IsSelected = true;
             BankingViewModel.Menu.Clear();
             var banking = new ELNOVAN.CP.Banking.Banking();
-            await banking.SaveUserInputAsync(SecurityUserCache.Current, (BatchInputDTO)sta, token);
+            try
+            {
+                await banking.SaveUserInputAsync(SecurityUserCache.Current, (BatchInputDTO)sta, token);
+            }
+            catch (Exception exception)
+            {
+                Log.Warn($"ConfirmUserInputAsync => Exception occured while saving user input. Exception: {exception.Message}, StackTrace: {exception.StackTrace}");
+                BankingViewModel.IsBusy = false;
+                ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(string.Format(BankingLocalization.ErrorBankCommunication, exception.Message), BankingLocalization.ErrorBankCommunicationTitle, false);
+                BankingViewModel.SubmitPaymentsViewModel.SubmitPaymentsViewType = SubmitPaymentsViewType.SelectPayments;
+                return;
+            }
             // Not awaited: polling continues in the background, and its errors are handled inside
             // SuperviseSubmitTransactions itself.
             SuperviseSubmitTransactions(jobId, batchId, fileType, token);
