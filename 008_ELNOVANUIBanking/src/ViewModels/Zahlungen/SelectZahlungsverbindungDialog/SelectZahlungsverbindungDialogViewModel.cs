@@ -229,7 +229,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.SelectZahlungsverbindungDialog
             {
                 IsBusy = false;
 
-                var result = args.Result as InitResult;
+                var result = args.Error == null ? args.Result as InitResult : null;
                 if (result != null)
                 {
                     ItemsSource = new ObservableCollection<Zahlungsverbindung>(result.ZahlungsverbindungList);
