@@ -228,7 +228,7 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
         if (Guid.Empty.Equals(element.FileStoreId)) {
           var binding = new Binding();
           binding.Source = BankingLocalization.NoFileLoaded;
-          textBox.SetBinding(ContentProperty, binding);
+          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         } else {
           var binding = new Binding(nameof(element.FileStoreId));
           binding.Source = element;
