@@ -954,6 +954,7 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
                 grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
                 // The stream is left open for the bitmap, as with the choice images.
+                ms.Position = 0;
                 BitmapImage src = new BitmapImage();
                 src.BeginInit();
                 src.StreamSource = ms;
