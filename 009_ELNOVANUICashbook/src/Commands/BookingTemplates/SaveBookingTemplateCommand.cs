@@ -57,9 +57,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
       this.currentBookingTemplate.AccountEntryKind = viewModel.SelectedAccountEntryKind.AccountEntryKind;
 
       ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-      // The view model's current template is the one saved here, not this.currentBookingTemplate.
-      // The fields filled above reach storage only when both refer to the same object.
-      result.BookingTemplate = cashbook.SaveBookingTemplate(this.viewModel.CurrentBookingTemplate, SecurityUserCache.Current);
+      // The template prepared above, with the fields filled in, is the one saved here.
+      result.BookingTemplate = cashbook.SaveBookingTemplate(this.currentBookingTemplate, SecurityUserCache.Current);
       result.BookingTemplates = cashbook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
 
       eventArgs.Result = result;
