@@ -62,6 +62,9 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
          // never empty at this point.
          financeAccountMenuItem.SubItems.Add(CashbookSideMenuItem.CreateNewFinanceAccountMenuItem(viewModel));
 
+         // Clear the flag before opening the first sub item, whose command manages it itself.
+         viewModel.IsBusy = false;
+
          if (financeAccountMenuItem.SubItems != null && financeAccountMenuItem.SubItems.Count > 0)
          {
             // Opening the first sub item runs its command, which itself manages the busy flag;
@@ -70,9 +73,6 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
             financeAccountMenuItem.IsExpanded = true;
          }
 
-         // Since the list always holds at least the add entry, this leaves the flag set for the
-         // opened command to clear.
-         viewModel.IsBusy = financeAccountMenuItem.SubItems.Count > 0;
         }
     }
 }
