@@ -325,8 +325,10 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
                     log.Debug($"{nameof(SaveAccountEntryCommand)} => Command finished.");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                log.Error($"{nameof(SaveAccountEntryCommand)} => Saving the account entry failed.", ex);
+                ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(ex.Message, string.Empty, false);
             }
             finally
             {
