@@ -2,9 +2,11 @@ using ELNOVAN.CP.Cashbook;
 using ELNOVAN.UI.Cashbook.ViewModels.Vat;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
+using log4net;
 using System;
 using System.Linq;
 using System.ComponentModel;
+using System.Reflection;
 
 namespace ELNOVAN.UI.Cashbook.Commands.Vat
 {
@@ -13,6 +15,7 @@ namespace ELNOVAN.UI.Cashbook.Commands.Vat
    /// </summary>
    public class SaveVatListCommand : BaseBackgroundWorkerCommand
    {
+      private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
       private VatListViewModel viewModel;
 
       public SaveVatListCommand(VatListViewModel viewModel)
@@ -51,6 +54,13 @@ namespace ELNOVAN.UI.Cashbook.Commands.Vat
 
       public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
       {
+         if (e.Error != null)
+         {
+            log.Warn($"SaveVatListCommand: Saving the VAT codes failed. Message: {e.Error.Message}, StackTrace: {e.Error.StackTrace}.");
+            this.viewModel.IsBusy = false;
+            return;
+         }
+
          if (e.Result is Boolean)
          {
             if ((Boolean)e.Result)
@@ -62,7 +72,6 @@ namespace ELNOVAN.UI.Cashbook.Commands.Vat
             }
             else
             {
-               // When the result is not a boolean, the busy flag stays set.
                this.viewModel.IsBusy = false;
             }
          }
