@@ -679,8 +679,8 @@ namespace ELNOVAN.UI.Cashbook.Reports
             //
             this.Culture = new System.Globalization.CultureInfo("");
             this.DataSource = this.accountEntriesDataSource;
-            this.Filters.Add(new Telerik.Reporting.Filter("= Fields.Buchung.Konto", Telerik.Reporting.FilterOperator.Equal, "= Parameters.accountParameter.Value"));
-            this.Filters.Add(new Telerik.Reporting.Filter("= Fields.Buchung.Buchungsdatum.Month", Telerik.Reporting.FilterOperator.Equal, "= Parameters.monthParameter.Value"));
+            this.Filters.Add(new Telerik.Reporting.Filter("= Fields.Buchung.Konto", Telerik.Reporting.FilterOperator.In, "= Parameters.accountParameter.Value"));
+            this.Filters.Add(new Telerik.Reporting.Filter("= Fields.Buchung.Buchungsdatum.Month", Telerik.Reporting.FilterOperator.In, "= Parameters.monthParameter.Value"));
             groupAccounts.GroupFooter = this.groupFooterSection;
             groupAccounts.GroupHeader = this.groupHeaderSection;
             groupAccounts.Groupings.Add(new Telerik.Reporting.Grouping("= Fields.Buchung.Konto"));
