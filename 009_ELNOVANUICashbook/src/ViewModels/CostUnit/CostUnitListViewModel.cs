@@ -128,7 +128,7 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.CostUnit
             {
                 // The worker result is only accepted as List<Kostenkonto>; any other type leaves
                 // the list untouched but still ends the busy state.
-                var allCostUnits = args.Result as List<Kostenkonto>;
+                var allCostUnits = args.Error == null ? args.Result as List<Kostenkonto> : null;
                 if (allCostUnits != null)
                 {
                     // Clearing only on a non-null result keeps the current list if loading yields
