@@ -278,6 +278,12 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.FinanceAccountCashbook
             bw.RunWorkerCompleted += (s, args) =>
             {
                 log.Debug("SaveAndSwitchBooking => Async part completed.");
+                if (args.Error != null)
+                {
+                    log.Error("SaveAndSwitchBooking => Saving or reloading account entries failed.", args.Error);
+                    DialogService.Current.Alert(args.Error.Message, string.Empty, false);
+                    return;
+                }
                 if (args.Result is SaveAccoungEntryCommandResult result)
                 {
                     if (result.AccountEntries != null)
