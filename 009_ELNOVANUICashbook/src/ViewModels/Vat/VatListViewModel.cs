@@ -92,7 +92,7 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.Vat
             // collection is only changed there when loading was started from the UI thread.
             bwLoadAllVatCodes.RunWorkerCompleted += (sender, args) =>
             {
-                var allVatCodes = args.Result as List<Mehrwertsteuer>;
+                var allVatCodes = args.Error == null ? args.Result as List<Mehrwertsteuer> : null;
                 // A result that is not a List of tax codes leaves the shown list untouched; IsBusy
                 // is still reset.
                 if (allVatCodes != null)
@@ -103,8 +103,8 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.Vat
                         this.AllVatCodes.Add(n);
                     });
                 }
-                // This line is not reached when reading the result throws, for example after an
-                // exception in DoWork, so the screen would stay busy.
+                // After an exception in DoWork the result is not read, so this line is still
+                // reached and the screen does not stay busy.
                 this.IsBusy = false;
             };
 
