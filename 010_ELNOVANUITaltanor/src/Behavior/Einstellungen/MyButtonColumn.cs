@@ -17,8 +17,8 @@ namespace ELNOVAN.UI.Taltanor.Behavior.Einstellungen
     {
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {
-            // Reuses the button when the cell is recycled; the command then still refers to the
-            // item it was first built for.
+            // Reuses the button when the cell is recycled; its command parameter is then set to the
+            // item currently shown.
             RadButton button = cell.Content as RadButton;
 
             MwstCodeZuordnung item = dataItem as MwstCodeZuordnung;
@@ -36,28 +36,39 @@ namespace ELNOVAN.UI.Taltanor.Behavior.Einstellungen
                     button.CommandParameter = item;
                     button.Command = new RelayCommand(p =>
                     {
-                        viewModel.MwstCodeZuordnungList.Remove(item);
+                        MwstCodeZuordnung row = p as MwstCodeZuordnung;
+                        if (row == null)
+                        {
+                            return;
+                        }
+
+                        viewModel.MwstCodeZuordnungList.Remove(row);
 
                         // When the last mapping of a supplier VAT code is deleted, an empty
                         // placeholder with the same supplier data is added so that code stays in
                         // the grid.
-                        if(!viewModel.MwstCodeZuordnungList.Any(m => m.TaltanorMwst == item.TaltanorMwst))
+                        if(!viewModel.MwstCodeZuordnungList.Any(m => m.TaltanorMwst == row.TaltanorMwst))
                         {
                             var model = new MwstCodeZuordnung
                             {
-                                TaltanorMwst = item.TaltanorMwst,
-                                TaltanorMwstDescriptionDe = item.TaltanorMwstDescriptionDe,
-                                TaltanorMwstDescriptionFr = item.TaltanorMwstDescriptionFr,
-                                TaltanorMwstNetto = item.TaltanorMwstNetto,
-                                TaltanorMwstNr = item.TaltanorMwstNr,
-                                TaltanorMwstSatz = item.TaltanorMwstSatz,
-                                Sprache = item.Sprache
+                                TaltanorMwst = row.TaltanorMwst,
+                                TaltanorMwstDescriptionDe = row.TaltanorMwstDescriptionDe,
+                                TaltanorMwstDescriptionFr = row.TaltanorMwstDescriptionFr,
+                                TaltanorMwstNetto = row.TaltanorMwstNetto,
+                                TaltanorMwstNr = row.TaltanorMwstNr,
+                                TaltanorMwstSatz = row.TaltanorMwstSatz,
+                                Sprache = row.Sprache
                             };
                             model.Init();
                             viewModel.MwstCodeZuordnungList.Add(model);
                         }
                     }, null);
                 }
+            }
+
+            if (button != null)
+            {
+                button.CommandParameter = item;
             }
 
             return button;
