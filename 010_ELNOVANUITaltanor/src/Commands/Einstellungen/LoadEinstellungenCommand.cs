@@ -36,9 +36,11 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
                 return;
             }
 
-            // IsBusy is never reset if a call below throws, so an exception leaves the screen
+            // IsBusy is reset in the finally block, so an exception does not leave the screen
             // marked busy.
             this.viewModel.TaltanorViewModel.IsBusy = true;
+            try
+            {
 
             var taltanor = new CP.Taltanor.Taltanor();
 
@@ -90,6 +92,11 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
                 {
 
                 }
+            }
+            }
+            finally
+            {
+                this.viewModel.TaltanorViewModel.IsBusy = false;
             }
         }
     }
