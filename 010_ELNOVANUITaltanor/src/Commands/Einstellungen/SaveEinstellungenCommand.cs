@@ -31,6 +31,9 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
         {
             this.viewModel.TaltanorViewModel.IsBusy = true;
 
+            SaveEinstellungenCommandResult res = null;
+            try
+            {
             var taltanor = new CP.Taltanor.Taltanor();
 
             // With ShowVatCode off, the mappings are not saved and count as a success with no
@@ -72,15 +75,22 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
 
             bool mandSettingsRes = await mandMan.SaveMandantSettingsAsync(mandSettings, SecurityUserCache.Current);
 
-            var res = new SaveEinstellungenCommandResult
+            res = new SaveEinstellungenCommandResult
             {
                 SaveMandantSettingsResult = mandSettingsRes,
                 SaveMwstCodeZuordnungResult = mwstZuordnungRes
             };
+            }
+            catch (Exception)
+            {
+                res = null;
+            }
+            finally
+            {
+                this.viewModel.TaltanorViewModel.IsBusy = false;
+            }
 
-            this.viewModel.TaltanorViewModel.IsBusy = false;
-
-            // res was just constructed, so the else branch below is never reached.
+            // res is null only when saving threw, which the else branch below reports.
             if (res != null)
             {
                 // A mapping failure takes precedence: when both saves fail, only the invalid codes
