@@ -63,8 +63,9 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            // If the result is not the expected list, both collections keep their old entries.
-            var umkontierungsschemaItems = e.Result as List<UmkontierungsschemaEntry>;
+            // If the load failed or the result is not the expected list, both collections keep
+            // their old entries.
+            var umkontierungsschemaItems = e.Error == null ? e.Result as List<UmkontierungsschemaEntry> : null;
             if (umkontierungsschemaItems != null)
             {
                 umkontierungsschemaItems.ForEach(entry =>
@@ -79,14 +80,18 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
                 umkontierungsschemaItems.ForEach(this.viewModel.UmkontierungsschemaEntries.Add);
                 this.viewModel.UnchangedUmkontierungsschemaEntries.Clear();
                 umkontierungsschemaItems.ForEach(this.viewModel.UnchangedUmkontierungsschemaEntries.Add);
-                // The busy flag is only cleared when a list came back; on any other result it
-                // stays set.
+                // The busy flag is cleared here when a list came back; on any other result the
+                // else branch clears it.
                 this.viewModel.TaltanorViewModel.IsBusy = false;
 
                 if (this.restoreDefaults)
                 {
                     DialogService.Current.Alert(TaltanorLocalization.UmkontierungsschemaRestored, TaltanorLocalization.UmkontierungsschemaRestoredTitle);
                 }
+            }
+            else
+            {
+                this.viewModel.TaltanorViewModel.IsBusy = false;
             }
         }
     }
