@@ -308,7 +308,7 @@ namespace ELNOVAN.Datapool.Common
                 locSB.Append(decryptChunk);
             }
 
-            return ReadFromXml(locSB.ToString());
+            return ReadFromXml(locSB.ToString().TrimEnd('\0'));
         }
 
         #endregion
