@@ -85,6 +85,10 @@ namespace ELNOVAN.Common.Banking.Mt940
                                 if ( transactionStack.Entries.ContainsKey(trimmedKey))
                                 {
                                     // this is a new account statement
+                                    if (transaction.Entries.Count == 0)
+                                    {
+                                        transactionStack.Transactions.Remove(transaction);
+                                    }
                                     transactions.Add(transactionStack);
                                     transactionStack = new Mt940TransactionStack(match.Value);
                                     transaction = new Mt940Transaction();
@@ -113,6 +117,11 @@ namespace ELNOVAN.Common.Banking.Mt940
                                     transactionStack.Entries[trimmedKey] += "\n" + line;
                                 }
                             }
+                        }
+
+                        if (transaction.Entries.Count == 0)
+                        {
+                            transactionStack.Transactions.Remove(transaction);
                         }
                     }
                     catch (Exception ex)
