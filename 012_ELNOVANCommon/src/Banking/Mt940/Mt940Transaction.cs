@@ -162,8 +162,9 @@ namespace ELNOVAN.Common.Banking.Mt940
                     if (DateTime.TryParseExact(AccountStatement.Substring(6, 4), "MMdd", new CultureInfo("de-CH"), DateTimeStyles.None, out parsedTransactionDate))
                     {
                         // Example: value date 2023-12-30 with booking "0102" gives 2024-01-02;
-                        // other months take the value date's year.
-                        return new DateTime(ValutaDate.Value.Month > parsedTransactionDate.Month && parsedTransactionDate.Month == 01 ? ValutaDate.Value.Year + 1 : ValutaDate.Value.Year, parsedTransactionDate.Month, parsedTransactionDate.Day);
+                        // a December booking with a January value date takes the previous year;
+                        // otherwise the value date's year is used.
+                        return new DateTime(ValutaDate.Value.Month > parsedTransactionDate.Month && parsedTransactionDate.Month == 01 ? ValutaDate.Value.Year + 1 : (ValutaDate.Value.Month == 01 && parsedTransactionDate.Month == 12 ? ValutaDate.Value.Year - 1 : ValutaDate.Value.Year), parsedTransactionDate.Month, parsedTransactionDate.Day);
                     }
                 }
 
