@@ -28,9 +28,8 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
             sb.AppendLine("<body>");
             sb.AppendLine("<table style=\"margin: 50px auto;\">");
 
-            // Splits on '\n' only, so with CRLF input each line keeps a trailing '\r' and the
-            // marker comparisons below fail.
-            string[] lines = fileContent.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+            // Splits on '\r' and '\n', so CRLF and LF input give the same lines.
+            string[] lines = fileContent.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < lines.Length; i++)
             {
                 string line = lines[i];
@@ -95,7 +94,7 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                 return TransferJournalLogViewType.NotValidProcessingErrorsAndOrders;
             }
 
-            string[] lines = await Task.Run(() => fileContent.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
+            string[] lines = await Task.Run(() => fileContent.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
             for (int i = 0; i < lines.Length; i++)
             {
                 string line = lines[i];
