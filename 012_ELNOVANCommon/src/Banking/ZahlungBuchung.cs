@@ -771,6 +771,8 @@ namespace ELNOVAN.Common.Banking
         [OnDeserialized()]
         private void OnDeserialized(StreamingContext c)
         {
+            // The balance may already carry Soll - Haben from the sender, so it is rebuilt from zero.
+            this.unmodifiedBalance = 0;
             this.InitBuchung();
         }
 
