@@ -71,6 +71,7 @@ namespace ELNOVAN.Common
 
             // Errors is rebuilt on every call, so messages that came from a previous Validate run
             // do not survive. BusinessErrors is a separate store and is left untouched here.
+            List<string> previousErrorKeys = Errors.Keys.ToList();
             Errors.Clear();
             foreach (ValidationResult item in validationResults)
             {
@@ -84,6 +85,14 @@ namespace ELNOVAN.Common
                     Errors[memberName].Add(item.ErrorMessage);
 
                     OnErrorsChanged(memberName);
+                }
+            }
+
+            foreach (string previousKey in previousErrorKeys)
+            {
+                if (!Errors.ContainsKey(previousKey))
+                {
+                    OnErrorsChanged(previousKey);
                 }
             }
 
