@@ -263,6 +263,8 @@ namespace ELNOVAN.Common.Extensions
         // GetInt32(char) goes through Convert.ToInt32 and yields the character code, so
         // subtracting 48 gives the digit value.
         h = GetInt32(prüfString[i]) - 48;
+        if (h < 0 || h > 9)
+          continue;
         sum = modulo10[(sum + h) % 10];
       }
 
@@ -280,7 +282,7 @@ namespace ELNOVAN.Common.Extensions
       var clone = creditorReference.Replace(" ", string.Empty).ToUpper();
 
       // The 5-character minimum guarantees that the Substring calls below have enough input.
-      if (clone.Length > 24 || clone.Length < 5)
+      if (clone.Length > 25 || clone.Length < 5)
         return false;
 
       var countryCode = clone.Substring(0, 2);
