@@ -89,7 +89,9 @@ namespace ELNOVAN.Common.Helper
 
                 using (CompressedStream compressedzipStream = new CompressedStream(memoryStream, Telerik.Windows.Zip.StreamOperationMode.Decompress, new DeflateSettings()))
                 {
-                    compressedzipStream.Read(buffer, 0, buffer.Length);
+                    int offset = 0, read;
+                    while (offset < buffer.Length && (read = compressedzipStream.Read(buffer, offset, buffer.Length - offset)) > 0)
+                        offset += read;
                 }
 
                 return Encoding.GetEncoding("ISO-8859-1").GetString(buffer);
