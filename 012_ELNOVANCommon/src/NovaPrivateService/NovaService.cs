@@ -465,7 +465,11 @@ namespace ELNOVAN.Common.NovaPrivateService {
             int index = 0;
             for (int i = 0, len = str.Length; i < len; i += 2)
             {
-                bytes[index] = Convert.ToByte(str.Substring(i, 2), 16);
+                if (!byte.TryParse(str.Substring(i, 2), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out bytes[index]))
+                {
+                    data = null;
+                    return false;
+                }
                 index++;
             }
             data = bytes;
