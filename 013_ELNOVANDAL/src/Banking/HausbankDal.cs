@@ -73,6 +73,10 @@ namespace ELNOVAN.DAL.Banking
                                                                    z.HausbankID == hausbank.HausbankID &&
                                                                    z.DeleteTS == null);
 
+                        int usedCountQr = context.QrPayments.Count(z => z.MandantId == securityUser.CurrentMandantID &&
+                                                                        z.HausbankId == hausbank.HausbankID &&
+                                                                        z.DeleteTS == null);
+
                             // Statements are matched on the account number, compared with the
                             // unformatted IBAN. Payment runs, by contrast, are matched on
                             // HausbankID.
@@ -80,9 +84,8 @@ namespace ELNOVAN.DAL.Banking
                                                                                       z.KontoNummer == unformattedIban &&
                                                                                       z.DeleteTS == null);
                        
-                        // This sync version does not count QR payments, so its UsedCount can be
-                        // lower than the async version's for the same house bank.
-                        hausbank.UsedCount = usedCount + usedCountBankimport;
+                        // This sync version counts QR payments too, like the async version.
+                        hausbank.UsedCount = usedCount + usedCountBankimport + usedCountQr;
 
                         // The ledger account is looked up only when one is set. If the lookup
                         // finds nothing, AccountText is set to null.
@@ -242,10 +245,10 @@ namespace ELNOVAN.DAL.Banking
         {
             using (var context = new ELNOVANDbContext())
             {
-                // String.Compare with a StringComparison argument is translated only if the LINQ
-                // provider supports it. Case-insensitivity then depends on the database collation.
+                // The short name is compared with ==, which the LINQ provider translates to SQL.
+                // Case-insensitivity then depends on the database collation.
                 Hausbank hb = context.Hausbanks.Where(h => h.MandantID == securityUser.CurrentMandantID &&
-                                                           String.Compare(h.Kurzbezeichnung, kurzbezeichnung, StringComparison.CurrentCultureIgnoreCase) == 0 &&
+                                                           h.Kurzbezeichnung == kurzbezeichnung &&
                                                            h.DeleteTS == null).FirstOrDefault();
 
                 // If no house bank matches the short name, any non-deleted house bank of the
