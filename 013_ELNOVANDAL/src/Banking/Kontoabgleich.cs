@@ -62,9 +62,9 @@ namespace ELNOVAN.DAL.Banking
 			}
 			catch (Exception ex)
 			{
-				// Failures are only logged and never rethrown, so the caller cannot tell a failed
-				// insert from a successful one.
+				// Failures are logged and then passed on to the caller.
 				Log.ErrorFormat("Exception occured while AddKontoabgleichList. Exception Message={0},\nStackTrace:\n{1}.", ex.Message, ex.StackTrace);
+				throw;
 			}
 		}
 
