@@ -65,9 +65,10 @@ namespace ELNOVAN.DAL.Banking
             }
             catch (Exception e)
             {
-                // Exceptions are logged and swallowed; the caller's task completes normally even
-                // when nothing was inserted.
+                // Exceptions are logged and rethrown, so the caller's task faults when the insert
+                // fails.
                 Log.ErrorFormat("Exception occured while AddKontoabgleichList. Exception Message={0},\nStackTrace:\n{1}.", e.Message, e.StackTrace);
+                throw;
             }
         }
 
