@@ -32,9 +32,10 @@ namespace ELNOVAN.DAL.Banking
             }
             catch (Exception ex)
             {
-                // The error is only logged, so the caller is never told that the file was not
+                // The error is logged and passed on, so the caller is told that the file was not
                 // stored.
                 Log.ErrorFormat("Exception occured while AddKontoauszugDurchlaufFile. Exception Message=" + ex.Message + ",\nStackTrace:\n" + ex.StackTrace + ".");
+                throw;
             }
         }
 
