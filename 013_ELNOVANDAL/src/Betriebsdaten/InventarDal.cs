@@ -47,7 +47,7 @@ namespace ELNOVAN.DAL.Betriebsdaten
 			using (ELNOVANDbContext context = new ELNOVANDbContext())
 			{
 				return await context.Inventars.Where(i => i.MandantID == mandantId &&
-					i.Geschäftsjahr == businessYear && i.InventarArt == (int)inventoryClass && i.DeleteTS == null).ToListAsync();
+					i.Geschäftsjahr == businessYear && i.InventarKlasse == (int)inventoryClass && i.DeleteTS == null).ToListAsync();
 			}
 		}
 
