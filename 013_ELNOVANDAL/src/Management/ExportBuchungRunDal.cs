@@ -46,7 +46,8 @@ namespace ELNOVAN.DAL.Management
                     .Where(e => e.MandantId == securityUser.CurrentMandantID
                                 && e.DeleteTS == null
                                 && ((e.FromDate >= accountingDateBegin && e.FromDate <= accountingDateEnd) ||
-                                    (e.ToDate >= accountingDateBegin && e.ToDate <= accountingDateEnd)))
+                                    (e.ToDate >= accountingDateBegin && e.ToDate <= accountingDateEnd) ||
+                                    (e.FromDate <= accountingDateBegin && e.ToDate >= accountingDateEnd)))
                     .ToListAsync();
 
             }
