@@ -32,6 +32,7 @@ namespace ELNOVAN.DAL.Management
             }
             catch (Exception ex)
             {
+                Log.Error("Failed to load features for user " + securityUser.UserID, ex);
                 return null;
             }
         }
