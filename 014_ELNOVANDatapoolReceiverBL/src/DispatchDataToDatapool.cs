@@ -763,7 +763,8 @@ namespace ELNOVAN.Datapool.Receiver.BL
                     if (objStore.DeleteDaldaRiaTierinventar(clientGUID, jahr))
                     {
                         log.Warn("Update InventarTable with DaldaRia Animalinventory data.");
-                        state = objStore.UpdateDaldaRiaTierInventar(inventory);
+                        int inventoryState = objStore.UpdateDaldaRiaTierInventar(inventory);
+                        if (state == 0) state = inventoryState;
                     }
                     else
                     {
