@@ -19,8 +19,8 @@ namespace ELNOVAN.Datapool.Receiver.DAL
         #region ElnoVanClients
 
         /// <summary>
-        /// Returns a DataSet with an ElnoVanClients table that is empty when no client matches or
-        /// when the read failed.
+        /// Returns a DataSet with an ElnoVanClients table that is empty when no client matches. A
+        /// failed read throws.
         /// </summary>
         public System.Data.DataSet GetClientByGUID(Guid clientGUID)
         {

@@ -16,9 +16,7 @@ namespace ELNOVAN.Datapool.Receiver.DAL
         #region Reading
 
         /// <summary>
-        /// Any failure while filling is swallowed after rollback, so callers get a DataSet holding
-        /// whatever was filled before the error, possibly nothing, and cannot tell it from an empty
-        /// result.
+        /// Any failure while filling is rethrown to the caller after rollback.
         /// </summary>
         public static void ReadDaten(string select, string tableName, System.Data.DataSet dataContainer, string connectionString, params SqlParameter[] parameters)
         {
@@ -51,9 +49,10 @@ namespace ELNOVAN.Datapool.Receiver.DAL
                 }
                 catch (Exception)
                 {
-                    // The exception is not rethrown, unlike the Access reader, so a bad query or a
-                    // timeout returns silently.
+                    // The exception is rethrown after rollback, like the Access reader, so a bad
+                    // query or a timeout reaches the caller.
                     transaction.Rollback();
+                    throw;
                 }
 
                 connection.Close();
