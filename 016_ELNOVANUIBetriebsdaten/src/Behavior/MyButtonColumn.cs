@@ -22,7 +22,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Behavior
 
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {
-            // Cells are reused, so an existing button is returned as it is and is not rebuilt.
+            // Cells are reused, so an existing button is not rebuilt; its command parameter is set
+            // to the row now shown.
             var button = cell.Content as RadButton;
 
             if (button == null)
@@ -48,11 +49,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Behavior
                         button.Command = new RelayCommand(async (p) =>
                         {
                             viewModel.ViewModel.BetriebsdatenViewModel.IsBusy = true;
-                            // The row being edited takes priority over the selected row, which may
-                            // not be the row whose button was clicked.
-                            var item = grid.RowInEditMode != null && grid.RowInEditMode.DataContext is LandUseTableItem
-                                ? grid.RowInEditMode.DataContext as LandUseTableItem
-                                : grid.SelectedItem as LandUseTableItem;
+                            // The row whose button was clicked is the one deleted.
+                            var item = p as LandUseTableItem;
 
                             if (item != null)
                             {
@@ -69,7 +67,15 @@ namespace ELNOVAN.UI.Betriebsdaten.Behavior
                                 var deletionReady = item.BodennutzungDetail?.IsNew ?? true;
                                 if (item.BodennutzungDetail != null && !item.BodennutzungDetail.IsNew)
                                 {
-                                    deletionReady = await new ELNOVAN.CP.Betriebsdaten.Betriebsdaten().DeleteBodennutzungDetailAsync(SecurityUserCache.Current, item.BodennutzungDetail);
+                                    try
+                                    {
+                                        deletionReady = await new ELNOVAN.CP.Betriebsdaten.Betriebsdaten().DeleteBodennutzungDetailAsync(SecurityUserCache.Current, item.BodennutzungDetail);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        LogManager.GetLogger(typeof(MyButtonColumn)).Error(ex);
+                                        deletionReady = false;
+                                    }
                                 }
                                 viewModel.ViewModel.BetriebsdatenViewModel.IsBusy = false;
                                 if (deletionReady)
@@ -89,6 +95,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Behavior
                         }, null);
                     }
                 }
+            }
+            else
+            {
+                button.CommandParameter = dataItem as LandUseTableItem;
             }
 
             return button;
