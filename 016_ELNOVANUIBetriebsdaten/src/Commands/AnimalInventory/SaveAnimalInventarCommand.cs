@@ -40,9 +40,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
 
         public async override System.Threading.Tasks.Task ExecuteAsync(object parameter)
         {
-            // If an exception occurs before the end, IsBusy stays true, because nothing resets it
-            // in a finally block.
+            // IsBusy is reset in the finally block, even if an exception occurs before the end.
             viewModel.BetriebsdatenViewModel.IsBusy = true;
+            try
+            {
             var result = new SaveAnimalInventarEntryCommandResult();
 
             viewModel.InventarEntry.Konto = viewModel.BetriebsdatenViewModel.AnimalInventoryOverviewViewModel.Account.KontoNr;
@@ -77,7 +78,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
                 new SwitchBetriebsdatenViewCommand(viewModel.BetriebsdatenViewModel, BetriebsdatenViewType.AnimalInventoryOverview).Execute(null);
             }
 
-            viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
+            finally
+            {
+                viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         #endregion Other Members
