@@ -54,6 +54,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Delivery
 			if (CanExecute(parameter) && shouldDelete)
 			{
 				viewModel.BetriebsdatenViewModel.IsBusy = true;
+				try
+				{
 
 				// On success the list is reloaded; on failure it is left as it was and only an
 				// alert is shown.
@@ -68,8 +70,12 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Delivery
 				}
 
 
-				// The busy flag is not cleared if the delete or the reload throws.
-				viewModel.BetriebsdatenViewModel.IsBusy = false;
+				}
+				finally
+				{
+					// The busy flag is cleared even if the delete or the reload throws.
+					viewModel.BetriebsdatenViewModel.IsBusy = false;
+				}
 			}
 		}
 	}
