@@ -19,9 +19,9 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters
 
         private decimal StdDev(IEnumerable<Grundstueck> source)
         {
-            // For zero or one plot the result is always 0. A missing GesamtFlaeche counts as 0, so
+            // For zero plots the result is always 0. A missing GesamtFlaeche counts as 0, so
             // plots of 5, null and 3 give 8.
-            if (source.Count() > 1)
+            if (source.Count() > 0)
                 return source.Where(g => g.Vertragsart == 1).Sum(g => g.GesamtFlaeche ?? 0);
             else
                 return 0;
