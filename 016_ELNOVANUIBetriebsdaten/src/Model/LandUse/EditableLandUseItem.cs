@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -32,6 +33,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Model.LandUse
         private readonly LandUseViewModel viewModel;
 
         private ObservableCollection<LandUseTableItem> bodennutzungDetails = new ObservableCollection<LandUseTableItem>();
+        private readonly List<LandUseTableItem> subscribedDetails = new List<LandUseTableItem>();
         private Bodennutzung bodennutzung;
         private string title;
         private int elementCode;
@@ -173,20 +175,22 @@ namespace ELNOVAN.UI.Betriebsdaten.Model.LandUse
                 foreach (object item in eventArgs.NewItems)
                 {
                     ((LandUseTableItem)item).PropertyChanged += this.OnLandUseTableItemPropertyChanged;
+                    this.subscribedDetails.Add((LandUseTableItem)item);
                 }
             }
             else if (eventArgs.Action == NotifyCollectionChangedAction.Remove
                      || eventArgs.Action == NotifyCollectionChangedAction.Reset)
             {
-                // A Reset from Clear carries no OldItems, so this block only runs for removals
-                // that list their items.
-                if (eventArgs.OldItems != null)
+                // A Reset from Clear carries no OldItems, so removed items are found by comparing
+                // the subscribed items with the current rows.
+                if (eventArgs.OldItems != null || eventArgs.Action == NotifyCollectionChangedAction.Reset)
                 {
                     /* Remove events from removed items
                      */
-                    foreach (object item in eventArgs.OldItems)
+                    foreach (LandUseTableItem item in this.subscribedDetails.Where(i => !this.BodennutzungDetails.Contains(i)).ToList())
                     {
-                        ((LandUseTableItem)item).PropertyChanged -= this.OnLandUseTableItemPropertyChanged;
+                        item.PropertyChanged -= this.OnLandUseTableItemPropertyChanged;
+                        this.subscribedDetails.Remove(item);
                     }
 
                     /* Reset Detail TotalLandUse
