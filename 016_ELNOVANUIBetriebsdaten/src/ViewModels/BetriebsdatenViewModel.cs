@@ -387,12 +387,23 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels
         /// In a viewmodel derived from <see cref="BaseViewModel"/> this method is called when the corresponding view
         /// made visible to the user (e.g. pressing an associated <see cref="MenuViewModel"/>).
         /// </summary>
-        public override void Activated()
+        public override async void Activated()
         {
             base.Activated();
-            // The task is not awaited, so Activated returns at once and the view stays responsive;
-            // exceptions thrown inside ActivateAsync are not observed here.
-            ActivateAsync();
+            // Activated returns at the first await inside ActivateAsync, so the view stays responsive;
+            // exceptions thrown inside ActivateAsync are logged and the busy state is cleared.
+            try
+            {
+                await ActivateAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Activating the Betriebsdaten module failed.", ex);
+                GeneralInformationViewModel.IsSideMenuLoading = false;
+                IsBusy = false;
+                BusyContentName = string.Empty;
+                DialogService.Current.Alert(ex.Message, string.Empty);
+            }
         }
 
         #endregion
