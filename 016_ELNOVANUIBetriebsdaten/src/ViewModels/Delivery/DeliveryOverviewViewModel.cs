@@ -255,7 +255,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Delivery
 				// succeeded.
 				log.Debug($"SaveDeliveryEntryAsync => Finished saving internal delivery entry. HasErrors: {success}");
 
-				return savedEntry;
+				return success ? savedEntry : tmpEntry;
 			}
 			catch (Exception e)
 			{
