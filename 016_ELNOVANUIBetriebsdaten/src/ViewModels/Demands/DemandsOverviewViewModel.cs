@@ -309,13 +309,12 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Demands
             if (propertyChangedEventArgs.PropertyName ==
                 GetPropertyName(() => SelectedInventoryItem))
             {
-                // The existing entry is looked up under the caption it would have for the current
-                // row, so an Edit/View caption from a different row is not matched and is left in
-                // place.
+                // The existing entry is looked up under either caption; one whose caption does not
+                // fit the current row is replaced below.
                 var editMenuEntry = BetriebsdatenViewModel.Menu.Find(m => m.Header ==
-                                                                          (CanAddMenuItem(false)
-                                                                              ? BetriebsdatenLocalization.Edit
-                                                                              : BetriebsdatenLocalization.View));
+                                                                          BetriebsdatenLocalization.Edit ||
+                                                                          m.Header ==
+                                                                          BetriebsdatenLocalization.View);
                 var deleteMenuEntry =
                     BetriebsdatenViewModel.Menu.Find(m => m.Header == BetriebsdatenLocalization.Delete);
                 if (SelectedInventoryItem == null)
@@ -332,6 +331,14 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Demands
                 }
                 else
                 {
+                    if (editMenuEntry != null && editMenuEntry.Header != (CanAddMenuItem(false)
+                            ? BetriebsdatenLocalization.Edit
+                            : BetriebsdatenLocalization.View))
+                    {
+                        RemoveMenuEntry(editMenuEntry);
+                        editMenuEntry = null;
+                    }
+
                     if (editMenuEntry == null)
                     {
                         AddMenuEntry(
