@@ -638,8 +638,8 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
         BetriebsdatenViewModel.IsBusy = true;
         Log.Debug($"{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)} => Change general information created in daldaria to {!IsGeneralInformationFromDaldaRia}");
 
-        // The flag is flipped before saving, so the stored value is the new state.
-        IsGeneralInformationFromDaldaRia = !IsGeneralInformationFromDaldaRia;
+        // The new state is saved first, and the flag is flipped only after saving succeeded.
+        bool newIsGeneralInformationFromDaldaRia = !IsGeneralInformationFromDaldaRia;
 
         Management management = new Management();
 
@@ -650,13 +650,14 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
             new MandantSetting
             {
               Key = MandantSettingStrings.AteBetriebsdaten,
-              Value = IsGeneralInformationFromDaldaRia.ToString(),
+              Value = newIsGeneralInformationFromDaldaRia.ToString(),
               MandantID = SecurityUserCache.Current.CurrentMandantID
             }
           },
           SecurityUserCache.Current
         );
         Log.Debug($"{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)} => Finished saving general information mandant setting to database.");
+        IsGeneralInformationFromDaldaRia = newIsGeneralInformationFromDaldaRia;
 
         OnPropertyChanged(nameof(FarmdataLocked));
         Log.Debug($"{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)} => Changed property '{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)}'.");
@@ -668,7 +669,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
       }
       catch (Exception ex)
       {
-        Log.Debug($"{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)} => Exception occured while saving general information setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
+        Log.Error($"{nameof(ChangeGeneralInformationCreatedInDaldaRiaAsync)} => Exception occured while saving general information setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
       }
       finally
       {
