@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using ELNOVAN.CP.Betriebsdaten;
 using ELNOVAN.CP.Management;
@@ -85,42 +86,50 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.NeedsToImportFromPreviousYear
         /// </summary>
         private async Task ImportFromLastYearAsync()
         {
-            // If an await below throws, IsBusy stays true, because there is no finally that resets
-            // it.
+            // IsBusy is reset in the finally block, even if an await below throws.
             BetriebsdatenViewModel.IsBusy = true;
 
-            var management = new Management();
-            var mandantSettings = await Task.Run(() => management.GetMandantSettings(SecurityUserCache.Current));
-
-            var copyHandler = new CP.Betriebsdaten.Betriebsdaten();
-            // The dialog is passed the mandant settings loaded just before; a cancelled dialog
-            // copies nothing and only resets the busy flag.
-            var importResult = DialogService.Current.ShowImportFromFinalInventoryDialog(mandantSettings);
-
-            if (importResult.Successful)
+            try
             {
-                // Copies from the previous year into the current one, limited to the items picked
-                // in the dialog.
-                var copyResult = await copyHandler.CopyDataAsync(SecurityUserCache.Current, importResult.SelectedItems, SecurityUserCache.Current.CurrentYear - 1, SecurityUserCache.Current.CurrentYear);
+                var management = new Management();
+                var mandantSettings = await Task.Run(() => management.GetMandantSettings(SecurityUserCache.Current));
 
-                // The menu is rebuilt whether or not the copy succeeded, so it matches whatever
-                // data now exists.
-                await BetriebsdatenViewModel.InitMenuAsync();
+                var copyHandler = new CP.Betriebsdaten.Betriebsdaten();
+                // The dialog is passed the mandant settings loaded just before; a cancelled dialog
+                // copies nothing and only resets the busy flag.
+                var importResult = DialogService.Current.ShowImportFromFinalInventoryDialog(mandantSettings);
 
-                if (copyResult)
+                if (importResult.Successful)
                 {
-                    DialogService.Current.Alert(BetriebsdatenLocalization.CopyInventoryDataSuccessful, BetriebsdatenLocalization.CopyInventoryDataSuccessfulTitle);
-                    // Only a successful copy leaves this view; on failure the user stays here and
-                    // can try again.
-                    BetriebsdatenViewModel.BetriebsdatenViewType = BetriebsdatenViewType.GeneralInformation;
-                }
-                else
-                {
-                    DialogService.Current.Alert(BetriebsdatenLocalization.CopyInventoryDataUnsuccessful, BetriebsdatenLocalization.CopyInventoryDataUnsuccessfulTitle);
+                    // Copies from the previous year into the current one, limited to the items picked
+                    // in the dialog.
+                    var copyResult = await copyHandler.CopyDataAsync(SecurityUserCache.Current, importResult.SelectedItems, SecurityUserCache.Current.CurrentYear - 1, SecurityUserCache.Current.CurrentYear);
+
+                    // The menu is rebuilt whether or not the copy succeeded, so it matches whatever
+                    // data now exists.
+                    await BetriebsdatenViewModel.InitMenuAsync();
+
+                    if (copyResult)
+                    {
+                        DialogService.Current.Alert(BetriebsdatenLocalization.CopyInventoryDataSuccessful, BetriebsdatenLocalization.CopyInventoryDataSuccessfulTitle);
+                        // Only a successful copy leaves this view; on failure the user stays here and
+                        // can try again.
+                        BetriebsdatenViewModel.BetriebsdatenViewType = BetriebsdatenViewType.GeneralInformation;
+                    }
+                    else
+                    {
+                        DialogService.Current.Alert(BetriebsdatenLocalization.CopyInventoryDataUnsuccessful, BetriebsdatenLocalization.CopyInventoryDataUnsuccessfulTitle);
+                    }
                 }
             }
-
-            BetriebsdatenViewModel.IsBusy = false;
+            catch (Exception)
+            {
+                DialogService.Current.Alert(BetriebsdatenLocalization.CopyInventoryDataUnsuccessful, BetriebsdatenLocalization.CopyInventoryDataUnsuccessfulTitle);
+            }
+            finally
+            {
+                BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         #endregion
