@@ -41,6 +41,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
             {
                 // The community is matched by name. If no match is found, SelectedCommunity keeps
                 // its previous value rather than being cleared.
+                var storedCanton = this.Plot.Kanton;
                 var selectedCommunity = AllCommunities.Find(p => p.CommunityName == this.Plot.Gemeinde);
                 if (selectedCommunity != null)
                     this.SelectedCommunity = selectedCommunity;
@@ -48,7 +49,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
                 // This runs after the community selection, whose handler may already have derived
                 // a canton. Setting the canton from the stored code here overrides that derived
                 // value.
-                var selectedCanton = AllCantons.Find(u => u.CantonCode == this.Plot.Kanton);
+                var selectedCanton = AllCantons.Find(u => u.CantonCode == storedCanton);
                 if (selectedCanton != null)
                     this.SelectedCanton = selectedCanton;
 
