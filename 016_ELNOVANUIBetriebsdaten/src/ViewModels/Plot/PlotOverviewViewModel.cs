@@ -207,27 +207,32 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
             base.Activated();
             // The task is started and not awaited, so Activated returns before the plot data is
             // loaded; the busy flag set inside covers the load.
-            ActivateAsync();
+            ActivateAsync().ContinueWith(t => Log.Error($"{nameof(Activated)} => Exception occured while activating plot overview.", t.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
         
         protected override async Task ActivateAsync()
         {
-            // IsBusy is set before any await, so the busy state shows at once; on an exception it
-            // stays true, as nothing here resets it.
+            // IsBusy is set before any await, so the busy state shows at once; the finally block
+            // resets it even on an exception.
             BetriebsdatenViewModel.IsBusy = true;
-            await base.ActivateAsync();
+            try
+            {
+                await base.ActivateAsync();
 
-            // Subscribed on every activation and removed in Deactivated;
-            // ChangePlotCreatedInDaldaRiaAsync calls Deactivated before re-activating, so the
-            // handler is not attached twice.
-            PropertyChanged += OnPropertyChanged;
+                // Subscribed on every activation and removed in Deactivated;
+                // ChangePlotCreatedInDaldaRiaAsync calls Deactivated before re-activating, so the
+                // handler is not attached twice.
+                PropertyChanged += OnPropertyChanged;
 
-            await InitDataAsync();
-            // Runs after the data load, so the DaldaRia menu item is created with the setting just
-            // read rather than the field's default.
-            InitMenu();
-
-            BetriebsdatenViewModel.IsBusy = false;
+                await InitDataAsync();
+                // Runs after the data load, so the DaldaRia menu item is created with the setting just
+                // read rather than the field's default.
+                InitMenu();
+            }
+            finally
+            {
+                BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         /// <summary>
@@ -361,10 +366,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
                 BetriebsdatenViewModel.IsBusy = true;
                 Log.Debug($"{nameof(ChangePlotCreatedInDaldaRiaAsync)} => Change plot created in daldaria to {!IsPlotsFromDaldaRia}");
 
-                // The flag is flipped before saving, so the stored value is the new state; if the
-                // save throws, the catch only logs and the flag stays flipped in memory without
-                // being saved.
-                IsPlotsFromDaldaRia = !IsPlotsFromDaldaRia;
+                // The new state is saved first and only then taken into the flag, so a failed
+                // save leaves the flag at the stored value.
+                var plotsFromDaldaRia = !IsPlotsFromDaldaRia;
 
                 var management = new Management();
 
@@ -375,12 +379,14 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
                     new MandantSetting
                     {
                         Key = MandantSettingStrings.AteGrundstücke,
-                        Value = IsPlotsFromDaldaRia.ToString(),
+                        Value = plotsFromDaldaRia.ToString(),
                         MandantID = SecurityUserCache.Current.CurrentMandantID
                     }
                 }, SecurityUserCache.Current);
 
                 Log.Debug($"{nameof(ChangePlotCreatedInDaldaRiaAsync)} => Finished saving plot mandant setting to database.");
+
+                IsPlotsFromDaldaRia = plotsFromDaldaRia;
 
                 OnPropertyChanged(nameof(FarmdataLocked));
 
@@ -393,7 +399,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
             }
             catch (Exception ex)
             {
-                Log.Debug($"{nameof(ChangePlotCreatedInDaldaRiaAsync)} => Exception occured while saving plot setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
+                Log.Error($"{nameof(ChangePlotCreatedInDaldaRiaAsync)} => Exception occured while saving plot setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
             }
             finally
             {
