@@ -273,7 +273,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory
 
                 if(InventarEntry != null && InventarEntry.Produktnummer != null)
                 {
+                    this.PropertyChanged -= this.OnPropertyChanged;
                     UpdateProduct();
+                    this.PropertyChanged += this.OnPropertyChanged;
                 }
 
                 if (this.InventarEntry != null)
@@ -326,9 +328,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory
                     }
 
                     AtEigenschaft atEigenschaft = AtSharedCache.AtEigenschafts.Find(e => e.ElementCode == this.SelectedProduct.ProductNumber);
-                    // If the product has no property entry, atEigenschaft is null, and reading its
-                    // Wert throws.
-                    AtEigenschaft atEigenschaft2 = this.UnitTypes.Find(u => u.ElementCode == atEigenschaft.Wert);
+                    // If the product has no property entry, atEigenschaft is null, and no unit is
+                    // selected.
+                    AtEigenschaft atEigenschaft2 = atEigenschaft == null ? null : this.UnitTypes.Find(u => u.ElementCode == atEigenschaft.Wert);
                     this.SelectedUnitType = atEigenschaft2;
 
                     // Einheit has just been set through SelectedUnitType. The indicative price is
