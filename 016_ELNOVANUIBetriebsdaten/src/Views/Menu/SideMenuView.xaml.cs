@@ -1,5 +1,6 @@
 using ELNOVAN.CP.Betriebsdaten;
 using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.UI.Betriebsdaten.Localization;
 using ELNOVAN.UI.Betriebsdaten.Model;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,6 +8,7 @@ using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.DragDrop;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.ViewModels;
 using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
 
@@ -95,14 +97,24 @@ namespace ELNOVAN.UI.Betriebsdaten.Views.Menu
                 {
                     // The target node is marked as holding entries before the save, so it shows
                     // this even if the save is still running.
+                    var previousInventoryType = targetItemData.InventoryType;
                     targetItemData.InventoryType = InventoryType.WithEntries;
                     // Pending edits are discarded first, so only the new account number is saved
                     // with the entry.
                     invEntry.UndoAllChanges();
                     invEntry.Konto = targetItemData.Sachkonto.KontoNr;
-                    // Async void handler: an exception thrown by the save is not returned to the
-                    // drag-drop caller.
-                    await new ELNOVAN.CP.Betriebsdaten.Betriebsdaten().SaveInventarEntryAsync(SecurityUserCache.Current, invEntry);
+                    // Async void handler: a failed save is caught here, the move is undone and
+                    // the user is told.
+                    try
+                    {
+                        await new ELNOVAN.CP.Betriebsdaten.Betriebsdaten().SaveInventarEntryAsync(SecurityUserCache.Current, invEntry);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        invEntry.UndoAllChanges();
+                        targetItemData.InventoryType = previousInventoryType;
+                        DialogService.Current.Alert(string.Format(BetriebsdatenLocalization.CouldNotSaveInventoryEntry, ex.Message), BetriebsdatenLocalization.CouldNotSaveInventoryEntryTitle);
+                    }
                 }
             }
         }
