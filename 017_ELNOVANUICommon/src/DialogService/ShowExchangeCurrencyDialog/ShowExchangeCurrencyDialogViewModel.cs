@@ -23,8 +23,8 @@ namespace ELNOVAN.UI.Common.DialogService.ShowExchangeCurrencyDialog
         {
             this.ForeignCurrency = foreignCurrency;
             // A null, zero or negative local amount leaves the rate unset. A foreignCurrency of
-            // zero with a positive local amount makes the division throw DivideByZeroException.
-            if (localCurrency != null && localCurrency.Value > 0)
+            // zero also leaves the rate unset.
+            if (localCurrency != null && localCurrency.Value > 0 && this.ForeignCurrency != 0)
             {
                 this.ExchangeRate = localCurrency / this.ForeignCurrency;
             }
