@@ -427,12 +427,16 @@ namespace ELNOVAN.UI.Common.DialogService
             filteredBookingTemplateDialogViewModel.CancelSelectBookingTemplateCommand = new RelayCommand(p => { dialog.Close(); }, null);
 
             // Removes the template from the displayed list at once, then deletes it on a worker
-            // thread for the current security user. The dialog stays open. The filtered and
-            // complete lists are left unchanged.
+            // thread for the current security user. The dialog stays open. The template is also
+            // removed from the filtered and complete lists.
             filteredBookingTemplateDialogViewModel.DeleteBookingTemplateCommand = new RelayCommand(async (p) =>
             {
                 var buchungVorlage = filteredBookingTemplateDialogViewModel.SelectedBookingTemplate;
                 filteredBookingTemplateDialogViewModel.AllBookingTemplates.Remove(buchungVorlage);
+                // The two source lists may hold other instances of the same template, so they are
+                // matched by key.
+                filteredBookingTemplateDialogViewModel.AllFilteredBookingTemplates.Where(t => t.BuchungVorlageID == buchungVorlage?.BuchungVorlageID).ToList().ForEach(t => filteredBookingTemplateDialogViewModel.AllFilteredBookingTemplates.Remove(t));
+                filteredBookingTemplateDialogViewModel.AllCompleteBookingTemplates.Where(t => t.BuchungVorlageID == buchungVorlage?.BuchungVorlageID).ToList().ForEach(t => filteredBookingTemplateDialogViewModel.AllCompleteBookingTemplates.Remove(t));
                 var cashbook = new Cashbook();
                 await Task.Run(() => cashbook.DeleteBookingTemplate(buchungVorlage, SecurityUserCache.Current));
             }, null);
