@@ -122,7 +122,15 @@ namespace ELNOVAN.UI.Common.Extensions
             if (string.IsNullOrWhiteSpace(themeName))
                 themeName = ThemeNames.Office2016.ToString();
 
-            MergeResourceDictionaries(themeName);
+            try
+            {
+                MergeResourceDictionaries(themeName);
+            }
+            catch (System.IO.IOException)
+            {
+                themeName = ThemeNames.Windows8Touch.ToString();
+                MergeResourceDictionaries(themeName);
+            }
 
 
             ResourceDictionary rdGlobal = new ResourceDictionary
