@@ -135,13 +135,19 @@ namespace ELNOVAN.UI.Common.Helper
                 {
                     decimal costJournalIndex = (decimal)dataRow["ECR_ANA"];
                     // A journal row with ECR_ANA 0 deletes any cost row whose ea_numero is 0.
-                    await UpdateDatabaseAsync(databasePath, businessYear, costJournalTableName, $"DELETE FROM {costJournalTableName} WHERE ea_numero = {costJournalIndex}");
+                    if (!await UpdateDatabaseAsync(databasePath, businessYear, costJournalTableName, $"DELETE FROM {costJournalTableName} WHERE ea_numero = {costJournalIndex}"))
+                    {
+                        throw new InvalidOperationException($"Could not delete cost journal rows with ea_numero {costJournalIndex}.");
+                    }
                 }
 
                 errorCode = WinBizErrorCodes.CanNotDeleteJournal;
                 // The data source path is built from the cost journal table name, while the
                 // statement deletes from the journal table.
-                await UpdateDatabaseAsync(databasePath, businessYear, costJournalTableName, $"DELETE FROM {journalTableName} {inventoryJournalWhere}");
+                if (!await UpdateDatabaseAsync(databasePath, businessYear, costJournalTableName, $"DELETE FROM {journalTableName} {inventoryJournalWhere}"))
+                {
+                    throw new InvalidOperationException("Could not delete the earlier inventory bookings from the journal.");
+                }
 
                 errorCode = WinBizErrorCodes.CanNotReadWinBizData;
                 // The tables are read again after the deletions. Account checks and the next free
@@ -326,8 +332,8 @@ namespace ELNOVAN.UI.Common.Helper
                     {
                         Log.Warn($"{nameof(WriteInventoriesToWinBizAsync)} => Exception occured while writing into winbiz. Message: {exception.Message}, StackTrace: {exception.StackTrace}");
                         // A failed insert ends the loop without writing the remaining entries. The
-                        // method still goes on to return a successful result.
-                        break;
+                        // method then returns a failed result.
+                        throw;
                     }
                     finally
                     {
@@ -367,10 +373,10 @@ namespace ELNOVAN.UI.Common.Helper
                     catch (Exception exception)
                     {
                         Log.Warn($"{nameof(WriteInventoriesToWinBizAsync)} => Exception occured while writing cost units into winbiz. Message: {exception.Message}, StackTrace: {exception.StackTrace}");
-                        // As with the journal, a failure stops the loop but the result is still
-                        // reported as successful. The journal row written just before keeps its
+                        // As with the journal, a failure stops the loop and the result is
+                        // reported as failed. The journal row written just before keeps its
                         // ECR_ANA link.
-                        break;
+                        throw;
                     }
                     finally
                     {
@@ -1146,8 +1152,7 @@ namespace ELNOVAN.UI.Common.Helper
                 OleDbCommand command = new OleDbCommand(sql, connection);
 
                 // True only when the statement ran on an open connection. An error or a connection
-                // that did not open gives false, and the callers shown here do not check the
-                // result.
+                // that did not open gives false.
                 await Task.Run(() => connection.Open());
                 if (connection.State == System.Data.ConnectionState.Open)
                 {
