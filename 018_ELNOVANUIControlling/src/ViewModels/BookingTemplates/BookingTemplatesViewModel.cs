@@ -392,6 +392,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       SecurityUserCache.Current.CurrentMandant.PropertyChanged += new PropertyChangedEventHandler(this.OnCurrentMandantPropertyChanged);
       this.FinishedEditing += new EventHandler<CompletedEventArgs>(this.OnFinishedEditing);
       this.PropertyChanged += new PropertyChangedEventHandler(this.OnPropertyChanged);
+      this.OnPropertyChanged(nameof (CurrentBookingTemplate));
     }
 
     public override void Deactivated()
@@ -484,7 +485,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       {
         this.ControllingViewModel.IsBusy = true;
         // When the field is null, the property returns the same field, so this assignment leaves
-        // it null and the next line throws. The catch below then only logs it.
+        // it null and the next line throws. The catch below then logs and reports it.
         if (this.currentBookingTemplate == null)
           this.currentBookingTemplate = this.CurrentBookingTemplate;
         // Text typed into the selectors without choosing a list entry is stored as the account or
@@ -499,7 +500,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         }
         else
         {
-          // Throws if no entry kind is selected. The exception is logged and nothing is saved.
+          // Throws if no entry kind is selected. The exception is logged, reported and nothing is
+          // saved.
           this.currentBookingTemplate.AccountEntryKind = this.SelectedAccountEntryKind.AccountEntryKind;
           ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
           BuchungVorlage bookingTemplate = await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
@@ -532,6 +534,9 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             }))));
             bookingTemplates.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
           }
+          // Set to null before the editor template is assigned. This keeps the setter's change
+          // check from treating an assignment of the same object as no change.
+          this.currentBookingTemplate = (BuchungVorlage) null;
           // On errors the returned template stays in the editor so the errors show. On success the
           // editor gets a fresh template and LastBookingTemplate points to the reloaded copy.
           if (localBT != null && localBT.HasErrors)
@@ -544,16 +549,13 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
               this.LastBookingTemplate = bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBT.BuchungVorlageID));
             this.CurrentBookingTemplate = new BuchungVorlage();
           }
-          // Set to null once the save is done. With a current template, this also keeps the
-          // setter's change check from treating a later assignment of the same object as no
-          // change.
-          this.currentBookingTemplate = (BuchungVorlage) null;
           CommandManager.InvalidateRequerySuggested();
         }
       }
       catch (Exception ex)
       {
         log.Warn((object) string.Format("Exception occured while saving booking template with id {0}. Message: {1}, StackTrace: {2}", (object) this.currentBookingTemplate?.BuchungVorlageID, (object) ex.Message, (object) ex.StackTrace));
+        DialogService.Current.Alert(ex.Message, CommonLocalization.Save, false);
       }
       finally
       {
@@ -650,9 +652,9 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     private async Task ImportAndAppendAsync() => await this.ImportAsync(false);
 
     /// <summary>
-    /// Replace mode deletes every listed template on the server before the file is even read. If
-    /// the file then fails to load or parse, the old templates are gone and nothing new has been
-    /// saved.
+    /// Replace mode deletes every listed template on the server once the file has been read and
+    /// parsed, before the new templates are saved. If the file fails to load or parse, the old
+    /// templates stay.
     /// </summary>
     private async Task ImportAsync(bool deleteOtherBookingTemplates)
     {
@@ -672,11 +674,6 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           if (isConfirmed && !string.IsNullOrEmpty(fileName))
           {
             ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-            if (deleteOtherBookingTemplates)
-            {
-              foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
-                await cashbook.DeleteBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
-            }
             List<BuchungVorlage> result = new List<BuchungVorlage>();
             XmlDocument xmlFile = new XmlDocument();
             // Without a resolver, DTDs and external entities in the imported file are not loaded.
@@ -709,6 +706,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
                 result.Add(bookingTemplate);
               }
             }));
+            if (deleteOtherBookingTemplates)
+            {
+              foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
+                await cashbook.DeleteBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
+            }
             // Templates are saved one by one, and a failure stops the loop. Templates saved before
             // the failure stay, so a partial import is possible.
             foreach (BuchungVorlage bookingTemplate in result)
@@ -906,7 +908,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       {
         AccountEntryKind accType = this.CurrentBookingTemplate.Saldobuchung ? AccountEntryKind.AccountBalance : AccountEntryKind.EarningsExpenses;
         this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
-        return;
+        if (this.SelectedAccountEntryKind != null)
+          return;
       }
       else
       {
@@ -1014,8 +1017,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     /// <summary>
     /// Runs whenever the selection changes. With unsaved changes the user picks Save, Cancel (undo
     /// the edits and switch) or Close (stay on the current template). Without changes it switches
-    /// straight to the parked template. This is async void, so a failed save is not caught by any
-    /// caller.
+    /// straight to the parked template. This is async void, so a failed save is caught and
+    /// reported here, as no caller can catch it.
     /// </summary>
     private async void SaveOrCancelCurrentChanges()
     {
@@ -1024,34 +1027,43 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         ConfirmOrCancelDialog.ConfirmOrCancelDialogResult result = DialogService.Current.ConfirmOrCancel(CommonLocalization.ConfirmSavingDescription, CommonLocalization.ConfirmSavingTitle);
         if (result == ConfirmOrCancelDialog.ConfirmOrCancelDialogResult.Save)
         {
-          ELNOVAN.CP.Accounting.Accounting accounting = new ELNOVAN.CP.Accounting.Accounting();
-          ELNOVAN.CP.Cashbook.Cashbook cashBook = new ELNOVAN.CP.Cashbook.Cashbook();
-          List<BuchungVorlage> bts = new List<BuchungVorlage>();
-          BuchungVorlage bookingTemplate = await cashBook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
-          BuchungVorlage localBookingTemplate = bookingTemplate;
-          // The list is only reloaded when a switch target is parked. Otherwise bts stays an empty
-          // list, so the refill below clears BookingTemplates and adds nothing back.
-          if (this.currentBookingTemplateTemp != null)
-            bts = cashBook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
-          if (bts != null)
+          try
           {
-            this.IgnoreUpdatingCurrentAccountEntry = true;
-            this.BookingTemplates.Clear();
-            this.IgnoreUpdatingCurrentAccountEntry = false;
-            bts.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+            ELNOVAN.CP.Accounting.Accounting accounting = new ELNOVAN.CP.Accounting.Accounting();
+            ELNOVAN.CP.Cashbook.Cashbook cashBook = new ELNOVAN.CP.Cashbook.Cashbook();
+            List<BuchungVorlage> bts = new List<BuchungVorlage>();
+            BuchungVorlage bookingTemplate = await cashBook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
+            BuchungVorlage localBookingTemplate = bookingTemplate;
+            // The list is only reloaded when a switch target is parked. Otherwise bts stays an empty
+            // list, so the refill below clears BookingTemplates and adds nothing back.
+            if (this.currentBookingTemplateTemp != null)
+              bts = cashBook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
+            if (bts != null)
+            {
+              this.IgnoreUpdatingCurrentAccountEntry = true;
+              this.BookingTemplates.Clear();
+              this.IgnoreUpdatingCurrentAccountEntry = false;
+              bts.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+            }
+            // After a failed save, the stored copy with the same id is shown again when the reload
+            // found it. Otherwise the returned template carrying the errors is shown.
+            if (localBookingTemplate != null && bts != null && localBookingTemplate.HasErrors)
+              this.SetCurrentBookingTemplate(bts.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBookingTemplate.BuchungVorlageID)) ?? localBookingTemplate);
+            else if (localBookingTemplate != null && localBookingTemplate.HasErrors)
+              this.SetCurrentBookingTemplate(localBookingTemplate);
+            else
+              this.CurrentBookingTemplate.ResetChanges();
+            // The success flag decides in OnFinishedEditing whether the parked template is
+            // committed, so the user only moves on after an error-free save.
+            if (localBookingTemplate != null)
+              this.RaiseEditingFinished(!localBookingTemplate.HasErrors);
           }
-          // After a failed save, the stored copy with the same id is shown again when the reload
-          // found it. Otherwise the returned template carrying the errors is shown.
-          if (localBookingTemplate != null && bts != null && localBookingTemplate.HasErrors)
-            this.SetCurrentBookingTemplate(bts.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBookingTemplate.BuchungVorlageID)));
-          else if (localBookingTemplate != null && localBookingTemplate.HasErrors)
-            this.SetCurrentBookingTemplate(localBookingTemplate);
-          else
-            this.CurrentBookingTemplate.ResetChanges();
-          // The success flag decides in OnFinishedEditing whether the parked template is
-          // committed, so the user only moves on after an error-free save.
-          if (localBookingTemplate != null)
-            this.RaiseEditingFinished(!localBookingTemplate.HasErrors);
+          catch (Exception ex)
+          {
+            log.Warn((object) ("Exception occured while saving booking template before switching. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+            DialogService.Current.Alert(ex.Message, CommonLocalization.Save, false);
+            this.RaiseEditingFinished(false);
+          }
         }
         else if (result == ConfirmOrCancelDialog.ConfirmOrCancelDialogResult.Cancel)
         {
