@@ -63,10 +63,19 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 
         // The server call and the decompression run off the UI thread so the busy indicator stays
         // responsive.
-        var task = Task.Run(() => management.ExportJournal4WinBiz9(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandant.ShowVatCode, exportJournal, exportInventar, exportWiederholung, exportDatum, from, to));
-        var winBizExport = await task;
-        var task2 = Task.Run(() => Zip.DecompressString(winBizExport));
-        var winBizExportUnzipped = await task2;
+        string winBizExportUnzipped;
+        try
+        {
+          var task = Task.Run(() => management.ExportJournal4WinBiz9(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandant.ShowVatCode, exportJournal, exportInventar, exportWiederholung, exportDatum, from, to));
+          var winBizExport = await task;
+          var task2 = Task.Run(() => Zip.DecompressString(winBizExport));
+          winBizExportUnzipped = await task2;
+        }
+        catch (Exception ex)
+        {
+          DisplayMessage(ex.Message);
+          return;
+        }
 
         // An empty result means no bookings were in the range. DisplayMessage clears the busy flag
         // before returning.
