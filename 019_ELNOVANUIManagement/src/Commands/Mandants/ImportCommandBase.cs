@@ -88,8 +88,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 		}
 
 		/// <summary>
-		/// async void event handler: an exception thrown after an await is not observed by the
-		/// caller that raised ActionFinished.
+		/// async void event handler: an exception in the steps after the import is caught here and
+		/// shown through HandleError.
 		/// </summary>
 		protected async void OnActionFinished(object sender, ActionFinishedEventArgs actionFinishedEventArgs)
 		{
@@ -104,6 +104,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 			}
 			else
 			{
+				try
+				{
 				ELNOVAN.CP.Management.Management management = new ELNOVAN.CP.Management.Management();
 				var mandantSetting = new ELNOVAN.Common.Management.MandantSetting()
 				{
@@ -150,6 +152,14 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 						CommandFinished?.Invoke(this, EventArgs.Empty);
 					}
 				});
+				}
+				catch (Exception exception)
+				{
+					result.Success = false;
+					result.Message = exception.Message;
+					result.StackTrace = exception.StackTrace;
+					Application.Current.Dispatcher.Invoke(() => HandleError(result));
+				}
 			}
 		}
 
