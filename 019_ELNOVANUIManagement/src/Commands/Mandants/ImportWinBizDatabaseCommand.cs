@@ -263,8 +263,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
                     {
                         // Trims every string cell and inverts every "Aktiv" column, because the
                         // source flags are stored the other way round. A failure on any cell
-                        // aborts the rest without notice, which can leave the data half-trimmed or
-                        // half-inverted.
+                        // aborts the import and is reported as an error.
                         foreach (DataTable table in dataSet.Tables)
                         {
                             foreach (DataRow row in table.Rows)
@@ -287,6 +286,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
                     }
                     catch
                     {
+                        throw;
                     }
 
                     // Accepts the edits so the DataSet is serialized as current values rather than
