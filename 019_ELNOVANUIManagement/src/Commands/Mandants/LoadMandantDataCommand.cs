@@ -73,7 +73,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 
         int mandantCount = management.GetMandantCount(securityUser,
                                                  (bool)parameter,
-                                                 viewModel.MandantListSearchPattern,
+                                                 viewModel.MandantPageSize > 0 ? viewModel.MandantListSearchPattern : viewModel.LastMandantListSearchPattern,
                                                  selectedRole?.RoleName != Localization.ManagementLocalization.NoRole ? selectedRole?.Role : (Role?)null,
                                                  selectedUser?.User,
                                                  selectedUser?.FilterType == MandantUserFilterType.UnassociatedMandants,
