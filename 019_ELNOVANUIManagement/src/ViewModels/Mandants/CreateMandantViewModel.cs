@@ -52,22 +52,32 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
 
             int role = SecurityUserCache.Current.RolesMember;
 
-            // select the next higher role
-            SecurityUserCache.Current.RolesMember = (int)RoleCheck.IncrementRole((Role)SecurityUserCache.Current.RolesMember);
-
-            var users = await Task.Run(() => management.GetUsers(SecurityUserCache.Current, false));
-            if (users != null)
+            try
             {
-                this.UsersList.Clear();
-                users.ForEach(u => u.RoleMemberName = RoleHelper.GetRoleMemberName((Role)u.RolesMember));
-                users.ForEach(u => this.UsersList.Add(u));
+                // select the next higher role
+                SecurityUserCache.Current.RolesMember = (int)RoleCheck.IncrementRole((Role)SecurityUserCache.Current.RolesMember);
+
+                var users = await Task.Run(() => management.GetUsers(SecurityUserCache.Current, false));
+                if (users != null)
+                {
+                    this.UsersList.Clear();
+                    users.ForEach(u => u.RoleMemberName = RoleHelper.GetRoleMemberName((Role)u.RolesMember));
+                    users.ForEach(u => this.UsersList.Add(u));
+                }
+
+                this.EditMandant = mandant;
+                this.SelectedUserGroups.Clear();
+                this.SelectedUsers.Clear();
             }
-
-            this.EditMandant = mandant;
-            this.SelectedUserGroups.Clear();
-            this.SelectedUsers.Clear();
-
-            SecurityUserCache.Current.RolesMember = role;
+            catch
+            {
+                this.ManagementViewModel.IsBusy = false;
+                throw;
+            }
+            finally
+            {
+                SecurityUserCache.Current.RolesMember = role;
+            }
 
             this.UserGroupsList.Clear();
             // Groups are fetched after the role is restored, so they use the user's real role.
