@@ -301,7 +301,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants {
         e.Result = cp.GetUsers(SecurityUserCache.Current, false, null, false);
       };
       worker.RunWorkerCompleted += (sender, e) => {
-        List<User> users = e.Result as List<User>;
+        List<User> users = e.Error == null ? e.Result as List<User> : null;
         if (users != null) {
           allUsersCache.Clear();
           users.ForEach(u => { allUsersCache.Add(u); });
