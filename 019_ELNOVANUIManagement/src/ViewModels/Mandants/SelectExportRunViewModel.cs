@@ -16,6 +16,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
     public class SelectExportRunViewModel : SelectBusinessObjectViewModelBase<ExportBuchungRun>
     {
         private readonly ObservableCollection<ExportBuchungRun> unfilteredItemsSource;
+        private bool isFiltering;
 
         public SelectExportRunViewModel( ObservableCollection<ExportBuchungRun> itemsSource, string title )
         {
@@ -24,7 +25,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
             // Only Add and Remove are mirrored into the unfiltered list; Reset, Replace and Move
             // are ignored, so Clear() is not reflected.
             this.ItemsSource.CollectionChanged += OnItemsSourceCollectionChanged;
-            // Both fields refer to the same collection instance that the caller passed in.
+            // The unfiltered list is the collection the caller passed in; ItemsSource holds its own
+            // copy of the items.
             this.unfilteredItemsSource = itemsSource;
             this.Columns = new List<SelectBusinessObjectDialogColumn>
             {
@@ -52,13 +54,25 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
                 List<ExportBuchungRun> filteredItems = this.unfilteredItemsSource.ToList().FindAll( b => b.ExportBuchungDate.ToString().ToLower().Contains( this.SearchText.ToLower() ) );
                 // The list is rebuilt with Clear and Add, not replaced, so bindings to ItemsSource
                 // stay attached.
-                this.ItemsSource.Clear();
-                filteredItems.ForEach( i => this.ItemsSource.Add( i ) );
+                this.isFiltering = true;
+                try
+                {
+                    this.ItemsSource.Clear();
+                    filteredItems.ForEach( i => this.ItemsSource.Add( i ) );
+                }
+                finally
+                {
+                    this.isFiltering = false;
+                }
             }
         }
 
         private void OnItemsSourceCollectionChanged( object sender, NotifyCollectionChangedEventArgs notifyCollectionChangedEventArgs )
         {
+            if ( this.isFiltering )
+            {
+                return;
+            }
             if ( notifyCollectionChangedEventArgs.Action == NotifyCollectionChangedAction.Add )
             {
                 notifyCollectionChangedEventArgs.NewItems.OfType<ExportBuchungRun>().ToList().ForEach( this.unfilteredItemsSource.Add );
