@@ -52,7 +52,7 @@ namespace ELNOVAN.UI.Management.ViewModels.Offices
                 {
                     // A failed or empty load leaves EditOffice unchanged, but the busy flag is
                     // still cleared below.
-                    var office = args.Result as Office;
+                    var office = args.Error == null ? args.Result as Office : null;
                     if (office != null)
                     {
                         EditOffice = office;
