@@ -197,6 +197,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserAlarms
             {
                 ManagementViewModel.IsBusy = true;
 
+                try
+                {
                 byte[] bytes;
                 // The whole file is read into memory so the same bytes can be saved with the alarm
                 // and shown in the preview without opening the file again.
@@ -226,9 +228,18 @@ namespace ELNOVAN.UI.Management.ViewModels.UserAlarms
                         break;
                 }
 
-                // IsBusy is reset only on this path, so an exception while opening or reading the
-                // file leaves the screen marked busy.
-                ManagementViewModel.IsBusy = false;
+                }
+                catch (Exception e)
+                {
+                    log.Warn($"ChooseFileAsync => Reading the chosen file ended with exception. Exception: {e.Message}, StackTrace: {e.StackTrace}");
+                    DialogService.Current.Alert(e.Message, ManagementLocalization.Error);
+                }
+                finally
+                {
+                    // IsBusy is reset in finally, so the screen is not left busy when opening or
+                    // reading the file fails.
+                    ManagementViewModel.IsBusy = false;
+                }
             }
         }
 
