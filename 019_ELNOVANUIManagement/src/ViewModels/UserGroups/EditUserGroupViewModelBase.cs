@@ -138,13 +138,17 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
                 SelectedMandants.ForEach(UserGroup.Mandants.Add);
                 SelectedUsers.ForEach(UserGroup.Users.Add);
 
-                // The saved group comes back from the service and replaces UserGroup; a null
-                // result counts as a failure in the check below.
-                this.UserGroup = await Task.Run(() => management.SaveUserGroup(SecurityUserCache.Current, this.UserGroup));
+                // The saved group comes back from the service and replaces UserGroup when it is
+                // not null; a null result counts as a failure in the check below.
+                var savedUserGroup = await Task.Run(() => management.SaveUserGroup(SecurityUserCache.Current, this.UserGroup));
+                if (savedUserGroup != null)
+                {
+                    this.UserGroup = savedUserGroup;
+                }
 
                 // Comparing with false treats both a null group and a group with errors as a
                 // failed save, so the screen stays open and an alert is shown.
-                if (UserGroup?.HasErrors == false)
+                if (savedUserGroup?.HasErrors == false)
                 {
                     this.ManagementViewModel.MainView = MainViewType.UserGroupsOverview;
                 }
