@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ELNOVAN.Common.Enums;
@@ -6,7 +7,9 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Management.Commands.Users;
+using ELNOVAN.UI.Management.Localization;
 using Telerik.ReportViewer.Common;
 
 namespace ELNOVAN.UI.Management.ViewModels.Users
@@ -61,10 +64,18 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
 
             // The group query runs off the UI thread; the lists are filled back on the calling
             // context after the await.
-            var userGroupsList = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
-            if (userGroupsList != null)
+            // If the query fails, the error is shown, the group list stays empty and setup continues.
+            try
             {
-                userGroupsList.ForEach(UserGroupsList.Add);
+                var userGroupsList = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
+                if (userGroupsList != null)
+                {
+                    userGroupsList.ForEach(UserGroupsList.Add);
+                }
+            }
+            catch (Exception e)
+            {
+                DialogService.Current.Alert(e.Message, ManagementLocalization.Error);
             }
 
             UpdateFilteredUserGroupList();
