@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Enums;
@@ -5,6 +6,8 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Management.Localization;
 
 namespace ELNOVAN.UI.Management.ViewModels.Users
 {
@@ -42,10 +45,20 @@ namespace ELNOVAN.UI.Management.ViewModels.Users
 
             // User must already be assigned before activation, since its groups are looked up
             // here.
-            var userGroupsList = await Task.Run(() => management.GetBelongingUserGroupsByUser(SecurityUserCache.Current, User));
-            if (userGroupsList != null)
+            try
             {
-                userGroupsList.ForEach(SelectedUserGroups.Add);
+                var userGroupsList = await Task.Run(() => management.GetBelongingUserGroupsByUser(SecurityUserCache.Current, User));
+                if (userGroupsList != null)
+                {
+                    userGroupsList.ForEach(SelectedUserGroups.Add);
+                }
+            }
+            catch (Exception e)
+            {
+                // Saving replaces the user's groups with the selection, so without the loaded
+                // groups the user is not saved.
+                SaveUserCommand = null;
+                DialogService.Current.Alert(e.Message, ManagementLocalization.Error);
             }
 
             // Runs after the selection is filled, so the filtered list reflects the loaded groups.
