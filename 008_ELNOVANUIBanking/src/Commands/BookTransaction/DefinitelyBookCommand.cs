@@ -113,6 +113,8 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 }
                 
                 viewModel.BankingViewModel.IsBusy = true;
+                try
+                {
 
                 foreach (var zahlungBuchung in viewModel.AccountingEntries.OfType<ELNOVAN.Common.Banking.ZahlungBuchung>())
                 {
@@ -158,7 +160,11 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 // after a failure.
                 await viewModel.Init();
 
-                viewModel.BankingViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    viewModel.BankingViewModel.IsBusy = false;
+                }
             }
         }
     }

@@ -37,6 +37,8 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
         {
             viewModel.ModuleViewModel.IsBusy = true;
 
+            try
+            {
             var bankingService = new CP.Banking.Banking();
             // The result object is always constructed, so the null check below never fails;
             // Balance is never set and stays 0.
@@ -71,7 +73,11 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 }
             }
 
-            viewModel.ModuleViewModel.IsBusy = false;
+            }
+            finally
+            {
+                viewModel.ModuleViewModel.IsBusy = false;
+            }
         }
     }
 

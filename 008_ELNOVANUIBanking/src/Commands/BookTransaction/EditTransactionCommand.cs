@@ -52,6 +52,8 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 }
                 
                 this.viewModel.BankingViewModel.IsBusy = true;
+                try
+                {
 
                 #region Caching
 
@@ -142,9 +144,9 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 // filter booking templates
                 viewModel.FilteredBuchungVorlageList.Clear();
 
-                // Templates are offered only when the line has no existing entries; this assumes
-                // ZahlungBuchungList is not null.
-                if (!result.ZahlungBuchungList.Any() && result.BuchungVorlageList != null &&
+                // Templates are offered only when the line has no existing entries; a null list
+                // counts as none.
+                if ((result.ZahlungBuchungList == null || !result.ZahlungBuchungList.Any()) && result.BuchungVorlageList != null &&
                     result.BuchungVorlageList.Any())
                 {
                     result.BuchungVorlageList.ForEach(viewModel.FilteredBuchungVorlageList.Add);
@@ -202,7 +204,11 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                 }
                 #endregion book transaction
 
-                this.viewModel.BankingViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    this.viewModel.BankingViewModel.IsBusy = false;
+                }
             }
         }
     }
