@@ -12,7 +12,9 @@ using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.Banking.QrPayments;
 using ELNOVAN.Common.Interfaces;
+using ELNOVAN.UI.Banking.Commands.BookTransaction;
 using ELNOVAN.UI.Banking.Commands.Common;
+using ELNOVAN.UI.Banking.Commands.Hausbank;
 using ELNOVAN.UI.Banking.Commands.Zahlungen;
 using ELNOVAN.UI.Banking.Extensions;
 using ELNOVAN.UI.Banking.Localization;
@@ -50,6 +52,9 @@ namespace ELNOVAN.UI.Banking.Tests
             FakeBanking.Imported.Clear();
             FakeBanking.Hausbanks = new List<Hausbank>();
             FakeBanking.Lines.Clear();
+            FakeBanking.Saved.Clear();
+            FakeAccounting.Error = null;
+            FakeManagement.Saved.Clear();
             module = (BankingViewModel)FormatterServices.GetUninitializedObject(typeof(BankingViewModel));
         }
 
@@ -106,6 +111,20 @@ namespace ELNOVAN.UI.Banking.Tests
 
             Assert.Equal(imported ? new[] { mt940 } : new string[0], FakeBanking.Imported);
             Assert.Equal(imported ? 0 : 1, dialogs.Alerts.Count(a => a.StartsWith("WrongHausbankToImport")));
+            Assert.False(module.IsBusy);
+        }
+
+        [Fact]
+        public async Task AnMt940StatementWithANonNumericBankCodeReleasesTheScreenAndTellsTheUser()
+        {
+            var statements = OpenStatements("{1:F01POFICHBEAXXX}{2:O940}{4:\r\n:20:STARTUMS\r\n:25:POST/123456\r\n:28C:00007/001\r\n" +
+                                            ":60F:C240101CHF1000,00\r\n:61:2401020102C250,50NTRFNONREF\r\n:86:Gutschrift Muster AG\r\n" +
+                                            ":62F:C240103CHF1250,50\r\n-}");
+
+            await statements.ImportMt940Async(Iban);
+
+            Assert.Empty(FakeBanking.Imported);
+            Assert.Single(dialogs.Alerts);
             Assert.False(module.IsBusy);
         }
 
@@ -234,6 +253,36 @@ namespace ELNOVAN.UI.Banking.Tests
             Assert.Equal(new IBooking[] { linked, pending }, linkedLine.ReferencedBookingList);
             Assert.Equal(new IBooking[] { proposal }, openLine.ReferencedBookingList);
             Assert.True(matching.DefinitelyBookCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public async Task APendingBookingWhoseDefinitiveSaveFailsIsKept()
+        {
+            var pending = new ZahlungBuchung { Buchungsdatum = new DateTime(2024, 1, 3), Haben = 80m };
+            var matching = new ELNOVAN.UI.Banking.ViewModels.Kontoabgleich.KontoabgleichViewModel(module);
+            matching.AccountingEntries.Add(pending);
+            FakeAccounting.Error = "Konto fehlt";
+
+            await ((DefinitelyBookCommand)matching.DefinitelyBookCommand).ExecuteAsync(null);
+
+            Assert.Empty(FakeBanking.Saved);
+            Assert.Null(pending.DeleteTS);
+            Assert.Single(dialogs.Alerts);
+            Assert.False(module.IsBusy);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task SavingAnUnmarkedHouseBankClearsTheDefaultOnlyWhenItHeldIt(bool heldDefault)
+        {
+            var hausbank = new Hausbank { HausbankID = Guid.NewGuid() };
+            var stored = heldDefault ? hausbank.HausbankID : Guid.NewGuid();
+            FakeManagement.Settings = new List<MandantSetting> { new MandantSetting { Key = ELNOVAN.Common.Localization.MandantSettingStrings.DefaultHausbank, Value = stored.ToString() } };
+
+            await new SetDefaultHausbankCommand(module).ExecuteAsync(hausbank);
+
+            Assert.Equal(heldDefault ? new string[] { null } : new string[0], FakeManagement.Saved.Select(s => s.Value));
         }
 
         [Fact]

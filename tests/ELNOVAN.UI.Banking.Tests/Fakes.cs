@@ -4,12 +4,14 @@ using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Banking;
 using ELNOVAN.Common.Banking.PaymentArchive;
+using ELNOVAN.Common.Enums;
+using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
 using ELNOVAN.UI.Common.DialogService;
 
 namespace ELNOVAN.UI.Banking.Tests
 {
-    // The host side of the tests: App.config maps IBanking to FakeBanking and ICashbook to FakeCashbook, and the
+    // The host side of the tests: App.config maps IBanking, ICashbook, IAccounting and IManagement to the fakes below, and the
     // tests set DialogService.Current to FakeDialogService. Each re-implements its interface over the real class and answers only what the tests call.
 
     public class FakeBanking : CP.Banking.Banking, IBanking
@@ -21,6 +23,7 @@ namespace ELNOVAN.UI.Banking.Tests
         public static List<Kontoauszug> Lines = new List<Kontoauszug>();
         public static List<ZahlungBuchung> Pending = new List<ZahlungBuchung>();
         public static string PendingKontoNr;
+        public static List<ZahlungBuchung> Saved = new List<ZahlungBuchung>();
 
         public new List<Hausbank> GetAllHausbank(SecurityUser securityUser) => Hausbanks;
 
@@ -47,6 +50,12 @@ namespace ELNOVAN.UI.Banking.Tests
             return new List<ZahlungBuchung>(Pending);
         }
 
+        public new Task<ZahlungBuchung> SaveZahlungBuchungAsync(SecurityUser securityUser, ZahlungBuchung zahlungBuchung, ZahlungsArt? paymentType = null, Guid? zahlungID = null, Guid? kontoabgleichId = null)
+        {
+            Saved.Add(zahlungBuchung);
+            return Task.FromResult(zahlungBuchung);
+        }
+
         public new Task<List<IPayment>> GetAllFilteredPaymentsAsync(SecurityUser securityUser, PaymentArchiveFilterBase filter, Hausbank hausbank = null)
         {
             LastFilter = filter;
@@ -63,6 +72,35 @@ namespace ELNOVAN.UI.Banking.Tests
         {
             SachkontoNr = sachkontoNr;
             return new List<Buchung>(Ledger);
+        }
+    }
+
+    public class FakeAccounting : CP.Accounting.Accounting, IAccounting
+    {
+        // When set, every saved entry comes back with this business error.
+        public static string Error;
+
+        public new Task<Buchung> SaveAccountEntryAsync(Buchung buchung, SecurityUser securityUser, bool showAccountKind, bool showCostUnit, bool showVatCode, bool checkOnly = false)
+        {
+            if (Error != null)
+            {
+                buchung.BusinessErrors["Konto"] = new List<string> { Error };
+            }
+            return Task.FromResult(buchung);
+        }
+    }
+
+    public class FakeManagement : CP.Management.Management, IManagement
+    {
+        public static List<MandantSetting> Settings = new List<MandantSetting>();
+        public static List<MandantSetting> Saved = new List<MandantSetting>();
+
+        public new List<MandantSetting> GetMandantSettings(SecurityUser securityUser, int? year) => Settings;
+
+        public new Task<bool> SaveMandantSettingsAsync(List<MandantSetting> mandantSettings, SecurityUser securityUser)
+        {
+            Saved.AddRange(mandantSettings);
+            return Task.FromResult(true);
         }
     }
 
