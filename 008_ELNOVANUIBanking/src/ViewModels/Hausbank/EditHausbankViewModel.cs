@@ -33,7 +33,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
 
 			worker.RunWorkerCompleted += (sender, args) =>
 			{
-				var selectedBank = args.Result as global::ELNOVAN.Common.Banking.Bankenstamm;
+				var selectedBank = args.Error == null ? args.Result as global::ELNOVAN.Common.Banking.Bankenstamm : null;
 				// A null or non-Bankenstamm result leaves the current selection unchanged.
 				if (selectedBank != null)
 					SelectedBankenstamm = selectedBank;

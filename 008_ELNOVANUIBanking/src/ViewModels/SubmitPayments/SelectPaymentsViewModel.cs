@@ -433,6 +433,12 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
             backgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(
                 (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        this.BankingViewModel.IsBusy = false;
+                        return;
+                    }
+
                     var result = args.Result as List<Hausbank>;
 
                     if (result != null)

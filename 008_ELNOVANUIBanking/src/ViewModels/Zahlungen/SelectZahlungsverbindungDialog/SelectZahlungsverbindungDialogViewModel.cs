@@ -279,7 +279,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Zahlungen.SelectZahlungsverbindungDialog
 
                 worker.RunWorkerCompleted += (o, args) =>
                 {
-                    var result = args.Result as List<Zahlungsverbindung>;
+                    var result = args.Error == null ? args.Result as List<Zahlungsverbindung> : null;
                     if (result != null)
                     {
                         unfilteredItemsSource.Clear();
