@@ -73,14 +73,6 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
       if (CanExecute(parameter) && this.isConfirmed && !string.IsNullOrEmpty(this.fileName))
       {
         ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-        // In replace mode the existing templates are deleted before the file is read. If the file
-        // then fails to load or parse, the old templates are already gone.
-        if (this.deleteOtherBookingTemplates)
-        {
-          // This enumerates the view model's collection from the worker thread, while the
-          // collection is only changed in the completed handler.
-          viewModel.BookingTemplates.ForEach(b => cashbook.DeleteBookingTemplate(b, SecurityUserCache.Current));
-        }
 
         try
         {
@@ -112,6 +104,15 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
               SteuerBetrag = GetDecimal(node, "SteuerBetrag"),
               Kostenträger = GetString(node, "Kostentraeger")
             });
+          }
+
+          // In replace mode the existing templates are deleted once the file has been read and
+          // parsed, so a file that fails to load or parse leaves them in place.
+          if (this.deleteOtherBookingTemplates)
+          {
+            // This enumerates the view model's collection from the worker thread, while the
+            // collection is only changed in the completed handler.
+            viewModel.BookingTemplates.ForEach(b => cashbook.DeleteBookingTemplate(b, SecurityUserCache.Current));
           }
 
           // Saving starts only after every node has parsed. An error in one element therefore
