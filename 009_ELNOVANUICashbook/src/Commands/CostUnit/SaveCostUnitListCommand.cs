@@ -2,8 +2,10 @@ using ELNOVAN.CP.Cashbook;
 using ELNOVAN.UI.Cashbook.ViewModels.CostUnit;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
+using log4net;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 
 namespace ELNOVAN.UI.Cashbook.Commands.CostUnit
 {
@@ -12,6 +14,7 @@ namespace ELNOVAN.UI.Cashbook.Commands.CostUnit
     /// </summary>
     public class SaveCostUnitListCommand : BaseBackgroundWorkerCommand
     {
+        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private readonly CostUnitListViewModel viewModel;
 
         /// <summary>
@@ -60,8 +63,13 @@ namespace ELNOVAN.UI.Cashbook.Commands.CostUnit
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            // If the worker threw, reading Result throws the error again instead of returning a
-            // non-bool value. A non-bool result leaves IsBusy set.
+            if (e.Error != null)
+            {
+                log.Warn($"SaveCostUnitListCommand: Saving the cost units failed. Message: {e.Error.Message}, StackTrace: {e.Error.StackTrace}.");
+                viewModel.IsBusy = false;
+                return;
+            }
+
             if (e.Result is bool)
             {
                 bool resultSave = (bool)e.Result;
