@@ -103,6 +103,21 @@ namespace ELNOVAN.UI.Controlling.Tests
         }
 
         [Fact]
+        public async Task ImportAndDeleteOfAMalformedFileKeepsTheListedTemplates()
+        {
+            FakeCashbook.Stored = new List<BuchungVorlage> { new BuchungVorlage { Buchungstext = "A" } };
+            File.WriteAllText(file, "<Buchungsvorlagen><Buchungsvorlage>");
+            await ActivateAsync();
+
+            screen.ImportAndDeleteCommand.Execute(null);
+            await AlertAsync(1);
+
+            Assert.Equal(CommonLocalization.ImportNotSuccessfulTitle, dialogs.AlertTitles.Single());
+            Assert.Empty(FakeCashbook.Deleted);
+            Assert.Empty(FakeCashbook.Saved);
+        }
+
+        [Fact]
         public async Task AFileWithoutAnElementImportsNothingAndSaysSo()
         {
             WriteFile(new Dictionary<string, string>(), leaveOut: "Regex");
