@@ -240,6 +240,21 @@ namespace ELNOVAN.UI.Cashbook.Tests
         }
 
         [Fact]
+        public async Task ImportAndDeleteOfAMalformedFileKeepsTheListedTemplates()
+        {
+            FakeCashbook.Stored = new List<BuchungVorlage> { new BuchungVorlage { Buchungstext = "A" } };
+            File.WriteAllText(file, "<Buchungsvorlagen><Buchungsvorlage>");
+            var screen = Screen();
+
+            screen.ImportAndDeleteCommand.Execute(null);
+            await AlertAsync(1);
+
+            Assert.Equal(CashbookLocalization.ImportNotSuccessfulTitle, dialogs.AlertTitles.Single());
+            Assert.Empty(FakeCashbook.Deleted);
+            Assert.Empty(FakeCashbook.Saved);
+        }
+
+        [Fact]
         public async Task AFileWithoutAnElementImportsNothingAndSaysSo()
         {
             File.WriteAllText(file, "<Buchungsvorlagen><Buchungsvorlage><Buchungstext>Neu</Buchungstext></Buchungsvorlage></Buchungsvorlagen>");
