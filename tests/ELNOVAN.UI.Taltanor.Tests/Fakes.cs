@@ -19,8 +19,16 @@ namespace ELNOVAN.UI.Taltanor.Tests
         public static List<string> Imported;
         public static TaltanorImportGlobalResult ImportResult;
 
+        /// <summary>
+        /// Without entries the server call fails.
+        /// </summary>
         public new string GetUmkontierungsschemaEntries(SecurityUser securityUser, bool restoreDefaults = false)
         {
+            if (Entries == null)
+            {
+                throw new System.TimeoutException();
+            }
+
             return Zip.CompressList(Entries);
         }
 

@@ -169,6 +169,23 @@ namespace ELNOVAN.UI.Taltanor.Tests
             Assert.Equal(4, scheme.UnchangedUmkontierungsschemaEntries.Count);
         }
 
+        [Fact]
+        public void AFailedSchemeLoadEndsTheBusyState()
+        {
+            FakeTaltanor.Entries = null;
+
+            var scheme = module.UmkontierungsschemaViewModel;
+            using (var loaded = new ManualResetEventSlim())
+            {
+                ((BaseBackgroundWorkerCommand)scheme.LoadUmkontierungsschemaCommand).CommandFinished += (s, e) => loaded.Set();
+                module.SideMenuViewModel.SideMenuItems[1].IsSelected = true;
+                Assert.True(loaded.Wait(TimeSpan.FromSeconds(20)));
+            }
+
+            Assert.False(module.IsBusy);
+            Assert.Empty(scheme.UmkontierungsschemaEntries);
+        }
+
         private ViewModels.ImportTaltanorFile.ImportTaltanorFileViewModel OpenImportScreen()
         {
             module.SideMenuViewModel.SideMenuItems[0].IsSelected = true;
