@@ -412,22 +412,23 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
             try
             {
                 BetriebsdatenViewModel.IsBusy = true;
-                IsAnimalInventoryFromDaldaRia = !IsAnimalInventoryFromDaldaRia;
+                var animalInventoryFromDaldaRia = !IsAnimalInventoryFromDaldaRia;
                 await new Management().SaveMandantSettingsAsync(new List<MandantSetting>
                 {
                     new MandantSetting
                     {
                         Key = MandantSettingStrings.AteTierregister,
-                        Value = IsAnimalInventoryFromDaldaRia.ToString(),
+                        Value = animalInventoryFromDaldaRia.ToString(),
                         MandantID = SecurityUserCache.Current.CurrentMandantID
                     }
                 }, SecurityUserCache.Current);
+                IsAnimalInventoryFromDaldaRia = animalInventoryFromDaldaRia;
                 Deactivated();
                 await ActivateAsync();
             }
             catch (Exception ex)
             {
-                log.Debug($"{nameof(ChangeAnimalInventoryCreatedInDaldaRiaAsync)} => Exception occured while saving animal inventory setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
+                log.Error($"{nameof(ChangeAnimalInventoryCreatedInDaldaRiaAsync)} => Exception occured while saving animal inventory setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
             }
             finally
             {

@@ -230,23 +230,24 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors
             try
             {
                 BetriebsdatenViewModel.IsBusy = true;
-                IsDivisorFromDaldaRia = !IsDivisorFromDaldaRia;
+                var divisorFromDaldaRia = !IsDivisorFromDaldaRia;
                 await new Management().SaveMandantSettingsAsync(new List<MandantSetting>
                 {
                     new MandantSetting
                     {
                         Key = MandantSettingStrings.AteDivisoren,
-                        Value = IsDivisorFromDaldaRia.ToString(),
+                        Value = divisorFromDaldaRia.ToString(),
                         MandantID = SecurityUserCache.Current.CurrentMandantID
                     }
                 }, SecurityUserCache.Current);
+                IsDivisorFromDaldaRia = divisorFromDaldaRia;
                 OnPropertyChanged(nameof(FarmdataLocked));
                 Deactivated();
                 await ActivateAsync();
             }
             catch (Exception ex)
             {
-                Log.Debug($"{nameof(ChangeDivisorsCreatedInDaldaRiaAsync)} => Exception occured while saving divisor setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
+                Log.Error($"{nameof(ChangeDivisorsCreatedInDaldaRiaAsync)} => Exception occured while saving divisor setting. Message: {ex.Message}, StackTrace: {ex.StackTrace}");
             }
             finally
             {
