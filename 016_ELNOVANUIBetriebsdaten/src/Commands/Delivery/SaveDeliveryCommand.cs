@@ -45,6 +45,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Delivery
 		public override async Task ExecuteAsync( object parameter )
 		{
 			viewModel.BetriebsdatenViewModel.IsBusy = true;
+			try
+			{
 
 			// Mandant and fiscal year are always overwritten from the current session before
 			// saving.
@@ -68,7 +70,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Delivery
 				new SwitchBetriebsdatenViewCommand( viewModel.BetriebsdatenViewModel, BetriebsdatenViewType.DeliveryOverview ).Execute( null );
 			}
 
-			viewModel.BetriebsdatenViewModel.IsBusy = false;
+			}
+			finally
+			{
+				viewModel.BetriebsdatenViewModel.IsBusy = false;
+			}
 		}		
 	}
 }

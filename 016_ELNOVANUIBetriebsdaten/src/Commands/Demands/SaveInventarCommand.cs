@@ -57,6 +57,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Demands
             // The busy state covers the service call and is cleared at the end in both the error
             // and the success branch.
             this.viewModel.BetriebsdatenViewModel.IsBusy = true;
+            try
+            {
             SaveInventarEntryCommandResult result = new SaveInventarEntryCommandResult();
             // Account, client and fiscal year are always overwritten from the receivables overview
             // and the user cache before saving.
@@ -89,7 +91,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Demands
                 command.Execute(null);
             }
 
-            this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
         }
     }
 

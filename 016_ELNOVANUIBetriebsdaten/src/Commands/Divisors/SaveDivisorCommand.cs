@@ -48,6 +48,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Divisors
 		public override async Task ExecuteAsync( object parameter )
 		{
 			viewModel.BetriebsdatenViewModel.IsBusy = true;
+			try
+			{
 
 			CP.Betriebsdaten.Betriebsdaten divisorsManager = new CP.Betriebsdaten.Betriebsdaten();
 
@@ -126,7 +128,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Divisors
 			// The overview keeps this entry as its last selection whether or not the save
 			// succeeded.
 			viewModel.BetriebsdatenViewModel.DivisorOverviewViewModel.LastSelectedDivisorListItem = viewModel.DivisorListItemEntry;
-			viewModel.BetriebsdatenViewModel.IsBusy = false;
+			}
+			finally
+			{
+				viewModel.BetriebsdatenViewModel.IsBusy = false;
+			}
 		}
 
 		/// <summary>

@@ -55,6 +55,9 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 			if ( CanExecute( parameter ) )
 			{
 				this.viewModel.BetriebsdatenViewModel.IsBusy = true;
+				bool result;
+				try
+				{
 
 				CP.Management.Management managementManager = new CP.Management.Management();
 
@@ -76,7 +79,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 
 				// This result is carried through every divisor save below, so a single failed step
 				// anywhere turns the final outcome false while the remaining saves still run.
-				bool result = await managementManager.SaveMandantSettingsAsync( mandantSettingsList, SecurityUserCache.Current );
+				result = await managementManager.SaveMandantSettingsAsync( mandantSettingsList, SecurityUserCache.Current );
 
 				CP.Betriebsdaten.Betriebsdaten betriebsdaten = new CP.Betriebsdaten.Betriebsdaten();
 
@@ -106,9 +109,13 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 				result = await SaveDivisorAsync( betriebsdaten, DivisorType.ArbeitskrafteinheitenTotal, viewModel.ArbeitskrafteinheitenTotal, 47, result );
 				result = await SaveDivisorAsync( betriebsdaten, DivisorType.VerbrauchereinheitenTotal, viewModel.VerbrauchereinheitenTotal, 48, result );
 
-				// The busy flag is cleared before the alert, so the dialog is not shown over a
-				// blocked view; an exception in any save above leaves the flag set.
-				viewModel.BetriebsdatenViewModel.IsBusy = false;
+				}
+				finally
+				{
+					// The busy flag is cleared before the alert, so the dialog is not shown over a
+					// blocked view, and also when a save above throws.
+					viewModel.BetriebsdatenViewModel.IsBusy = false;
+				}
 
 				if ( !result )
 				{

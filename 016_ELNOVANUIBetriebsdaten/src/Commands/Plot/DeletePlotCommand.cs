@@ -66,6 +66,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Plot
                 // Reached only after the user has confirmed and a plot is still selected. Note
                 // that the question is asked before this check.
                 this.viewModel.BetriebsdatenViewModel.IsBusy = true;
+                try
+                {
                 ELNOVAN.CP.Betriebsdaten.Betriebsdaten service = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
                 // On success the list is reloaded from the service, so the deleted plot no longer
                 // appears. On failure the list stays unchanged and an alert is shown.
@@ -79,7 +81,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Plot
                 }
 
                 // Cleared in both the success and the failure branch.
-                this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+                }
             }
         }
     }

@@ -54,6 +54,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Plot
         public override async Task ExecuteAsync(object parameter)
         {
             this.viewModel.BetriebsdatenViewModel.IsBusy = true;
+            try
+            {
 
             // Client and fiscal year are always taken from the user cache, whatever values the
             // plot held before.
@@ -84,7 +86,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Plot
                 }
             }
 
-            this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.viewModel.BetriebsdatenViewModel.IsBusy = false;
+            }
         }
     }
 }

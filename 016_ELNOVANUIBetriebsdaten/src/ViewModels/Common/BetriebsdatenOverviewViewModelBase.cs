@@ -766,6 +766,8 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
                 BetriebsdatenLocalization.DeleteCurrentYearTitle))
             {
                 BetriebsdatenViewModel.IsBusy = true;
+                try
+                {
 
                 bool deleteResult =
                     await betriebsdaten.DeleteInventoryDataAsync(SecurityUserCache.Current,
@@ -792,7 +794,11 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
                         BetriebsdatenLocalization.DeleteInventoryDataUnsuccessfulTitle);
                 }
 
-                BetriebsdatenViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    BetriebsdatenViewModel.IsBusy = false;
+                }
             }
         }
 
@@ -803,6 +809,8 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
         private async Task ImportFromLastYearAsync(CP.Betriebsdaten.Betriebsdaten betriebsdaten)
         {
             BetriebsdatenViewModel.IsBusy = true;
+            try
+            {
 
             Management management = new Management();
 
@@ -835,7 +843,11 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Common
                 }
             }
 
-            BetriebsdatenViewModel.IsBusy = false;
+            }
+            finally
+            {
+                BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         /// <summary>

@@ -139,11 +139,17 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors
         protected override async Task ActivateAsync()
         {
             BetriebsdatenViewModel.IsBusy = true;
+            try
+            {
             await base.ActivateAsync();
             PropertyChanged += OnPropertyChanged;
             await InitDataAsync();
             InitMenu();
-            BetriebsdatenViewModel.IsBusy = false;
+            }
+            finally
+            {
+                BetriebsdatenViewModel.IsBusy = false;
+            }
         }
 
         public override void Deactivated()

@@ -352,6 +352,8 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
     private async Task LoadAllDataAsync()
     {
       BetriebsdatenViewModel.IsBusy = true;
+      try
+      {
 
       // All choice lists must be filled before LoadMandantSettings runs, because saved selections
       // are resolved by element code against these lists.
@@ -371,9 +373,13 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.GeneralInformation
       // LoadDivisors do not trigger the labour unit recalculation.
       PropertyChanged += OnPropertyChanged;
 
-      // During InitDataAsync, IsSideMenuLoading is still true at this point, so the busy state
-      // stays on until initialisation ends.
-      BetriebsdatenViewModel.IsBusy = IsSideMenuLoading;
+      }
+      finally
+      {
+        // During InitDataAsync, IsSideMenuLoading is still true at this point, so the busy state
+        // stays on until initialisation ends.
+        BetriebsdatenViewModel.IsBusy = IsSideMenuLoading;
+      }
     }
 
     private void OnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
