@@ -265,8 +265,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
         }
 
         /// <summary>
-        /// Returns the entry read back after saving, or null when saving or reading back throws;
-        /// callers treat null as a failed save.
+        /// Returns the entry read back after saving, the saved entry with its errors when the save
+        /// has errors, or null when saving or reading back throws; callers treat null as a failed
+        /// save.
         /// </summary>
         public async Task<Inventar> SaveInventarEntryAsync(Inventar inventar)
         {
@@ -283,7 +284,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory
                 var hasErrors = savedEntry?.HasErrors == false;
                 log.Debug($"SaveInventarEntryAsync => Finished saving animal inventory entry. HasErrors: { hasErrors}");
 
-                return savedInventar;
+                return savedEntry.HasErrors ? savedEntry : savedInventar;
             }
             catch (Exception e)
             {

@@ -221,7 +221,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Demands
                 log.Debug(
                     $"SaveInventarEntryAsync => Finished saving animal inventory entry. HasErrors: {hasErrors}");
 
-                return inventarResultUpdated;
+                return inventarResult.HasErrors ? inventarResult : inventarResultUpdated;
             }
             catch (Exception ex)
             {

@@ -241,8 +241,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory
         }
 
         /// <summary>
-        /// Returns the entry read back after saving, or null when saving or reading back throws;
-        /// callers treat null as a failed save.
+        /// Returns the entry read back after saving, the saved entry with its errors when the save
+        /// has errors, or null when saving or reading back throws; callers treat null as a failed
+        /// save.
         /// </summary>
         public async Task<Inventar> SaveInventarEntryAsync(Inventar inventar)
         {
@@ -259,7 +260,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory
                 var hasErrors = savedEntry?.HasErrors == false;
                 log.Debug($"SaveInventarEntryAsync => Finished saving animal inventory entry. HasErrors: { hasErrors}");
 
-                return savedInventar;
+                return savedEntry.HasErrors ? savedEntry : savedInventar;
             }
             catch (Exception e)
             {
