@@ -145,6 +145,32 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             Assert.Equal(new[] { "8100" }, divisors.DivisorListItems.Select(r => r.KostenkontoNr));
         }
 
+        [Fact]
+        public void OwnershipAreaOfAGroupWithOneOwnedPlotIsThatPlotsArea()
+        {
+            var total = new OwnershipAreaFunction().Calculate(new[] { new Grundstueck { Vertragsart = 1, GesamtFlaeche = 5m } });
+
+            Assert.Equal(5m, (decimal)total);
+        }
+
+        [Fact]
+        public void AnOpenedPlotKeepsItsStoredCantonWhenItsCommunityLiesInAnother()
+        {
+            int canton = (int)BetriebsdatenExtensions.DataType.Canton;
+            AtSharedCache.AtEigenschafts.AddRange(new[]
+            {
+                new AtEigenschaft { Typ = canton, ElementCode = 2, Text = "Bern", KurzText = "BE", Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = canton, ElementCode = 22, Text = "Waadt", KurzText = "VD", Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+            });
+            var screen = NewMainViewModel().PlotEditViewModel;
+            screen.Plot = new Grundstueck { Gemeinde = "Lausanne", Kanton = 2 };
+
+            screen.Activated();
+
+            Assert.Equal(2, screen.Plot.Kanton);
+            Assert.Equal("BE", screen.SelectedCanton.CantonAbbreviation);
+        }
+
         private static BetriebsdatenViewModel NewMainViewModel()
         {
             var container = new UnityContainer();
