@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -262,6 +263,19 @@ namespace ELNOVAN.UI.Management.Tests
 
             Assert.Same(office, FakeManagement.SavedOffice);
             Assert.Equal(MainViewType.OfficesOverviewList, vm.MainView);
+        }
+
+        [Fact]
+        public void ExportRunSearch_ShowsTheMatchingRunsAndAllOfThemAgainWhenCleared()
+        {
+            var runs = new ObservableCollection<ExportBuchungRun>(new[] { 2021, 2022, 2023 }.Select(y => new ExportBuchungRun { ExportBuchungDate = new DateTime(y, 3, 1) }));
+            var dialog = new SelectExportRunViewModel(runs, "runs");
+
+            dialog.SearchText = "2022";
+            Assert.Single(dialog.ItemsSource);
+            dialog.SearchText = string.Empty;
+
+            Assert.Equal(new[] { 2021, 2022, 2023 }, dialog.ItemsSource.Select(r => r.ExportBuchungDate.Year));
         }
 
         private static ManagementViewModel NewManagementViewModel(Role role)
