@@ -38,5 +38,18 @@ namespace ELNOVAN.Common.Tests
             Assert.Same(copy, copy.QrPayments.Single().PaymentStacks.Single());
             Assert.False(copy.HasChanges);
         }
+
+        [Fact]
+        public void Booking_balance_is_soll_less_haben_after_each_crossing()
+        {
+            // Amounts set after construction leave the balance at 0, as for a booking read from the database.
+            var buchung = new ZahlungBuchung { Soll = 100m, Haben = 30m };
+
+            var once = RoundTrip(buchung);
+            var twice = RoundTrip(once);
+
+            Assert.Equal(70m, once.UnmodifiedBalance);
+            Assert.Equal(70m, twice.UnmodifiedBalance);
+        }
     }
 }
