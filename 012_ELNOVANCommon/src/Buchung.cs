@@ -544,6 +544,8 @@ namespace ELNOVAN.Common
         [OnDeserialized]
         void OnDeserialized(StreamingContext c)
         {
+            // The balance may already carry Soll - Haben from the sender, so it is rebuilt from zero.
+            unmodifiedBalance = 0;
             InitBuchung();
         }
 
