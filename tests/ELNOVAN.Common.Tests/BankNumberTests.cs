@@ -39,6 +39,7 @@ namespace ELNOVAN.Common.Tests
         [InlineData("21000000000313947143000901", "7")]
         [InlineData("01000162", "8")]
         [InlineData("1234", "7")]
+        [InlineData("21 00000 00003 13947 14300 0901", "7")]
         public void Esr_modulo10_check_digit(string number, string checkDigit)
         {
             Assert.Equal(checkDigit, number.GetModulo10());
@@ -48,6 +49,7 @@ namespace ELNOVAN.Common.Tests
         [InlineData("RF18 5390 0754 7034", true)]
         [InlineData("RF19539007547034", false)]
         [InlineData("RF18", false)]
+        [InlineData("RF09 5390 0754 7034 1234 5678 9", true)]
         public void Creditor_reference_iso11649(string reference, bool expected)
         {
             Assert.Equal(expected, reference.IsCreditorReference());

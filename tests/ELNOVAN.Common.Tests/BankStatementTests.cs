@@ -55,6 +55,25 @@ namespace ELNOVAN.Common.Tests
             Assert.Equal(new DateTime(2024, 1, 2), transaction.TransactionDate);
         }
 
+        [Fact]
+        public void Mt940_booking_date_in_december_before_january_valuta_is_previous_year()
+        {
+            var result = Mt940Parser.Parse(":20:X\r\n:25:CH93\r\n:61:2401021231C10,00NTRF\r\n:62F:C240102CHF10,00");
+
+            var transaction = (Mt940Transaction)result.TransactionStacks.Single().Transactions.Single();
+            Assert.Equal(new DateTime(2023, 12, 31), transaction.TransactionDate);
+        }
+
+        [Fact]
+        public void Mt940_statements_without_movements_have_no_transactions()
+        {
+            var result = Mt940Parser.Parse(":20:X\r\n:25:CH93\r\n:60F:C240101CHF10,00\r\n:62F:C240101CHF10,00\r\n" +
+                                           ":20:Y\r\n:25:CH93\r\n:60F:C240102CHF10,00\r\n:62F:C240102CHF10,00");
+
+            Assert.Equal(2, result.TransactionStacks.Count);
+            Assert.All(result.TransactionStacks, s => Assert.Empty(s.Transactions));
+        }
+
         private const string Camt053Template =
             "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
             "<Document xmlns=\"urn:iso:std:iso:20022:tech:xsd:camt.053.001.04\"><BkToCstmrStmt>" +

@@ -66,6 +66,14 @@ namespace ELNOVAN.Common.Tests
         }
 
         [Fact]
+        public async Task Postfinance_protocol_with_crlf_line_ends_is_read_like_lf()
+        {
+            var content = "BEGIN_HEADER\r\nPOSTFINANCE\r\nEND_HEADER\r\nBEGIN_ERROR_NUMB\r\n0\r\nEND_ERROR_NUMB\r\n";
+
+            Assert.Equal(TransferJournalLogViewType.Konsolidiert, await Pain002Validator.IsValidResponseAsync(content));
+        }
+
+        [Fact]
         public async Task Unknown_content_is_no_response()
         {
             Assert.False(Pain002Validator.IsResponse("hello"));
