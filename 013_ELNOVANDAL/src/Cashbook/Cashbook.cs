@@ -512,8 +512,8 @@ namespace ELNOVAN.DAL.Cashbook
     }
 
     /// <summary>
-    /// This deletes the rows physically; it does not set DeleteTS. Errors are only logged, so the
-    /// caller cannot tell whether the rows were removed.
+    /// This deletes the rows physically; it does not set DeleteTS. Errors are logged and passed on
+    /// to the caller.
     /// </summary>
     public void RemoveAccountEntries(List<Buchung> dbBuchungs)
     {
@@ -532,6 +532,7 @@ namespace ELNOVAN.DAL.Cashbook
       catch ( Exception ex )
       {
         Log.ErrorFormat("Exception occured while Remove account entries. Exception Message={0},\nStackTrace:\n{1}.", ex.Message, ex.StackTrace);
+        throw;
       }
     }
 

@@ -1593,19 +1593,10 @@ namespace ELNOVAN.DAL.Management
         /// <param name="mandantSetting">Datensatz Mandant Setting.</param>
         public void CreateMandantSetting(MandantSetting mandantSetting)
         {
-            // Any error while saving is caught and ignored here, so the caller gets no signal when
-            // the setting was not created. The async version lets exceptions through.
             using (var context = new ELNOVANDbContext())
             {
-                try
-                {
-                    context.MandantSettings.Add(mandantSetting);
-                    context.SaveChanges();
-                }
-                catch (Exception)
-                {
-
-                }
+                context.MandantSettings.Add(mandantSetting);
+                context.SaveChanges();
             }
         }
 
