@@ -164,10 +164,11 @@ namespace ELNOVAN.UI.Management.Tests
             // has loaded, so busy changes).
             await Until(() => !vm.IsBusy);
             var raised = new List<string>();
-            vm.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            // The load goes on raising changes on a worker thread while the list is read.
+            vm.PropertyChanged += (s, e) => { lock (raised) raised.Add(e.PropertyName); };
             edit.ActivateAsync();
             Assert.Null(edit.AtePath);
-            Assert.Contains(nameof(vm.IsMainViewVisible), raised);
+            lock (raised) Assert.Contains(nameof(vm.IsMainViewVisible), raised);
             await Until(() => !vm.IsBusy);
         }
 
