@@ -121,7 +121,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
         /// <param name="e">The <see cref="RunWorkerCompletedEventArgs"/> instance containing the event data.</param>
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            var result = e.Result as DeleteHausbankCommandResult;
+            var result = e.Error == null ? e.Result as DeleteHausbankCommandResult : null;
 
             if (result != null && result.IsSuccessful)
             {

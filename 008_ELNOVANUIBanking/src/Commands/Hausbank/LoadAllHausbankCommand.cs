@@ -71,7 +71,7 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
             this.viewModel.BankingViewModel.IsBusy = false;
-            var hausbankList = e.Result as List<ELNOVAN.Common.Banking.Hausbank>;
+            var hausbankList = e.Error == null ? e.Result as List<ELNOVAN.Common.Banking.Hausbank> : null;
 
             // A null or non-list result keeps the existing entries instead of clearing them.
             if (hausbankList != null)

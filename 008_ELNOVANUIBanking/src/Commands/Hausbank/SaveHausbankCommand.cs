@@ -167,6 +167,13 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
         /// <param name="e">The <see cref="RunWorkerCompletedEventArgs"/> instance containing the event data.</param>
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.viewModel.BankingViewModel.IsBusy = false;
+                DialogService.Current.Alert(e.Error.Message, BankingLocalization.ErrorTile, false);
+                return;
+            }
+
             var result = e.Result as HausbankSaveCommandResult;
 
             this.viewModel.BankingViewModel.IsBusy = false;

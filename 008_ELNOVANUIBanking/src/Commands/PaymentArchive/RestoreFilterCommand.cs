@@ -67,7 +67,7 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
         {
             // Result is null when CanExecute failed or the load produced nothing, in which case no
             // filter is changed.
-            var settings = e.Result as List<UserSetting>;
+            var settings = e.Error == null ? e.Result as List<UserSetting> : null;
             if (settings != null)
             {
                 var filterType = settings.GetUserSettingAsEnum<PaymentArchiveFilterType>(UserSettingStrings.PaymentArchiveFilter);

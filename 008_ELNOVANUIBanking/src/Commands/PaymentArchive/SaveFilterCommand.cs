@@ -121,7 +121,7 @@ namespace ELNOVAN.UI.Banking.Commands.PaymentArchive
         {
             // A non-bool or missing Result, such as when CanExecute failed, is reported as a
             // failed save.
-            if (e.Result is bool && (bool)e.Result)
+            if (e.Error == null && e.Result is bool && (bool)e.Result)
             {
                 DialogService.Current.Alert(
                 Localization.BankingLocalization.FilterSavedSuccessfully,

@@ -88,7 +88,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.Belegleser
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Result as NextCommandResult;
+            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
             if (result2 != null && result2.IsSuccess)
             {
                 var payment = result2.Zahlung;

@@ -78,7 +78,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.OrangerEinzahlungsschein
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Result as NextCommandResult;
+            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
 
             // result2 can be null if the worker returned something else; InitPaymentAfterNext gets
             // it unchecked.

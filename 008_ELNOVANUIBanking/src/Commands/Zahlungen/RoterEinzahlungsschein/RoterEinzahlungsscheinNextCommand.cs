@@ -76,7 +76,7 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.RoterEinzahlungsschein
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Result as NextCommandResult;
+            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
 
             // The connection is forced to red slip whatever type was parsed; the null checks skip
             // this when parsing failed or no connection exists.
