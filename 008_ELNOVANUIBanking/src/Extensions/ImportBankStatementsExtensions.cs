@@ -147,10 +147,15 @@ namespace ELNOVAN.UI.Banking.Extensions
         }
 
         // Refresh the list only after all files have been imported.
+        try
+        {
         await viewModel.ExecuteFilter();
-
-        // Set idle
-        viewModel.BankingViewModel.IsBusy = false;
+        }
+        finally
+        {
+          // Set idle
+          viewModel.BankingViewModel.IsBusy = false;
+        }
       }
     }
 

@@ -71,14 +71,22 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
 
             var banking = new CP.Banking.Banking();
 
-            var result = await banking.DeletePaymentAsync(
+            bool result;
+            try
+            {
+            result = await banking.DeletePaymentAsync(
                 SecurityUserCache.Current,
                 this.viewModel.SelectedZahlung.PaymentId,
                 this.viewModel.SelectedZahlung.PaymentType);
+            }
+            finally
+            {
+                this.viewModel.BankingViewModel.IsBusy = false;
+            }
             if (result)
             {
-                // On success busy is not reset here; the additional action is expected to reload
-                // the view and handle it.
+                // On success the additional action is expected to reload the view and set busy
+                // again while it does.
                 if(additionalAction != null)
                 {
                     additionalAction.Invoke();

@@ -63,6 +63,8 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
             if (this.CanExecute(parameter))
             {
                 this.viewModel.BankingViewModel.IsBusy = true;
+                try
+                {
 
                 var paymentList = await new CP.Banking.Banking().GetAllPaymentsAsync(SecurityUserCache.Current, isUeberwiesen, hausbank);
                 // CanExecute is checked again after the await because the view model may have
@@ -78,9 +80,13 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen
                     commandFinishedAction.Invoke();
                 }
 
+                }
+                finally
+                {
                 // Busy is cleared after the finished action, so that action runs while the view is
                 // still busy.
                 viewModel.BankingViewModel.IsBusy = false;
+                }
             }
         }
     }

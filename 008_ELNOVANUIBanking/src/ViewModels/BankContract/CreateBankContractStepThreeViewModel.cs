@@ -40,8 +40,15 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.MenuSave, new RelayCommand(async p =>
             {
                 BankingViewModel.IsBusy = true;
-                var result = await banking.FinishEditContractAsync(SecurityUserCache.Current, EditPage.Contract, EditPage.MetaData, Token);
-                BankingViewModel.IsBusy = false;
+                InitStateDTO result;
+                try
+                {
+                result = await banking.FinishEditContractAsync(SecurityUserCache.Current, EditPage.Contract, EditPage.MetaData, Token);
+                }
+                finally
+                {
+                    BankingViewModel.IsBusy = false;
+                }
                 // Any of these three states counts as success; every other state shows the failure
                 // dialog and the wizard stays open.
                 if (result == InitStateDTO.Ready || result == InitStateDTO.State1InitAck || result == InitStateDTO.State2InitAck)

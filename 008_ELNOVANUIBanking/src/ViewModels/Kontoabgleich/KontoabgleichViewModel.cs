@@ -114,13 +114,19 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.UnlinkTransactionTitle, UnlinkTransactionCommand));
             BankingViewModel.Menu.Add(new MenuViewModel(BankingLocalization.Post, DefinitelyBookCommand));
 
+            var selectedKontoNr = SelectedKontoabgleichBank?.KontoNr;
             BankingViewModel.IsBusy = true;
+            try
+            {
             await CacheHelper.LoadAllActiveNominalAccountsAsync();
             var banks = await Task.Run(() => new CP.Banking.Banking().GetKontoabgleichBankList(SecurityUserCache.Current));
-            var selectedKontoNr = SelectedKontoabgleichBank?.KontoNr;
             KontoabgleichBankList.Clear();
             banks?.ForEach(KontoabgleichBankList.Add);
-            BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                BankingViewModel.IsBusy = false;
+            }
 
             // Selecting the bank loads its lists.
             SelectedKontoabgleichBank = KontoabgleichBankList.FirstOrDefault(b => b.KontoNr == selectedKontoNr) ?? KontoabgleichBankList.FirstOrDefault();
@@ -145,6 +151,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
             }
 
             BankingViewModel.IsBusy = true;
+            try
+            {
             var user = SecurityUserCache.Current;
             DateTime from = user.CurrentAccountingDateBegin;
             DateTime to = user.CurrentAccountingDateEnd;
@@ -189,8 +197,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoabgleich
             SelectedAccountEntries.Clear();
 
             AbgleichSaldo = CalculateAbgleichSaldo(KontoabgleichList, bookings);
-
-            BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                BankingViewModel.IsBusy = false;
+            }
             Initialized?.Invoke(this, EventArgs.Empty);
         }
 

@@ -113,6 +113,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.KontoabgleichBookingTemplate
         #region Methods
         private async Task SaveBuchungsvorlageAsync() {
             this.BankingViewModel.IsBusy = true;
+            try
+            {
 
             if (this.BuchungVorlage != null) {
                 if (!String.IsNullOrEmpty(SelectedText)) {
@@ -142,8 +144,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.KontoabgleichBookingTemplate
                 }
 
             }
-
-            this.BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.BankingViewModel.IsBusy = false;
+            }
         }
         #endregion
     }
@@ -182,6 +187,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.KontoabgleichBookingTemplate
         private async Task SaveBuchungsvorlageAsync()
         {
             this.BankingViewModel.IsBusy = true;
+            try
+            {
             if (this.BuchungVorlage != null)
             {
                 Cashbook cashbook = new Cashbook();
@@ -201,8 +208,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.KontoabgleichBookingTemplate
                 }
 
             }
-
-            this.BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.BankingViewModel.IsBusy = false;
+            }
         }
         #endregion
     }

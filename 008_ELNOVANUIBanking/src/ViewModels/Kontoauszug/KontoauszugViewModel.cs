@@ -157,6 +157,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoauszug
         private async Task ActivateAsync()
         {
             this.BankingViewModel.IsBusy = true;
+            try
+            {
 
             // Subscribing here makes every change of the selected bank reload the bookings.
             // Deactivated removes the handler, so each activation adds it exactly once.
@@ -312,8 +314,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.Kontoauszug
             // bookings for this bank. With no house banks the selection stays null, and the import
             // commands show the "create house bank first" alert.
             this.KontoabgleichBank = this.KontoabgleichBankList.FirstOrDefault();
-
-            this.BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.BankingViewModel.IsBusy = false;
+            }
         }
 
         public async Task ExecuteFilter(Guid? selectedKontoabgleichId = null)

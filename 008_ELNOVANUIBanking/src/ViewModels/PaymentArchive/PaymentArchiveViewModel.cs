@@ -190,9 +190,15 @@ namespace ELNOVAN.UI.Banking.ViewModels.PaymentArchive
             }
 
             BankingViewModel.IsBusy = true;
+            try
+            {
             List<IPayment> payments = await new CP.Banking.Banking().GetAllFilteredPaymentsAsync(SecurityUserCache.Current, filter);
             payments?.ForEach(ZahlungList.Add);
-            BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                BankingViewModel.IsBusy = false;
+            }
         }
 
         /// <summary>

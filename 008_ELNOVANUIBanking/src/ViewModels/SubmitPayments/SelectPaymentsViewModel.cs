@@ -294,6 +294,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 
             var erstellungsdatum = DateTime.Now;
 
+            try
+            {
             // The creation date of the file is taken from the first payment's first stack when
             // that stack already has a transmission date, for example on a resubmission. Otherwise
             // it uses the current time. The same date is later passed on as Übermittlungsdatum.
@@ -347,8 +349,11 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
             // The report's selection is cleared even on failure, so a failed attempt never leaves
             // stale payments behind from an earlier one.
             this.parentViewModel.PaymentsReportViewModel.SelectedZahlungen.Clear();
-
-            this.BankingViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.BankingViewModel.IsBusy = false;
+            }
 
             if (result.IsSuccess)
             {
