@@ -53,6 +53,7 @@ namespace ELNOVAN.UI.Banking.Tests
             FakeBanking.Hausbanks = new List<Hausbank>();
             FakeBanking.Lines.Clear();
             FakeBanking.Saved.Clear();
+            FakeBanking.FilterError = null;
             FakeAccounting.Error = null;
             FakeManagement.Saved.Clear();
             module = (BankingViewModel)FormatterServices.GetUninitializedObject(typeof(BankingViewModel));
@@ -206,6 +207,29 @@ namespace ELNOVAN.UI.Banking.Tests
 
             Assert.Null(FakeBanking.LastFilter);
             Assert.Empty(archive.ZahlungList);
+        }
+
+        [Fact]
+        public async Task AFailedArchiveQueryReleasesTheScreen()
+        {
+            var archive = new ELNOVAN.UI.Banking.ViewModels.PaymentArchive.PaymentArchiveViewModel(module);
+            archive.SelectedFilter = archive.FilterList.Single(f => f.FilterType == PaymentArchiveFilterType.Interval);
+            FakeBanking.FilterError = new TimeoutException("server unreachable");
+
+            await Assert.ThrowsAsync<TimeoutException>(() => archive.ExecuteInitFilterAsync());
+
+            Assert.False(module.IsBusy);
+        }
+
+        [Fact]
+        public void AFailedFilterSaveIsReportedAsFailedInsteadOfCrashing()
+        {
+            var archive = new ELNOVAN.UI.Banking.ViewModels.PaymentArchive.PaymentArchiveViewModel(module);
+            var failed = new System.ComponentModel.RunWorkerCompletedEventArgs(null, new TimeoutException("server unreachable"), false);
+
+            new ELNOVAN.UI.Banking.Commands.PaymentArchive.SaveFilterCommand(archive).ExecuteAsyncCompleted(null, failed);
+
+            Assert.Equal(new[] { BankingLocalization.FilterSaveFailed }, dialogs.Alerts);
         }
 
         [Theory]

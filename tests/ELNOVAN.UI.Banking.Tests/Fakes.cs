@@ -20,6 +20,8 @@ namespace ELNOVAN.UI.Banking.Tests
         public static List<string> Imported = new List<string>();
         public static List<IPayment> Payments = new List<IPayment>();
         public static PaymentArchiveFilterBase LastFilter;
+        // When set, the archive query fails with it, as on a server or network error.
+        public static Exception FilterError;
         public static List<Kontoauszug> Lines = new List<Kontoauszug>();
         public static List<ZahlungBuchung> Pending = new List<ZahlungBuchung>();
         public static string PendingKontoNr;
@@ -59,6 +61,10 @@ namespace ELNOVAN.UI.Banking.Tests
         public new Task<List<IPayment>> GetAllFilteredPaymentsAsync(SecurityUser securityUser, PaymentArchiveFilterBase filter, Hausbank hausbank = null)
         {
             LastFilter = filter;
+            if (FilterError != null)
+            {
+                return Task.FromException<List<IPayment>>(FilterError);
+            }
             return Task.FromResult(new List<IPayment>(Payments));
         }
     }
