@@ -67,7 +67,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
             viewModel.ManagementViewModel.IsBusy = false;
             // The as-cast yields null when no result was set, which is the success path and shows
             // no dialog.
-            RemoveAccountEntriesCommandResult removeAccountEntriesResult = e.Result as RemoveAccountEntriesCommandResult;
+            RemoveAccountEntriesCommandResult removeAccountEntriesResult = e.Error == null ? e.Result as RemoveAccountEntriesCommandResult : new RemoveAccountEntriesCommandResult { Message = e.Error.Message };
             if (removeAccountEntriesResult != null)
             {
                 DialogService.Current.Alert(removeAccountEntriesResult.Message, ManagementLocalization.ExportDatesDelete);

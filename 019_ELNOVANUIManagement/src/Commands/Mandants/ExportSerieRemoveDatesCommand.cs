@@ -60,7 +60,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
             // Cleared before the result check so the busy indicator is reset whether or not an
             // alert follows.
             viewModel.ManagementViewModel.IsBusy = false;
-            RemoveDatesCommandResult removeDatesCommandResult = e.Result as RemoveDatesCommandResult;
+            RemoveDatesCommandResult removeDatesCommandResult = e.Error == null ? e.Result as RemoveDatesCommandResult : new RemoveDatesCommandResult { Message = e.Error.Message };
             if (removeDatesCommandResult != null)
             {
                 DialogService.Current.Alert(removeDatesCommandResult.Message, ManagementLocalization.ExportDatesDelete);

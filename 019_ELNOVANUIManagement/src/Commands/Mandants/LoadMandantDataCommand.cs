@@ -87,7 +87,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
     {
       // Result stays null when CanExecute failed on the worker, and then the list is left
       // untouched.
-      if (e.Result is LoadMandantDataCommandResult result)
+      if (e.Error == null && e.Result is LoadMandantDataCommandResult result)
       {
         viewModel.MandantCount = result.MandantCount;
 

@@ -54,7 +54,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
             viewModel.ManagementViewModel.IsBusy = false;
-            if (e.Result is SelectedMandantConfirmCommandResult result)
+            if (e.Error == null && e.Result is SelectedMandantConfirmCommandResult result)
             {
                 // The year goes first: the session computes the accounting dates of the client
                 // from the year it holds when the client is assigned.

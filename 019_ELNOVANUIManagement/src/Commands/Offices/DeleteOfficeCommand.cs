@@ -70,7 +70,7 @@ namespace ELNOVAN.UI.Management.Commands.Offices
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is System.Collections.Generic.List<ELNOVAN.Common.Management.Office>)
+            if (e.Error == null && e.Result is System.Collections.Generic.List<ELNOVAN.Common.Management.Office>)
             {
                 // The selection is cleared before the list is replaced so it cannot refer to the
                 // removed office.

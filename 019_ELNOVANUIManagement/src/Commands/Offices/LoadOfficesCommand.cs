@@ -38,7 +38,7 @@ namespace ELNOVAN.UI.Management.Commands.Offices
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs eventArgs)
         {
-            if (eventArgs.Result is List<ELNOVAN.Common.Management.Office>)
+            if (eventArgs.Error == null && eventArgs.Result is List<ELNOVAN.Common.Management.Office>)
             {
                 var filteredOffices = eventArgs.Result as List<ELNOVAN.Common.Management.Office>;
 

@@ -59,7 +59,7 @@ namespace ELNOVAN.UI.Management.Commands.Offices
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            var commandResult = e.Result as EditOfficeCommandResult;
+            var commandResult = e.Error == null ? e.Result as EditOfficeCommandResult : null;
             if (commandResult is EditOfficeCommandResult)
             {
                 // The returned office replaces the edited one in both outcomes, so validation

@@ -65,7 +65,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is System.Collections.Generic.List<ELNOVAN.Common.Management.User>)
+            if (e.Error == null && e.Result is System.Collections.Generic.List<ELNOVAN.Common.Management.User>)
             {
                 // Clearing the selection first keeps it from pointing at a user no longer in the
                 // reloaded list.

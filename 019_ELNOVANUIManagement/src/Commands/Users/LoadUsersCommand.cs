@@ -71,7 +71,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs eventArgs)
         {
-            if (eventArgs.Result is List<ELNOVAN.Common.Management.User>)
+            if (eventArgs.Error == null && eventArgs.Result is List<ELNOVAN.Common.Management.User>)
             {
                 var filteredUsers = eventArgs.Result as List<ELNOVAN.Common.Management.User>;
 

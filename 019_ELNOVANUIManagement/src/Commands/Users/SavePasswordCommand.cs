@@ -75,7 +75,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
 		public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs eventArgs)
 		{
-            var result = eventArgs.Result as SavePasswordCommandResult;
+            var result = eventArgs.Error == null ? eventArgs.Result as SavePasswordCommandResult : null;
 
             if (result is SavePasswordCommandResult)
 			{

@@ -143,6 +143,12 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
 		public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs eventArgs)
 		{
+			// A failed save keeps the user in the editor.
+			if (eventArgs.Error != null)
+			{
+				return;
+			}
+
 			if (eventArgs.Result is SaveUserCommandResult && (eventArgs.Result as SaveUserCommandResult).User.HasErrors)
 			{
 				var updatedUser = (eventArgs.Result as SaveUserCommandResult).User;

@@ -45,6 +45,12 @@ namespace ELNOVAN.UI.Management.Commands.Users
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
             managementViewModel.IsBusy = false;
+            // Without the association check neither deletion nor deactivation is offered.
+            if (e.Error != null)
+            {
+                return;
+            }
+
             // A user still tied to a mandant is only offered deactivation, never removal.
             if (e.Result is bool && (bool)e.Result)  // if has user mandant association - DEACTIVATE
             {
