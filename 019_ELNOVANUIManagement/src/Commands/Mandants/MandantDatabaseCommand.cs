@@ -41,13 +41,12 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
         string backupFile = parameter as string;
         ELNOVAN.CP.Management.Management management = new ELNOVAN.CP.Management.Management();
 
-        string compressedBackup = await management.BackupMandantAsync(SecurityUserCache.Current);
-        // An empty backup from the server ends the command before the try block. The finally block
-        // is then skipped, so IsBusy is not reset here.
-        if (String.IsNullOrEmpty(compressedBackup)) return;
-
         try
         {
+        string compressedBackup = await management.BackupMandantAsync(SecurityUserCache.Current);
+        // An empty backup from the server ends the command; the finally block still resets IsBusy.
+        if (String.IsNullOrEmpty(compressedBackup)) return;
+
           // The server returns the backup compressed. It is expanded and written as UTF-8,
           // overwriting any existing file.
           string backup = Zip.DecompressString(compressedBackup);

@@ -55,6 +55,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
                 return;
             }
             viewModel.ManagementViewModel.IsBusy = true;
+            try
+            {
 
             ELNOVAN.CP.Management.Management management = new ELNOVAN.CP.Management.Management();
             string title = string.Format(ManagementLocalization.ImportMandantFromCash, SecurityUserCache.Current.CurrentMandant.MandantNumber);
@@ -275,6 +277,12 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
             else
             {
                 viewModel.ManagementViewModel.IsBusy = false;
+            }
+            }
+            catch
+            {
+                viewModel.ManagementViewModel.IsBusy = false;
+                throw;
             }
         }
 

@@ -79,6 +79,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
                 SecurityUserCache.Current.RolesMember = role;
             }
 
+            try
+            {
             this.UserGroupsList.Clear();
             // Groups are fetched after the role is restored, so they use the user's real role.
             var userGroupsList = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
@@ -93,8 +95,11 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
             // Attached after EditMandant is replaced, so the handler watches the new record.
             // Deactivated detaches from the same instance.
             this.EditMandant.PropertyChanged += this.EditMandantOnPropertyChanged;
-
-            ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                ManagementViewModel.IsBusy = false;
+            }
         }
         public override void Deactivated()
         {

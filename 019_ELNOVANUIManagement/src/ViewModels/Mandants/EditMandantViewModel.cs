@@ -29,6 +29,8 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
         private async void ActivateAsync()
         {
             ManagementViewModel.IsBusy = true;
+            try
+            {
             var management = new CP.Management.Management();
 
             EditMandant = ManagementViewModel.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel.SelectedMandant ?? SecurityUserCache.Current.CurrentMandant;
@@ -75,8 +77,11 @@ namespace ELNOVAN.UI.Management.ViewModels.Mandants
 
             UpdateFilteredUsersList();
             UpdatedFilteredUserGroupsList();
-
-            ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                ManagementViewModel.IsBusy = false;
+            }
         }
 
         private static bool IsSet(List<MandantSetting> settings, string key)

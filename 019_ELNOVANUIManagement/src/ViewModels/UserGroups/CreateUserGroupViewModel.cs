@@ -22,7 +22,7 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             base.Activated();
 
             // Not awaited: activation returns at once and the load finishes later; IsBusy covers
-            // the gap, but an exception leaves IsBusy set.
+            // the gap.
             this.ActivateAsync();
         }
 
@@ -30,6 +30,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
         {
             ManagementViewModel.IsBusy = true;
 
+            try
+            {
             // A fresh group is assigned on every activation so earlier edits do not carry over.
             UserGroup = new UserGroup();
 
@@ -57,8 +59,11 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             // Must run after both lists are filled so the filtered views reflect the loaded data.
             UpdateFilteredMandantList();
             UpdateFilteredUserList();
-
-            ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                ManagementViewModel.IsBusy = false;
+            }
         }
 
     }

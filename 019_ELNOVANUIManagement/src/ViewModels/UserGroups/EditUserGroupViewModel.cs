@@ -32,6 +32,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
         {
             ManagementViewModel.IsBusy = true;
 
+            try
+            {
             var management = new CP.Management.Management();
 
             UsersList.Clear();
@@ -68,8 +70,11 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             // Filtered lists are rebuilt last, after both candidates and selections are in place.
             UpdateFilteredMandantList();
             UpdateFilteredUserList();
-
-            ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                ManagementViewModel.IsBusy = false;
+            }
         }
     }
 }

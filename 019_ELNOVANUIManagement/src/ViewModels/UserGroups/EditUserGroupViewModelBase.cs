@@ -129,6 +129,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             if (this.UserGroup != null)
             {
                 this.ManagementViewModel.IsBusy = true;
+                try
+                {
                 var management = new CP.Management.Management();
 
                 // The group's own lists are replaced, not merged, with the current picks, so
@@ -157,9 +159,13 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
                     DialogService.Current.Alert(ManagementLocalization.SaveUserGroupError, ManagementLocalization.SaveUserGroupErrorTitle, false);
                 }
 
-                // Reset on both paths, so the busy state is cleared whether the save worked or
-                // not.
-                this.ManagementViewModel.IsBusy = false;
+                }
+                finally
+                {
+                    // Reset on both paths, so the busy state is cleared whether the save worked or
+                    // not.
+                    this.ManagementViewModel.IsBusy = false;
+                }
             }
         }
 

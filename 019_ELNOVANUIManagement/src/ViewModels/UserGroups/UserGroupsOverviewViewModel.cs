@@ -59,6 +59,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
         public async Task ActivateAsync()
         {
             this.ManagementViewModel.IsBusy = true;
+            try
+            {
             var management = new CP.Management.Management();
             var userGroups = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
             // Cleared only after the fetch completes, so the old list stays visible during
@@ -74,7 +76,11 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             // Subscribed at the end of each activation and removed in Deactivated; if the screen
             // is deactivated before loading ends, this handler stays attached.
             PropertyChanged += this.OnPropertyChanged;
-            this.ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.ManagementViewModel.IsBusy = false;
+            }
         }
 
         public override void Deactivated()
@@ -118,6 +124,8 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
         private async Task DeleteUserGroupAsync()
         {
             this.ManagementViewModel.IsBusy = true;
+            try
+            {
             var management = new CP.Management.Management();
             // The list is fetched again after removal, so the display matches what the service now
             // holds.
@@ -125,7 +133,11 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             var userGroups = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
             this.UserGroupsList.Clear();
             userGroups.ForEach(this.UserGroupsList.Add);
-            this.ManagementViewModel.IsBusy = false;
+            }
+            finally
+            {
+                this.ManagementViewModel.IsBusy = false;
+            }
         }
 
         // Events
