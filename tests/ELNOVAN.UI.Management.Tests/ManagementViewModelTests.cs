@@ -100,6 +100,21 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(2, list.LastMandantPageIndex);
         }
 
+        [Fact]
+        public void MandantList_AFailedLoadEndsTheBusyStateAndKeepsTheList()
+        {
+            var vm = NewManagementViewModel(Role.Administrator);
+            var list = vm.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel;
+            var mandant = new Mandant();
+            list.MandantList.Add(mandant);
+            list.LoadMandantDataCommand.BeforeExecute(false);
+
+            list.LoadMandantDataCommand.ExecuteAsyncCompleted(false, new RunWorkerCompletedEventArgs(null, new TimeoutException(), false));
+
+            Assert.False(vm.IsBusy);
+            Assert.Same(mandant, list.MandantList.Single());
+        }
+
         [Theory]
         [InlineData(Role.Owner, true)]
         [InlineData(Role.Administrator, false)]
