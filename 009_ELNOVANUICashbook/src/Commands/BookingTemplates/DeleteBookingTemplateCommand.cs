@@ -46,6 +46,14 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
 
     public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
     {
+      if (e.Error != null)
+      {
+        DialogService.Current.Alert(CashbookLocalization.DeleteBookingTemplateError,
+        CashbookLocalization.Delete, true);
+        this.viewModel.CashbookViewModel.IsBusy = false;
+        return;
+      }
+
       var result = e.Result as DeleteBookingTemplateCommandResult;
       if (result != null)
       {

@@ -66,7 +66,7 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
 
     public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
     {
-      var result = e.Result as SaveBookingTemplateCommandResult;
+      var result = e.Error == null ? e.Result as SaveBookingTemplateCommandResult : null;
       if (result != null)
       {
         AccountsCache.AllBookingTemplates = null;

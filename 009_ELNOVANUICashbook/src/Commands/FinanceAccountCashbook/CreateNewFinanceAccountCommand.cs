@@ -52,7 +52,7 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
          // rather than stale accounts.
          this.viewModel.CreateNewFinanceAccountViewModel.AllFinanceAccounts.Clear();
 
-         List<Sachkonto> list = e.Result as List<Sachkonto>;
+         List<Sachkonto> list = e.Error == null ? e.Result as List<Sachkonto> : null;
          if (list != null)
          {
             CashbookSideMenuItem financeAccountMenuItem = this.viewModel.SideMenuViewModel.SideMenuItems.ToList().Find(c => c.Name == CashbookLocalization.FinanceAccounts);
