@@ -38,6 +38,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
       if (viewModel.CouldDeactivateLastView)
       {
         viewModel.IsBusy = true;
+        try
+        {
 
         // The lookup caches are loaded before the list is shown, because the template editor reads
         // accounts, cost units, VAT codes and templates from them.
@@ -66,7 +68,11 @@ namespace ELNOVAN.UI.Cashbook.Commands.BookingTemplates
         // Clear the BuchungVorlage Box.
         viewModel.BookingTemplatesViewModel.CurrentBookingTemplate = new BuchungVorlage();
 
-        viewModel.IsBusy = false;
+        }
+        finally
+        {
+          viewModel.IsBusy = false;
+        }
         // The view type is switched only after the data is in place and IsBusy is off.
         viewModel.CashbookViewType = CashbookViewType.BookingTemplatesList;
       }

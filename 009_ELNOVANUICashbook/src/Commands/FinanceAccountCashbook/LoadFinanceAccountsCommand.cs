@@ -32,14 +32,17 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
       public override async Task ExecuteAsync(object parameter)
       {
          this.viewModel.IsBusy = true;
+         CashbookSideMenuItem financeAccountMenuItem;
+         try
+         {
 
          ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
          // Only the accounts in use are listed in the menu.
          var list = await Task.Run(() => cashbook.GetFinancialAccounts(SecurityUserCache.Current.CurrentMandantID, SecurityUserCache.Current.CurrentAccountingDateBegin, showOnlyUsedAccounts: true));
-         CashbookSideMenuItem financeAccountMenuItem = this.viewModel.SideMenuViewModel.SideMenuItems.ToList().Find(c => c.Name == CashbookLocalization.FinanceAccounts);
+         financeAccountMenuItem = this.viewModel.SideMenuViewModel.SideMenuItems.ToList().Find(c => c.Name == CashbookLocalization.FinanceAccounts);
          if (financeAccountMenuItem == null)
          {
-            // Returning here leaves the busy flag set.
+            // Returning here clears the busy flag in the finally block.
             return;
          }
 
@@ -62,8 +65,12 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
          // never empty at this point.
          financeAccountMenuItem.SubItems.Add(CashbookSideMenuItem.CreateNewFinanceAccountMenuItem(viewModel));
 
-         // Clear the flag before opening the first sub item, whose command manages it itself.
-         viewModel.IsBusy = false;
+         }
+         finally
+         {
+            // Clear the flag before opening the first sub item, whose command manages it itself.
+            viewModel.IsBusy = false;
+         }
 
          if (financeAccountMenuItem.SubItems != null && financeAccountMenuItem.SubItems.Count > 0)
          {

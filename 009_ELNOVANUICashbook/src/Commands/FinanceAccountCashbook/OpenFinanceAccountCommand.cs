@@ -37,6 +37,8 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
          if (viewModel.CouldDeactivateLastView)
          {
             viewModel.IsBusy = true;
+            try
+            {
 
             // The caches are loaded before the entries, since the entry view looks up accounts,
             // cost units, VAT codes and templates in them.
@@ -68,7 +70,11 @@ namespace ELNOVAN.UI.Cashbook.Commands.FinanceAccountCashbook
 
             await viewModel.FinanceAccountCashbookViewModel.CalculateBalanceAsync();
 
-            viewModel.IsBusy = false;
+            }
+            finally
+            {
+               viewModel.IsBusy = false;
+            }
             viewModel.CashbookViewType = CashbookViewType.FinanceAccountCashbook;
             viewModel.FinanceAccountCashbookViewModel.CurrentAccountEntry = viewModel.FinanceAccountCashbookViewModel.CreateNewAccountEntry();
             // Set after the new entry is assigned, so the next update of the current entry is

@@ -48,6 +48,8 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.NominalAccounts
         public async Task LoadAllNominalAccounts()
         {
             this.IsBusy = true;
+            try
+            {
 
             var accounting = new ELNOVAN.CP.Accounting.Accounting();
             var allNominalAccounts = await Task.Run(() => accounting.GetNominalAccounts(SecurityUserCache.Current.CurrentMandantID, false));
@@ -57,7 +59,11 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.NominalAccounts
                 allNominalAccounts.ForEach(this.AllNominalAccounts.Add);
             }
 
-            this.IsBusy = false;
+            }
+            finally
+            {
+                this.IsBusy = false;
+            }
         }
     }
 }
