@@ -178,7 +178,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.ImportTaltanorFile
             // Cancelling the dialog leaves the current import list unchanged.
             if (this.HasFilesSelected)
             {
-                var items = e.Result as List<ImportFakturaFileItem>;
+                var items = e.Error == null ? e.Result as List<ImportFakturaFileItem> : null;
                 if (items != null)
                 {
                     this.viewModel.ImportFiles.Clear();

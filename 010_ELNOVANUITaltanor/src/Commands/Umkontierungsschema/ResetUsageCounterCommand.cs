@@ -58,7 +58,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
             this.viewModel.TaltanorViewModel.IsBusy = false;
             // Only a boolean true counts as success; any other result, including null, shows the
             // failure message.
-            if (e.Result is bool && (bool)e.Result)
+            if (e.Error == null && e.Result is bool && (bool)e.Result)
             {
                 DialogService.Current.Alert(TaltanorLocalization.UmkontierungsschemaResetUsageCounterSuccessfully, TaltanorLocalization.UmkontierungsschemaResetUsageCounterSuccessfullyTitle);
             }

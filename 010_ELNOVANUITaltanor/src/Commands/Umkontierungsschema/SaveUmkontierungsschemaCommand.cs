@@ -47,7 +47,7 @@ namespace ELNOVAN.UI.Taltanor.Commands.Umkontierungsschema
         {
             this.viewModel.TaltanorViewModel.IsBusy = false;
             // A non-bool or false result is reported as a failed save.
-            if (e.Result is bool && (bool)e.Result)
+            if (e.Error == null && e.Result is bool && (bool)e.Result)
             {
                 DialogService.Current.Alert(TaltanorLocalization.UmkontierungsschemaSavedSuccessfully, TaltanorLocalization.UmkontierungsschemaSavedSucessfullyTitle);
             }
