@@ -137,6 +137,20 @@ namespace ELNOVAN.UI.Taltanor.Tests
             Assert.Equal(string.Empty, screen.Path);
         }
 
+        [Fact]
+        public void ChoosingAFileThatCannotBeReadKeepsTheListAndEndsTheBusyState()
+        {
+            var screen = OpenImportScreen();
+            dialogs.FilesToOpen = new List<string> { Write("a.csv", "[WIN3000]") };
+            Run(screen.SelectTaltanorFileCommand);
+
+            dialogs.FilesToOpen = new List<string> { Path.Combine(dir, "gone.csv") };
+            Run(screen.SelectTaltanorFileCommand);
+
+            Assert.Single(screen.ImportFiles);
+            Assert.False(module.IsBusy);
+        }
+
         [Theory]
         [InlineData(0, new[] { 1, 2, 3, 4 })]
         [InlineData(1, new[] { 2, 4 })]
