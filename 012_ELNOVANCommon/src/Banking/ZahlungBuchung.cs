@@ -715,7 +715,7 @@ namespace ELNOVAN.Common.Banking
 
         /// <summary>
         /// Hier wird das Saldobuchung-Flag reingereicht, damit es stets Aktualisiert wird und bei der Saldogenerierung
-        /// sich auch Auswirkt. Hinweis: Work Item 16823
+        /// sich auch Auswirkt.
         /// </summary>
         protected override bool IsTrackableProperty(string propertyName)
         {
