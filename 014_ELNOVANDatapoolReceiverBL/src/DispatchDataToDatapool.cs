@@ -680,7 +680,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                     int animalUnit = Utils.GetInt32(fields[11]);
                                                     int animalCount = Utils.GetInt32(fields[12]);
                                                     decimal animalWeight = Utils.GetDecimal(fields[13]);
-                                                    decimal prize = Utils.GetDecimal(fields[14]);
+                                                    decimal price = Utils.GetDecimal(fields[14]);
                                                     decimal amount = Utils.GetDecimal(fields[15]);
                                                     bool isRichtPrice = Utils.GetBool(fields[16], false);
                                                     bool isBuchbar = Utils.GetBool(fields[17], true);
@@ -710,7 +710,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                         dr["Einheit"] = animalUnit;
                                                         dr["Anzahl"] = animalCount;
                                                         dr["Gewicht"] = animalWeight;
-                                                        dr["Preis"] = prize;
+                                                        dr["Preis"] = price;
                                                         dr["Betrag"] = amount;
                                                         dr["IsRichtpreis"] = isRichtPrice;
                                                         dr["CreateTS"] = DateTime.Now;

@@ -434,10 +434,10 @@ namespace ELNOVAN.Datapool.Receiver.BL
 
                         while (!sr.EndOfStream)
                         {
-                            var ro = sr.ReadLine();
-                            if (ro.Length > 0)
+                            var line = sr.ReadLine();
+                            if (line.Length > 0)
                             {
-                                var arr = ro.Split(';');
+                                var arr = line.Split(';');
                                 if (arr.Length >= 11)
                                 {
                                     int type = arr[0].GetInt32(0);
@@ -574,10 +574,10 @@ namespace ELNOVAN.Datapool.Receiver.BL
                     {
                         while (!sr.EndOfStream)
                         {
-                            var ro = sr.ReadLine();
-                            if (ro.Length > 0)
+                            var line = sr.ReadLine();
+                            if (line.Length > 0)
                             {
-                                var arr = ro.Split(';');
+                                var arr = line.Split(';');
                                 if (arr.Length >= 5)
                                 {
                                     int type = arr[0].GetInt32(0);
@@ -648,10 +648,10 @@ namespace ELNOVAN.Datapool.Receiver.BL
                     {
                         while (!sr.EndOfStream)
                         {
-                            var ro = sr.ReadLine();
-                            if (ro.Length > 0)
+                            var line = sr.ReadLine();
+                            if (line.Length > 0)
                             {
-                                var arr = ro.Split(';');
+                                var arr = line.Split(';');
                                 if (arr.Length >= 5)
                                 {
                                     var Hauptgruppe = arr[0].GetInt32(0);
@@ -732,10 +732,10 @@ namespace ELNOVAN.Datapool.Receiver.BL
                     {
                         while (!sr.EndOfStream)
                         {
-                            var ro = sr.ReadLine();
-                            if (ro.Length > 0)
+                            var line = sr.ReadLine();
+                            if (line.Length > 0)
                             {
-                                var arr = ro.Split(';');
+                                var arr = line.Split(';');
                                 if (arr.Length >= 3)
                                 {
                                     var Konto = arr[0].GetString(string.Empty, removeApostropheCharacter: true);
@@ -803,10 +803,10 @@ namespace ELNOVAN.Datapool.Receiver.BL
                     {
                         while (!sr.EndOfStream)
                         {
-                            var ro = sr.ReadLine();
-                            if (ro.Length > 0)
+                            var line = sr.ReadLine();
+                            if (line.Length > 0)
                             {
-                                var arr = ro.Split(';');
+                                var arr = line.Split(';');
                                 if (arr.Length >= 8)
                                 {
                                     var Konto = arr[0].GetString(string.Empty, removeApostropheCharacter: true);
