@@ -157,7 +157,7 @@ namespace ELNOVAN.DAL.Betriebsdaten
 
 				// Looks only for InventarArt 2 and, unlike the other listing queries, does not
 				// look at DeleteTS.
-				bool result = await context.Inventars.AnyAsync(i => i.MandantID == mandantId && i.Geschäftsjahr == year && i.InventarArt == 2);
+				bool result = await context.Inventars.AnyAsync(i => i.MandantID == mandantId && i.Geschäftsjahr == year && i.InventarArt == (int)InventoryKind.Final);
 
 				Log.Debug($"Inventar.HasDataAsync => Finished successfully. Result: {result}, MandantID: {mandantId}, Year: {year}");
 
@@ -177,7 +177,7 @@ namespace ELNOVAN.DAL.Betriebsdaten
 			{
 				if (includeOpeningInventory)
 				{
-					foreach (var kontoGroup in await context.Inventars.Where(i => i.MandantID == mandantId && i.Geschäftsjahr == businessYear && i.InventarArt == 1 && i.DeleteTS == null).GroupBy(i => i.Konto).ToListAsync())
+					foreach (var kontoGroup in await context.Inventars.Where(i => i.MandantID == mandantId && i.Geschäftsjahr == businessYear && i.InventarArt == (int)InventoryKind.Opening && i.DeleteTS == null).GroupBy(i => i.Konto).ToListAsync())
 					{
 						// The grouping already yields one group per account. This check keeps the
 						// result list unique per account and kind.
@@ -188,7 +188,7 @@ namespace ELNOVAN.DAL.Betriebsdaten
 					}
 				}
 
-				foreach (var kontoGroup in await context.Inventars.Where(i => i.MandantID == mandantId && i.Geschäftsjahr == businessYear && i.InventarArt == 2 && i.DeleteTS == null).GroupBy(i => i.Konto).ToListAsync())
+				foreach (var kontoGroup in await context.Inventars.Where(i => i.MandantID == mandantId && i.Geschäftsjahr == businessYear && i.InventarArt == (int)InventoryKind.Final && i.DeleteTS == null).GroupBy(i => i.Konto).ToListAsync())
 				{
 					if (result.Find(r => r.KontoNr == kontoGroup.Key && !r.IsOpeningInventory) == null)
 					{
@@ -344,8 +344,8 @@ namespace ELNOVAN.DAL.Betriebsdaten
 
 		public async Task<int> DeleteFinalInventoryByTransistoryBookingIdAsync(Guid mandantId, Guid transistoryBookingId)
 		{
-			string im = nameof(this.DeleteFinalInventoryByTransistoryBookingIdAsync);
-			Log.Debug($"{im} => Started. MandantId: {mandantId}, Transistory booking id: {transistoryBookingId}");
+			string methodName = nameof(this.DeleteFinalInventoryByTransistoryBookingIdAsync);
+			Log.Debug($"{methodName} => Started. MandantId: {mandantId}, Transistory booking id: {transistoryBookingId}");
 
 			using (ELNOVANDbContext context = new ELNOVANDbContext())
 			{
@@ -353,7 +353,7 @@ namespace ELNOVAN.DAL.Betriebsdaten
 				// client.
 				int finalResult = await context.Inventars.Where(b => b.MandantID == mandantId && b.TransistoryBookingId == transistoryBookingId && b.InventarArt == (int)InventoryKind.Final).DeleteAsync();
 
-				Log.Debug($"{im} => Finished. Number of items deleted: {finalResult}, MandantId: {mandantId}, Transistory booking id: {transistoryBookingId}");
+				Log.Debug($"{methodName} => Finished. Number of items deleted: {finalResult}, MandantId: {mandantId}, Transistory booking id: {transistoryBookingId}");
 
 				return finalResult;
 			}

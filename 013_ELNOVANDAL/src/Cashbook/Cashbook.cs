@@ -29,12 +29,10 @@ namespace ELNOVAN.DAL.Cashbook
       {
         using (ELNOVANDbContext elnovanDataModel = new ELNOVANDbContext())
         {
-          DateTime accountingDateBegin1 = accountingDateBegin;
           // The time of day is dropped from both bounds. Example: a begin of 1 March 10:45 gives
-          // date1 = 1 March of the year before, 00:00, and date2 = 1 March, 00:00.
-          DateTime date1 = new DateTime(accountingDateBegin1.Year, accountingDateBegin1.Month, accountingDateBegin1.Day).AddYears(-1);
-          accountingDateBegin1 = accountingDateBegin;
-          DateTime date2 = new DateTime(accountingDateBegin1.Year, accountingDateBegin1.Month, accountingDateBegin1.Day);
+          // previousYearStart = 1 March of the year before, 00:00, and periodStart = 1 March, 00:00.
+          DateTime previousYearStart = accountingDateBegin.Date.AddYears(-1);
+          DateTime periodStart = accountingDateBegin.Date;
           // Two prefix groups with different rules. Accounts 100x–103x and 210x count from a year
           // before the period start and include deleted bookings. Accounts 107x–109x count only
           // from the period start and only bookings that are not deleted.
@@ -45,12 +43,12 @@ namespace ELNOVAN.DAL.Cashbook
                                                                     dbBuchung.Konto.StartsWith("102") ||
                                                                     dbBuchung.Konto.StartsWith("103") ||
                                                                     dbBuchung.Konto.StartsWith("210")) &&
-                                                                   (dbBuchung.Buchungsdatum >= date1)) ||
+                                                                   (dbBuchung.Buchungsdatum >= previousYearStart)) ||
 
                                                                   ((dbBuchung.Konto.StartsWith("107") ||
                                                                     dbBuchung.Konto.StartsWith("108") ||
                                                                     dbBuchung.Konto.StartsWith("109")) &&
-                                                                   (dbBuchung.Buchungsdatum >= date2) &&
+                                                                   (dbBuchung.Buchungsdatum >= periodStart) &&
                                                                    (dbBuchung.DeleteTS == null) &&
                                                                    dbBuchung.Buchungsdatum != null))).Select(dbBuchung => dbBuchung.Konto).ToList();
           // On the Gegenkonto side all eight prefixes share the period-start bound, and deleted
@@ -64,7 +62,7 @@ namespace ELNOVAN.DAL.Cashbook
                                                                                     dbBuchung.Gegenkonto.StartsWith("107") ||
                                                                                     dbBuchung.Gegenkonto.StartsWith("108") ||
                                                                                     dbBuchung.Gegenkonto.StartsWith("109")) &&
-                                                                                   (dbBuchung.Buchungsdatum >= date2) &&
+                                                                                   (dbBuchung.Buchungsdatum >= periodStart) &&
                                                                                    (dbBuchung.DeleteTS == null) &&
                                                                                    dbBuchung.Buchungsdatum != null).Select(dbBuchung => dbBuchung.Gegenkonto).ToList();
 
@@ -94,10 +92,8 @@ namespace ELNOVAN.DAL.Cashbook
       {
         using (ELNOVANDbContext elnovanDataModel = new ELNOVANDbContext())
         {
-          DateTime accountingDateBegin1 = accountingDateBegin;
-          DateTime date1 = new DateTime(accountingDateBegin1.Year, accountingDateBegin1.Month, accountingDateBegin1.Day).AddYears(-1);
-          accountingDateBegin1 = accountingDateBegin;
-          DateTime date2 = new DateTime(accountingDateBegin1.Year, accountingDateBegin1.Month, accountingDateBegin1.Day);
+          DateTime previousYearStart = accountingDateBegin.Date.AddYears(-1);
+          DateTime periodStart = accountingDateBegin.Date;
           List<string> kontoList = elnovanDataModel.Buchungs.Where(dbBuchung =>
                                                                  (dbBuchung.MandantID == mandantID) &&
                                                                  (((dbBuchung.Konto.StartsWith("100") ||
@@ -105,12 +101,12 @@ namespace ELNOVAN.DAL.Cashbook
                                                                     dbBuchung.Konto.StartsWith("102") ||
                                                                     dbBuchung.Konto.StartsWith("103") ||
                                                                     dbBuchung.Konto.StartsWith("210")) &&
-                                                                   (dbBuchung.Buchungsdatum >= date1)) ||
+                                                                   (dbBuchung.Buchungsdatum >= previousYearStart)) ||
 
                                                                   ((dbBuchung.Konto.StartsWith("107") ||
                                                                     dbBuchung.Konto.StartsWith("108") ||
                                                                     dbBuchung.Konto.StartsWith("109")) &&
-                                                                   (dbBuchung.Buchungsdatum >= date2) &&
+                                                                   (dbBuchung.Buchungsdatum >= periodStart) &&
                                                                    (dbBuchung.DeleteTS == null) &&
                                                                    dbBuchung.Buchungsdatum != null))).Select(dbBuchung => dbBuchung.Konto).ToList();
 
@@ -120,7 +116,7 @@ namespace ELNOVAN.DAL.Cashbook
           List<string> gegenKontoList = elnovanDataModel.Buchungs.Where(dbBuchung => (dbBuchung.MandantID == mandantID)
                                                                                    && (dbBuchung.Gegenkonto.StartsWith("108") ||
                                                                                        dbBuchung.Gegenkonto.StartsWith("109")) &&
-                                                                                   (dbBuchung.Buchungsdatum >= date2) &&
+                                                                                   (dbBuchung.Buchungsdatum >= periodStart) &&
                                                                                    (dbBuchung.DeleteTS == null) &&
                                                                                    dbBuchung.Buchungsdatum != null).Select(dbBuchung => dbBuchung.Gegenkonto).ToList();
 
@@ -442,13 +438,13 @@ namespace ELNOVAN.DAL.Cashbook
         }
         // All rows share the one MandantID, so the grouping yields at most one group. With no
         // matching bookings there is no group, dbResult is null and the balance stays 0.
-        var dbResult = await dbBuchungen.GroupBy(dbBuchung => dbBuchung.MandantID).Select(g => new { soll1 = g.Sum(x => x.Soll != null && x.Konto == sachkontoNr ? x.Soll.Value : 0), haben1 = g.Sum(x => x.Haben != null && x.Konto == sachkontoNr ? x.Haben.Value : 0), soll2 = g.Sum(x => x.Soll != null && x.Gegenkonto == sachkontoNr ? x.Soll.Value : 0), haben2 = g.Sum(x => x.Haben != null && x.Gegenkonto == sachkontoNr ? x.Haben.Value : 0) }).FirstOrDefaultAsync();
+        var dbResult = await dbBuchungen.GroupBy(dbBuchung => dbBuchung.MandantID).Select(g => new { kontoSoll = g.Sum(x => x.Soll != null && x.Konto == sachkontoNr ? x.Soll.Value : 0), kontoHaben = g.Sum(x => x.Haben != null && x.Konto == sachkontoNr ? x.Haben.Value : 0), gegenkontoSoll = g.Sum(x => x.Soll != null && x.Gegenkonto == sachkontoNr ? x.Soll.Value : 0), gegenkontoHaben = g.Sum(x => x.Haben != null && x.Gegenkonto == sachkontoNr ? x.Haben.Value : 0) }).FirstOrDefaultAsync();
         if (dbResult != null)
         {
           // Debit minus credit where the account is Konto, plus credit minus debit where it is
           // Gegenkonto. Example: Konto=1020 with Soll 100, plus Gegenkonto=1020 with Soll 30,
           // gives 100 - 0 + (0 - 30) = 70. A null Soll or Haben counts as 0.
-          total = dbResult.soll1 - dbResult.haben1 + (dbResult.haben2 - dbResult.soll2);
+          total = dbResult.kontoSoll - dbResult.kontoHaben + (dbResult.gegenkontoHaben - dbResult.gegenkontoSoll);
         }
         return total;
       }
@@ -467,10 +463,10 @@ namespace ELNOVAN.DAL.Cashbook
         {
           dbBuchungen = dbBuchungen.Where(dbBuchung => dbBuchung.Buchungsdatum >= securityUser.CurrentAccountingDateBegin && dbBuchung.Buchungsdatum <= securityUser.CurrentAccountingDateEnd);
         }
-        var dbResult = dbBuchungen.GroupBy(dbBuchung => dbBuchung.MandantID).Select(g => new { soll1 = g.Sum(x => x.Soll != null && x.Konto == sachkontoNr ? x.Soll.Value : 0), haben1 = g.Sum(x => x.Haben != null && x.Konto == sachkontoNr ? x.Haben.Value : 0), soll2 = g.Sum(x => x.Soll != null && x.Gegenkonto == sachkontoNr ? x.Soll.Value : 0), haben2 = g.Sum(x => x.Haben != null && x.Gegenkonto == sachkontoNr ? x.Haben.Value : 0) }).FirstOrDefault();
+        var dbResult = dbBuchungen.GroupBy(dbBuchung => dbBuchung.MandantID).Select(g => new { kontoSoll = g.Sum(x => x.Soll != null && x.Konto == sachkontoNr ? x.Soll.Value : 0), kontoHaben = g.Sum(x => x.Haben != null && x.Konto == sachkontoNr ? x.Haben.Value : 0), gegenkontoSoll = g.Sum(x => x.Soll != null && x.Gegenkonto == sachkontoNr ? x.Soll.Value : 0), gegenkontoHaben = g.Sum(x => x.Haben != null && x.Gegenkonto == sachkontoNr ? x.Haben.Value : 0) }).FirstOrDefault();
         if (dbResult != null)
         {
-          total = dbResult.soll1 - dbResult.haben1 + (dbResult.haben2 - dbResult.soll2);
+          total = dbResult.kontoSoll - dbResult.kontoHaben + (dbResult.gegenkontoHaben - dbResult.gegenkontoSoll);
         }
 
         return total;
