@@ -71,8 +71,8 @@ namespace ELNOVAN.Common.Extensions
           betrag, BetriebsdatenLocalization.InventarBuchungstextDistributedIn, buchungVorjahr, buchungAktuellesJahr, buchungNachjahr);
       }
 
-      result.InventarArt = 2;
-      result.InventarKlasse = 1;
+      result.InventarArt = (int)InventoryKind.FinalInventory;
+      result.InventarKlasse = (int)InventoryClass.Finances;
       result.Gegenkonto = buchung.Gegenkonto;
       result.Kostenträger = buchung.Kostenträger;
       result.TransistoryBookingId = buchung.Id;

@@ -66,18 +66,18 @@ namespace ELNOVAN.Common.Banking.Mt940
                 {
                     using (StringReader stringReader = new StringReader(InformationAccountOwner))
                     {
-                        string citem;
-                        while ((citem = stringReader.ReadLine()) != null)
+                        string line;
+                        while ((line = stringReader.ReadLine()) != null)
                         {
                             // : Liste der möglichen TransactionTexts:
                             //http://www.ibzdah.de/sepa/56_Anlage_9_SEPAVerwendungsschlüsselGeschäftsvorfallcodes.pdf
-                            if (citem.StartsWith("?") && citem.IndexOf(' ') > 0)
+                            if (line.StartsWith("?") && line.IndexOf(' ') > 0)
                             {
-                                return citem.Substring(citem.IndexOf(' ') + 1);
+                                return line.Substring(line.IndexOf(' ') + 1);
                             }
-                            else if (!citem.StartsWith("?"))
+                            else if (!line.StartsWith("?"))
                             {
-                                return citem;
+                                return line;
                             }
                         }
                     }
@@ -99,14 +99,14 @@ namespace ELNOVAN.Common.Banking.Mt940
                     using (StringReader stringReader = new StringReader(InformationAccountOwner))
                     {
                         StringBuilder sb = new StringBuilder();
-                        string citem;
-                        while ((citem = stringReader.ReadLine()) != null)
+                        string line;
+                        while ((line = stringReader.ReadLine()) != null)
                         {
                             // TransactionText can be null, and then StartsWith throws. Lines that
                             // start with the transaction text are left out.
-                            if (!citem.StartsWith("?") && !citem.StartsWith(TransactionText))
+                            if (!line.StartsWith("?") && !line.StartsWith(TransactionText))
                             {
-                                sb.AppendLine(citem);
+                                sb.AppendLine(line);
                             }
                         }
 

@@ -224,13 +224,13 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                                         var txRef = txinf.OrgnlTxRef;
                                         if (txRef.RmtInf != null)
                                         {
-                                            foreach (var item2 in txRef.RmtInf.Strd)
+                                            foreach (var structuredRemittance in txRef.RmtInf.Strd)
                                             {
-                                                if (item2.CdtrRefInf.Ref != null)
+                                                if (structuredRemittance.CdtrRefInf.Ref != null)
                                                 {
                                                     // Each structured creditor reference is listed under
                                                     // the invalid reference label.
-                                                    html += LogGeneric(BankingLocalization.UngueltigeReferenznummer, item2.CdtrRefInf.Ref, false);
+                                                    html += LogGeneric(BankingLocalization.UngueltigeReferenznummer, structuredRemittance.CdtrRefInf.Ref, false);
                                                 }
                                             }
                                         }
