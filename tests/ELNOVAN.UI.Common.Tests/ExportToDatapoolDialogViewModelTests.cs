@@ -32,7 +32,7 @@ namespace ELNOVAN.UI.Common.Tests
         [InlineData(-1, false)]
         public void DaldaRiaCountsAsSentOnlyWithItsSuccessCode(int daldaRiaCode, bool successful)
         {
-            var viewModel = new ExportToDatapoolDialogViewModel(false, null, isDaldaRiaTransmitted: true, isDaldaRiaSuccessful: daldaRiaCode);
+            var viewModel = new ExportToDatapoolDialogViewModel(false, null, isDaldaRiaTransmitted: true, daldaRiaResultCode: daldaRiaCode);
 
             Assert.Equal(successful, viewModel.IsSuccessful);
             Assert.Equal(successful, viewModel.DaldaRiaResultItems[0].IsSuccessful);

@@ -69,9 +69,9 @@ namespace ELNOVAN.UI.Common.DialogService
         ImportFromDaldaRiaDialogResult ShowImportFromDaldaRiaDialog(List<ELNOVAN.Common.Management.MandantSetting> mandantSettings);
         CopyMandantDialogResult ShowCopyMandantDialog();
         /// <summary>
-        /// isDaldaRiaSuccessful is an int rather than a bool, and -1 is its default value.
+        /// daldaRiaResultCode is an int rather than a bool, and -1 is its default value.
         /// </summary>
-        void ShowExportToDataPoolResult(bool isCashTransmitted, ELNOVAN.Common.Betriebsdaten.DataPoolExportResult result, bool isInvetoriesWritten = false, ELNOVAN.Common.WinBiz.WriteInventoriesResult writeInventoriesResult = null, bool isWinBizTransmitted = false, ELNOVAN.Common.WinBiz.WinBizDataPoolResult winBizResult = null, bool isDaldaRiaTransmitted = false, int isDaldaRiaSuccessful = -1);
+        void ShowExportToDataPoolResult(bool isCashTransmitted, ELNOVAN.Common.Betriebsdaten.DataPoolExportResult result, bool isInvetoriesWritten = false, ELNOVAN.Common.WinBiz.WriteInventoriesResult writeInventoriesResult = null, bool isWinBizTransmitted = false, ELNOVAN.Common.WinBiz.WinBizDataPoolResult winBizResult = null, bool isDaldaRiaTransmitted = false, int daldaRiaResultCode = -1);
         /// <summary>
         /// Every parameter has a default, so a bare call assumes both WinBiz and DaldaRia are
         /// present.

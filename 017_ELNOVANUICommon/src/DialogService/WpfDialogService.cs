@@ -501,7 +501,7 @@ namespace ELNOVAN.UI.Common.DialogService
                 // A null local amount counts as 0, so confirming without a value returns 0, not
                 // null. The result is rounded by RoundVat with a 0.01 step. Cancel leaves the
                 // result null.
-                result = VatHelper.RoundVat(viewModel.LocalCurrency != null ? (decimal)viewModel.LocalCurrency : 0m, (decimal)0.01);
+                result = VatHelper.RoundVat(viewModel.LocalCurrency != null ? (decimal)viewModel.LocalCurrency : 0m, 0.01m);
                 viewModel.PropertyChanged -= viewModel.OnPropertyChanged;
                 dialog.Close();
             }, null);
@@ -660,7 +660,7 @@ namespace ELNOVAN.UI.Common.DialogService
             return new CopyMandantDialogResult(false, 0, string.Empty);
         }
 
-        public void ShowExportToDataPoolResult(bool isCashTransmitted, DataPoolExportResult result, bool isInvetoriesWritten = false, WriteInventoriesResult writeInventoriesResult = null, bool isWinBizTransmitted = false, WinBizDataPoolResult winBizResult = null, bool isDaldaRiaTransmitted = false, int isDaldaRiaSuccessful = -1)
+        public void ShowExportToDataPoolResult(bool isCashTransmitted, DataPoolExportResult result, bool isInvetoriesWritten = false, WriteInventoriesResult writeInventoriesResult = null, bool isWinBizTransmitted = false, WinBizDataPoolResult winBizResult = null, bool isDaldaRiaTransmitted = false, int daldaRiaResultCode = -1)
         {
             // Each transfer flag travels with its own result object. The values are passed through
             // unchanged for display.
@@ -672,7 +672,7 @@ namespace ELNOVAN.UI.Common.DialogService
                 isWinBizTransmitted,
                 winBizResult,
                 isDaldaRiaTransmitted,
-                isDaldaRiaSuccessful);
+                daldaRiaResultCode);
             var dialog = new ExportToDatapoolResultDialogWindow() { Owner = Application.Current.MainWindow };
             dialog.DataContext = viewModel;
 

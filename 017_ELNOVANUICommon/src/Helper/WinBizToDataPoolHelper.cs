@@ -1,5 +1,7 @@
 using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.DataPool;
+using ELNOVAN.Common.Enums;
+using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.WinBiz;
@@ -216,7 +218,7 @@ namespace ELNOVAN.UI.Common.Helper
                     // account 2818. For example, debit 2850 / credit 1000 becomes debit 2850 /
                     // credit 2818. Substring(0, 4) throws for an account shorter than four
                     // characters; the outer catch then reports ErrorWhileCalculatingInventoryData.
-                    if (office?.WinBizInventoryBookingMethod == 1)
+                    if (office?.WinBizInventoryBookingMethod == (int)WinBizInventoryBookingMethod.AllDemarcationTo2818)
                     {
                         if (int.TryParse(debitAccount.Substring(0, 4), out int debitNumber) && debitNumber >= 2800 && debitNumber <= 2899)
                         {
@@ -233,7 +235,7 @@ namespace ELNOVAN.UI.Common.Helper
 
                     // In booking method 2, 2818 is moved from the credit side to the debit side.
                     // For example, debit 1000 / credit 2818 becomes debit 2818 / credit 1000.
-                    if (office?.WinBizInventoryBookingMethod == 2 && creditAccount == "2818")
+                    if (office?.WinBizInventoryBookingMethod == (int)WinBizInventoryBookingMethod.SollAlways2818 && creditAccount == "2818")
                     {
                         creditAccount = debitAccount;
                         debitAccount = "2818";
@@ -263,7 +265,7 @@ namespace ELNOVAN.UI.Common.Helper
                     costJournalNumber++;
                     // Inventory kind 1 is booked on the first day of the current accounting
                     // period. Every other kind is booked on the last day.
-                    DateTime bookingDate = inventoryEntry.InventarArt == 1 ? SecurityUserCache.Current.CurrentAccountingDateBegin : SecurityUserCache.Current.CurrentAccountingDateEnd;
+                    DateTime bookingDate = inventoryEntry.InventarArt == (int)InventoryKind.InitialInventory ? SecurityUserCache.Current.CurrentAccountingDateBegin : SecurityUserCache.Current.CurrentAccountingDateEnd;
                     // Whether an entry has a cost unit decides two things: whether ECR_ANA links
                     // to a cost row, and whether a cost row is written.
                     bool hasCostUnit = !string.IsNullOrWhiteSpace(inventoryEntry.Kostenträger);
@@ -1131,7 +1133,7 @@ namespace ELNOVAN.UI.Common.Helper
         {
             // Returns the short text of the first matching property, or null when none matches or
             // the unit is null. That null then flows into the booking text.
-            return eigenschaftList.Find(e => e.Typ == 10 && e.ElementCode == einheit)?.KurzText;
+            return eigenschaftList.Find(e => e.Typ == (int)BetriebsdatenExtensions.DataType.Unit && e.ElementCode == einheit)?.KurzText;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace ELNOVAN.UI.Common.DialogService.ExportToDatapoolResultDialog
                                 bool isCashTransmitted, DataPoolExportResult cashResult,
                                 bool isInventoriesWritten = false, WriteInventoriesResult writeInventoriesResult = null,
                                 bool isWinBizTransmitted = false, WinBizDataPoolResult winBizResult = null,
-                                bool isDaldaRiaTransmitted = false, int isDaldaRiaSuccessful = -1)
+                                bool isDaldaRiaTransmitted = false, int daldaRiaResultCode = -1)
         {
             // A part that was not sent never counts against overall success. A part that was sent
             // but has a null result counts as failed, because null?.Successful == true is false.
@@ -34,7 +34,7 @@ namespace ELNOVAN.UI.Common.DialogService.ExportToDatapoolResultDialog
                 ((!isCashTransmitted || cashResult?.Successful == true)
                  && (!isInventoriesWritten || writeInventoriesResult?.Successful == true)
                  && (!isWinBizTransmitted || winBizResult?.Successful == true)
-                 && (!isDaldaRiaTransmitted || isDaldaRiaSuccessful == 100000));
+                 && (!isDaldaRiaTransmitted || daldaRiaResultCode == 100000));
             // Texts are read from the localization resources once, here, and stored. A later
             // change of language does not update this dialog.
             this.Title = DataPoolExportResultTitle;
@@ -110,11 +110,11 @@ namespace ELNOVAN.UI.Common.DialogService.ExportToDatapoolResultDialog
             if (this.IsDaldaRiaTransmitted)
             {
                 // Same rule as the overall check: only the code 100000 is a success.
-                this.IsDaldaRiaSuccessful = isDaldaRiaSuccessful == 100000;
+                this.IsDaldaRiaSuccessful = daldaRiaResultCode == 100000;
                 var daldaRiaResult = new ExportToDatapoolResultItem(DataPoolExportDaldaRiaTitle, new WebApiResult()
                                                                                 {
                                                                                     Successful = this.IsDaldaRiaSuccessful,
-                                                                                    ErrorCode = isDaldaRiaSuccessful
+                                                                                    ErrorCode = daldaRiaResultCode
                                                                                 });
                 this.DaldaRiaResultItems.Add(daldaRiaResult);
             }
