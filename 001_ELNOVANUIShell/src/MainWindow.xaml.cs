@@ -13,7 +13,7 @@ namespace ELNOVAN.UI.Shell
 			InitializeComponent();
 		}
 
-		private void TaskbarRadWindow_PreviewClosed_1(object sender, WindowPreviewClosedEventArgs e)
+		private void MainWindow_PreviewClosed(object sender, WindowPreviewClosedEventArgs e)
 		{
 			MainWindowViewModel model = this.DataContext as MainWindowViewModel;
 

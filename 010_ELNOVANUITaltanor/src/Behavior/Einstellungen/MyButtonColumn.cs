@@ -23,11 +23,11 @@ namespace ELNOVAN.UI.Taltanor.Behavior.Einstellungen
 
             MwstCodeZuordnung item = dataItem as MwstCodeZuordnung;
 
-            RadGridView rG = FindParent<RadGridView>(cell);
-            if (rG != null)
+            RadGridView grid = FindParent<RadGridView>(cell);
+            if (grid != null)
             {
 
-                var viewModel = rG.DataContext as EinstellungenViewModel;
+                var viewModel = grid.DataContext as EinstellungenViewModel;
 
                 if (button == null && item != null && viewModel != null)
                 {
