@@ -319,35 +319,35 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                 // loop running.
                 while (true)
                 {
-                    var sta = await banking.GetBatchStateAsync(SecurityUserCache.Current, batchId, token);
+                    var batchState = await banking.GetBatchStateAsync(SecurityUserCache.Current, batchId, token);
                     // An ended batch is final: the job state decides between error handling and
                     // reading the response file, and the loop always breaks afterwards.
-                    if (sta?.State == JobStates.Ended)
+                    if (batchState?.State == JobStates.Ended)
                     {
-                        JobStateDTO jobSta = await banking.GetJobStateAsync(SecurityUserCache.Current, jobId, token);
+                        JobStateDTO jobState = await banking.GetJobStateAsync(SecurityUserCache.Current, jobId, token);
                         // The null-conditional makes a null job state compare unequal to 0, so a
                         // missing job state is handled as an error and leads to logout.
-                        if (jobSta?.ErrorCode != 0)
+                        if (jobState?.ErrorCode != 0)
                         {
-                            Log.Debug($"SuperviseSubmitTransactions => Sending file to clx.nova ended with error '{jobSta?.ErrorCode}'. Start to log out user.");
+                            Log.Debug($"SuperviseSubmitTransactions => Sending file to clx.nova ended with error '{jobState?.ErrorCode}'. Start to log out user.");
                             await banking.LogoutClxNovaAsync(SecurityUserCache.Current, token);
-                            Log.Debug($"SuperviseSubmitTransactions => Successfully logged out user from clx.nova system after error '{jobSta?.ErrorCode}'.");
+                            Log.Debug($"SuperviseSubmitTransactions => Successfully logged out user from clx.nova system after error '{jobState?.ErrorCode}'.");
 
-                            ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(string.Format(BankingLocalization.ErrorTransmittingTransactions, jobSta?.ErrorCode, jobSta?.ErrorText), BankingLocalization.ErrorTransmittingTransactionsTitle, true);
+                            ELNOVAN.UI.Common.DialogService.DialogService.Current.Alert(string.Format(BankingLocalization.ErrorTransmittingTransactions, jobState?.ErrorCode, jobState?.ErrorText), BankingLocalization.ErrorTransmittingTransactionsTitle, true);
                             this.parentViewModel.SubmitPaymentsViewType = SubmitPaymentsViewType.SelectPayments;
                             break;
                         }
                         
                         bool foundPain002Response = false;
                         TransferJournalLogViewType transferJournalLogViewType = TransferJournalLogViewType.None;
-                        byte[] mark002 = null;
+                        byte[] pain002Reply = null;
                         // Reached only when ErrorCode is exactly 0; a null job state also counts
                         // as an error above, so FileId is read from a non-null state here.
-                        if (jobSta.FileId != Guid.Empty)
+                        if (jobState.FileId != Guid.Empty)
                         {
-                            Log.Debug($"SuperviseSubmitTransactions => Getting response file from clx nova. FileId: {jobSta.FileId}.");
-                            var receivedFileContent = await banking.GetFileContentFromNovaAsync(SecurityUserCache.Current, jobSta.FileId, token);
-                            Log.Debug($"SuperviseSubmitTransactions => Received response from clx nova. FileId: {jobSta.FileId}.");
+                            Log.Debug($"SuperviseSubmitTransactions => Getting response file from clx nova. FileId: {jobState.FileId}.");
+                            var receivedFileContent = await banking.GetFileContentFromNovaAsync(SecurityUserCache.Current, jobState.FileId, token);
+                            Log.Debug($"SuperviseSubmitTransactions => Received response from clx nova. FileId: {jobState.FileId}.");
                             
                             await banking.LogoutClxNovaAsync(SecurityUserCache.Current, token);
                             Log.Debug("SuperviseSubmitTransactions => Successfully logged out user from clx.nova system after error.");
@@ -368,7 +368,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                                     string contentAsString = System.Text.Encoding.UTF8.GetString(fileContent);
                                     if (Pain002Validator.IsResponse(contentAsString))
                                     {
-                                        mark002 = fileContent;
+                                        pain002Reply = fileContent;
                                         foundPain002Response = true;
                                         transferJournalLogViewType = await Pain002Validator.IsValidResponseAsync(contentAsString);
                                         await ResponseLogFileHelper.PrepareLogAsync(this.parentViewModel.TransferJournalLogViewModel, new StapelLogFile() { FileContents = fileContent }, this.SelectedHausbank);
@@ -393,7 +393,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                                                 DateTime.Now,
                                                 SelectedHausbank.AuftragNummer,
                                                 SelectedHausbank.DtaTeilnehmer,
-                                                mark002);
+                                                pain002Reply);
                         }
 
                         this.BankingViewModel.IsBusy = false;
@@ -404,28 +404,26 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                             this.parentViewModel.SubmitPaymentsViewType = SubmitPaymentsViewType.SelectPayments;
                         }
 
-                        mark002 = null;
-
                         break;
                     }
 
                     // The bank asks for a decision. The meta page is shown and each choice becomes
                     // a menu entry; polling stops here and resumes from ConfirmUserInputAsync once
                     // the user picks one.
-                    if (sta?.State == JobStates.WaitForInput)
+                    if (batchState?.State == JobStates.WaitForInput)
                     {
-                        MetaPage = ((BatchInputDTO)sta).MetaData.MetaPage;
+                        MetaPage = ((BatchInputDTO)batchState).MetaData.MetaPage;
                         IsMetaPageVisible = true;
 
                         BankingViewModel.IsBusy = false;
 
                         BankingViewModel.Menu.Clear();
-                        foreach (var it in ((MetaDataChoiceDTO)((BatchInputDTO)sta).MetaData.Buttons).Items)
+                        foreach (var it in ((MetaDataChoiceDTO)((BatchInputDTO)batchState).MetaData.Buttons).Items)
                         {
                             // Each command captures the current batch state, job and batch ids and
                             // token, so the chosen item is written back into that same batch
                             // input.
-                            BankingViewModel.Menu.Add(new MenuViewModel(it.Name, new RelayCommand(async p => await ConfirmUserInputAsync(it, sta, jobId, batchId, fileType, token)), null, false, false, false));
+                            BankingViewModel.Menu.Add(new MenuViewModel(it.Name, new RelayCommand(async p => await ConfirmUserInputAsync(it, batchState, jobId, batchId, fileType, token)), null, false, false, false));
                         }
 
                         break;
@@ -464,20 +462,20 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
         /// again. The menu is cleared first, so the choice cannot be clicked a second time while
         /// the save is running.
         /// </summary>
-        private async Task ConfirmUserInputAsync(MetaDataChoiceDTO.Item it, BatchStateDTO sta, Guid jobId, Guid batchId, SessionTypeDTO fileType, string token)
+        private async Task ConfirmUserInputAsync(MetaDataChoiceDTO.Item it, BatchStateDTO batchState, Guid jobId, Guid batchId, SessionTypeDTO fileType, string token)
         {
             //Remove next menu item. Only next process step available when action is completed.
             BankingViewModel.Menu.Remove(BankingViewModel.Menu.Find(m => m.Header == BankingLocalization.Next));
 
             IsMetaPageVisible = false;
             BankingViewModel.IsBusy = true;
-            ((MetaDataSingleChoiceDTO)((BatchInputDTO)sta).MetaData.Buttons).Data = it;
+            ((MetaDataSingleChoiceDTO)((BatchInputDTO)batchState).MetaData.Buttons).Data = it;
             it.IsSelected = true;
             BankingViewModel.Menu.Clear();
             var banking = new ELNOVAN.CP.Banking.Banking();
             try
             {
-                await banking.SaveUserInputAsync(SecurityUserCache.Current, (BatchInputDTO)sta, token);
+                await banking.SaveUserInputAsync(SecurityUserCache.Current, (BatchInputDTO)batchState, token);
             }
             catch (Exception exception)
             {
