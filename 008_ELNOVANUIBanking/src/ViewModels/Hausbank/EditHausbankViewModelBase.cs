@@ -214,12 +214,12 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
     /// </summary>
     public bool IsBankAccount
     {
-      get { return SelectedHausbankType == null || SelectedHausbankType.Id == 1; }
+      get { return SelectedHausbankType == null || SelectedHausbankType.Id == HausbankType.BankId; }
     }
 
     public bool IsPostAccount
     {
-      get { return SelectedHausbankType != null && SelectedHausbankType.Id == 2; }
+      get { return SelectedHausbankType != null && SelectedHausbankType.Id == HausbankType.PostId; }
     }
 
     public string IbanTitle
@@ -558,8 +558,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
       isHausbankTypeLoading = true;
 
       HausbankTypeList.Clear();
-      HausbankTypeList.Add(new HausbankType(1, BankingLocalization.Bank));
-      HausbankTypeList.Add(new HausbankType(2, BankingLocalization.Post));
+      HausbankTypeList.Add(new HausbankType(HausbankType.BankId, BankingLocalization.Bank));
+      HausbankTypeList.Add(new HausbankType(HausbankType.PostId, BankingLocalization.Post));
 
       // The stored type wins. Without one, the clearing number decides: BCNummer 9000 gives post,
       // anything else gives bank.
@@ -587,12 +587,12 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
         UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.DtaId, BankingLocalization.ÜbermittlingsFormatDTA));
       }
-      else if (SelectedHausbankType.Id == 1)
+      else if (SelectedHausbankType.Id == HausbankType.BankId)
       {
         UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
         UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.DtaId, BankingLocalization.ÜbermittlingsFormatDTA));
       }
-      else if (SelectedHausbankType.Id == 2)
+      else if (SelectedHausbankType.Id == HausbankType.PostId)
       {
         UebermittlungsFormatList.Add(new UebermittlungsFormat(UebermittlungsFormat.IsoId, BankingLocalization.ÜbermittlingsFormatISO20022));
       }
@@ -707,7 +707,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.Hausbank
         // or nothing.
         if (Hausbank != null && !isHausbankTypeLoading)
         {
-          if (Hausbank.IsLohnzahlung && (SelectedHausbankType == null || SelectedHausbankType.Id == 2))
+          if (Hausbank.IsLohnzahlung && (SelectedHausbankType == null || SelectedHausbankType.Id == HausbankType.PostId))
           {
             Hausbank.IsLohnzahlung = false;
           }
