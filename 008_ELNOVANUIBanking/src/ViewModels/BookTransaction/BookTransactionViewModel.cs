@@ -385,7 +385,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
                         // The filter is a case-insensitive substring match of each template's text
                         // against the current booking text. An empty or missing booking text gives
                         // an empty filtered list, and the dialog still receives all templates.
-                        List<BuchungVorlage> filteredList2 =
+                        List<BuchungVorlage> matchingTemplates =
                             !string.IsNullOrEmpty(CurrentBooking?.Buchungstext)
                                 ? AllTmpBuchungVorlage.Where(l =>
                                                                 (l.Buchungstext ?? String.Empty).ToLower().Contains(CurrentBooking.Buchungstext.ToLower()))
@@ -399,7 +399,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.BookTransaction
 
                         log.Debug($"{nameof(BookTransactionViewModel)}.{nameof(ShowBookingTemplatesCommand)} => Starting dialog");
                         var bookingTemplate = DialogService.Current.SelectFilteredBookingTemplate(
-                            filteredList2,
+                            matchingTemplates,
                             AllTmpBuchungVorlage,
                             async b =>
                                 {

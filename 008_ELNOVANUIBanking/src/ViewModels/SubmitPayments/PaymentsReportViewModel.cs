@@ -208,21 +208,21 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                 // break.
                 builder.Append(secondaryLine.Trim());
 
-                var builder2 = new StringBuilder();
+                var bankAddressBuilder = new StringBuilder();
                 if (!string.IsNullOrWhiteSpace(hausbank.BankInstitut))
                 {
-                    builder2.AppendLine(hausbank.BankInstitut.ToString());
+                    bankAddressBuilder.AppendLine(hausbank.BankInstitut.ToString());
                 }
 
                 secondaryLine = !string.IsNullOrWhiteSpace(hausbank.BankPLZ) ? hausbank.BankPLZ.ToString() : string.Empty;
                 secondaryLine += " ";
                 secondaryLine += !string.IsNullOrWhiteSpace(hausbank.BankOrt) ? hausbank.BankOrt.ToString() : string.Empty;
 
-                builder2.Append(secondaryLine.Trim());
+                bankAddressBuilder.Append(secondaryLine.Trim());
 
                 reportSource.Parameters.Add("auftraggeberAdresse", builder.ToString());
                 reportSource.Parameters.Add("auftraggeberKonto", string.Format(mandantLanguage == "fr" ? "Compte: {0}" : "Konto: {0}", hausbank.BankKonto));
-                reportSource.Parameters.Add("auftraggeberBankAdresse", builder2.ToString());
+                reportSource.Parameters.Add("auftraggeberBankAdresse", bankAddressBuilder.ToString());
                 reportSource.Parameters.Add("übermittlungsdatum", string.Format(mandantLanguage == "fr" ? "Date d'établissement: {0}" : "Erstellungsdatum: {0}", paymentDataList[0].Übermittlungsdatum.Date.ToLongDateString()));
             }
             else
