@@ -88,28 +88,28 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.Belegleser
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
-            if (result2 != null && result2.IsSuccess)
+            NextCommandResult result = e.Error == null ? e.Result as NextCommandResult : null;
+            if (result != null && result.IsSuccess)
             {
-                var payment = result2.Zahlung;
+                var payment = result.Zahlung;
 
-                var qrPayment = result2.QrPayment;
+                var qrPayment = result.QrPayment;
                 // Unbekannt is passed so the type already parsed from the code line is kept, with
                 // Belegleser as the view to return to.
                 if (payment != null && payment.PaymentType == ZahlungsArt.OrangerEinzahlungsschein)
                 {
-                    viewModel.BankingViewModel.EditZahlungViewModel.OrangerEinzahlungsscheinViewModel.InitPaymentAfterNext(result2, ZahlungsArt.Unbekannt, BankingViewType.Belegleser);
+                    viewModel.BankingViewModel.EditZahlungViewModel.OrangerEinzahlungsscheinViewModel.InitPaymentAfterNext(result, ZahlungsArt.Unbekannt, BankingViewType.Belegleser);
                 }
                 else if (payment != null && payment.PaymentType == ZahlungsArt.RoterEinzahlungsschein)
                 {
-                    viewModel.BankingViewModel.EditZahlungViewModel.RoterEinzahlungsscheinViewModel.InitPaymentAfterNext(result2, ZahlungsArt.Unbekannt, BankingViewType.Belegleser);
+                    viewModel.BankingViewModel.EditZahlungViewModel.RoterEinzahlungsscheinViewModel.InitPaymentAfterNext(result, ZahlungsArt.Unbekannt, BankingViewType.Belegleser);
                 }
                 else if (qrPayment != null && qrPayment.PaymentType == ZahlungsArt.QrEinzahlungsschein)
                 {
                     // The view type is switched first, then the payment and return view are set on
                     // the QR view model.
                     this.viewModel.BankingViewModel.BankingViewType = BankingViewType.QrEinzahlungsschein;
-                    this.viewModel.BankingViewModel.EditZahlungViewModel.QrEinzahlungsscheinViewModel.QrPayment = result2.QrPayment;
+                    this.viewModel.BankingViewModel.EditZahlungViewModel.QrEinzahlungsscheinViewModel.QrPayment = result.QrPayment;
                     this.viewModel.BankingViewModel.EditZahlungViewModel.QrEinzahlungsscheinViewModel.LastViewType = BankingViewType.Belegleser;
 
                     //re-enable the interface after async operation

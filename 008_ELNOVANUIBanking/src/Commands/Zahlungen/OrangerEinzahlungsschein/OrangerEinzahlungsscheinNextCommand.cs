@@ -64,11 +64,11 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.OrangerEinzahlungsschein
                     // ESR code "03" means EUR; any other code means CHF.
                     result.Zahlung.WaehrungsCode = teilnehmer.GetESRCode.Equals("03") ? "EUR" : "CHF";
 
-                    var ba = new ELNOVAN.CP.Banking.Banking();
+                    var banking = new ELNOVAN.CP.Banking.Banking();
                     // The lookup uses the unformatted 9-character number, and the formatted form
                     // is written back to the payment only after both queries.
-                    result.MatchingZahlungsverbindungList = ba.FindAnyZahlungsverbindung(SecurityUserCache.Current, teilnehmer.TeilnehmernummerUnformatiert9, result.Zahlung.ZahlungsArt);
-                    result.AllZahlungsverbindungList = ba.GetAllZahlungsverbindung(SecurityUserCache.Current);
+                    result.MatchingZahlungsverbindungList = banking.FindAnyZahlungsverbindung(SecurityUserCache.Current, teilnehmer.TeilnehmernummerUnformatiert9, result.Zahlung.ZahlungsArt);
+                    result.AllZahlungsverbindungList = banking.GetAllZahlungsverbindung(SecurityUserCache.Current);
 
                     result.Zahlung.Teilnehmernummer = teilnehmer.TeilnehmernummerFormatiert;
                 }
@@ -78,11 +78,11 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.OrangerEinzahlungsschein
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
+            NextCommandResult result = e.Error == null ? e.Result as NextCommandResult : null;
 
-            // result2 can be null if the worker returned something else; InitPaymentAfterNext gets
+            // result can be null if the worker returned something else; InitPaymentAfterNext gets
             // it unchecked.
-            this.viewModel.InitPaymentAfterNext(result2, ZahlungsArt.OrangerEinzahlungsschein, BankingViewType.OrangerEinzahlungsschein);
+            this.viewModel.InitPaymentAfterNext(result, ZahlungsArt.OrangerEinzahlungsschein, BankingViewType.OrangerEinzahlungsschein);
         }
     }
 }

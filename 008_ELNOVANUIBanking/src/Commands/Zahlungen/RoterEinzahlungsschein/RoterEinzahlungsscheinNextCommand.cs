@@ -62,9 +62,9 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.RoterEinzahlungsschein
                     // ESR code "03" means EUR; everything else means CHF.
                     result.Zahlung.WaehrungsCode = teilnehmer.GetESRCode.Equals("03") ? "EUR" : "CHF";
 
-                    var ba = new ELNOVAN.CP.Banking.Banking();
-                    result.MatchingZahlungsverbindungList = ba.FindAnyZahlungsverbindung(SecurityUserCache.Current, teilnehmer.TeilnehmernummerUnformatiert9, result.Zahlung.ZahlungsArt);
-                    result.AllZahlungsverbindungList = ba.GetAllZahlungsverbindung(SecurityUserCache.Current);
+                    var banking = new ELNOVAN.CP.Banking.Banking();
+                    result.MatchingZahlungsverbindungList = banking.FindAnyZahlungsverbindung(SecurityUserCache.Current, teilnehmer.TeilnehmernummerUnformatiert9, result.Zahlung.ZahlungsArt);
+                    result.AllZahlungsverbindungList = banking.GetAllZahlungsverbindung(SecurityUserCache.Current);
 
                     // The formatted number replaces the typed text only after the lookups, which
                     // need the unformatted form.
@@ -76,16 +76,16 @@ namespace ELNOVAN.UI.Banking.Commands.Zahlungen.RoterEinzahlungsschein
 
         public override void ExecuteAsyncCompleted(object parameter, RunWorkerCompletedEventArgs e)
         {
-            NextCommandResult result2 = e.Error == null ? e.Result as NextCommandResult : null;
+            NextCommandResult result = e.Error == null ? e.Result as NextCommandResult : null;
 
             // The connection is forced to red slip whatever type was parsed; the null checks skip
             // this when parsing failed or no connection exists.
-            if (result2?.Zahlung?.Zahlungsverbindung != null)
+            if (result?.Zahlung?.Zahlungsverbindung != null)
             {
-                result2.Zahlung.Zahlungsverbindung.ZahlungsArt = ZahlungsArt.RoterEinzahlungsschein;
+                result.Zahlung.Zahlungsverbindung.ZahlungsArt = ZahlungsArt.RoterEinzahlungsschein;
             }
 
-            this.viewModel.InitPaymentAfterNext(result2, ZahlungsArt.RoterEinzahlungsschein, BankingViewType.RoterEinzahlungsschein);
+            this.viewModel.InitPaymentAfterNext(result, ZahlungsArt.RoterEinzahlungsschein, BankingViewType.RoterEinzahlungsschein);
         }
     }
 }
