@@ -121,22 +121,21 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
+        var label = new Label();
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
         var binding = new Binding(nameof(element.Label)) { Source = element };
-        tb.SetBinding(ContentProperty, binding);
+        label.SetBinding(ContentProperty, binding);
       }
 
       {
         // Binary data is shown as HashText, not as its content.
         var maskedTextBox = new RadMaskedTextInput() { IsReadOnly = true, IsTabStop = true };
-        var textBox = maskedTextBox;
-        grd.Children.Add(textBox);
-        Grid.SetRow(textBox, iRow);
-        Grid.SetColumn(textBox, 2);
+        grd.Children.Add(maskedTextBox);
+        Grid.SetRow(maskedTextBox, iRow);
+        Grid.SetColumn(maskedTextBox, 2);
         var binding = new Binding(nameof(element.HashText)) { Source = element };
-        textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+        maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
       }
 
       return 0;
@@ -209,30 +208,29 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
+        var label = new Label();
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
         var binding = new Binding(nameof(element.Label));
         binding.Source = element;
-        tb.SetBinding(ContentProperty, binding);
+        label.SetBinding(ContentProperty, binding);
       }
 
       {
         var maskedTextBox = new RadMaskedTextInput() {IsTabStop = true,  IsReadOnly = true };
-        var textBox = maskedTextBox;
-        grd.Children.Add(textBox);
-        Grid.SetRow(textBox, iRow);
-        Grid.SetColumn(textBox, 2);
+        grd.Children.Add(maskedTextBox);
+        Grid.SetRow(maskedTextBox, iRow);
+        Grid.SetColumn(maskedTextBox, 2);
         // An empty FileStoreId means no file is stored, so the localized no-file text is used
         // instead of the id.
         if (Guid.Empty.Equals(element.FileStoreId)) {
           var binding = new Binding();
           binding.Source = BankingLocalization.NoFileLoaded;
-          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+          maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         } else {
           var binding = new Binding(nameof(element.FileStoreId));
           binding.Source = element;
-          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+          maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         }
       }
       return 0;
@@ -319,19 +317,19 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       // children follow in the same grid, not nested under the heading.
       if (String.IsNullOrWhiteSpace(element.Label))
       {
-        var tb = new Separator();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
-        Grid.SetColumnSpan(tb, 3);
+        var separator = new Separator();
+        grd.Children.Add(separator);
+        Grid.SetRow(separator, iRow);
+        Grid.SetColumnSpan(separator, 3);
       }
       else
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
-        Grid.SetColumnSpan(tb, 3);
+        var label = new Label();
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
+        Grid.SetColumnSpan(label, 3);
         var binding = new Binding(nameof(element.Label)) { Source = element };
-        tb.SetBinding(ContentProperty, binding);
+        label.SetBinding(ContentProperty, binding);
       }
 
       foreach (var o in element.Items) {        
@@ -354,23 +352,22 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
+        var label = new Label();
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
         var binding = new Binding(labelProperty) { Source = element };
-        tb.SetBinding(ContentProperty, binding);
+        label.SetBinding(ContentProperty, binding);
       }
 
 
       {
         var maskedTextBox = new RadMaskedTextInput() { IsTabStop = true,  IsReadOnly = true };
-        var textBox = maskedTextBox;
-        grd.Children.Add(textBox);
-        Grid.SetRow(textBox, iRow);
-        Grid.SetColumn(textBox, 2);
+        grd.Children.Add(maskedTextBox);
+        Grid.SetRow(maskedTextBox, iRow);
+        Grid.SetColumn(maskedTextBox, 2);
         {
           var binding = new Binding(valueProperty) { Source = element };
-          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+          maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         }
       }
     }
@@ -381,22 +378,21 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
+        var label = new Label();
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
         var binding = new Binding(labelProperty) { Source = element };
-        tb.SetBinding(ContentProperty, binding);
+        label.SetBinding(ContentProperty, binding);
       }
 
       {
         var maskedTextBox = new RadMaskedTextInput() { IsTabStop = true,  IsReadOnly = true };
-        var textBox = maskedTextBox;
-        grd.Children.Add(textBox);
-        Grid.SetRow(textBox, iRow);
-        Grid.SetColumn(textBox, 2);
+        grd.Children.Add(maskedTextBox);
+        Grid.SetRow(maskedTextBox, iRow);
+        Grid.SetColumn(maskedTextBox, 2);
         {
           var binding = new Binding(valueProperty) { Source = element };
-          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+          maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         }
       }
     }
@@ -410,28 +406,27 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       var iRow = grd.RowDefinitions.Count;
       grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
       {
-        var tb = new Label();
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
+        var labelControl = new Label();
+        grd.Children.Add(labelControl);
+        Grid.SetRow(labelControl, iRow);
         if (String.IsNullOrWhiteSpace(label)) {
           var binding = new Binding(labelProperty) { Source = element };
-          tb.SetBinding(ContentProperty, binding);
+          labelControl.SetBinding(ContentProperty, binding);
         } else {
-          tb.Content = label;
+          labelControl.Content = label;
         }
       }
 
       {
         var maskedTextBox = new RadMaskedTextInput() { IsTabStop = true,  IsReadOnly = true };
-        var textBox = maskedTextBox;
-        grd.Children.Add(textBox);
-        Grid.SetRow(textBox, iRow);
-        Grid.SetColumn(textBox, 2);
+        grd.Children.Add(maskedTextBox);
+        Grid.SetRow(maskedTextBox, iRow);
+        Grid.SetColumn(maskedTextBox, 2);
         if (String.IsNullOrWhiteSpace(value) ) {
           var binding = new Binding(valueProperty) { Source = element };
-          textBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
+          maskedTextBox.SetBinding(RadMaskedTextInput.ValueProperty, binding);
         } else {
-          textBox.Value = value;
+          maskedTextBox.Value = value;
         }
       }
     }

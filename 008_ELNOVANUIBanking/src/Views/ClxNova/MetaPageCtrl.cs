@@ -1230,15 +1230,15 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
             Binding bind = new Binding(labelProperty) { Source = element };
             lbl.SetBinding(Telerik.Windows.Controls.Label.ContentProperty, bind);
 
-            var dat = new RadDatePicker { IsTabStop = true };
-            grd.Children.Add(dat);
-            Grid.SetRow(dat, nRow);
-            Grid.SetColumn(dat, 2);
+            var datePicker = new RadDatePicker { IsTabStop = true };
+            grd.Children.Add(datePicker);
+            Grid.SetRow(datePicker, nRow);
+            Grid.SetColumn(datePicker, 2);
             bind = new Binding(valueProperty) { Source = element, Mode = BindingMode.TwoWay, ValidatesOnDataErrors = true, NotifyOnValidationError = true, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged};
-            dat.SetBinding(RadDateTimePicker.SelectedDateProperty, bind);
+            datePicker.SetBinding(RadDateTimePicker.SelectedDateProperty, bind);
             // Date pickers are enabled through CanEdit, while the other inputs use IsReadOnly.
             bind = new Binding("CanEdit") { Source = element, Mode = BindingMode.OneWay };
-            dat.SetBinding(IsEnabledProperty, bind);            
+            datePicker.SetBinding(IsEnabledProperty, bind);            
         }
 
         private void CreateNumericEditBox<TElem>(TElem element, Grid grd, 

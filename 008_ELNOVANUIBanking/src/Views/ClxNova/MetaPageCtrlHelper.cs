@@ -20,12 +20,12 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
       if (!string.IsNullOrWhiteSpace(md.InfoText)) {
         grd.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
 
-        var tb = new Label() { };
-        grd.Children.Add(tb);
-        Grid.SetRow(tb, iRow);
-        Grid.SetColumnSpan(tb, 5);
+        var label = new Label() { };
+        grd.Children.Add(label);
+        Grid.SetRow(label, iRow);
+        Grid.SetColumnSpan(label, 5);
         var binding = new Binding(nameof(md.InfoText)) { Source = md };
-        tb.SetBinding(ContentControl.ContentProperty, binding);
+        label.SetBinding(ContentControl.ContentProperty, binding);
         return true;
       } else {
         return false;
