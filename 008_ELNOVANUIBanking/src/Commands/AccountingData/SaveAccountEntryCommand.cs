@@ -89,26 +89,26 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
             {
                 var cashbook = new Cashbook();
                 var bookingTemplate = new BuchungVorlage();
-                var z = this.currentAccountEntry;
+                var accountEntry = this.currentAccountEntry;
                 bookingTemplate.BuchungVorlageID = Guid.NewGuid();
-                bookingTemplate.AccountEntryKind = z.AccountEntryKind;
-                bookingTemplate.Buchungstext = z.Buchungstext;
-                bookingTemplate.CurrentFinanzkonto = z.CurrentFinanzkonto;
-                bookingTemplate.Gegenkonto = z.Gegenkonto;
-                bookingTemplate.Journal = z.Journal;
+                bookingTemplate.AccountEntryKind = accountEntry.AccountEntryKind;
+                bookingTemplate.Buchungstext = accountEntry.Buchungstext;
+                bookingTemplate.CurrentFinanzkonto = accountEntry.CurrentFinanzkonto;
+                bookingTemplate.Gegenkonto = accountEntry.Gegenkonto;
+                bookingTemplate.Journal = accountEntry.Journal;
                 // Cost unit and VAT fields are copied into the template only when the client shows
                 // them, keeping templates in line with what the user could see.
                 if (SecurityUserCache.Current.CurrentMandant!.ShowCostUnit)
-                    bookingTemplate.Kostenträger = z.Kostenträger;
-                bookingTemplate.MandantID = z.MandantID;
-                bookingTemplate.Saldobuchung = z.Saldobuchung;
+                    bookingTemplate.Kostenträger = accountEntry.Kostenträger;
+                bookingTemplate.MandantID = accountEntry.MandantID;
+                bookingTemplate.Saldobuchung = accountEntry.Saldobuchung;
                 if (SecurityUserCache.Current.CurrentMandant.ShowVatCode)
                 {
-                    bookingTemplate.SteuerArt = z.SteuerArt;
-                    bookingTemplate.SteuerCode = z.SteuerCode;
-                    bookingTemplate.SteuerSatz = z.SteuerSatz;
+                    bookingTemplate.SteuerArt = accountEntry.SteuerArt;
+                    bookingTemplate.SteuerCode = accountEntry.SteuerCode;
+                    bookingTemplate.SteuerSatz = accountEntry.SteuerSatz;
                 }
-                bookingTemplate.TimeStamp = z.TimeStamp;
+                bookingTemplate.TimeStamp = accountEntry.TimeStamp;
 
                 if (this.viewModel.Zahlung != null && this.viewModel.Zahlung.PaymentAddress != null)
                 {
