@@ -140,7 +140,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                 Log.Debug(
                     $"{nameof(TransmitToFinancialInstituteViewModel)} => SelectedZahlungen.Count: {SelectedZahlungen.Count}, SelectedHausbank: {SelectedHausbank?.Kurzbezeichnung}");
                 var createPaymentFileTask = banking.CreatePaymentFileAsync(SecurityUserCache.Current,
-                          SelectedZahlungen.ToList<IPayment>(),
+                          SelectedZahlungen.ToList(),
                           SelectedHausbank,
                           DateTime.Now,
                           true);
@@ -213,7 +213,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
 
                         // Marking happens only after the file has been written. A failed mark is
                         // shown to the user but does not stop the bank website from opening.
-                        bool markPaymentAsTransmittedResult = await banking.MarkPaymentAsTransmittedAsync(SecurityUserCache.Current, SelectedZahlungen.ToList<IPayment>(), 
+                        bool markPaymentAsTransmittedResult = await banking.MarkPaymentAsTransmittedAsync(SecurityUserCache.Current, SelectedZahlungen.ToList(), 
                                             SelectedHausbank,
                                             DateTime.Now,
                                             SelectedHausbank.AuftragNummer,
@@ -268,7 +268,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                 try
                 {
                     Log.Debug($"{nameof(TransmitToFinancialInstituteViewModel)} - ActivateAsync => Starting to transmit transactions. BCNummer: {SelectedHausbank.BCNummer}, Transaction Count: {SelectedZahlungen.Count}");
-                    var transmissionResult = await banking.TransmitTransactionsAsync(SecurityUserCache.Current, SelectedHausbank, SelectedZahlungen.ToList<IPayment>());
+                    var transmissionResult = await banking.TransmitTransactionsAsync(SecurityUserCache.Current, SelectedHausbank, SelectedZahlungen.ToList());
                     // When the transmission cannot start, the user is returned to payment
                     // selection and polling never begins.
                     if (transmissionResult.HasSuccessfullyStarted)
@@ -388,7 +388,7 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
                         {
                             // The raw pain.002 bytes are passed along when present and null when
                             // no reply was found, so the sent mark can carry the bank's reply.
-                            bool markPaymentAsTransmittedResult = await banking.MarkPaymentAsTransmittedAsync(SecurityUserCache.Current, SelectedZahlungen.ToList<IPayment>(),
+                            bool markPaymentAsTransmittedResult = await banking.MarkPaymentAsTransmittedAsync(SecurityUserCache.Current, SelectedZahlungen.ToList(),
                                                 SelectedHausbank,
                                                 DateTime.Now,
                                                 SelectedHausbank.AuftragNummer,
