@@ -41,9 +41,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
 
             // The preselected canton is the entry that has no CantonCode. If no such entry exists,
             // the selection stays as it was.
-            var selctedCanton = AllCantons.Find(u => !u.CantonCode.HasValue);
-            if (selctedCanton != null)
-                this.SelectedCanton = selctedCanton;
+            var selectedCanton = AllCantons.Find(u => !u.CantonCode.HasValue);
+            if (selectedCanton != null)
+                this.SelectedCanton = selectedCanton;
 
             // Places focus on the plot name field when the form opens.
             this.IsGrundstueckNameFocused = true;

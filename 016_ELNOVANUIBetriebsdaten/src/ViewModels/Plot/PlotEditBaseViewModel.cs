@@ -260,7 +260,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
                         // canton.
                         if (this.Plot.Kanton > 0 || this.Plot.Kanton == null && this.Plot.IsNew)
                             this.SelectedCanton = (this.SelectedCommunity.CantonAbbreviation != null)
-                                ? this.GetCantonFromCommunityName(this.SelectedCommunity.CantonAbbreviation)
+                                ? this.GetCantonFromAbbreviation(this.SelectedCommunity.CantonAbbreviation)
                                 : null;
                     }
                     else
@@ -295,15 +295,9 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
         /// <summary>
         /// Returns null when no canton carries the abbreviation.
         /// </summary>
-        private Canton GetCantonFromCommunityName(string sCantonAbbreviation)
+        private Canton GetCantonFromAbbreviation(string cantonAbbreviation)
         {
-            Canton canton = null;
-
-            var selectedCanton = AllCantons.Find(c => c.CantonAbbreviation == sCantonAbbreviation);
-            if (selectedCanton != null)
-                canton = selectedCanton;
-
-            return canton;
+            return AllCantons.Find(c => c.CantonAbbreviation == cantonAbbreviation);
         }
 
         private void InitMenu()
