@@ -39,37 +39,37 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors
 
                 // A stored code missing from the lists leaves that selection as it was, with no
                 // error.
-                var temp = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangType);
-                if (temp != null)
+                var umfangType = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangType);
+                if (umfangType != null)
                 {
-                    SelectedDivisorUmfang = temp;
+                    SelectedDivisorUmfang = umfangType;
                 }
-                var temp1 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangUnit);
-                if (temp1 != null)
+                var umfangUnit = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorUmfangUnit);
+                if (umfangUnit != null)
                 {
-                    SelectedDivisorUnitUmfang = temp1;
-                }
-
-                var temp2 = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungType);
-                if (temp2 != null)
-                {
-                    SelectedDivisorLeistung = temp2;
-                }
-                var temp3 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungUnit);
-                if (temp3 != null)
-                {
-                    SelectedDivisorUnitLeistung = temp3;
+                    SelectedDivisorUnitUmfang = umfangUnit;
                 }
 
-                var temp4 = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeType);
-                if (temp4 != null)
+                var leistungType = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungType);
+                if (leistungType != null)
                 {
-                    SelectedDivisorFree = temp4;
+                    SelectedDivisorLeistung = leistungType;
                 }
-                var temp5 = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeUnit);
-                if (temp5 != null)
+                var leistungUnit = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorLeistungUnit);
+                if (leistungUnit != null)
                 {
-                    SelectedDivisorUnitFree = temp5;
+                    SelectedDivisorUnitLeistung = leistungUnit;
+                }
+
+                var freeType = DivisorTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeType);
+                if (freeType != null)
+                {
+                    SelectedDivisorFree = freeType;
+                }
+                var freeUnit = DivisorUnitTypes.Find(u => u.ElementCode == DivisorListItemEntry.DivisorFreeUnit);
+                if (freeUnit != null)
+                {
+                    SelectedDivisorUnitFree = freeUnit;
                 }
 
                 IsActivating = false;
