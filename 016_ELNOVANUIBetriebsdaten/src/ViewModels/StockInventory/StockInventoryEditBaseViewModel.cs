@@ -330,8 +330,7 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.StockInventory
                     AtEigenschaft atEigenschaft = AtSharedCache.AtEigenschafts.Find(e => e.ElementCode == this.SelectedProduct.ProductNumber);
                     // If the product has no property entry, atEigenschaft is null, and no unit is
                     // selected.
-                    AtEigenschaft atEigenschaft2 = atEigenschaft == null ? null : this.UnitTypes.Find(u => u.ElementCode == atEigenschaft.Wert);
-                    this.SelectedUnitType = atEigenschaft2;
+                    this.SelectedUnitType = atEigenschaft == null ? null : this.UnitTypes.Find(u => u.ElementCode == atEigenschaft.Wert);
 
                     // Einheit has just been set through SelectedUnitType. The indicative price is
                     // only looked up once both product and unit are known, and it replaces any
