@@ -29,7 +29,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            int? _id = null;
+            int? unitId = null;
 
             // The list is fetched on first use rather than at construction, when the user cache
             // may not be filled yet.
@@ -37,11 +37,11 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters
                 animalUnits = AnimalHelper.GetAnimalUnitTypes(SecurityUserCache.Current.LanguageCode, SecurityUserCache.Current.CurrentYear);
 
             // The bound value must be an int or null; any other type makes this cast throw.
-            _id = (int?)value;
+            unitId = (int?)value;
 
             if (animalUnits != null)
             {
-                PricePerUnitTypeItem item = animalUnits.FirstOrDefault(c => c.Id == _id);
+                PricePerUnitTypeItem item = animalUnits.FirstOrDefault(c => c.Id == unitId);
 
                 if (item != null)
                     return item.DisplayName;
