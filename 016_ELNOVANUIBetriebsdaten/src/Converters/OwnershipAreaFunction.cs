@@ -1,4 +1,5 @@
 using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.Common.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters
             // For zero plots the result is always 0. A missing GesamtFlaeche counts as 0, so
             // plots of 5, null and 3 give 8.
             if (source.Count() > 0)
-                return source.Where(g => g.Vertragsart == 1).Sum(g => g.GesamtFlaeche ?? 0);
+                return source.Where(g => g.Vertragsart == (int)PlotPropertyTypeEnum.Eigentum).Sum(g => g.GesamtFlaeche ?? 0);
             else
                 return 0;
         }

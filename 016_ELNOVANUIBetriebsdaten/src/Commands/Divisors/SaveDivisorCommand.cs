@@ -187,7 +187,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.Divisors
 				divisor = new Divisor
 				{
 					KostenkontoNr = item.KostenkontoNr,
-					KostenkontoType = 5,
+					KostenkontoType = (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Kostenträger,
 					Type = type,
 					Value = value,
 					Text = unit,

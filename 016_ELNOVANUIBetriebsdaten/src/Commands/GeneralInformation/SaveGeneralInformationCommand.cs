@@ -276,7 +276,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation
 			}
 			// Account type, kind, type and unit are reset on every save, so an existing divisor is
 			// always brought back to these fixed values.
-			divisor.KostenkontoType = 0;
+			divisor.KostenkontoType = (int)ELNOVAN.Common.Enums.DivisorKostenkontoTypeEnum.Globaldivisor;
 			divisor.Art = 0;
 			divisor.Type = ( int ) divisorType;
 			divisor.Text = text;

@@ -20,7 +20,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters.Divisors
                 var att = value as ELNOVAN.Common.Betriebsdaten.AtEigenschaft;
                 if (att.BezugsTyp != 0)
                 {
-                    if (att.BezugsTyp == 10)
+                    if (att.BezugsTyp == (int)BetriebsdatenExtensions.DataType.Unit)
                     {
                         if (att.BezugsElementCode != 0)
                         {
