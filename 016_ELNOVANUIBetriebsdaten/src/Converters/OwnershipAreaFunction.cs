@@ -15,10 +15,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Converters
     {
         public OwnershipAreaFunction() : base()
         {
-            AggregationExpression = items => StdDev(items);
+            AggregationExpression = items => SumOwnershipArea(items);
         }
 
-        private decimal StdDev(IEnumerable<Grundstueck> source)
+        private decimal SumOwnershipArea(IEnumerable<Grundstueck> source)
         {
             // For zero plots the result is always 0. A missing GesamtFlaeche counts as 0, so
             // plots of 5, null and 3 give 8.
