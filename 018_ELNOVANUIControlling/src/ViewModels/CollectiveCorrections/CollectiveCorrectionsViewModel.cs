@@ -580,18 +580,18 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			// The flag is reset only at the end. An exception in between would leave it set, and
 			// every later call would return here without doing anything.
 			shrinkInProgress = true;
-			List<string> list = (from a in AccountingEntries
+			List<string> accountNumbers = (from a in AccountingEntries
 			where (SelectedFilterContraAccount == null || SelectedFilterContraAccount.SachkontoNr == CommonLocalization.AllFilteredContraAccounts || SelectedFilterContraAccount.SachkontoNr == a.Gegenkonto) && (SelectedFilterCostUnit == null || SelectedFilterCostUnit.KostenkontoNr == CommonLocalization.AllCostUnits || SelectedFilterCostUnit.KostenkontoNr == a.Kostenträger) && (SelectedFilterVat == null || SelectedFilterVat.Code == CommonLocalization.AllVat || SelectedFilterVat.Code == a.SteuerCode)
 			select a.Konto).Distinct().ToList();
-			List<string> list2 = (from a in AccountingEntries
+			List<string> contraAccountNumbers = (from a in AccountingEntries
 			where (SelectedFilterAccount == null || SelectedFilterAccount.SachkontoNr == CommonLocalization.AllFilteredSollAccounts || SelectedFilterAccount.SachkontoNr == a.Konto) && (SelectedFilterCostUnit == null || SelectedFilterCostUnit.KostenkontoNr == CommonLocalization.AllCostUnits || SelectedFilterCostUnit.KostenkontoNr == a.Kostenträger) && (SelectedFilterVat == null || SelectedFilterVat.Code == CommonLocalization.AllVat || SelectedFilterVat.Code == a.SteuerCode)
 			orderby a.Gegenkonto
 			select a.Gegenkonto).Distinct().ToList();
-			List<string> list3 = (from a in AccountingEntries
+			List<string> costUnitNumbers = (from a in AccountingEntries
 			where (SelectedFilterAccount == null || SelectedFilterAccount.SachkontoNr == CommonLocalization.AllFilteredSollAccounts || SelectedFilterAccount.SachkontoNr == a.Konto) && (SelectedFilterContraAccount == null || SelectedFilterContraAccount.SachkontoNr == CommonLocalization.AllFilteredContraAccounts || SelectedFilterContraAccount.SachkontoNr == a.Gegenkonto) && (SelectedFilterVat == null || SelectedFilterVat.Code == CommonLocalization.AllVat || SelectedFilterVat.Code == a.SteuerCode)
 			orderby a.Kostenträger
 			select a.Kostenträger).Distinct().ToList();
-			List<string> list4 = (from a in AccountingEntries
+			List<string> vatCodes = (from a in AccountingEntries
 			where (SelectedFilterAccount == null || SelectedFilterAccount.SachkontoNr == CommonLocalization.AllFilteredSollAccounts || SelectedFilterAccount.SachkontoNr == a.Konto) && (SelectedFilterContraAccount == null || SelectedFilterContraAccount.SachkontoNr == CommonLocalization.AllFilteredContraAccounts || SelectedFilterContraAccount.SachkontoNr == a.Gegenkonto) && (SelectedFilterCostUnit == null || SelectedFilterCostUnit.KostenkontoNr == CommonLocalization.AllCostUnits || SelectedFilterCostUnit.KostenkontoNr == a.Kostenträger)
 			orderby a.SteuerCode
 			select a.SteuerCode).Distinct().ToList();
@@ -601,11 +601,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				AllFilterAccounts.Clear();
 				// The rebuild always starts from the unshrinked copy made by PrepareFilters. This
 				// lets options come back after an earlier shrink took them away.
-				foreach (Sachkonto item in AllFilterAccountsUnshrinked.ToList())
+				foreach (Sachkonto account in AllFilterAccountsUnshrinked.ToList())
 				{
-					if (item.SachkontoNr == CommonLocalization.AllFilteredSollAccounts || list.Contains(item.SachkontoNr))
+					if (account.SachkontoNr == CommonLocalization.AllFilteredSollAccounts || accountNumbers.Contains(account.SachkontoNr))
 					{
-						AllFilterAccounts.Add(item);
+						AllFilterAccounts.Add(account);
 					}
 				}
 				// Restores the previous selection by number, because the same entry is re-added
@@ -616,11 +616,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			{
 				Sachkonto currentSelectedContraAccount = SelectedFilterContraAccount;
 				AllFilterContraAccounts.Clear();
-				foreach (Sachkonto item2 in AllFilterContraAccountsUnshrinked.ToList())
+				foreach (Sachkonto contraAccount in AllFilterContraAccountsUnshrinked.ToList())
 				{
-					if (item2.SachkontoNr == CommonLocalization.AllFilteredContraAccounts || list2.Contains(item2.SachkontoNr))
+					if (contraAccount.SachkontoNr == CommonLocalization.AllFilteredContraAccounts || contraAccountNumbers.Contains(contraAccount.SachkontoNr))
 					{
-						AllFilterContraAccounts.Add(item2);
+						AllFilterContraAccounts.Add(contraAccount);
 					}
 				}
 				SelectedFilterContraAccount = AllFilterContraAccounts.Find((Sachkonto a) => a.SachkontoNr == currentSelectedContraAccount?.SachkontoNr);
@@ -629,15 +629,15 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			{
 				Kostenkonto currentSelectedCostUnit = SelectedFilterCostUnit;
 				AllFilterCostUnits.Clear();
-				foreach (Kostenkonto item3 in AllFilterCostUnitsUnshrinked.ToList())
+				foreach (Kostenkonto costUnit in AllFilterCostUnitsUnshrinked.ToList())
 				{
-					if (item3.KostenkontoNr == CommonLocalization.AllCostUnits || list3.Contains(item3.KostenkontoNr))
+					if (costUnit.KostenkontoNr == CommonLocalization.AllCostUnits || costUnitNumbers.Contains(costUnit.KostenkontoNr))
 					{
-						AllFilterCostUnits.Add(item3);
+						AllFilterCostUnits.Add(costUnit);
 					}
-					else if (item3.KostenkontoNr == CommonLocalization.NoCostUnitAvailable && list3.Contains(null))
+					else if (costUnit.KostenkontoNr == CommonLocalization.NoCostUnitAvailable && costUnitNumbers.Contains(null))
 					{
-						AllFilterCostUnits.Add(item3);
+						AllFilterCostUnits.Add(costUnit);
 					}
 				}
 				SelectedFilterCostUnit = AllFilterCostUnits.Find((Kostenkonto a) => a.KostenkontoNr == currentSelectedCostUnit?.KostenkontoNr);
@@ -646,15 +646,15 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			{
 				Mehrwertsteuer currentSelectedVat = SelectedFilterVat;
 				AllFilterVatCodes.Clear();
-				foreach (Mehrwertsteuer item4 in AllFilterVatCodesUnshrinked.ToList())
+				foreach (Mehrwertsteuer vatCode in AllFilterVatCodesUnshrinked.ToList())
 				{
-					if (item4.Code == CommonLocalization.AllVat || list4.Contains(item4.Code))
+					if (vatCode.Code == CommonLocalization.AllVat || vatCodes.Contains(vatCode.Code))
 					{
-						AllFilterVatCodes.Add(item4);
+						AllFilterVatCodes.Add(vatCode);
 					}
-					else if (item4.Code == CommonLocalization.NoVatAvailable && list4.Contains(null))
+					else if (vatCode.Code == CommonLocalization.NoVatAvailable && vatCodes.Contains(null))
 					{
-						AllFilterVatCodes.Add(item4);
+						AllFilterVatCodes.Add(vatCode);
 					}
 				}
 				SelectedFilterVat = AllFilterVatCodes.Find((Mehrwertsteuer a) => a.Code == currentSelectedVat?.Code);
@@ -704,10 +704,10 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				{
 					return;
 				}
-				Mehrwertsteuer vat2 = AccountsCache.AllActiveVatCodes.Find((Mehrwertsteuer v) => v.Code == booking.SteuerCode);
-				if (vat2 != null)
+				Mehrwertsteuer vat = AccountsCache.AllActiveVatCodes.Find((Mehrwertsteuer v) => v.Code == booking.SteuerCode);
+				if (vat != null)
 				{
-					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat2, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
+					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
 				}
 			}
 			else
@@ -718,12 +718,12 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				{
 					return;
 				}
-				Mehrwertsteuer vat3 = AccountsCache.AllActiveVatCodes.Find((Mehrwertsteuer v) => v.Code == booking.SteuerCode);
-				if (vat3 != null)
+				Mehrwertsteuer vat = AccountsCache.AllActiveVatCodes.Find((Mehrwertsteuer v) => v.Code == booking.SteuerCode);
+				if (vat != null)
 				{
-					booking.SteuerArt = vat3.Art;
-					booking.SteuerSatz = vat3.Satz;
-					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat3, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
+					booking.SteuerArt = vat.Art;
+					booking.SteuerSatz = vat.Satz;
+					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
 				}
 			}
 		}
@@ -1019,10 +1019,10 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			orderby a.Gegenkonto
 			select a.Gegenkonto).Distinct())
 			{
-				Sachkonto sachkonto2 = AllAccounts.Find((Sachkonto a) => a.SachkontoNr == contraAccountString);
-				if (sachkonto2 != null)
+				Sachkonto contraAccount = AllAccounts.Find((Sachkonto a) => a.SachkontoNr == contraAccountString);
+				if (contraAccount != null)
 				{
-					AllFilterContraAccounts.Add(sachkonto2);
+					AllFilterContraAccounts.Add(contraAccount);
 				}
 				else if (!string.IsNullOrEmpty(contraAccountString))
 				{
@@ -1197,16 +1197,16 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 		{
 			try
 			{
-				IEnumerable<GridViewRow> enumerable = ((DependencyObject)Grid).ChildrenOfType<GridViewRow>();
-				if (enumerable == null || !enumerable.Any())
+				IEnumerable<GridViewRow> rows = ((DependencyObject)Grid).ChildrenOfType<GridViewRow>();
+				if (rows == null || !rows.Any())
 				{
 					return;
 				}
-				foreach (GridViewRow item in enumerable)
+				foreach (GridViewRow row in rows)
 				{
-					if (item.DataContext is Buchung item2)
+					if (row.DataContext is Buchung booking)
 					{
-						SelectedBookings.Add(item2);
+						SelectedBookings.Add(booking);
 					}
 				}
 			}
@@ -1224,17 +1224,16 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 		{
 			try
 			{
-				List<Buchung> source = SelectedBookings.ToList();
+				List<Buchung> previouslySelected = SelectedBookings.ToList();
 				SelectedBookings.Clear();
-				IEnumerable<GridViewRow> enumerable = ((DependencyObject)Grid).ChildrenOfType<GridViewRow>();
-				if (enumerable == null || !enumerable.Any())
+				IEnumerable<GridViewRow> rows = ((DependencyObject)Grid).ChildrenOfType<GridViewRow>();
+				if (rows == null || !rows.Any())
 				{
 					return;
 				}
-				foreach (GridViewRow item in enumerable)
+				foreach (GridViewRow row in rows)
 				{
-					object dataContext = item.DataContext;
-					if (dataContext is Buchung booking && !source.Any((Buchung r) => r.BuchungID == booking.BuchungID))
+					if (row.DataContext is Buchung booking && !previouslySelected.Any((Buchung r) => r.BuchungID == booking.BuchungID))
 					{
 						SelectedBookings.Add(booking);
 					}
