@@ -394,7 +394,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Exception occured while activating collective correction. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Exception occured while activating collective correction. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 			}
 			finally
 			{
@@ -437,7 +437,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 		{
 			try
 			{
-				CollectiveCorrectionsViewModel.log.Info((object)$"Start saving booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}");
+				CollectiveCorrectionsViewModel.log.Info($"Start saving booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}");
 				((BindableBase)booking).PropertyChanged -= BuchungPropertyChanged;
 				ELNOVAN.CP.Accounting.Accounting acc = new ELNOVAN.CP.Accounting.Accounting();
 				booking.AsyncBookingSavingState = AsyncBookingSavingState.Saving;
@@ -455,14 +455,14 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 					buchungsdatumChanged = true;
 				}
 				Buchung result = await acc.SaveAccountEntryAsync(booking, SecurityUserCache.Current, false, ShowCostUnit, ShowVatCode, false);
-				CollectiveCorrectionsViewModel.log.Info((object)$"Finished saving booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}, HasErrors: {((BindableBase)booking)?.HasErrors}");
+				CollectiveCorrectionsViewModel.log.Info($"Finished saving booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}, HasErrors: {((BindableBase)booking)?.HasErrors}");
 				if (buchungsdatumChanged)
 				{
 					DialogService.Current.Alert(CommonLocalization.BookingDateChanged, CommonLocalization.BookingDateChangedTitle, false);
 				}
 				if (((BindableBase)result).HasErrors)
 				{
-					CollectiveCorrectionsViewModel.log.Warn((object)$"Failed to save booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}. Errors: {((BindableBase)booking)?.GetAllErrorsAsString()}");
+					CollectiveCorrectionsViewModel.log.Warn($"Failed to save booking async from grid. Id: {booking?.Id}, Text: {booking?.Buchungstext}, Konto: {booking?.Konto}, Gegenkonto: {booking?.Gegenkonto}. Errors: {((BindableBase)booking)?.GetAllErrorsAsString()}");
 					result.AsyncBookingSavingState = AsyncBookingSavingState.SavingFailed;
 				}
 				else
@@ -474,7 +474,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				// in the collection, nothing is replaced.
 				if (AccountingEntries.IndexOf(booking) >= 0)
 				{
-					CollectiveCorrectionsViewModel.log.Info((object)"Replacing the current item in grid.");
+					CollectiveCorrectionsViewModel.log.Info("Replacing the current item in grid.");
 					AccountingEntries[AccountingEntries.IndexOf(booking)] = result;
 				}
 				// A save can introduce a new account, contra account, cost unit or VAT code, so
@@ -484,7 +484,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Exception occured while saving booking async from grid. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Exception occured while saving booking async from grid. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 				booking.AsyncBookingSavingState = AsyncBookingSavingState.SavingFailed;
 				return booking;
 			}
@@ -686,7 +686,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 						// The VAT base is Soll if it is greater than 0, otherwise Haben if it is
 						// greater than 0, otherwise 0. Rounding follows the current mandant's
 						// VatRounding setting.
-						booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
+						booking.SteuerBetrag = VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
 					}
 				}
 				if (!string.IsNullOrEmpty(currentContraAccount?.DefaultKostenkontoNr) && AccountsCache.AllActiveNominalAccounts.Any((Sachkonto n) => n.KontoNr == currentContraAccount.KontoNr))
@@ -707,7 +707,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				Mehrwertsteuer vat = AccountsCache.AllActiveVatCodes.Find((Mehrwertsteuer v) => v.Code == booking.SteuerCode);
 				if (vat != null)
 				{
-					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
+					booking.SteuerBetrag = VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
 				}
 			}
 			else
@@ -723,7 +723,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				{
 					booking.SteuerArt = vat.Art;
 					booking.SteuerSatz = vat.Satz;
-					booking.SteuerBetrag = (decimal?)VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
+					booking.SteuerBetrag = VatHelper.CalculateVat(vat, (booking.Soll.HasValue && booking.Soll.Value > 0m) ? booking.Soll.Value : ((!booking.Haben.HasValue || !(booking.Haben.Value > 0m)) ? 0m : booking.Haben.Value), SecurityUserCache.Current.CurrentMandant.VatRounding);
 				}
 			}
 		}
@@ -869,17 +869,17 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				await LoadAccountEntriesAsync();
 				if (!errorList.Any())
 				{
-					CollectiveCorrectionsViewModel.log.Info((object)"Successfully deleted the bookings.");
+					CollectiveCorrectionsViewModel.log.Info("Successfully deleted the bookings.");
 					DialogService.Current.Alert(CommonLocalization.MultipleBookingsDeletedSuccessfully, CommonLocalization.MultipleBookingsDeletedSuccessfullyTitle, false);
 					return;
 				}
 				StringBuilder message = new StringBuilder();
 				message.Append(CommonLocalization.MultipleBookingsDeleteFailed);
-				CollectiveCorrectionsViewModel.log.Warn((object)"Failed to delete bookings.");
+				CollectiveCorrectionsViewModel.log.Warn("Failed to delete bookings.");
 				foreach (Buchung failedBooking in errorList)
 				{
 					decimal? amount = (failedBooking.Haben > 0m) ? failedBooking.Haben : failedBooking.Soll;
-					CollectiveCorrectionsViewModel.log.Warn((object)string.Format("Could not delete booking at {0} with text {1} and amount {2}", failedBooking.Buchungsdatum, failedBooking.Buchungstext, amount));
+					CollectiveCorrectionsViewModel.log.Warn(string.Format("Could not delete booking at {0} with text {1} and amount {2}", failedBooking.Buchungsdatum, failedBooking.Buchungstext, amount));
 					message.Append(string.Format(CommonLocalization.MultipleBookingsDeleteFailedEntry, failedBooking.Buchungsdatum?.ToShortDateString(), failedBooking.Buchungstext, amount));
 				}
 				message.Append(CommonLocalization.MultipleBookingsDeleteFailedFooter);
@@ -887,7 +887,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Exception occured while deleting multiple bookings. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Exception occured while deleting multiple bookings. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 				DialogService.Current.Alert(string.Format(CommonLocalization.DeleteMultipleBookingsUnknownError, ex.Message), CommonLocalization.DeleteMultipleBookingsUnknownErrorTitle, false);
 			}
 			finally
@@ -908,12 +908,12 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 		{
 			try
 			{
-				CollectiveCorrectionsViewModel.log.Debug((object)"Start calculating balance.");
+				CollectiveCorrectionsViewModel.log.Debug("Start calculating balance.");
 				Buchung firstAccountEntry = (from a in AccountingEntries
 				where a.Konto == SelectedFilterAccount?.SachkontoNr
 				orderby a.Buchungsdatum, a.BelegnummerSortable
 				select a).FirstOrDefault();
-				CollectiveCorrectionsViewModel.log.Debug((object)$"Finished getting first account entry. Found: {firstAccountEntry != null}");
+				CollectiveCorrectionsViewModel.log.Debug($"Finished getting first account entry. Found: {firstAccountEntry != null}");
 				// With no booking for this account, or a first booking without a date, no balance
 				// is computed. The old values stay on the rows.
 				if (firstAccountEntry == null || !firstAccountEntry.Buchungsdatum.HasValue)
@@ -921,18 +921,18 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 					return;
 				}
 				ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
-				CollectiveCorrectionsViewModel.log.Debug((object)"Getting balance of first day.");
+				CollectiveCorrectionsViewModel.log.Debug("Getting balance of first day.");
 				// Midnight of the first booking day minus one second is the last moment of the
 				// previous day. The server therefore returns the balance before any booking shown
 				// here.
 				decimal? balance = await Task.Run(() => cashbook.GetTotalBalanceFirstDay(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID, firstAccountEntry.Buchungsdatum.Value.Date.AddSeconds(-1.0), SelectedFilterAccount.SachkontoNr));
-				CollectiveCorrectionsViewModel.log.Debug((object)$"Finished getting balance of first day. Balance: {balance}");
+				CollectiveCorrectionsViewModel.log.Debug($"Finished getting balance of first day. Balance: {balance}");
 				decimal? dailyBalance = balance;
-				CollectiveCorrectionsViewModel.log.Debug((object)"Getting buchungsdatum of first entry.");
+				CollectiveCorrectionsViewModel.log.Debug("Getting buchungsdatum of first entry.");
 				// Starting on the previous day ensures that the first entry's date differs from
 				// it, so the first day's total is always added.
 				DateTime day = firstAccountEntry.Buchungsdatum.Value.Date.AddSeconds(-1.0);
-				CollectiveCorrectionsViewModel.log.Debug((object)"Finished getting buchungsdatum of first entry.");
+				CollectiveCorrectionsViewModel.log.Debug("Finished getting buchungsdatum of first entry.");
 				firstAccountEntry.Saldo = balance;
 				foreach (Buchung entry in from a in AccountingEntries
 				where a.Konto == SelectedFilterAccount?.SachkontoNr
@@ -941,7 +941,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 				{
 					if (entry.Buchungsdatum.HasValue && day.Date != entry.Buchungsdatum.Value.Date)
 					{
-						CollectiveCorrectionsViewModel.log.Debug((object)"Start calculating daily balance.");
+						CollectiveCorrectionsViewModel.log.Debug("Start calculating daily balance.");
 						day = entry.Buchungsdatum.Value;
 						// The day total is the sum of Soll minus Haben over every booking of the
 						// day. It is added once, when the first entry of that day is reached. All
@@ -949,19 +949,19 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 						dailyBalance = dailyBalance + (from a in AccountingEntries
 						where a.Konto == SelectedFilterAccount?.SachkontoNr && a.Buchungsdatum.HasValue && a.Buchungsdatum.Value.Date == day.Date
 						select a).Sum((Buchung a) => a.Soll.GetValueOrDefault() - a.Haben.GetValueOrDefault());
-						CollectiveCorrectionsViewModel.log.Debug((object)$"Start calculating daily balance. DailyBalance: {dailyBalance}, Buchungsdatum: {day}");
+						CollectiveCorrectionsViewModel.log.Debug($"Start calculating daily balance. DailyBalance: {dailyBalance}, Buchungsdatum: {day}");
 					}
-					CollectiveCorrectionsViewModel.log.Debug((object)"Setting tagessaldo and saldo.");
+					CollectiveCorrectionsViewModel.log.Debug("Setting tagessaldo and saldo.");
 					entry.TagesSaldo = dailyBalance;
 					// A missing Soll or Haben counts as 0.
 					entry.Saldo = balance + entry.Soll.GetValueOrDefault() - entry.Haben.GetValueOrDefault();
 					balance = entry.Saldo;
-					CollectiveCorrectionsViewModel.log.Debug((object)$"Finished setting tagessaldo and saldo. Tagessaldo: {dailyBalance}, Saldo: {entry.Saldo}");
+					CollectiveCorrectionsViewModel.log.Debug($"Finished setting tagessaldo and saldo. Tagessaldo: {dailyBalance}, Saldo: {entry.Saldo}");
 				}
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Error occured while calculating balance. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Error occured while calculating balance. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 			}
 		}
 
@@ -1212,7 +1212,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Exception occured while selecting all. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Exception occured while selecting all. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 			}
 		}
 
@@ -1241,7 +1241,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.CollectiveCorrections
 			}
 			catch (Exception ex)
 			{
-				CollectiveCorrectionsViewModel.log.Warn((object)("Exception occured while inverting selection. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+				CollectiveCorrectionsViewModel.log.Warn("Exception occured while inverting selection. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
 			}
 		}
 	}
