@@ -433,10 +433,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         await CacheHelper.LoadAllActiveBookingTemplatesAsync();
         List<BuchungVorlage> bookingTemplates = await new ELNOVAN.CP.Cashbook.Cashbook().GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
         ELNOVAN.CP.Banking.Banking banking = new ELNOVAN.CP.Banking.Banking();
-        List<Zahlungsverbindung> loadedZahlungsverbindungen = await Task.Run<List<Zahlungsverbindung>>((Func<List<Zahlungsverbindung>>) (() => banking.GetAllZahlungsverbindung(SecurityUserCache.Current)));
-        List<Zahlungsverbindung> zahlungsverbindungList = loadedZahlungsverbindungen;
-        List<QrPaymentAddress> loadedQrPaymentAddresses = await banking.GetAllQrPaymentAddressesAsync(SecurityUserCache.Current);
-        List<QrPaymentAddress> qrPaymentAddresses = loadedQrPaymentAddresses;
+        List<Zahlungsverbindung> zahlungsverbindungList = await Task.Run<List<Zahlungsverbindung>>((Func<List<Zahlungsverbindung>>) (() => banking.GetAllZahlungsverbindung(SecurityUserCache.Current)));
+        List<QrPaymentAddress> qrPaymentAddresses = await banking.GetAllQrPaymentAddressesAsync(SecurityUserCache.Current);
         this.ZahlungsverbindungList.Clear();
         zahlungsverbindungList.ForEach(new Action<Zahlungsverbindung>(((IList<Zahlungsverbindung>) this.ZahlungsverbindungList).Add));
         this.QrPaymentAddresses.Clear();
@@ -505,7 +503,6 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           this.currentBookingTemplate.AccountEntryKind = this.SelectedAccountEntryKind.AccountEntryKind;
           ELNOVAN.CP.Cashbook.Cashbook cashbook = new ELNOVAN.CP.Cashbook.Cashbook();
           BuchungVorlage bookingTemplate = await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
-          BuchungVorlage localBT = bookingTemplate;
           List<BuchungVorlage> bookingTemplates = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
           // Clearing the shared cache makes other views reload the booking templates.
           AccountsCache.AllBookingTemplates = (List<BuchungVorlage>) null;
@@ -539,14 +536,14 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           this.currentBookingTemplate = (BuchungVorlage) null;
           // On errors the returned template stays in the editor so the errors show. On success the
           // editor gets a fresh template and LastBookingTemplate points to the reloaded copy.
-          if (localBT != null && localBT.HasErrors)
+          if (bookingTemplate != null && bookingTemplate.HasErrors)
           {
-            this.CurrentBookingTemplate = localBT;
+            this.CurrentBookingTemplate = bookingTemplate;
           }
           else
           {
-            if (localBT != null)
-              this.LastBookingTemplate = bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBT.BuchungVorlageID));
+            if (bookingTemplate != null)
+              this.LastBookingTemplate = bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID));
             this.CurrentBookingTemplate = new BuchungVorlage();
           }
           CommandManager.InvalidateRequerySuggested();
@@ -715,10 +712,10 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             // the failure stay, so a partial import is possible.
             foreach (BuchungVorlage bookingTemplate in result)
               await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
-            List<BuchungVorlage> bts = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
+            List<BuchungVorlage> bookingTemplates = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
             this.BookingTemplates.Clear();
-            if (bts.Count > 0)
-              bts.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
+            if (bookingTemplates.Count > 0)
+              bookingTemplates.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
             this.CurrentBookingTemplate = new BuchungVorlage();
             DialogService.Current.Alert(CommonLocalization.ImportSuccessfulDescription, CommonLocalization.ImportSuccessfulTitle, false);
           }
@@ -1031,32 +1028,31 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           {
             ELNOVAN.CP.Accounting.Accounting accounting = new ELNOVAN.CP.Accounting.Accounting();
             ELNOVAN.CP.Cashbook.Cashbook cashBook = new ELNOVAN.CP.Cashbook.Cashbook();
-            List<BuchungVorlage> bts = new List<BuchungVorlage>();
+            List<BuchungVorlage> bookingTemplates = new List<BuchungVorlage>();
             BuchungVorlage bookingTemplate = await cashBook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
-            BuchungVorlage localBookingTemplate = bookingTemplate;
-            // The list is only reloaded when a switch target is parked. Otherwise bts stays an empty
-            // list, so the refill below clears BookingTemplates and adds nothing back.
+            // The list is only reloaded when a switch target is parked. Otherwise bookingTemplates stays
+            // an empty list, so the refill below clears BookingTemplates and adds nothing back.
             if (this.currentBookingTemplateTemp != null)
-              bts = cashBook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
-            if (bts != null)
+              bookingTemplates = cashBook.GetBookingTemplates(SecurityUserCache.Current.CurrentMandantID);
+            if (bookingTemplates != null)
             {
               this.IgnoreUpdatingCurrentAccountEntry = true;
               this.BookingTemplates.Clear();
               this.IgnoreUpdatingCurrentAccountEntry = false;
-              bts.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+              bookingTemplates.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
             }
             // After a failed save, the stored copy with the same id is shown again when the reload
             // found it. Otherwise the returned template carrying the errors is shown.
-            if (localBookingTemplate != null && bts != null && localBookingTemplate.HasErrors)
-              this.SetCurrentBookingTemplate(bts.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == localBookingTemplate.BuchungVorlageID)) ?? localBookingTemplate);
-            else if (localBookingTemplate != null && localBookingTemplate.HasErrors)
-              this.SetCurrentBookingTemplate(localBookingTemplate);
+            if (bookingTemplate != null && bookingTemplates != null && bookingTemplate.HasErrors)
+              this.SetCurrentBookingTemplate(bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID)) ?? bookingTemplate);
+            else if (bookingTemplate != null && bookingTemplate.HasErrors)
+              this.SetCurrentBookingTemplate(bookingTemplate);
             else
               this.CurrentBookingTemplate.ResetChanges();
             // The success flag decides in OnFinishedEditing whether the parked template is
             // committed, so the user only moves on after an error-free save.
-            if (localBookingTemplate != null)
-              this.RaiseEditingFinished(!localBookingTemplate.HasErrors);
+            if (bookingTemplate != null)
+              this.RaiseEditingFinished(!bookingTemplate.HasErrors);
           }
           catch (Exception ex)
           {
