@@ -101,7 +101,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     public Sachkonto FinancialAccount
     {
       get => this.financialAccount;
-      set => this.Set<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.FinancialAccount), ref this.financialAccount, value);
+      set => this.Set(() => this.FinancialAccount, ref this.financialAccount, value);
     }
 
     public BuchungVorlage CurrentBookingTemplate
@@ -125,37 +125,37 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     public BuchungVorlage LastBookingTemplate
     {
       get => this.lastBookingTemplate;
-      set => this.Set<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.LastBookingTemplate), ref this.lastBookingTemplate, value);
+      set => this.Set(() => this.LastBookingTemplate, ref this.lastBookingTemplate, value);
     }
 
     public decimal TotalBalance
     {
       get => this.totalBalance;
-      set => this.Set<decimal>((System.Linq.Expressions.Expression<Func<decimal>>) (() => this.TotalBalance), ref this.totalBalance, value);
+      set => this.Set(() => this.TotalBalance, ref this.totalBalance, value);
     }
 
     public decimal UnmodifiedTotalBalance
     {
       get => this.unmodifiedTotalBalance;
-      set => this.Set<decimal>((System.Linq.Expressions.Expression<Func<decimal>>) (() => this.UnmodifiedTotalBalance), ref this.unmodifiedTotalBalance, value);
+      set => this.Set(() => this.UnmodifiedTotalBalance, ref this.unmodifiedTotalBalance, value);
     }
 
     public AccountEntryKindModel SelectedAccountEntryKind
     {
       get => this.selectedAccountEntryType;
-      set => this.Set<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind), ref this.selectedAccountEntryType, value);
+      set => this.Set(() => this.SelectedAccountEntryKind, ref this.selectedAccountEntryType, value);
     }
 
     public Sachkonto SelectedContraAccount
     {
       get => this.selectedContraAccount;
-      set => this.Set<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount), ref this.selectedContraAccount, value);
+      set => this.Set(() => this.SelectedContraAccount, ref this.selectedContraAccount, value);
     }
 
     public string SelectedContraAccountNr
     {
       get => this.selectedContraAccountNr;
-      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.SelectedContraAccountNr), ref this.selectedContraAccountNr, value);
+      set => this.Set(() => this.SelectedContraAccountNr, ref this.selectedContraAccountNr, value);
     }
 
     public bool CanSelectContraAccount
@@ -173,19 +173,19 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     public Kostenkonto SelectedCostUnit
     {
       get => this.selectedCostUnit;
-      set => this.Set<Kostenkonto>((System.Linq.Expressions.Expression<Func<Kostenkonto>>) (() => this.SelectedCostUnit), ref this.selectedCostUnit, value);
+      set => this.Set(() => this.SelectedCostUnit, ref this.selectedCostUnit, value);
     }
 
     public string SelectedCostUnitNr
     {
       get => this.selectedCostUnitNr;
-      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.SelectedCostUnitNr), ref this.selectedCostUnitNr, value);
+      set => this.Set(() => this.SelectedCostUnitNr, ref this.selectedCostUnitNr, value);
     }
 
     public Mehrwertsteuer SelectedVat
     {
       get => this.selectedVatCode;
-      set => this.Set<Mehrwertsteuer>((System.Linq.Expressions.Expression<Func<Mehrwertsteuer>>) (() => this.SelectedVat), ref this.selectedVatCode, value);
+      set => this.Set(() => this.SelectedVat, ref this.selectedVatCode, value);
     }
 
     public bool ShowVatCode => SecurityUserCache.Current.CurrentMandant.ShowVatCode;
@@ -197,109 +197,109 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     public bool IgnoreUpdatingCurrentAccountEntry
     {
       get => this.ignoreUpdatingCurrentAccountEntry;
-      set => this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.IgnoreUpdatingCurrentAccountEntry), ref this.ignoreUpdatingCurrentAccountEntry, value);
+      set => this.Set(() => this.IgnoreUpdatingCurrentAccountEntry, ref this.ignoreUpdatingCurrentAccountEntry, value);
     }
 
     public string ContraAccountText
     {
       get => this.contraAccountText;
-      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.ContraAccountText), ref this.contraAccountText, value);
+      set => this.Set(() => this.ContraAccountText, ref this.contraAccountText, value);
     }
 
     public string CostUnitText
     {
       get => this.costUnitText;
-      set => this.Set<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CostUnitText), ref this.costUnitText, value);
+      set => this.Set(() => this.CostUnitText, ref this.costUnitText, value);
     }
 
     public bool IsZahlungenExpanded
     {
       get => this.isZahlungenExpanded;
-      set => this.Set<bool>(ref this.isZahlungenExpanded, value, false, nameof(IsZahlungenExpanded));
+      set => this.Set(ref this.isZahlungenExpanded, value, false, nameof(IsZahlungenExpanded));
     }
 
     public bool IsKontoabgleichExpanded
     {
       get => this.isKontenabgleichExpanded;
-      set => this.Set<bool>(ref this.isKontenabgleichExpanded, value, false, nameof(IsKontoabgleichExpanded));
+      set => this.Set(ref this.isKontenabgleichExpanded, value, false, nameof(IsKontoabgleichExpanded));
     }
 
     public ICommand NewCommand
     {
       get => this.newCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.NewCommand), ref this.newCommand, value);
+      private set => this.Set(() => this.NewCommand, ref this.newCommand, value);
     }
 
     public ICommand SaveCommand
     {
       get => this.saveCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.SaveCommand), ref this.saveCommand, value);
+      private set => this.Set(() => this.SaveCommand, ref this.saveCommand, value);
     }
 
     public ICommand DeleteCommand
     {
       get => this.deleteCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.DeleteCommand), ref this.deleteCommand, value);
+      private set => this.Set(() => this.DeleteCommand, ref this.deleteCommand, value);
     }
 
     public ICommand CancelCommand
     {
       get => this.cancelCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.CancelCommand), ref this.cancelCommand, value);
+      private set => this.Set(() => this.CancelCommand, ref this.cancelCommand, value);
     }
 
     public ICommand ClearVatSelectionCommand
     {
       get => this.clearVatSelectionCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ClearVatSelectionCommand), ref this.clearVatSelectionCommand, value);
+      private set => this.Set(() => this.ClearVatSelectionCommand, ref this.clearVatSelectionCommand, value);
     }
 
     public ICommand ExportCommand
     {
       get => this.exportCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ExportCommand), ref this.exportCommand, value);
+      private set => this.Set(() => this.ExportCommand, ref this.exportCommand, value);
     }
 
     public ICommand ImportAndAppendCommand
     {
       get => this.importAndAppendCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ImportAndAppendCommand), ref this.importAndAppendCommand, value);
+      private set => this.Set(() => this.ImportAndAppendCommand, ref this.importAndAppendCommand, value);
     }
 
     public ICommand ImportAndDeleteCommand
     {
       get => this.importAndDeleteCommand;
-      private set => this.Set<ICommand>((System.Linq.Expressions.Expression<Func<ICommand>>) (() => this.ImportAndDeleteCommand), ref this.importAndDeleteCommand, value);
+      private set => this.Set(() => this.ImportAndDeleteCommand, ref this.importAndDeleteCommand, value);
     }
 
     public ICommand SelectZahlungsverbindungCommand
     {
       get => this.selectZahlungsverbindungCommand;
-      private set => this.Set<ICommand>(ref this.selectZahlungsverbindungCommand, value, false, nameof(SelectZahlungsverbindungCommand));
+      private set => this.Set(ref this.selectZahlungsverbindungCommand, value, false, nameof(SelectZahlungsverbindungCommand));
     }
 
     public ICommand SelectQrPaymentAddressCommand
     {
       get => this.selectQrPaymentAddressCommand;
-      private set => this.Set<ICommand>(ref this.selectQrPaymentAddressCommand, value, false, nameof(SelectQrPaymentAddressCommand));
+      private set => this.Set(ref this.selectQrPaymentAddressCommand, value, false, nameof(SelectQrPaymentAddressCommand));
     }
 
     public override async void Activated()
     {
       base.Activated();
       await this.LoadDataAsync();
-      this.NewCommand = (ICommand) new RelayCommand((Action<object>) (p =>
+      this.NewCommand = new RelayCommand(p =>
       {
         this.CurrentBookingTemplate = new BuchungVorlage();
-        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccount = null;
         this.SelectedContraAccountNr = string.Empty;
-        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnit = null;
         this.SelectedCostUnitNr = string.Empty;
-        this.SelectedVat = (Mehrwertsteuer) null;
-      }), (Func<object, bool>) null);
-      this.SaveCommand = (ICommand) new RelayCommand(async p => await this.SaveBookingTemplateAsync(), (Func<object, bool>) null);
-      this.DeleteCommand = (ICommand) new RelayCommand(async p => await this.DeleteBookingTemplateAsync(), (Func<object, bool>) null);
-      this.CancelCommand = (ICommand) new RelayCommand((Action<object>) (p =>
+        this.SelectedVat = null;
+      });
+      this.SaveCommand = new RelayCommand(async p => await this.SaveBookingTemplateAsync());
+      this.DeleteCommand = new RelayCommand(async p => await this.DeleteBookingTemplateAsync());
+      this.CancelCommand = new RelayCommand(p =>
       {
         if (this.CurrentBookingTemplate == null)
           return;
@@ -307,32 +307,32 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         this.CurrentBookingTemplate.ResetChanges();
         if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.Gegenkonto))
         {
-          this.SelectedContraAccount = this.AllAccounts.ToList<Sachkonto>().Find((Predicate<Sachkonto>) (a => a.SachkontoNr == this.CurrentBookingTemplate.Gegenkonto));
+          this.SelectedContraAccount = this.AllAccounts.ToList().Find(a => a.SachkontoNr == this.CurrentBookingTemplate.Gegenkonto);
           this.SelectedContraAccountNr = this.CurrentBookingTemplate.Gegenkonto;
         }
         else
         {
-          this.SelectedContraAccount = (Sachkonto) null;
+          this.SelectedContraAccount = null;
           this.SelectedContraAccountNr = string.Empty;
         }
         if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.Kostenträger))
         {
-          this.SelectedCostUnit = this.AllCostUnits.ToList<Kostenkonto>().Find((Predicate<Kostenkonto>) (c => c.KostenkontoNr == this.CurrentBookingTemplate.Kostenträger));
+          this.SelectedCostUnit = this.AllCostUnits.ToList().Find(c => c.KostenkontoNr == this.CurrentBookingTemplate.Kostenträger);
           this.SelectedCostUnitNr = this.CurrentBookingTemplate.Kostenträger;
         }
         else
         {
-          this.SelectedCostUnit = (Kostenkonto) null;
+          this.SelectedCostUnit = null;
           this.SelectedCostUnitNr = string.Empty;
         }
         if (!string.IsNullOrEmpty(this.CurrentBookingTemplate.SteuerCode))
-          this.SelectedVat = this.AllVatCodes.ToList<Mehrwertsteuer>().Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.CurrentBookingTemplate.SteuerCode));
+          this.SelectedVat = this.AllVatCodes.ToList().Find(v => v.Code == this.CurrentBookingTemplate.SteuerCode);
         else
-          this.SelectedVat = (Mehrwertsteuer) null;
-      }), (Func<object, bool>) (p => this.CurrentBookingTemplate != null));
-      this.ClearVatSelectionCommand = (ICommand) new RelayCommand((Action<object>) (o => this.SelectedVat = (Mehrwertsteuer) null), (Func<object, bool>) null);
-      this.SelectZahlungsverbindungCommand = (ICommand) new RelayCommand(async p => await this.SelectZahlungsverbindungAsync(), (Func<object, bool>) null);
-      this.SelectQrPaymentAddressCommand = (ICommand) new RelayCommand(async p => await this.SelectQrPaymentAddressAsync(), (Func<object, bool>) null);
+          this.SelectedVat = null;
+      }, p => this.CurrentBookingTemplate != null);
+      this.ClearVatSelectionCommand = new RelayCommand(o => this.SelectedVat = null);
+      this.SelectZahlungsverbindungCommand = new RelayCommand(async p => await this.SelectZahlungsverbindungAsync());
+      this.SelectQrPaymentAddressCommand = new RelayCommand(async p => await this.SelectQrPaymentAddressAsync());
       this.ControllingViewModel.Menu.Clear();
       this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.New, this.NewCommand, "Ctrl+N"));
       this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.Save, this.SaveCommand, "Ctrl+S  Ctrl+Enter", false, false, false)
@@ -343,70 +343,70 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       this.ControllingViewModel.Menu.Add(new MenuViewModel(CommonLocalization.Cancel, this.CancelCommand, "Esc"));
       if (SecurityUserCache.Current.CheckAccess(Role.FinanceAdministration))
       {
-        this.ExportCommand = (ICommand) new RelayCommand(async p => await this.ExportBookingTemplatesAsync(), (Func<object, bool>) null);
+        this.ExportCommand = new RelayCommand(async p => await this.ExportBookingTemplatesAsync());
         this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ExportBookingTemplates, this.ExportCommand));
-        this.ImportAndDeleteCommand = (ICommand) new RelayCommand(async p => await this.ImportAndDeleteAsync(), (Func<object, bool>) null);
+        this.ImportAndDeleteCommand = new RelayCommand(async p => await this.ImportAndDeleteAsync());
         this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ImportAndDelete, this.ImportAndDeleteCommand));
-        this.ImportAndAppendCommand = (ICommand) new RelayCommand(async p => await this.ImportAndAppendAsync(), (Func<object, bool>) null);
+        this.ImportAndAppendCommand = new RelayCommand(async p => await this.ImportAndAppendAsync());
         this.ControllingViewModel.Menu.Add(new MenuViewModel(ControllingLocalization.ImportAndAppend, this.ImportAndAppendCommand));
       }
       this.AllAccounts.Clear();
-      AccountsCache.AllActiveNominalAccounts.ForEach((Action<Sachkonto>) (n => this.AllAccounts.Add(n)));
+      AccountsCache.AllActiveNominalAccounts.ForEach(n => this.AllAccounts.Add(n));
       this.AllCostUnits.Clear();
-      AccountsCache.AllActiveCostUnits.ForEach((Action<Kostenkonto>) (n => this.AllCostUnits.Add(n)));
+      AccountsCache.AllActiveCostUnits.ForEach(n => this.AllCostUnits.Add(n));
       this.AllVatCodes.Clear();
-      AccountsCache.AllActiveVatCodes.ForEach((Action<Mehrwertsteuer>) (n => this.AllVatCodes.Add(n)));
+      AccountsCache.AllActiveVatCodes.ForEach(n => this.AllVatCodes.Add(n));
       this.AccountEntryKinds.Clear();
-      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Unspecified, CommonLocalization.AccountEntryTypeUnspecified, (Func<Sachkonto, bool>) (s =>
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Unspecified, CommonLocalization.AccountEntryTypeUnspecified, s =>
       {
         if (!s.IsKontoUnbestimmt)
           return s.IsTitleUnbestimmt;
         return true;
-      })));
-      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.EarningsExpenses, CommonLocalization.AccountEntryTypeEarningsExpenses, (Func<Sachkonto, bool>) (s =>
+      }));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.EarningsExpenses, CommonLocalization.AccountEntryTypeEarningsExpenses, s =>
       {
         if (!s.IsKontoErfolg)
           return s.IsTitleErfolg;
         return true;
-      })));
-      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.PrivateExpenses, CommonLocalization.AccountEntryTypePrivateExpenses, (Func<Sachkonto, bool>) (s =>
+      }));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.PrivateExpenses, CommonLocalization.AccountEntryTypePrivateExpenses, s =>
       {
         if (!s.IsKontoPrivat)
           return s.IsTitlePrivat;
         return true;
-      })));
-      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.FinancialTransactions, CommonLocalization.AccountEntryTypeFinancialTransactions, (Func<Sachkonto, bool>) (s =>
+      }));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.FinancialTransactions, CommonLocalization.AccountEntryTypeFinancialTransactions, s =>
       {
         if (!s.IsKontoFinanz)
           return s.IsTitleFinanz;
         return true;
-      })));
-      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Investigations, CommonLocalization.AccountEntryTypeInvestigations, (Func<Sachkonto, bool>) (s =>
+      }));
+      this.AccountEntryKinds.Add(new AccountEntryKindModel(AccountEntryKind.Investigations, CommonLocalization.AccountEntryTypeInvestigations, s =>
       {
         if (!s.IsKontoInvestition)
           return s.IsTitleInvestition;
         return true;
-      })));
+      }));
       this.SelectCurrentAccountEntryKind();
-      SecurityUserCache.Current.PropertyChanged += new PropertyChangedEventHandler(this.OnSecurityUserPropertyChanged);
-      SecurityUserCache.Current.CurrentMandant.PropertyChanged += new PropertyChangedEventHandler(this.OnCurrentMandantPropertyChanged);
-      this.FinishedEditing += new EventHandler<CompletedEventArgs>(this.OnFinishedEditing);
-      this.PropertyChanged += new PropertyChangedEventHandler(this.OnPropertyChanged);
+      SecurityUserCache.Current.PropertyChanged += this.OnSecurityUserPropertyChanged;
+      SecurityUserCache.Current.CurrentMandant.PropertyChanged += this.OnCurrentMandantPropertyChanged;
+      this.FinishedEditing += this.OnFinishedEditing;
+      this.PropertyChanged += this.OnPropertyChanged;
       this.OnPropertyChanged(nameof (CurrentBookingTemplate));
     }
 
     public override void Deactivated()
     {
-      SecurityUserCache.Current.PropertyChanged -= new PropertyChangedEventHandler(this.OnSecurityUserPropertyChanged);
-      SecurityUserCache.Current.CurrentMandant.PropertyChanged -= new PropertyChangedEventHandler(this.OnCurrentMandantPropertyChanged);
-      this.FinishedEditing -= new EventHandler<CompletedEventArgs>(this.OnFinishedEditing);
+      SecurityUserCache.Current.PropertyChanged -= this.OnSecurityUserPropertyChanged;
+      SecurityUserCache.Current.CurrentMandant.PropertyChanged -= this.OnCurrentMandantPropertyChanged;
+      this.FinishedEditing -= this.OnFinishedEditing;
       // After deactivation, the next editing result goes to OnLastFinishedEditing. That handler
       // unhooks itself and reports whether the view may close.
-      this.FinishedEditing += new EventHandler<CompletedEventArgs>(this.OnLastFinishedEditing);
-      this.PropertyChanged -= new PropertyChangedEventHandler(this.OnPropertyChanged);
+      this.FinishedEditing += this.OnLastFinishedEditing;
+      this.PropertyChanged -= this.OnPropertyChanged;
       // Going through the setter starts the save-or-cancel prompt for unsaved edits. Its result
       // then reaches OnLastFinishedEditing.
-      this.CurrentBookingTemplate = (BuchungVorlage) null;
+      this.CurrentBookingTemplate = null;
     }
 
     /// <summary>
@@ -415,11 +415,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     /// </summary>
     private void OnLastFinishedEditing(object sender, CompletedEventArgs e)
     {
-      this.FinishedEditing -= new EventHandler<CompletedEventArgs>(this.OnLastFinishedEditing);
+      this.FinishedEditing -= this.OnLastFinishedEditing;
       this.RaiseDeactivationCompleted(e.Success);
       if (!e.Success)
         return;
-      this.SetCurrentBookingTemplate((BuchungVorlage) null);
+      this.SetCurrentBookingTemplate(null);
     }
 
     private async Task LoadDataAsync()
@@ -433,34 +433,34 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
         await CacheHelper.LoadAllActiveBookingTemplatesAsync();
         List<BuchungVorlage> bookingTemplates = await new ELNOVAN.CP.Cashbook.Cashbook().GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
         ELNOVAN.CP.Banking.Banking banking = new ELNOVAN.CP.Banking.Banking();
-        List<Zahlungsverbindung> zahlungsverbindungList = await Task.Run<List<Zahlungsverbindung>>((Func<List<Zahlungsverbindung>>) (() => banking.GetAllZahlungsverbindung(SecurityUserCache.Current)));
+        List<Zahlungsverbindung> zahlungsverbindungList = await Task.Run(() => banking.GetAllZahlungsverbindung(SecurityUserCache.Current));
         List<QrPaymentAddress> qrPaymentAddresses = await banking.GetAllQrPaymentAddressesAsync(SecurityUserCache.Current);
         this.ZahlungsverbindungList.Clear();
-        zahlungsverbindungList.ForEach(new Action<Zahlungsverbindung>(((IList<Zahlungsverbindung>) this.ZahlungsverbindungList).Add));
+        zahlungsverbindungList.ForEach(this.ZahlungsverbindungList.Add);
         this.QrPaymentAddresses.Clear();
-        qrPaymentAddresses.ForEach(new Action<QrPaymentAddress>(((IList<QrPaymentAddress>) this.QrPaymentAddresses).Add));
+        qrPaymentAddresses.ForEach(this.QrPaymentAddresses.Add);
         this.BookingTemplates.Clear();
         if (bookingTemplates.Count > 0)
         {
           // Resolves the stored ids to the loaded payment objects. An id with no match leaves the
           // reference null.
-          bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = zahlungsverbindungList.Find((Predicate<Zahlungsverbindung>) (z =>
+          bookingTemplates.Where(b => b.ZahlungsverbindungId.HasValue).ToList().ForEach(b => b.Zahlungsverbindung = zahlungsverbindungList.Find(z =>
           {
             Guid zahlungsverbindungId = z.ZahlungsverbindungID;
             Guid? id = b.ZahlungsverbindungId;
             if (!id.HasValue)
               return false;
             return zahlungsverbindungId == id.GetValueOrDefault();
-          }))));
-          bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = qrPaymentAddresses.Find((Predicate<QrPaymentAddress>) (q =>
+          }));
+          bookingTemplates.Where(b => b.QrPaymentAddressId.HasValue).ToList().ForEach(b => b.QrPaymentAddress = qrPaymentAddresses.Find(q =>
           {
             Guid qrPaymentAddressId = q.QrPaymentAddressId;
             Guid? id = b.QrPaymentAddressId;
             if (!id.HasValue)
               return false;
             return qrPaymentAddressId == id.GetValueOrDefault();
-          }))));
-          bookingTemplates.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
+          }));
+          bookingTemplates.ForEach(a => this.BookingTemplates.Add(a));
         }
         // Starts with a blank template. The setter sends it through the save-or-cancel path and so
         // raises the change notification.
@@ -469,7 +469,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       }
       catch (Exception ex)
       {
-        log.Warn((object) ("Exception occured while loading data for booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+        log.Warn("Exception occured while loading data for booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
       }
       finally
       {
@@ -505,7 +505,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           BuchungVorlage bookingTemplate = await cashbook.SaveBookingTemplateAsync(SecurityUserCache.Current, this.CurrentBookingTemplate);
           List<BuchungVorlage> bookingTemplates = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
           // Clearing the shared cache makes other views reload the booking templates.
-          AccountsCache.AllBookingTemplates = (List<BuchungVorlage>) null;
+          AccountsCache.AllBookingTemplates = null;
           if (this.CurrentBookingTemplate != null)
             this.CurrentBookingTemplate.ResetChanges();
           this.IgnoreUpdatingCurrentAccountEntry = true;
@@ -513,27 +513,27 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           this.IgnoreUpdatingCurrentAccountEntry = false;
           if (bookingTemplates != null)
           {
-            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.ZahlungsverbindungId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.Zahlungsverbindung = this.ZahlungsverbindungList.Find((Predicate<Zahlungsverbindung>) (z =>
+            bookingTemplates.Where(b => b.ZahlungsverbindungId.HasValue).ToList().ForEach(b => b.Zahlungsverbindung = this.ZahlungsverbindungList.Find(z =>
             {
               Guid zahlungsverbindungId = z.ZahlungsverbindungID;
               Guid? id = b.ZahlungsverbindungId;
               if (!id.HasValue)
                 return false;
               return zahlungsverbindungId == id.GetValueOrDefault();
-            }))));
-            bookingTemplates.Where<BuchungVorlage>((Func<BuchungVorlage, bool>) (b => b.QrPaymentAddressId.HasValue)).ToList<BuchungVorlage>().ForEach((Action<BuchungVorlage>) (b => b.QrPaymentAddress = this.QrPaymentAddresses.Find((Predicate<QrPaymentAddress>) (q =>
+            }));
+            bookingTemplates.Where(b => b.QrPaymentAddressId.HasValue).ToList().ForEach(b => b.QrPaymentAddress = this.QrPaymentAddresses.Find(q =>
             {
               Guid qrPaymentAddressId = q.QrPaymentAddressId;
               Guid? id = b.QrPaymentAddressId;
               if (!id.HasValue)
                 return false;
               return qrPaymentAddressId == id.GetValueOrDefault();
-            }))));
-            bookingTemplates.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+            }));
+            bookingTemplates.ForEach(b => this.BookingTemplates.Add(b));
           }
           // Set to null before the editor template is assigned. This keeps the setter's change
           // check from treating an assignment of the same object as no change.
-          this.currentBookingTemplate = (BuchungVorlage) null;
+          this.currentBookingTemplate = null;
           // On errors the returned template stays in the editor so the errors show. On success the
           // editor gets a fresh template and LastBookingTemplate points to the reloaded copy.
           if (bookingTemplate != null && bookingTemplate.HasErrors)
@@ -543,7 +543,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           else
           {
             if (bookingTemplate != null)
-              this.LastBookingTemplate = bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID));
+              this.LastBookingTemplate = bookingTemplates.ToList().Find(b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID);
             this.CurrentBookingTemplate = new BuchungVorlage();
           }
           CommandManager.InvalidateRequerySuggested();
@@ -551,7 +551,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       }
       catch (Exception ex)
       {
-        log.Warn((object) string.Format("Exception occured while saving booking template with id {0}. Message: {1}, StackTrace: {2}", (object) this.currentBookingTemplate?.BuchungVorlageID, (object) ex.Message, (object) ex.StackTrace));
+        log.Warn(string.Format("Exception occured while saving booking template with id {0}. Message: {1}, StackTrace: {2}", this.currentBookingTemplate?.BuchungVorlageID, ex.Message, ex.StackTrace));
         DialogService.Current.Alert(ex.Message, CommonLocalization.Save, false);
       }
       finally
@@ -572,14 +572,14 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           BuchungVorlage bookingTemplate = this.CurrentBookingTemplate;
           this.CurrentBookingTemplate = new BuchungVorlage();
           this.BookingTemplates.Remove(bookingTemplate);
-          AccountsCache.AllBookingTemplates = (List<BuchungVorlage>) null;
+          AccountsCache.AllBookingTemplates = null;
         }
         else
           DialogService.Current.Alert(ControllingLocalization.DeleteBookingTemplateError, CommonLocalization.Delete, true);
       }
       catch (Exception ex)
       {
-        log.Warn((object) string.Format("Exception occured while deleting booking template with id {0}. Message: {1}, StackTrace: {2}", (object) this.CurrentBookingTemplate?.BuchungVorlageID, (object) ex.Message, (object) ex.StackTrace));
+        log.Warn(string.Format("Exception occured while deleting booking template with id {0}. Message: {1}, StackTrace: {2}", this.CurrentBookingTemplate?.BuchungVorlageID, ex.Message, ex.StackTrace));
       }
       finally
       {
@@ -606,7 +606,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           {
             w.WriteStartDocument();
             w.WriteStartElement("Buchungsvorlagen");
-            foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
+            foreach (BuchungVorlage bookingTemplate in this.BookingTemplates)
             {
               w.WriteStartElement("Buchungsvorlage");
               w.WriteElementString("Buchungstext", bookingTemplate.Buchungstext);
@@ -629,14 +629,14 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             w.WriteEndElement();
             w.WriteEndDocument();
           }
-          await Task.Run((Action) (() => File.WriteAllText(fileName, builder.ToString())));
-          DialogService.Current.Alert(string.Format(CommonLocalization.ExportSuccessfullyFinished, (object) fileName), CommonLocalization.ExportSuccessfullyFinishedTitle, false);
+          await Task.Run(() => File.WriteAllText(fileName, builder.ToString()));
+          DialogService.Current.Alert(string.Format(CommonLocalization.ExportSuccessfullyFinished, fileName), CommonLocalization.ExportSuccessfullyFinishedTitle, false);
         }
       }
       catch (Exception ex)
       {
-        log.Warn((object) ("Error while exporting booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
-        DialogService.Current.Alert(string.Format(CommonLocalization.ExportEndedWithErrors, (object) fileName, (object) ex.Message), CommonLocalization.ExportEndedWithErrorsTitle, false);
+        log.Warn("Error while exporting booking templates. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+        DialogService.Current.Alert(string.Format(CommonLocalization.ExportEndedWithErrors, fileName, ex.Message), CommonLocalization.ExportEndedWithErrorsTitle, false);
       }
       finally
       {
@@ -675,8 +675,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             XmlDocument xmlFile = new XmlDocument();
             // Without a resolver, DTDs and external entities in the imported file are not loaded.
             xmlFile.XmlResolver = null;
-            await Task.Run((Action) (() => xmlFile.LoadXml(File.ReadAllText(fileName))));
-            await Task.Run((Action) (() =>
+            await Task.Run(() => xmlFile.LoadXml(File.ReadAllText(fileName)));
+            await Task.Run(() =>
             {
               // Only this exact root and element layout from the export is read. A file in any
               // other shape imports nothing without error.
@@ -702,10 +702,10 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
                 bookingTemplate.QrPaymentAddressId = BookingTemplatesViewModel.GetGuid(selectNode, "QrPaymentAddressId");
                 result.Add(bookingTemplate);
               }
-            }));
+            });
             if (deleteOtherBookingTemplates)
             {
-              foreach (BuchungVorlage bookingTemplate in (Collection<BuchungVorlage>) this.BookingTemplates)
+              foreach (BuchungVorlage bookingTemplate in this.BookingTemplates)
                 await cashbook.DeleteBookingTemplateAsync(SecurityUserCache.Current, bookingTemplate);
             }
             // Templates are saved one by one, and a failure stops the loop. Templates saved before
@@ -715,7 +715,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             List<BuchungVorlage> bookingTemplates = await cashbook.GetAllBookingTemplatesAsync(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandantID);
             this.BookingTemplates.Clear();
             if (bookingTemplates.Count > 0)
-              bookingTemplates.ForEach((Action<BuchungVorlage>) (a => this.BookingTemplates.Add(a)));
+              bookingTemplates.ForEach(a => this.BookingTemplates.Add(a));
             this.CurrentBookingTemplate = new BuchungVorlage();
             DialogService.Current.Alert(CommonLocalization.ImportSuccessfulDescription, CommonLocalization.ImportSuccessfulTitle, false);
           }
@@ -723,8 +723,8 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       }
       catch (Exception ex)
       {
-        log.Warn((object) string.Format("Exception occured while importing. Delete: {0}, Message: {1}, StackTrace: {2}", (object) deleteOtherBookingTemplates, (object) ex.Message, (object) ex.StackTrace));
-        DialogService.Current.Alert(string.Format(CommonLocalization.ImportNotSuccessfulDescription, (object) ex.Message), CommonLocalization.ImportNotSuccessfulTitle, false);
+        log.Warn(string.Format("Exception occured while importing. Delete: {0}, Message: {1}, StackTrace: {2}", deleteOtherBookingTemplates, ex.Message, ex.StackTrace));
+        DialogService.Current.Alert(string.Format(CommonLocalization.ImportNotSuccessfulDescription, ex.Message), CommonLocalization.ImportNotSuccessfulTitle, false);
       }
       finally
       {
@@ -736,20 +736,20 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     {
       try
       {
-        Zahlungsverbindung selectedZahlungsverbindung = ControllingDialogService.Instance.ShowSelectZahlungsverbindungDialog((IEnumerable<Zahlungsverbindung>) this.ZahlungsverbindungList.ToList<Zahlungsverbindung>());
+        Zahlungsverbindung selectedZahlungsverbindung = ControllingDialogService.Instance.ShowSelectZahlungsverbindungDialog(this.ZahlungsverbindungList.ToList());
         if (selectedZahlungsverbindung != null)
         {
           // Payment connection and QR address are exclusive. Choosing one clears the other, both
           // the object and its id.
           this.CurrentBookingTemplate.Zahlungsverbindung = selectedZahlungsverbindung;
-          this.CurrentBookingTemplate.ZahlungsverbindungId = new Guid?(selectedZahlungsverbindung.ZahlungsverbindungID);
-          this.CurrentBookingTemplate.QrPaymentAddress = (QrPaymentAddress) null;
-          this.CurrentBookingTemplate.QrPaymentAddressId = new Guid?();
+          this.CurrentBookingTemplate.ZahlungsverbindungId = selectedZahlungsverbindung.ZahlungsverbindungID;
+          this.CurrentBookingTemplate.QrPaymentAddress = null;
+          this.CurrentBookingTemplate.QrPaymentAddressId = null;
         }
       }
       catch (Exception ex)
       {
-        log.Warn((object) ("Exception occured while selecting zahlungsverbindung. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+        log.Warn("Exception occured while selecting zahlungsverbindung. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
       }
     }
 
@@ -757,52 +757,52 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     {
       try
       {
-        QrPaymentAddress selectedQrPaymentAddress = ControllingDialogService.Instance.ShowSelectQrPaymentAddressDialog((IEnumerable<QrPaymentAddress>) this.QrPaymentAddresses.ToList<QrPaymentAddress>());
+        QrPaymentAddress selectedQrPaymentAddress = ControllingDialogService.Instance.ShowSelectQrPaymentAddressDialog(this.QrPaymentAddresses.ToList());
         if (selectedQrPaymentAddress != null)
         {
           this.CurrentBookingTemplate.QrPaymentAddress = selectedQrPaymentAddress;
-          this.CurrentBookingTemplate.QrPaymentAddressId = new Guid?(selectedQrPaymentAddress.QrPaymentAddressId);
-          this.CurrentBookingTemplate.Zahlungsverbindung = (Zahlungsverbindung) null;
-          this.CurrentBookingTemplate.ZahlungsverbindungId = new Guid?();
+          this.CurrentBookingTemplate.QrPaymentAddressId = selectedQrPaymentAddress.QrPaymentAddressId;
+          this.CurrentBookingTemplate.Zahlungsverbindung = null;
+          this.CurrentBookingTemplate.ZahlungsverbindungId = null;
         }
       }
       catch (Exception ex)
       {
-        log.Warn((object) ("Exception occured while selecting qr payment address. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+        log.Warn("Exception occured while selecting qr payment address. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
       }
     }
 
     private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)) && this.SelectedContraAccount != null && this.CurrentBookingTemplate != null)
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.SelectedContraAccount) && this.SelectedContraAccount != null && this.CurrentBookingTemplate != null)
       {
         this.CurrentBookingTemplate.Gegenkonto = this.SelectedContraAccount.KontoNr;
         if (!string.IsNullOrEmpty(this.SelectedContraAccount.DefaultSteuerCode))
         {
-          Mehrwertsteuer mehrwertsteuer = AccountsCache.AllActiveVatCodes.Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.SelectedContraAccount.DefaultSteuerCode));
+          Mehrwertsteuer mehrwertsteuer = AccountsCache.AllActiveVatCodes.Find(v => v.Code == this.SelectedContraAccount.DefaultSteuerCode);
           if (mehrwertsteuer != null)
             this.SelectedVat = mehrwertsteuer;
         }
         // The default cost unit is only applied outside a template load and only for an active
         // nominal account. The default VAT code above is applied on every contra account change,
         // even while loading.
-        if (!string.IsNullOrEmpty(this.SelectedContraAccount.DefaultKostenkontoNr) && !this.ignoreUpdatingVatAmount && AccountsCache.AllActiveNominalAccounts.Any<Sachkonto>((Func<Sachkonto, bool>) (n => n.KontoNr == this.SelectedContraAccount.KontoNr)))
+        if (!string.IsNullOrEmpty(this.SelectedContraAccount.DefaultKostenkontoNr) && !this.ignoreUpdatingVatAmount && AccountsCache.AllActiveNominalAccounts.Any(n => n.KontoNr == this.SelectedContraAccount.KontoNr))
         {
-          Kostenkonto costUnit = AccountsCache.AllActiveCostUnits.Find((Predicate<Kostenkonto>) (v => v.KostenkontoNr == this.SelectedContraAccount.DefaultKostenkontoNr));
+          Kostenkonto costUnit = AccountsCache.AllActiveCostUnits.Find(v => v.KostenkontoNr == this.SelectedContraAccount.DefaultKostenkontoNr);
           this.SelectedCostUnit = costUnit;
           this.SelectedCostUnitNr = this.SelectedContraAccount.DefaultKostenkontoNr;
         }
-        if (this.Errors.ContainsKey(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount))) && this.SelectedContraAccount != null)
+        if (this.Errors.ContainsKey(BindableBase.GetPropertyName(() => this.SelectedContraAccount)) && this.SelectedContraAccount != null)
         {
-          this.Errors.Remove(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
-          this.OnErrorsChanged(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
+          this.Errors.Remove(BindableBase.GetPropertyName(() => this.SelectedContraAccount));
+          this.OnErrorsChanged(BindableBase.GetPropertyName(() => this.SelectedContraAccount));
         }
       }
       // The guard also skips this while a template is being loaded, so the loaded Kostenträger is
       // not replaced by the lookup result.
-      if (e.PropertyName == BindableBase.GetPropertyName<Kostenkonto>((System.Linq.Expressions.Expression<Func<Kostenkonto>>) (() => this.SelectedCostUnit)) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.SelectedCostUnit) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
         this.CurrentBookingTemplate.Kostenträger = this.SelectedCostUnit?.KontoNr;
-      if (e.PropertyName == BindableBase.GetPropertyName<Mehrwertsteuer>((System.Linq.Expressions.Expression<Func<Mehrwertsteuer>>) (() => this.SelectedVat)) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.SelectedVat) && this.CurrentBookingTemplate != null && !this.ignoreUpdatingVatAmount)
       {
         this.CurrentBookingTemplate.SteuerArt = this.SelectedVat?.Art;
         this.CurrentBookingTemplate.SteuerCode = this.SelectedVat?.Code;
@@ -812,24 +812,24 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       // Loading a template into the editor. ignoreUpdatingVatAmount is set so that filling the
       // selectors does not write defaults, cost unit or VAT values back into the template just
       // loaded.
-      if (e.PropertyName == BindableBase.GetPropertyName<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate)) && this.CurrentBookingTemplate != null)
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate) && this.CurrentBookingTemplate != null)
       {
         this.ignoreUpdatingVatAmount = true;
         // The contra account is looked up here and again after SelectCurrentAccountEntryKind.
         // Changing the entry kind clears SelectedContraAccount and rebuilds AllAccounts, so the
         // second lookup puts the selection back.
-        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find((Predicate<Sachkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto));
+        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find(s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto);
         this.SelectedContraAccountNr = this.CurrentBookingTemplate.Gegenkonto;
         // An unknown non-empty cost unit number leaves the previous SelectedCostUnit object in
         // place. Only the number field is updated.
-        if (AccountsCache.AllActiveCostUnits.Any<Kostenkonto>((Func<Kostenkonto, bool>) (s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger)))
-          this.SelectedCostUnit = AccountsCache.AllActiveCostUnits.Find((Predicate<Kostenkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger));
+        if (AccountsCache.AllActiveCostUnits.Any(s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger))
+          this.SelectedCostUnit = AccountsCache.AllActiveCostUnits.Find(s => s.KontoNr == this.CurrentBookingTemplate.Kostenträger);
         else if (string.IsNullOrWhiteSpace(this.CurrentBookingTemplate.Kostenträger))
-          this.SelectedCostUnit = (Kostenkonto) null;
+          this.SelectedCostUnit = null;
         this.SelectedCostUnitNr = this.CurrentBookingTemplate.Kostenträger;
-        this.SelectedVat = AccountsCache.AllActiveVatCodes.Find((Predicate<Mehrwertsteuer>) (v => v.Code == this.CurrentBookingTemplate.SteuerCode));
+        this.SelectedVat = AccountsCache.AllActiveVatCodes.Find(v => v.Code == this.CurrentBookingTemplate.SteuerCode);
         this.SelectCurrentAccountEntryKind();
-        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find((Predicate<Sachkonto>) (s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto));
+        this.SelectedContraAccount = AccountsCache.AllActiveNominalAccounts.Find(s => s.KontoNr == this.CurrentBookingTemplate.Gegenkonto);
         this.ignoreUpdatingVatAmount = false;
         this.UpdateErrors();
         if (this.CurrentBookingTemplate != null)
@@ -838,42 +838,42 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           // merely showing a template never counts as an edit. The handler is added on every load
           // and is never removed in this class.
           this.CurrentBookingTemplate.ResetChanges();
-          this.CurrentBookingTemplate.PropertyChanged += new PropertyChangedEventHandler(this.OnAccountEntryPropertyChanged);
+          this.CurrentBookingTemplate.PropertyChanged += this.OnAccountEntryPropertyChanged;
         }
-        this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+        this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.CanSelectContraAccount));
         this.IsZahlungenExpanded = (this.CurrentBookingTemplate?.QrPaymentAddressId.HasValue ?? false) || (this.CurrentBookingTemplate?.ZahlungsverbindungId.HasValue ?? false);
         this.IsKontoabgleichExpanded = !string.IsNullOrWhiteSpace(this.CurrentBookingTemplate?.Regex);
       }
-      if (e.PropertyName == BindableBase.GetPropertyName<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate)) && this.CurrentBookingTemplate == null)
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate) && this.CurrentBookingTemplate == null)
       {
-        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccount = null;
         this.SelectedContraAccountNr = string.Empty;
-        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnit = null;
         this.SelectedCostUnitNr = string.Empty;
-        this.SelectedVat = (Mehrwertsteuer) null;
+        this.SelectedVat = null;
       }
       // A different entry kind rebuilds the account list with that kind's filter and clears the
       // contra account, because the old one may not pass the new filter.
-      if (e.PropertyName == BindableBase.GetPropertyName<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind)))
+      if (e.PropertyName == BindableBase.GetPropertyName(() => this.SelectedAccountEntryKind))
       {
         this.AllAccounts.Clear();
         if (this.ShowAccountKind && this.SelectedAccountEntryKind != null)
-          AccountsCache.AllActiveNominalAccounts.Where<Sachkonto>(this.SelectedAccountEntryKind.Filter).ToList<Sachkonto>().ForEach((Action<Sachkonto>) (s => this.AllAccounts.Add(s)));
+          AccountsCache.AllActiveNominalAccounts.Where(this.SelectedAccountEntryKind.Filter).ToList().ForEach(s => this.AllAccounts.Add(s));
         else
-          AccountsCache.AllActiveNominalAccounts.ToList<Sachkonto>().ForEach((Action<Sachkonto>) (s => this.AllAccounts.Add(s)));
-        this.SelectedContraAccount = (Sachkonto) null;
+          AccountsCache.AllActiveNominalAccounts.ToList().ForEach(s => this.AllAccounts.Add(s));
+        this.SelectedContraAccount = null;
         this.SelectedContraAccountNr = string.Empty;
         // Saldobuchung follows the Balance kind. Note that the list built in Activated contains no
         // Balance entry, so the lookup for Balance can find nothing there.
         if (this.CurrentBookingTemplate != null && this.SelectedAccountEntryKind != null)
           this.CurrentBookingTemplate.Saldobuchung = this.SelectedAccountEntryKind.AccountEntryKind == AccountEntryKind.AccountBalance;
-        this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+        this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.CanSelectContraAccount));
       }
       // A ShowAccountKind change is passed on as a SelectedAccountEntryKind change, which rebuilds
       // the account list with or without the filter.
-      if (!(e.PropertyName == BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowAccountKind))))
+      if (!(e.PropertyName == BindableBase.GetPropertyName(() => this.ShowAccountKind)))
         return;
-      this.OnPropertyChanged(BindableBase.GetPropertyName<AccountEntryKindModel>((System.Linq.Expressions.Expression<Func<AccountEntryKindModel>>) (() => this.SelectedAccountEntryKind)));
+      this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.SelectedAccountEntryKind));
     }
 
     private void UpdateErrors()
@@ -881,15 +881,15 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       if (this.CurrentBookingTemplate == null)
         return;
       this.Errors.Clear();
-      if (this.CurrentBookingTemplate.HasErrors && this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Any<KeyValuePair<string, List<string>>>((Func<KeyValuePair<string, List<string>>, bool>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))))
+      if (this.CurrentBookingTemplate.HasErrors && this.CurrentBookingTemplate.BusinessErrors.ToList().Any(b => b.Key == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate.Gegenkonto)))
       {
-        if (this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Find((Predicate<KeyValuePair<string, List<string>>>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))).Value[0] != null)
-          this.Errors.Add(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)), new List<string>()
+        if (this.CurrentBookingTemplate.BusinessErrors.ToList().Find(b => b.Key == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate.Gegenkonto)).Value[0] != null)
+          this.Errors.Add(BindableBase.GetPropertyName(() => this.SelectedContraAccount), new List<string>()
           {
-            this.CurrentBookingTemplate.BusinessErrors.ToList<KeyValuePair<string, List<string>>>().Find((Predicate<KeyValuePair<string, List<string>>>) (b => b.Key == BindableBase.GetPropertyName<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.CurrentBookingTemplate.Gegenkonto)))).Value[0]
+            this.CurrentBookingTemplate.BusinessErrors.ToList().Find(b => b.Key == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate.Gegenkonto)).Value[0]
           });
       }
-      this.OnErrorsChanged(BindableBase.GetPropertyName<Sachkonto>((System.Linq.Expressions.Expression<Func<Sachkonto>>) (() => this.SelectedContraAccount)));
+      this.OnErrorsChanged(BindableBase.GetPropertyName(() => this.SelectedContraAccount));
       this.CurrentBookingTemplate.ValidateBusinessErrors();
     }
 
@@ -904,7 +904,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       if (this.CurrentBookingTemplate.IsNew)
       {
         AccountEntryKind accType = this.CurrentBookingTemplate.Saldobuchung ? AccountEntryKind.AccountBalance : AccountEntryKind.EarningsExpenses;
-        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
+        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList().Find(a => a.AccountEntryKind == accType);
         if (this.SelectedAccountEntryKind != null)
           return;
       }
@@ -915,11 +915,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           accType = AccountEntryKind.AccountBalance;
         else if (this.SelectedContraAccount != null)
           accType = this.SelectedContraAccount.AccountEntryKind;
-        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == accType));
+        this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList().Find(a => a.AccountEntryKind == accType);
       }
       if (this.SelectedAccountEntryKind != null)
         return;
-      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().FirstOrDefault<AccountEntryKindModel>();
+      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList().FirstOrDefault();
     }
 
     /// <summary>
@@ -931,7 +931,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     {
       if (this.SelectedVat == null)
         return;
-      this.CurrentBookingTemplate.SteuerBetrag = new decimal?(VatHelper.CalculateVat(this.SelectedVat, this.CurrentBookingTemplate.Soll > Decimal.Zero ? this.CurrentBookingTemplate.Soll.Value : (this.CurrentBookingTemplate.Haben > Decimal.Zero ? this.CurrentBookingTemplate.Haben.Value : Decimal.Zero), SecurityUserCache.Current.CurrentMandant.VatRounding));
+      this.CurrentBookingTemplate.SteuerBetrag = VatHelper.CalculateVat(this.SelectedVat, this.CurrentBookingTemplate.Soll > Decimal.Zero ? this.CurrentBookingTemplate.Soll.Value : (this.CurrentBookingTemplate.Haben > Decimal.Zero ? this.CurrentBookingTemplate.Haben.Value : Decimal.Zero), SecurityUserCache.Current.CurrentMandant.VatRounding);
     }
 
     /// <summary>
@@ -956,7 +956,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
               decimal? nullable3 = nullable2;
               decimal num1 = 0M;
               if (!(nullable3.GetValueOrDefault() == num1 & nullable3.HasValue))
-                this.CurrentBookingTemplate.Haben = new decimal?(0M);
+                this.CurrentBookingTemplate.Haben = 0M;
             }
           }
         }
@@ -969,27 +969,27 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
             nullable1 = this.CurrentBookingTemplate.Soll;
             decimal num2 = 0M;
             if (!(nullable1.GetValueOrDefault() == num2 & nullable1.HasValue))
-              this.CurrentBookingTemplate.Soll = new decimal?(0M);
+              this.CurrentBookingTemplate.Soll = 0M;
           }
         }
       }
       // Switching Saldobuchung clears the contra account and selects the entry kind again, because
       // the permitted accounts depend on it.
-      if (!(e.PropertyName == BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CurrentBookingTemplate.Saldobuchung))))
+      if (!(e.PropertyName == BindableBase.GetPropertyName(() => this.CurrentBookingTemplate.Saldobuchung)))
         return;
       if (this.CurrentBookingTemplate != null)
       {
-        this.SelectedContraAccount = (Sachkonto) null;
+        this.SelectedContraAccount = null;
         // This writes the backing field, so no change notification is raised for
         // SelectedContraAccountNr.
         this.selectedContraAccountNr = string.Empty;
       }
-      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList<AccountEntryKindModel>().Find((Predicate<AccountEntryKindModel>) (a => a.AccountEntryKind == AccountEntryKind.AccountBalance));
+      this.SelectedAccountEntryKind = this.AccountEntryKinds.ToList().Find(a => a.AccountEntryKind == AccountEntryKind.AccountBalance);
       this.SelectCurrentAccountEntryKind();
-      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.CanSelectContraAccount)));
+      this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.CanSelectContraAccount));
     }
 
-    private void OnSecurityUserPropertyChanged(object sender, PropertyChangedEventArgs e) => this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowAccountKind)));
+    private void OnSecurityUserPropertyChanged(object sender, PropertyChangedEventArgs e) => this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.ShowAccountKind));
 
     /// <summary>
     /// Hidden cost unit or VAT fields are cleared so that no hidden value stays on the template.
@@ -997,15 +997,15 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     /// </summary>
     private void OnCurrentMandantPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowCostUnit)));
-      this.OnPropertyChanged(BindableBase.GetPropertyName<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowVatCode)));
+      this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.ShowCostUnit));
+      this.OnPropertyChanged(BindableBase.GetPropertyName(() => this.ShowVatCode));
       if (!this.ShowCostUnit)
       {
-        this.SelectedCostUnit = (Kostenkonto) null;
+        this.SelectedCostUnit = null;
         this.SelectedCostUnitNr = string.Empty;
       }
       if (!this.ShowVatCode)
-        this.SelectedVat = (Mehrwertsteuer) null;
+        this.SelectedVat = null;
       if (!(e.PropertyName == "VatRounding"))
         return;
       this.CalculateVat();
@@ -1039,12 +1039,12 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
               this.IgnoreUpdatingCurrentAccountEntry = true;
               this.BookingTemplates.Clear();
               this.IgnoreUpdatingCurrentAccountEntry = false;
-              bookingTemplates.ForEach((Action<BuchungVorlage>) (b => this.BookingTemplates.Add(b)));
+              bookingTemplates.ForEach(b => this.BookingTemplates.Add(b));
             }
             // After a failed save, the stored copy with the same id is shown again when the reload
             // found it. Otherwise the returned template carrying the errors is shown.
             if (bookingTemplate != null && bookingTemplates != null && bookingTemplate.HasErrors)
-              this.SetCurrentBookingTemplate(bookingTemplates.ToList<BuchungVorlage>().Find((Predicate<BuchungVorlage>) (b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID)) ?? bookingTemplate);
+              this.SetCurrentBookingTemplate(bookingTemplates.ToList().Find(b => b.BuchungVorlageID == bookingTemplate.BuchungVorlageID) ?? bookingTemplate);
             else if (bookingTemplate != null && bookingTemplate.HasErrors)
               this.SetCurrentBookingTemplate(bookingTemplate);
             else
@@ -1056,7 +1056,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
           }
           catch (Exception ex)
           {
-            log.Warn((object) ("Exception occured while saving booking template before switching. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace));
+            log.Warn("Exception occured while saving booking template before switching. Message: " + ex.Message + ", StackTrace: " + ex.StackTrace);
             DialogService.Current.Alert(ex.Message, CommonLocalization.Save, false);
             this.RaiseEditingFinished(false);
           }
@@ -1088,7 +1088,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       EventHandler<CompletedEventArgs> finishedEditing = this.FinishedEditing;
       if (finishedEditing == null)
         return;
-      finishedEditing((object) this, new CompletedEventArgs(success));
+      finishedEditing(this, new CompletedEventArgs(success));
     }
 
     private void OnFinishedEditing(object sender, CompletedEventArgs e)
@@ -1104,7 +1104,7 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
     /// </summary>
     private void SetCurrentBookingTemplate(BuchungVorlage bookingTemplate)
     {
-      this.Set<BuchungVorlage>((System.Linq.Expressions.Expression<Func<BuchungVorlage>>) (() => this.CurrentBookingTemplate), ref this.currentBookingTemplate, bookingTemplate);
+      this.Set(() => this.CurrentBookingTemplate, ref this.currentBookingTemplate, bookingTemplate);
       this.UpdateErrors();
     }
 
@@ -1117,11 +1117,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       string str = BookingTemplatesViewModel.GetString(node, elementName);
       try
       {
-        return new int?(int.Parse(str));
+        return int.Parse(str);
       }
       catch (Exception)
       {
-        return new int?();
+        return null;
       }
     }
 
@@ -1130,11 +1130,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       string str = BookingTemplatesViewModel.GetString(node, elementName);
       try
       {
-        return new decimal?(decimal.Parse(str));
+        return decimal.Parse(str);
       }
       catch (Exception)
       {
-        return new decimal?();
+        return null;
       }
     }
 
@@ -1143,11 +1143,11 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       string str = BookingTemplatesViewModel.GetString(node, elementName);
       try
       {
-        return new Guid?(Guid.Parse(str));
+        return Guid.Parse(str);
       }
       catch (Exception)
       {
-        return new Guid?();
+        return null;
       }
     }
 
