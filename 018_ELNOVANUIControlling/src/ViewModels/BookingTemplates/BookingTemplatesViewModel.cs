@@ -943,35 +943,10 @@ namespace ELNOVAN.UI.Controlling.ViewModels.BookingTemplates
       if (e.PropertyName == "Soll" || e.PropertyName == "Haben")
       {
         this.CalculateVat();
-        if (e.PropertyName == "Soll")
-        {
-          decimal? nullable2;
-          if (this.CurrentBookingTemplate != null)
-          {
-            nullable2 = this.CurrentBookingTemplate.Soll;
-            decimal num = 0M;
-            if (nullable2.GetValueOrDefault() > num & nullable2.HasValue)
-            {
-              nullable2 = this.CurrentBookingTemplate.Haben;
-              decimal? nullable3 = nullable2;
-              decimal num1 = 0M;
-              if (!(nullable3.GetValueOrDefault() == num1 & nullable3.HasValue))
-                this.CurrentBookingTemplate.Haben = 0M;
-            }
-          }
-        }
-        if (e.PropertyName == "Haben" && this.CurrentBookingTemplate != null)
-        {
-          decimal? nullable1 = this.CurrentBookingTemplate.Haben;
-          decimal num1 = 0M;
-          if (nullable1.GetValueOrDefault() > num1 & nullable1.HasValue)
-          {
-            nullable1 = this.CurrentBookingTemplate.Soll;
-            decimal num2 = 0M;
-            if (!(nullable1.GetValueOrDefault() == num2 & nullable1.HasValue))
-              this.CurrentBookingTemplate.Soll = 0M;
-          }
-        }
+        if (e.PropertyName == "Soll" && this.CurrentBookingTemplate != null && this.CurrentBookingTemplate.Soll > 0M && this.CurrentBookingTemplate.Haben != 0M)
+          this.CurrentBookingTemplate.Haben = 0M;
+        if (e.PropertyName == "Haben" && this.CurrentBookingTemplate != null && this.CurrentBookingTemplate.Haben > 0M && this.CurrentBookingTemplate.Soll != 0M)
+          this.CurrentBookingTemplate.Soll = 0M;
       }
       // Switching Saldobuchung clears the contra account and selects the entry kind again, because
       // the permitted accounts depend on it.
