@@ -166,8 +166,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 
                         if (bookingBankingDataResult.IsImportedBefore == true)
                         {
-                            var doIt = DialogService.Current.Confirm(string.Format(ManagementLocalization.ImportBankingBookingWithData, SecurityUserCache.Current.CurrentMandant?.Description), ManagementLocalization.ImportBankingBookingWithDataTitle, null, null, false);
-                            if (doIt == false)
+                            var importConfirmed = DialogService.Current.Confirm(string.Format(ManagementLocalization.ImportBankingBookingWithData, SecurityUserCache.Current.CurrentMandant?.Description), ManagementLocalization.ImportBankingBookingWithDataTitle, null, null, false);
+                            if (importConfirmed == false)
                             {
                                 Log.Debug($"SelectMandantImportFromCashCommand => User '{SecurityUserCache.Current.UserName}' (ID: {SecurityUserCache.Current.UserID}) has not confirmed that he wants to import the banking/booking data for mandant '{SecurityUserCache.Current.CurrentMandantID}' again. Stopping command.");
                                 return;
@@ -219,8 +219,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
 
                         if (hasInventarDataResult.IsImportedBefore == true)
                         {
-                            var doIt = DialogService.Current.Confirm(string.Format(ManagementLocalization.ImportEInventarWithData, SecurityUserCache.Current.CurrentMandant?.Description), ManagementLocalization.ImportEInventarWithDataTitle, null, null, false);
-                            if (doIt == false)
+                            var importConfirmed = DialogService.Current.Confirm(string.Format(ManagementLocalization.ImportEInventarWithData, SecurityUserCache.Current.CurrentMandant?.Description), ManagementLocalization.ImportEInventarWithDataTitle, null, null, false);
+                            if (importConfirmed == false)
                             {
                                 Log.Debug($"SelectMandantImportFromCashCommand => User '{SecurityUserCache.Current.UserName}' (ID: {SecurityUserCache.Current.UserID}) has not confirmed that he wants to import the eInventar data for mandant '{SecurityUserCache.Current.CurrentMandantID}' again. Stopping command.");
                                 return;
