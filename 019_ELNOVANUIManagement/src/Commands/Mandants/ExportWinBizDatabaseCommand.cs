@@ -66,10 +66,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
         string winBizExportUnzipped;
         try
         {
-          var task = Task.Run(() => management.ExportJournal4WinBiz9(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandant.ShowVatCode, exportJournal, exportInventar, exportWiederholung, exportDatum, from, to));
-          var winBizExport = await task;
-          var task2 = Task.Run(() => Zip.DecompressString(winBizExport));
-          winBizExportUnzipped = await task2;
+          var winBizExport = await Task.Run(() => management.ExportJournal4WinBiz9(SecurityUserCache.Current, SecurityUserCache.Current.CurrentMandant.ShowVatCode, exportJournal, exportInventar, exportWiederholung, exportDatum, from, to));
+          winBizExportUnzipped = await Task.Run(() => Zip.DecompressString(winBizExport));
         }
         catch (Exception ex)
         {

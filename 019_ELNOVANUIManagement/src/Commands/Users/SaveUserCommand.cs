@@ -99,7 +99,7 @@ namespace ELNOVAN.UI.Management.Commands.Users
 
                 _viewModel.User.Password = _viewModel.EditPasswordViewModel.User.Password;
 
-                _viewModel.User.UserGroups = _viewModel.SelectedUserGroups.ToList<UserGroup>();
+                _viewModel.User.UserGroups = _viewModel.SelectedUserGroups.ToList();
 
                 var entity = _management.SaveUser(_viewModel.User, SecurityUserCache.Current);
                 if (entity.HasErrors)
