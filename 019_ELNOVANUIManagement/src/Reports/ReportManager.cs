@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Diagrams.Core;
+using ELNOVAN.Common;
+using ELNOVAN.Common.Enums;
 using ELNOVAN.Common.Management;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Cache;
@@ -29,13 +31,13 @@ namespace ELNOVAN.UI.Management.Reports
                 // demo, so each mandant falls into exactly one of the two counts.
                 appsUsageDataItem.DemoMandantCount = appsUsageDataItem.Mandants.Count(m => m.IsDemoMandant == true);
 				appsUsageDataItem.MandantCount = appsUsageDataItem.Mandants.Count(m => m.IsDemoMandant != true);
-                appsUsageDataItem.LicenseCount = appsUsageDataItem.Users.Where(u => u.UserType == 0).Count(u => u.RolesMember == 1 && u.IsDemoUser != true);
-				appsUsageDataItem.ClientCount = appsUsageDataItem.Users.Where(u => u.UserType == 0).Count(u => u.IsDemoUser != true && u.RolesMember == 1);
-				appsUsageDataItem.LicenseCountKmu = appsUsageDataItem.Users.Where(u => u.UserType == 1).Count(u => u.RolesMember == 1 && u.IsDemoUser != true);
-				appsUsageDataItem.ClientCountKmu = appsUsageDataItem.Users.Where(u => u.UserType == 1).Count(u => u.IsDemoUser != true && u.RolesMember == 1);
-				// Any user whose `RolesMember` is not 1 counts as administrative, whatever the
-				// user type or demo flag.
-				appsUsageDataItem.AdministrativeClientCount = appsUsageDataItem.Users.Count(u => u.RolesMember != 1);
+                appsUsageDataItem.LicenseCount = appsUsageDataItem.Users.Where(u => u.UserType == (int)UserType.Jallero).Count(u => u.RolesMember == (int)Role.Mandant && u.IsDemoUser != true);
+				appsUsageDataItem.ClientCount = appsUsageDataItem.Users.Where(u => u.UserType == (int)UserType.Jallero).Count(u => u.IsDemoUser != true && u.RolesMember == (int)Role.Mandant);
+				appsUsageDataItem.LicenseCountKmu = appsUsageDataItem.Users.Where(u => u.UserType == (int)UserType.Kmu).Count(u => u.RolesMember == (int)Role.Mandant && u.IsDemoUser != true);
+				appsUsageDataItem.ClientCountKmu = appsUsageDataItem.Users.Where(u => u.UserType == (int)UserType.Kmu).Count(u => u.IsDemoUser != true && u.RolesMember == (int)Role.Mandant);
+				// Any user whose `RolesMember` is not `Role.Mandant` counts as administrative,
+				// whatever the user type or demo flag.
+				appsUsageDataItem.AdministrativeClientCount = appsUsageDataItem.Users.Count(u => u.RolesMember != (int)Role.Mandant);
                 appsUsageDataItem.ClxNovaCount = appsUsageDataItem.HausbankWithContracts.Count;
             }
 
@@ -86,7 +88,7 @@ namespace ELNOVAN.UI.Management.Reports
                     new ManagementOverviewClientCountItem
                     {
                         Date = date,
-                        ClientCount = appsUsageDataArray.Sum(i1 => i1.Users.Count(u => (u.Mandants != null) && (u.Mandants.Any(m => (m.IsDemoMandant != true && m.DeleteTS == null)) && (u.RolesMember == 1) && (u.CreateTS <= date))))
+                        ClientCount = appsUsageDataArray.Sum(i1 => i1.Users.Count(u => (u.Mandants != null) && (u.Mandants.Any(m => (m.IsDemoMandant != true && m.DeleteTS == null)) && (u.RolesMember == (int)Role.Mandant) && (u.CreateTS <= date))))
                     });
                 date = date.AddDays(-1);
             }
