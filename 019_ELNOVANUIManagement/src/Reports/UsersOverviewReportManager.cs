@@ -49,9 +49,9 @@ namespace ELNOVAN.UI.Management.Reports
                 // Built once from the view model's current filters; later filter changes take
                 // effect only after the setter assigns null.
                 if (usersOverview == null) {
-                    // The flag is negated before being passed as isActiveUsers, so the value sent
-                    // to GetUsers is the opposite of the view model's IsActiveUsers.
-                    bool isActiveUsers = !UsersOverviewListViewModel.IsActiveUsers;
+                    // Only the deleted users are fetched when the view model does not show the
+                    // active users, otherwise only the active ones.
+                    bool onlyDeleted = !UsersOverviewListViewModel.IsActiveUsers;
                     bool isOnlySameMandant = false;
                     Role? roleFilter = null;
 
@@ -75,7 +75,7 @@ namespace ELNOVAN.UI.Management.Reports
                         }
                     }
 
-                    usersOverview = new CP.Management.Management().GetUsers(SecurityUserCache.Current, isActiveUsers, roleFilter, isOnlySameMandant);
+                    usersOverview = new CP.Management.Management().GetUsers(SecurityUserCache.Current, onlyDeleted, roleFilter, isOnlySameMandant);
 
                     // Fills RoleMemberName once on the cached users, casting RolesMember to Role,
                     // so later reads skip this step.
