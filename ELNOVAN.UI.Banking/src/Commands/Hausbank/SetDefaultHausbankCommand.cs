@@ -2,9 +2,9 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using System.Threading.Tasks;
     using ELNOVAN.Common.Banking;
+    using ELNOVAN.Common.Extensions;
     using ELNOVAN.Common.Localization;
     using ELNOVAN.Common.Management;
     using ELNOVAN.UI.Banking.ViewModels;
@@ -60,8 +60,8 @@ namespace ELNOVAN.UI.Banking.Commands.Hausbank
             CP.Management.Management cp = new CP.Management.Management();
             // A house bank marked as default becomes the tenant-wide default; an unmarked one
             // clears it only when it held it so far, so saving another house bank leaves it.
-            if (this.CanExecute(parameter) && (hausbank.IsDefault || cp.GetMandantSettings(SecurityUserCache.Current)?
-                    .FirstOrDefault(s => s.Key == MandantSettingStrings.DefaultHausbank)?.Value == hausbank.HausbankID.ToString()))
+            if (this.CanExecute(parameter) && (hausbank.IsDefault || cp.GetMandantSettings(SecurityUserCache.Current)
+                    .GetStringValue(MandantSettingStrings.DefaultHausbank) == hausbank.HausbankID.ToString()))
             {
                 List<MandantSetting> mandantSettingsList = new List<MandantSetting>();
 
