@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using ELNOVAN.Common.Banking;
+using ELNOVAN.Common.NovaPrivateService;
 using Xunit;
 
 namespace ELNOVAN.Common.Tests
@@ -50,6 +51,15 @@ namespace ELNOVAN.Common.Tests
 
             Assert.Equal(70m, once.UnmodifiedBalance);
             Assert.Equal(70m, twice.UnmodifiedBalance);
+        }
+
+        [Fact]
+        public void Unattended_job_state_crosses_the_wire_apart_from_pending()
+        {
+            var copy = RoundTrip(new BatchStateDTO { State = JobStates.RunUnattended });
+
+            Assert.Equal(JobStates.RunUnattended, copy.State);
+            Assert.NotEqual(JobStates.Pending, copy.State);
         }
     }
 }

@@ -79,7 +79,7 @@ namespace ELNOVAN.Common.NovaPrivateService {
         /// Session is running in unattended mode.
         /// </summary>
         [System.Runtime.Serialization.EnumMemberAttribute()]
-        RunUnattended = 2,
+        RunUnattended = 7,
         
         /// <summary>
         /// Session is running.
