@@ -330,6 +330,28 @@ namespace ELNOVAN.UI.Cashbook.Tests
             Assert.Equal(new[] { ("1000", "K1") }, screen.AccountingDataList.Select(a => (a.Konto, a.Kostenträger)));
         }
 
+        [Fact]
+        public async Task ChangingTheCostUnitAfterANominalAccountOffersAndShowsAllOfTheNewCostUnit()
+        {
+            var service = new WinBizCostUnitInformationService();
+            typeof(WinBizCostUnitInformationService).GetField("winBizData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, new WinBizDataPoolEntity
+            {
+                CostUnits = new List<WinBizCostUnit> { new WinBizCostUnit { AccountNumber = "K1" }, new WinBizCostUnit { AccountNumber = "K2" } },
+                NominalAccounts = new[] { "3000", "4000" }.Select(n => new WinBizNominalAccount { AccountNumber = n }).ToList(),
+                JournalEntries = new[] { ("4000", "K1"), ("4000", "K2"), ("3000", "K2") }.Select(e => new WinBizJournalEntry
+                    { DebitAccount = e.Item1, CreditAccount = "1000", Amount = 10m, CostJournal = new WinBizCostJournal { CostUnitAccountNr = e.Item2, AmountDebit = 10m } }).ToList(),
+            });
+            var screen = new CostUnitInformationViewModel(Module());
+            typeof(CostUnitInformationViewModel).GetField("costUnitInformationService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(screen, new ReadableService(service));
+            await screen.ActivateAsync();
+
+            screen.NominalAccount = screen.NominalAccounts[2];
+            screen.CostUnit = screen.CostUnits[2];
+
+            Assert.Equal(new[] { null, "3000", "4000" }, screen.NominalAccounts.Select(n => n.SachkontoNr));
+            Assert.Equal(new[] { "4000", "3000" }, screen.AccountingDataList.Select(a => a.Gegenkonto));
+        }
+
         /// <summary>
         /// The WinBiz service with its data read: the check for the WinBiz database answers yes.
         /// </summary>

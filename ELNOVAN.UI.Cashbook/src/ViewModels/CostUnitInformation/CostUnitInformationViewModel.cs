@@ -301,10 +301,11 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation
 				log.Debug($"Filtering data by cost unit {CostUnit?.KostenkontoNr} and nominal account {NominalAccount?.SachkontoNr}");
 				// The "All" entry is recognised by its localized Description, not by identity. A
 				// real cost unit or account whose description equals CashbookLocalization.All
-				// would also disable the filter.
+				// would also disable the filter. A new cost unit resets the nominal account to "All"
+				// below, so the old account does not narrow its bookings.
 				AccountingDataList = UnfilteredAccountingDataList.Where(a =>
 					(CostUnit == null || CostUnit?.Description == CashbookLocalization.All || a.Kostenträger == CostUnit.KostenkontoNr)
-					&& (NominalAccount == null || NominalAccount?.Description == CashbookLocalization.All || a.Gegenkonto == NominalAccount.SachkontoNr)).ToList();
+					&& (e.PropertyName == nameof(CostUnit) || NominalAccount == null || NominalAccount?.Description == CashbookLocalization.All || a.Gegenkonto == NominalAccount.SachkontoNr)).ToList();
 				log.Debug($"Finished filtering data by cost unit {CostUnit?.KostenkontoNr} and nominal account {NominalAccount?.SachkontoNr}. Count: {AccountingDataList.Count}");
 			}
 
@@ -315,16 +316,15 @@ namespace ELNOVAN.UI.Cashbook.ViewModels.CostUnitInformation
 				NominalAccounts.Clear();
 
 				NominalAccounts.Add(new Sachkonto { Description = CashbookLocalization.All });
-				// Nominal accounts are rebuilt from the currently filtered AccountingDataList,
-				// which lines 276-278 have just narrowed by both cost unit and the old nominal
-				// account. The cost unit test inside the lambda repeats that filter.
+				// Nominal accounts are rebuilt from AccountingDataList, which the filter above has
+				// just narrowed by the new cost unit alone. The cost unit test inside the lambda
+				// repeats that filter.
 				UnfilteredNominalAccountList.Where(n => AccountingDataList.Any(a => ((CostUnit == null || CostUnit?.Description == CashbookLocalization.All || a.Kostenträger == CostUnit.KostenkontoNr) &&
 					a.Gegenkonto == n.SachkontoNr)))
 					.OrderBy(n => n.SachkontoNr).ForEach(NominalAccounts.Add);
 
 				// The handler is detached so the reset to the "All" entry does not re-enter this
-				// method. AccountingDataList therefore stays filtered by the previous nominal
-				// account, not by the new selection.
+				// method. AccountingDataList, filtered by the cost unit alone, already matches it.
 				PropertyChanged -= OnPropertyChanged;
 				NominalAccount = NominalAccounts.FirstOrDefault();
 				PropertyChanged += OnPropertyChanged;
