@@ -10,7 +10,7 @@ using ELNOVAN.UI.Common.Interfaces;
 
 namespace ELNOVAN.UI.Taltanor.Tests
 {
-    // The host side of the tests: App.config maps ITaltanor to FakeTaltanor, and the tests set DialogService.Current
+    // The host side of the tests: App.config maps ITaltanor and IAccounting to these fakes, and the tests set DialogService.Current
     // to FakeDialogService. Each re-implements its interface over the real class and answers only what the tests call.
 
     public class FakeTaltanor : CP.Taltanor.Taltanor, ITaltanor
@@ -18,6 +18,7 @@ namespace ELNOVAN.UI.Taltanor.Tests
         public static List<UmkontierungsschemaEntry> Entries = new List<UmkontierungsschemaEntry>();
         public static List<string> Imported;
         public static TaltanorImportGlobalResult ImportResult;
+        public static List<ELNOVAN.Common.Management.MandantSetting> Settings;
 
         /// <summary>
         /// Without entries the server call fails.
@@ -32,11 +33,20 @@ namespace ELNOVAN.UI.Taltanor.Tests
             return Zip.CompressList(Entries);
         }
 
+        public new List<MwstCodeZuordnung> GetMwstCodeZuordnungList(SecurityUser securityUser, bool restoreDefaults) => new List<MwstCodeZuordnung>();
+
+        public new Task<List<ELNOVAN.Common.Management.MandantSetting>> GetAllEinstellungenAsync(SecurityUser securityUser) => Task.FromResult(Settings);
+
         public new Task<TaltanorImportGlobalResult> ImportTaltanorFilesAsync(SecurityUser securityUser, List<string> files, bool showCostUnit, VatMethod vatMethod)
         {
             Imported = files;
             return Task.FromResult(ImportResult);
         }
+    }
+
+    public class FakeAccounting : CP.Accounting.Accounting, IAccounting
+    {
+        public new List<Mehrwertsteuer> GetVatCodes(System.Guid mandantID, bool loadOnlyActiveVatCodes = true) => new List<Mehrwertsteuer>();
     }
 
     public class FakeDialogService : WpfDialogService, IDialogService

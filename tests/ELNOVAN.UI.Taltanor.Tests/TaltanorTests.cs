@@ -200,6 +200,18 @@ namespace ELNOVAN.UI.Taltanor.Tests
             Assert.Empty(scheme.UmkontierungsschemaEntries);
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task AnAbsentAccountSettingLeavesTheOtherAccountsLoaded()
+        {
+            FakeTaltanor.Settings = new List<MandantSetting> { new MandantSetting { Key = ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorRabattKostenkonto, Value = "4900" } };
+            var screen = module.EinstellungenViewModel;
+
+            await ((BaseAsyncCommand)screen.LoadMwstZuordnungListCommand).ExecuteAsync(null);
+
+            Assert.Null(screen.Finanzkonto);
+            Assert.Equal("4900", screen.KostenkontoRabatt);
+        }
+
         private ViewModels.ImportTaltanorFile.ImportTaltanorFileViewModel OpenImportScreen()
         {
             module.SideMenuViewModel.SideMenuItems[0].IsSelected = true;

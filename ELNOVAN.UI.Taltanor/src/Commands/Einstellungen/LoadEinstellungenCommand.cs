@@ -74,19 +74,19 @@ namespace ELNOVAN.UI.Taltanor.Commands.Einstellungen
 
             if (result.MandantSettings != null)
             {
-                // Find returns null when a key is missing and .Value then throws; the empty catch
-                // swallows it, so later accounts stay at their previous values.
+                // Find returns null when a key is missing, so that account comes back empty while
+                // the others still load.
                 try
                 {
-                    this.viewModel.Finanzkonto = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorFinanzkonto).Value;
+                    this.viewModel.Finanzkonto = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorFinanzkonto)?.Value;
                         
-                    this.viewModel.SachkontoVorgabe = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorDefaultSachkonto).Value;
+                    this.viewModel.SachkontoVorgabe = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorDefaultSachkonto)?.Value;
                         
-                    this.viewModel.KostenkontoVorgabe = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorDefaultKostenkonto).Value;
+                    this.viewModel.KostenkontoVorgabe = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorDefaultKostenkonto)?.Value;
 
-                    this.viewModel.SachkontoRabatt = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorRabattSachkonto).Value;
+                    this.viewModel.SachkontoRabatt = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorRabattSachkonto)?.Value;
 
-                    this.viewModel.KostenkontoRabatt = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorRabattKostenkonto).Value;
+                    this.viewModel.KostenkontoRabatt = result.MandantSettings.Find(m => m.Key == ELNOVAN.Common.Localization.MandantSettingStrings.TaltanorRabattKostenkonto)?.Value;
                 }
                 catch (Exception)
                 {
