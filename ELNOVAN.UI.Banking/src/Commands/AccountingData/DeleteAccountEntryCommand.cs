@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ELNOVAN.UI.Banking.Localization;
 using ELNOVAN.UI.Banking.ViewModels.Kontoabgleich;
 using ELNOVAN.UI.Banking.ViewModels.AccountingData;
@@ -46,8 +47,8 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
             {
             ELNOVAN.CP.Banking.Banking banking = new ELNOVAN.CP.Banking.Banking();
 
-            // Only SuccessfulDeleted is filled from the call. Balance keeps its default of 0, and
-            // that value is what the balances are later set to.
+            // Only SuccessfulDeleted is filled from the call; Balance is taken from the entries
+            // left once the deleted one is removed.
             DeleteAccoungEntryCommandResult result = new DeleteAccoungEntryCommandResult
             {
                 SuccessfulDeleted = await banking.DeleteZahlungBuchungAsync(SecurityUserCache.Current, this.viewModel.CurrentAccountEntry.BuchungID),
@@ -64,6 +65,7 @@ namespace ELNOVAN.UI.Banking.Commands.AccountingData
                     // A fresh entry starts dated on the payment's execution date.
                     this.viewModel.CurrentAccountEntry.Buchungsdatum = this.viewModel.Zahlung.ExecutionDate;
                     this.viewModel.AccountingEntries.Remove(lastAccountEntry);
+                    result.Balance = this.viewModel.AccountingEntries.Sum(a => a.Soll.GetValueOrDefault() - a.Haben.GetValueOrDefault());
 
                     this.viewModel.TotalBalance = result.Balance;
                     this.viewModel.UnmodifiedTotalBalance = result.Balance;

@@ -3,6 +3,7 @@ using ELNOVAN.UI.Banking.ViewModels.BookTransaction;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
 using ELNOVAN.UI.Common.DialogService;
+using System.Linq;
 using System.Threading.Tasks;
 using ELNOVAN.Common.Enums;
 namespace ELNOVAN.UI.Banking.Commands.BookTransaction
@@ -41,7 +42,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
             {
             var bankingService = new CP.Banking.Banking();
             // The result object is always constructed, so the null check below never fails;
-            // Balance is never set and stays 0.
+            // Balance is taken from the entries left once the deleted one is removed.
             var result = new DeleteTransactionEntryCommandResult
             {
                 SuccessfulDeleted =
@@ -60,8 +61,7 @@ namespace ELNOVAN.UI.Banking.Commands.BookTransaction
                     viewModel.CurrentAccountEntry = viewModel.CreateNewAccountEntry();
                     viewModel.CurrentAccountEntry.Buchungsdatum = viewModel.Kontoabgleich.TransactionDate.Date;
                     viewModel.AccountingEntries.Remove(deletedAccountEntry);
-                    // Both balances become 0 here, because Balance is never assigned from the
-                    // service.
+                    result.Balance = viewModel.AccountingEntries.Sum(a => a.Soll.GetValueOrDefault() - a.Haben.GetValueOrDefault());
                     viewModel.TotalBalance = result.Balance;
                     viewModel.UnmodifiedTotalBalance = result.Balance;
                 }
