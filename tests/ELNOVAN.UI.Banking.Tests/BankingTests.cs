@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
@@ -31,7 +33,8 @@ namespace ELNOVAN.UI.Banking.Tests
     using DialogService = ELNOVAN.UI.Common.DialogService.DialogService;
     /// <summary>
     /// The banking screens' jobs that need no WPF. The module's view model also holds the booking screens, whose
-    /// base names WPF types Mono lacks, so the screens get it unconstructed (only its busy flag is used here).
+    /// base names WPF types Mono lacks, so the screens get it unconstructed (only its busy flag is used here, and the menu
+    /// that one case gives it).
     /// Dialogs and the banking service are the fakes of Fakes.cs.
     /// </summary>
     public class BankingTests : IDisposable
@@ -321,6 +324,20 @@ namespace ELNOVAN.UI.Banking.Tests
 
             Assert.False(module.IsBusy);
             Assert.Single(dialogs.Alerts);
+        }
+
+        [Fact]
+        public void LeavingThePaymentSubmissionAlsoLeavesItsStepOnShow()
+        {
+            typeof(BankingViewModel).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, new ObservableCollection<ELNOVAN.UI.Common.ViewModels.MenuViewModel>());
+            var submit = new ELNOVAN.UI.Banking.ViewModels.SubmitPayments.SubmitPaymentsViewModel(module);
+            submit.SelectPaymentsViewModel.LoadDataWhenActivated = false;
+            submit.Activated();
+            submit.SelectPaymentsViewModel.ZahlungList.Add(Payment(DateTime.Today, 10m, "CHF"));
+
+            submit.Deactivated();
+
+            Assert.Empty(submit.SelectPaymentsViewModel.ZahlungList);
         }
 
         private ELNOVAN.UI.Banking.ViewModels.Kontoauszug.KontoauszugViewModel OpenStatements(string content)

@@ -114,13 +114,14 @@ namespace ELNOVAN.UI.Banking.ViewModels.SubmitPayments
         }
 
         /// <summary>
-        /// Deactivated runs its handlers' removal before setting None, so the current child is not
-        /// deactivated here by this class.
+        /// The step on show is deactivated first; the handlers are removed before setting None, so
+        /// that change deactivates nothing a second time.
         /// </summary>
         public override void Deactivated()
         {
             base.Deactivated();
 
+            this.GetViewModel()?.Deactivated();
             this.PropertyChanging -= OnPropertyChanging;
             this.PropertyChanged -= OnPropertyChanged;
 
