@@ -66,6 +66,13 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
 
             try
             {
+                // Step two had no page to fill: its answer already holds what Save sends.
+                if (BankingViewModel.CreateBankContractStepTwoViewModel.EditPage.CurrentPage == null)
+                {
+                    EditPage = BankingViewModel.CreateBankContractStepTwoViewModel.EditPage;
+                    return;
+                }
+
                 // Files must be uploaded first, so their file store ids are in the page before it is
                 // sent.
                 await TransmitFilesAsync(BankingViewModel.CreateBankContractStepTwoViewModel.EditPage.CurrentPage.Items);

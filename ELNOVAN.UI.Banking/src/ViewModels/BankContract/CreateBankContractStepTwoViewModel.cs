@@ -101,6 +101,8 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
                 }
                 else
                 {
+                    // Step three takes the answer as it is: the contract and its pages to save.
+                    EditPage = dataPageDto;
                     BankingViewModel.BankingViewType = BankingViewType.CreateBankContractStepThree;
                 }
             }
