@@ -378,10 +378,6 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
 
         public async Task<int> HandleChoiceAsync(MetaDataChoiceRadioDTO md, Grid grd)
         {
-            // Data is cleared before the loop, so the test below is always false and every radio
-            // button starts unchecked.
-            md.Data = null;
-
             Binding bind;
 
             int nRow = grd.RowDefinitions.Count;
@@ -448,6 +444,10 @@ namespace ELNOVAN.UI.Banking.Views.ClxNova
 
                 nRow++;
             }
+
+            // Data is cleared only once its item is checked, so the received choice shows and the
+            // choice made here is the one held by the items.
+            md.Data = null;
 
             return 0;
         }
