@@ -45,6 +45,10 @@ namespace ELNOVAN.UI.Banking.ViewModels.BankContract
                 {
                 result = await banking.FinishEditContractAsync(SecurityUserCache.Current, EditPage.Contract, EditPage.MetaData, Token);
                 }
+                catch (Exception)
+                {
+                    result = InitStateDTO.Failed;
+                }
                 finally
                 {
                     BankingViewModel.IsBusy = false;
