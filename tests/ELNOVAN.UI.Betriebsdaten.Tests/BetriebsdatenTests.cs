@@ -18,6 +18,7 @@ using ELNOVAN.UI.Betriebsdaten.ViewModels.AnimalInventory;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.Divisors;
 using ELNOVAN.UI.Betriebsdaten.ViewModels.LandUse;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
 using Unity;
@@ -41,6 +42,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             FakeAccounting.CostUnits = new List<Kostenkonto> { new Kostenkonto { KostenkontoNr = "8100", Description = "Weizen" } };
             AtSharedCache.ClearCache();
             FakeManagement.Settings = new List<MandantSetting>();
+            FakeManagement.SavedSettings = new List<MandantSetting>();
             FakeBetriebsdaten.LandUse = new List<Bodennutzung>();
             FakeBetriebsdaten.LandUseDetails = new List<BodennutzungDetail>();
             FakeBetriebsdaten.Divisors = new List<Divisor>();
@@ -143,6 +145,17 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
 
             Assert.Equal(new decimal?[] { 12.5m, 10m, 1.5m, 3m }, new[] { screen.GveTotalEigene, screen.GveTotalAnwesend, screen.ArbeitskrafteinheitenTotal, screen.VerbrauchereinheitenTotal });
             Assert.Equal(new[] { "8100" }, divisors.DivisorListItems.Select(r => r.KostenkontoNr));
+        }
+
+        [Fact]
+        public async Task AConfirmedDaldaRiaImportThatFailsLeavesTheDeliveryTimeUnrecordedSoItRunsAgain()
+        {
+            DialogService.Current = new FakeDialogService();
+
+            await DaldaRiaHelper.ImportFromDaldaRiaAsync(NewMainViewModel(), new CP.Management.Management(), new List<MandantSetting>(), new List<MandantSetting>(), new CP.Betriebsdaten.Betriebsdaten());
+
+            Assert.Contains(FakeManagement.SavedSettings, s => s.Key == MandantSettingStrings.AteImportDialogShown);
+            Assert.DoesNotContain(FakeManagement.SavedSettings, s => s.Key == MandantSettingStrings.AteLastImport);
         }
 
         [Fact]

@@ -2,8 +2,12 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Betriebsdaten;
+using ELNOVAN.Common.Betriebsdaten.Model.ImportFromDaldaRia;
+using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
 using ELNOVAN.Common.ServiceInterface;
+using ELNOVAN.UI.Common.DialogService;
+using ELNOVAN.UI.Common.DialogService.ImportFromDaldaRiaDialog;
 
 namespace ELNOVAN.UI.Betriebsdaten.Tests
 {
@@ -39,6 +43,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
 
         public new Task<bool> CanDeleteInventoryDataAsync(SecurityUser securityUser, int yearToDelete) => Task.FromResult(false);
 
+        public new Task<HasDataOnDataPoolResult> HasDataFromDaldaRiaOnDataPoolAsync(SecurityUser securityUser) => Task.FromResult(new HasDataOnDataPoolResult { HasData = true, LastDaldaRiaDeliveryTime = new System.DateTime(2024, 3, 1) });
+
+        public new Task<ImportFromDaldaRiaResult> ImportFromDaldaRiaAsync(SecurityUser securityUser) => throw new System.TimeoutException();
+
         public new Task<Divisor> SaveDivisorAsync(SecurityUser securityUser, Divisor divisor)
         {
             Saved.Add(divisor);
@@ -69,14 +77,30 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
     }
 
     /// <summary>
-    /// The client's settings on the server; saves succeed.
+    /// The client's settings on the server, the user's a DataPool login; saves succeed and are recorded.
     /// </summary>
     public class FakeManagement : CP.Management.Management, IManagement
     {
         public static List<MandantSetting> Settings = new List<MandantSetting>();
+        public static List<MandantSetting> SavedSettings = new List<MandantSetting>();
 
         public new List<MandantSetting> GetMandantSettings(SecurityUser securityUser, int? year = null) => new List<MandantSetting>(Settings);
 
-        public new Task<bool> SaveMandantSettingsAsync(List<MandantSetting> mandantSettings, SecurityUser securityUser) => Task.FromResult(true);
+        public new List<UserSetting> GetUserSettings(System.Guid userId) => new List<UserSetting> { new UserSetting { Key = UserSettingStrings.DataPoolUser, Value = "pool" } };
+
+        public new Task<bool> SaveMandantSettingsAsync(List<MandantSetting> mandantSettings, SecurityUser securityUser)
+        {
+            SavedSettings.AddRange(mandantSettings);
+            return Task.FromResult(true);
+        }
+    }
+
+    /// <summary>
+    /// The DaldaRia import dialog confirmed with no area chosen; the other dialogs are the real ones.
+    /// </summary>
+    public class FakeDialogService : WpfDialogService, IDialogService
+    {
+        public new ImportFromDaldaRiaDialogResult ShowImportFromDaldaRiaDialog(List<MandantSetting> mandantSettings) =>
+            new ImportFromDaldaRiaDialogResult(true, new List<ImportFromDaldaRiaItem>());
     }
 }

@@ -91,6 +91,12 @@ namespace ELNOVAN.UI.Betriebsdaten.Common
                                 Value = true.ToString()
                             });
 
+                            mainViewModel.BusyContentName = BetriebsdatenLocalization.ImportFromDaldaRia;
+                            await management.SaveMandantSettingsAsync(mandantSettingsToSave, SecurityUserCache.Current);
+                            await betriebsdaten.ImportFromDaldaRiaAsync(SecurityUserCache.Current);
+
+                            // The delivery time is recorded only once the import went through, so a failed import runs again.
+                            mandantSettingsToSave.Clear();
                             mandantSettingsToSave.Add(new ELNOVAN.Common.Management.MandantSetting
                             {
                                 CreateTS = DateTime.Now,
@@ -100,10 +106,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Common
                                 Jahr = SecurityUserCache.Current.CurrentYear,
                                 Value = hasDataOnDataPool.LastDaldaRiaDeliveryTime.ToString()
                             });
-
-                            mainViewModel.BusyContentName = BetriebsdatenLocalization.ImportFromDaldaRia;
                             await management.SaveMandantSettingsAsync(mandantSettingsToSave, SecurityUserCache.Current);
-                            await betriebsdaten.ImportFromDaldaRiaAsync(SecurityUserCache.Current);
                             mainViewModel.BusyContentName = string.Empty;
                         }
                     }
