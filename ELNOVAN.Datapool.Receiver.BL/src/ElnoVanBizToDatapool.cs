@@ -413,7 +413,7 @@ namespace ELNOVAN.Datapool.Receiver.BL
                 dtJournal.Rows[i].Delete();
             }
 
-            var regex_Number = new Regex(@"[\d+]");
+            var regex_Number = new Regex(@"\d+");
             var regex_Letter = new Regex("[a-zA-Z]");
 
             var data = Encoding.UTF8.GetBytes(this.Journal.InnerText);
@@ -479,10 +479,9 @@ namespace ELNOVAN.Datapool.Receiver.BL
                                                 // Only letter "F" entries count: the digits of the
                                                 // entry are parsed as a byte and OR-ed into the flag
                                                 // set, so "F1,F4" gives 1 | 4 = 5 and "F3,F3" gives
-                                                // 3. The regex is a single-character class, so only
-                                                // the first digit is taken: "F12" adds 1, not 12. An
-                                                // "F" entry with no digit makes byte.Parse throw,
-                                                // which ends the whole journal with error 25.
+                                                // 3. All digits of the entry are taken, so "F16" adds
+                                                // 16. An "F" entry with no digit makes byte.Parse
+                                                // throw, which ends the whole journal with error 25.
                                                 byte number = byte.Parse(regex_Number.Match(v).Value);
                                                 byte M_mask = number;
                                                 GeldflussTeilnahme |= M_mask;

@@ -48,6 +48,17 @@ namespace ELNOVAN.Datapool.Receiver.BL.Tests
             Assert.Equal(100m, analytical.Rows[0]["Soll"]);
         }
 
+        [Fact]
+        public void Cash_flow_flag_of_two_digits_is_read_whole()
+        {
+            ElnoVanBizToDatapool biz = ElnoVanBizToDatapool.ReadFromXml(Upload(journal: "1;17;B;15.03.2023;1020;3200;1250.50;1;92.50;1;5;F1,F16"));
+            biz.BusinessYear = 2023;
+
+            DataTable journal = biz.GetDataTableJournal(new StoreDataToSqlServer(string.Empty));
+
+            Assert.Equal(17, journal.Rows[0]["GeldflussTeilnahme"]);
+        }
+
         [Theory]
         [InlineData("8", Journal, "1;10;1000;0;Kasse", "1500;1;2;3;4;5;6;7", 24)]                            // header of another office
         [InlineData("7", "", "1;10;1000;0;Kasse", "1500;1;2;3;4;5;6;7", 21)]                                 // no journal
