@@ -103,6 +103,32 @@ namespace ELNOVAN.UI.Taltanor.Tests
             Assert.Equal(Localization.TaltanorLocalization.ImportTaltanorFilesSuccessfulTitle, dialogs.AlertTitles.Single());
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task AnImportWhoseZipCannotBeRewrittenStillDropsTheImportedInvoicesFromTheList()
+        {
+            var zip = Path.Combine(dir, "b.zip");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                WriteEntry(archive, "x.csv", "[BISON],2\nrow");
+            }
+            var screen = OpenImportScreen();
+            dialogs.FilesToOpen = new List<string> { zip };
+            Run(screen.SelectTaltanorFileCommand);
+            FakeTaltanor.ImportResult = new TaltanorImportGlobalResult(new List<TaltanorImportFakturaResult>
+            {
+                new TaltanorImportFakturaResult(new List<TaltanorImportError>(), 0, "F2", DateTime.Today, true),
+            });
+
+            // Another program still has the zip open, so its imported entry cannot be removed.
+            using (File.Open(zip, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                await ((BaseAsyncCommand)screen.ImportTaltanorFileCommand).ExecuteAsync(null);
+            }
+
+            Assert.Empty(screen.ImportFiles);
+            Assert.False(screen.CanImportTaltanorFiles);
+        }
+
         [Theory]
         [InlineData("[WIN3000],x,y\nrow", true)]
         [InlineData("[BISON]", true)]

@@ -139,7 +139,14 @@ namespace ELNOVAN.UI.Taltanor.Commands.ImportTaltanorFile
             catch(Exception ex)
             {
                 // A failure partway through keeps whatever result was already set, so files
-                // deleted before the error stay deleted.
+                // deleted before the error stay deleted. A result still successful here means
+                // the invoices were imported and only removing a file failed, so the list is
+                // cleared as after a success and the invoices are not sent again.
+                if (result.Successful && result.TaltanorImportFakturaResults != null)
+                {
+                    this.viewModel.ImportFiles.Clear();
+                    this.viewModel.UpdateSelectedImportFiles();
+                }
                 result.Successful = false;
                 result.ErrorMessage = ex.Message;
             }
