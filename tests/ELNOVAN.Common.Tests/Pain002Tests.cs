@@ -34,6 +34,19 @@ namespace ELNOVAN.Common.Tests
         }
 
         [Theory]
+        [InlineData(false, "")]
+        public async Task Pain002_without_optional_parts_still_becomes_html(bool withInitiatingParty, string transaction)
+        {
+            var content = Pain002("PART", null, "PART").Replace("</PmtInfSts>", "</PmtInfSts><TxInfAndSts><OrgnlEndToEndId>E2E-1</OrgnlEndToEndId>" + transaction + "</TxInfAndSts>");
+            if (!withInitiatingParty)
+                content = content.Replace("<InitgPty><Nm>Testbank</Nm></InitgPty>", string.Empty);
+
+            var html = await Pain002Validator.GetResponseAsHtmlAsync(content);
+            Assert.Contains("MSG-1", html);
+            Assert.Contains("E2E-1", html);
+        }
+
+        [Theory]
         [InlineData("ACCP", TransferJournalLogViewType.ValidOrders)]
         [InlineData("ACTC", TransferJournalLogViewType.ValidOrders)]
         [InlineData("PART", TransferJournalLogViewType.PartiallyValidProcessingErrorsAndOrders)]

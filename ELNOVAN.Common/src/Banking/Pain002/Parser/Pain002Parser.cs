@@ -57,7 +57,7 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                 // Initialisierung der GroupStatus
                 html += LogGeneric(BankingLocalization.Meldungsreferenz, doc.CstmrPmtStsRpt.GrpHdr.MsgId, false);
                 html += LogGeneric(BankingLocalization.Erstellungsdatum, doc.CstmrPmtStsRpt.GrpHdr.CreDtTm.ToLongDateString(), false);
-                html += LogGeneric(BankingLocalization.NameAbsender, doc.CstmrPmtStsRpt.GrpHdr.InitgPty.Nm, false);
+                html += LogGeneric(BankingLocalization.NameAbsender, doc.CstmrPmtStsRpt.GrpHdr.InitgPty?.Nm, false);
 
                 // The 'as' cast yields null when the initiating party identifies itself by
                 // something other than an organisation identification, and then the row is
