@@ -210,10 +210,11 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                                     {
                                         foreach (var sri in txinf.StsRsnInf)
                                         {
-                                            // Unlike the group and payment levels, this loop reads
-                                            // Rsn without a null check.
-                                            var text = BankingLocalization.ResourceManager.GetString(sri.Rsn.Item) ?? BankingLocalization.UnbekannterCode + " " + sri.Rsn.Item;
-                                            html += LogGeneric(BankingLocalization.Fehler, sri.Rsn.Item + ": " + text, false);
+                                            if (sri.Rsn != null)
+                                            {
+                                                var text = BankingLocalization.ResourceManager.GetString(sri.Rsn.Item) ?? BankingLocalization.UnbekannterCode + " " + sri.Rsn.Item;
+                                                html += LogGeneric(BankingLocalization.Fehler, sri.Rsn.Item + ": " + text, false);
+                                            }
                                         }
                                     }
 
