@@ -36,6 +36,7 @@ namespace ELNOVAN.Common.Tests
         [Theory]
         [InlineData(false, "")]
         [InlineData(true, "<TxSts>RJCT</TxSts><StsRsnInf><AddtlInf>Konto saldiert</AddtlInf></StsRsnInf><OrgnlTxRef><CdtrAcct><Id><IBAN>CH9300762011623852957</IBAN></Id></CdtrAcct></OrgnlTxRef>")]
+        [InlineData(true, "<TxSts>RJCT</TxSts>")]
         public async Task Pain002_without_optional_parts_still_becomes_html(bool withInitiatingParty, string transaction)
         {
             var content = Pain002("PART", null, "PART").Replace("</PmtInfSts>", "</PmtInfSts><TxInfAndSts><OrgnlEndToEndId>E2E-1</OrgnlEndToEndId>" + transaction + "</TxInfAndSts>");

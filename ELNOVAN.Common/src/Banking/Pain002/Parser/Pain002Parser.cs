@@ -223,7 +223,7 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                                     if (txinf.TxStsSpecified)
                                     {
                                         var txRef = txinf.OrgnlTxRef;
-                                        if (txRef.RmtInf != null)
+                                        if (txRef?.RmtInf != null)
                                         {
                                             foreach (var structuredRemittance in txRef.RmtInf.Strd)
                                             {
@@ -236,7 +236,7 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                                             }
                                         }
 
-                                        if (txRef.CdtrAcct != null)
+                                        if (txRef?.CdtrAcct != null)
                                         {
                                             var acct = txRef.CdtrAcct;
                                             if (acct.Id != null)
