@@ -37,6 +37,8 @@ namespace ELNOVAN.Common.Tests
         [InlineData(false, "")]
         [InlineData(true, "<TxSts>RJCT</TxSts><StsRsnInf><AddtlInf>Konto saldiert</AddtlInf></StsRsnInf><OrgnlTxRef><CdtrAcct><Id><IBAN>CH9300762011623852957</IBAN></Id></CdtrAcct></OrgnlTxRef>")]
         [InlineData(true, "<TxSts>RJCT</TxSts>")]
+        [InlineData(true, "<TxSts>RJCT</TxSts><OrgnlTxRef><RmtInf><Ustrd>Rechnung 42</Ustrd></RmtInf></OrgnlTxRef>")]
+        [InlineData(true, "<TxSts>RJCT</TxSts><OrgnlTxRef><RmtInf><Strd><AddtlRmtInf>Rechnung 42</AddtlRmtInf></Strd></RmtInf></OrgnlTxRef>")]
         public async Task Pain002_without_optional_parts_still_becomes_html(bool withInitiatingParty, string transaction)
         {
             var content = Pain002("PART", null, "PART").Replace("</PmtInfSts>", "</PmtInfSts><TxInfAndSts><OrgnlEndToEndId>E2E-1</OrgnlEndToEndId>" + transaction + "</TxInfAndSts>");

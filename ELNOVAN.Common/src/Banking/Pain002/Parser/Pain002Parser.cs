@@ -223,11 +223,11 @@ namespace ELNOVAN.Common.Banking.Pain002.Parser
                                     if (txinf.TxStsSpecified)
                                     {
                                         var txRef = txinf.OrgnlTxRef;
-                                        if (txRef?.RmtInf != null)
+                                        if (txRef?.RmtInf?.Strd != null)
                                         {
                                             foreach (var structuredRemittance in txRef.RmtInf.Strd)
                                             {
-                                                if (structuredRemittance.CdtrRefInf.Ref != null)
+                                                if (structuredRemittance.CdtrRefInf?.Ref != null)
                                                 {
                                                     // Each structured creditor reference is listed under
                                                     // the invalid reference label.
