@@ -8,6 +8,7 @@ using ELNOVAN.Common.Betriebsdaten;
 using ELNOVAN.Common.Extensions;
 using ELNOVAN.Common.Localization;
 using ELNOVAN.Common.Management;
+using ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory;
 using ELNOVAN.UI.Betriebsdaten.Commands.GeneralInformation;
 using ELNOVAN.UI.Betriebsdaten.Common;
 using ELNOVAN.UI.Betriebsdaten.Converters;
@@ -128,6 +129,29 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
 
             Assert.True(main.AnimalInventoryOverviewViewModel.FarmdataLocked);
             Assert.DoesNotContain(main.Menu, m => m.Header == BetriebsdatenLocalization.New);
+        }
+
+        [Fact]
+        public async Task AnAnimalInventoryEntryTheSaveRefusesOpensForEditingWithItsErrors()
+        {
+            var main = NewMainViewModel();
+            var overview = main.AnimalInventoryOverviewViewModel;
+            overview.Account = new Sachkonto { KontoNr = "1300" };
+            var entry = new Inventar { Konto = "1300" };
+            overview.SelectedInventoryItem = entry;
+            (AccountsCache.AllActiveNominalAccounts, AccountsCache.AllActiveCostUnits) = (new List<Sachkonto>(), new List<Kostenkonto>());
+            int unit = (int)BetriebsdatenExtensions.DataType.Unit;
+            AtSharedCache.AtEigenschafts.AddRange(new[]
+            {
+                new AtEigenschaft { Typ = unit, ElementCode = 6, Text = "Stück", Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 },
+                new AtEigenschaft { Typ = unit, ElementCode = 20, Text = "kg", Sprache = 1, GueltigAbJahr = 2000, GueltigBisJahr = 9999 }
+            });
+
+            await ((EditAnimalInventarCommand)overview.EditCommand).ExecuteAsync(null);
+
+            Assert.Same(entry, main.AnimalInventoryEditViewModel.InventarEntry);
+            Assert.True(entry.HasErrors);
+            Assert.Equal(BetriebsdatenViewType.AnimalInventoryEdit, main.BetriebsdatenViewType);
         }
 
         [Fact]

@@ -53,6 +53,19 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             return Task.FromResult(divisor);
         }
 
+        public new Task<Inventar> GetSingleInventoryEntryAsync(SecurityUser securityUser, System.Guid inventoryId) => Task.FromResult(Inventory.Find(i => i.InventarID == inventoryId));
+
+        // An entry without a count is refused with its error and not stored.
+        public new Task<Inventar> SaveInventarEntryAsync(SecurityUser securityUser, Inventar inventar)
+        {
+            Saved.Add(inventar);
+            if (inventar.Anzahl == null)
+                inventar.Errors["Anzahl"] = new List<string> { "Anzahl fehlt" };
+            else if (!Inventory.Contains(inventar))
+                Inventory.Add(inventar);
+            return Task.FromResult(inventar);
+        }
+
         public new Task<Bodennutzung> SaveBodennutzungAsync(SecurityUser securityUser, Bodennutzung bodennutzung)
         {
             Saved.Add(bodennutzung);

@@ -45,9 +45,14 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
                 // The entry is saved first so that a new entry has an InventarID before it is
                 // reloaded.
                 var inventarEntry = await service.SaveInventarEntryAsync(SecurityUserCache.Current, viewModel.SelectedInventoryItem);
+                // Without a returned entry there is nothing to open, so the overview stays.
+                if (inventarEntry == null)
+                    return;
 
                 var createViewModel = viewModel.BetriebsdatenViewModel.AnimalInventoryEditViewModel;
-                var inventarEntryFromDatabase = await service.GetSingleInventoryEntryAsync(SecurityUserCache.Current, inventarEntry.InventarID);
+                // An entry with errors was not stored; it is opened as returned so that its errors
+                // are shown on the form.
+                var inventarEntryFromDatabase = inventarEntry.HasErrors ? inventarEntry : await service.GetSingleInventoryEntryAsync(SecurityUserCache.Current, inventarEntry.InventarID);
                 createViewModel.InventarEntry = inventarEntryFromDatabase;
                 // The flag is true only while the view switches, so handlers of the overview can
                 // tell an edit switch from other switches.

@@ -61,11 +61,18 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.StockInventory
                 // used to load the stored entry.
                 ELNOVAN.CP.Betriebsdaten.Betriebsdaten betriebsdaten = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
                 var entry = await betriebsdaten.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.SelectedInventoryItem);
+                // Without a returned entry there is nothing to open, so the overview stays.
+                if (entry == null)
+                {
+                    this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel.DontUpdateRelatedObjects = false;
+                    return;
+                }
 
                 var model = this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel;
                 // Reloads the entry by the ID from the save. The edit view then receives the
-                // stored state instead of the overview row object.
-                var newEntry = await betriebsdaten.GetSingleInventoryEntryAsync(SecurityUserCache.Current, entry.InventarID);
+                // stored state instead of the overview row object. An entry with errors was not
+                // stored; it is opened as returned so that its errors are shown on the form.
+                var newEntry = entry.HasErrors ? entry : await betriebsdaten.GetSingleInventoryEntryAsync(SecurityUserCache.Current, entry.InventarID);
                 model.InventarEntry = newEntry;
 
                 // Reset only after InventarEntry has been assigned, so that this assignment runs
