@@ -134,10 +134,34 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
         [Fact]
         public async Task AnAnimalInventoryEntryTheSaveRefusesOpensForEditingWithItsErrors()
         {
+            var entry = new Inventar { Konto = "1300" };
+
+            var main = await OpenAnimalInventoryEntry(entry);
+
+            Assert.Same(entry, main.AnimalInventoryEditViewModel.InventarEntry);
+            Assert.True(entry.HasErrors);
+            Assert.Equal(BetriebsdatenViewType.AnimalInventoryEdit, main.BetriebsdatenViewType);
+        }
+
+        [Fact]
+        public async Task AnAnimalInventoryEntryOpenedWhileTheFarmDataIsLockedIsNotSaved()
+        {
+            var entry = new Inventar { Konto = "1300", Anzahl = 3m };
+            FakeBetriebsdaten.Inventory.Add(entry);
+            SecurityUserCache.Current.FarmdataLocked = true;
+
+            var main = await OpenAnimalInventoryEntry(entry);
+
+            Assert.Empty(FakeBetriebsdaten.Saved);
+            Assert.Same(entry, main.AnimalInventoryEditViewModel.InventarEntry);
+        }
+
+        // The entry selected in the animal inventory overview and opened with its edit command.
+        private static async Task<BetriebsdatenViewModel> OpenAnimalInventoryEntry(Inventar entry)
+        {
             var main = NewMainViewModel();
             var overview = main.AnimalInventoryOverviewViewModel;
             overview.Account = new Sachkonto { KontoNr = "1300" };
-            var entry = new Inventar { Konto = "1300" };
             overview.SelectedInventoryItem = entry;
             (AccountsCache.AllActiveNominalAccounts, AccountsCache.AllActiveCostUnits) = (new List<Sachkonto>(), new List<Kostenkonto>());
             int unit = (int)BetriebsdatenExtensions.DataType.Unit;
@@ -148,10 +172,7 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             });
 
             await ((EditAnimalInventarCommand)overview.EditCommand).ExecuteAsync(null);
-
-            Assert.Same(entry, main.AnimalInventoryEditViewModel.InventarEntry);
-            Assert.True(entry.HasErrors);
-            Assert.Equal(BetriebsdatenViewType.AnimalInventoryEdit, main.BetriebsdatenViewType);
+            return main;
         }
 
         [Fact]

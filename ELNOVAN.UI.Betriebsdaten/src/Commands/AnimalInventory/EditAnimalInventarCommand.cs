@@ -32,8 +32,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
 
         public override bool CanExecute(object parameter)
         {
-            // The farm data lock is not checked here because this class derives from
-            // BaseAsyncCommand and not from the lockable base.
+            // The farm data lock is not checked here, so that a locked entry can still be opened
+            // for viewing; ExecuteAsync then does not save it.
             return viewModel != null && viewModel.SelectedInventoryItem != null;
         }
 
@@ -43,8 +43,8 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.AnimalInventory
             {
                 var service = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
                 // The entry is saved first so that a new entry has an InventarID before it is
-                // reloaded.
-                var inventarEntry = await service.SaveInventarEntryAsync(SecurityUserCache.Current, viewModel.SelectedInventoryItem);
+                // reloaded. While the farm data is locked nothing is written, it is only reloaded.
+                var inventarEntry = SecurityUserCache.Current.FarmdataLocked ? viewModel.SelectedInventoryItem : await service.SaveInventarEntryAsync(SecurityUserCache.Current, viewModel.SelectedInventoryItem);
                 // Without a returned entry there is nothing to open, so the overview stays.
                 if (inventarEntry == null)
                     return;

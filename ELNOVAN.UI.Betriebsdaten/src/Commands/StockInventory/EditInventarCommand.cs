@@ -58,9 +58,10 @@ namespace ELNOVAN.UI.Betriebsdaten.Commands.StockInventory
                 // Inverntar wird wegen Abfrage des Speicherns in der Betriebsdaten-View an den enstprechenden View-Model weitergereicht
                 this.viewModel.BetriebsdatenViewModel.StockInventoryEditViewModel.DontUpdateRelatedObjects = true;
                 // The selected item is saved first, so that the ID returned by the save can be
-                // used to load the stored entry.
+                // used to load the stored entry. While the farm data is locked nothing is written, it
+                // is only reloaded.
                 ELNOVAN.CP.Betriebsdaten.Betriebsdaten betriebsdaten = new ELNOVAN.CP.Betriebsdaten.Betriebsdaten();
-                var entry = await betriebsdaten.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.SelectedInventoryItem);
+                var entry = SecurityUserCache.Current.FarmdataLocked ? this.viewModel.SelectedInventoryItem : await betriebsdaten.SaveInventarEntryAsync(SecurityUserCache.Current, this.viewModel.SelectedInventoryItem);
                 // Without a returned entry there is nothing to open, so the overview stays.
                 if (entry == null)
                 {
