@@ -229,6 +229,21 @@ namespace ELNOVAN.UI.Betriebsdaten.Tests
             Assert.Equal("BE", screen.SelectedCanton.CantonAbbreviation);
         }
 
+        [Fact]
+        public void ANewPlotStartsWithoutTheCommunityAndPropertyTypeChosenForTheLastOne()
+        {
+            var screen = NewMainViewModel().PlotCreateViewModel;
+            screen.Activated();
+            screen.SelectedCommunity = screen.AllCommunities[0];
+            screen.SelectedPropertyType = screen.AllPropertyTypes[0];
+            screen.Deactivated();
+
+            screen.Activated();
+
+            Assert.Null(screen.SelectedCommunity);
+            Assert.Null(screen.SelectedPropertyType);
+        }
+
         private static BetriebsdatenViewModel NewMainViewModel()
         {
             var container = new UnityContainer();

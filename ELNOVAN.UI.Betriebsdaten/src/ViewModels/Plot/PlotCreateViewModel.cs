@@ -38,6 +38,10 @@ namespace ELNOVAN.UI.Betriebsdaten.ViewModels.Plot
             // Plots from this source make FarmdataLocked true in the base class.
             this.IsPlotsFromDaldaRia = this.BetriebsdatenViewModel.PlotOverviewViewModel.IsPlotsFromDaldaRia;
             this.Plot = new Grundstueck();
+            // The view model is reused, so the community and property type chosen for the last
+            // plot are cleared; the new plot has neither.
+            this.SelectedCommunity = null;
+            this.SelectedPropertyType = null;
 
             // The preselected canton is the entry that has no CantonCode. If no such entry exists,
             // the selection stays as it was.
