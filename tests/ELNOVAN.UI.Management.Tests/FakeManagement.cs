@@ -73,6 +73,16 @@ namespace ELNOVAN.UI.Management.Tests
             return Task.FromResult<MandantSetting>(null);
         }
 
+        public new Task<BookingBankingDataResult> HasBookingBankingDataAsync(SecurityUser securityUser, Guid mandantId)
+        {
+            return Task.FromResult(new BookingBankingDataResult());
+        }
+
+        public new Task<InventarDataResult> HasInventarDataAsync(SecurityUser securityUser)
+        {
+            return Task.FromResult(new InventarDataResult());
+        }
+
         public new List<User> GetUsersByMandant(SecurityUser securityUser, Mandant mandant)
         {
             return new List<User>();

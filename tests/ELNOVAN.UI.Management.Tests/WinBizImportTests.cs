@@ -58,8 +58,28 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(expectedDialogs, dialogs.WinBizDialogs);
         }
 
+        [Fact]
+        public async Task CashImport_AFileWhoseClientTableCannotBeReadStopsAfterTheError()
+        {
+            SecurityUserCache.Current = new SecurityUser(new User { RolesMember = (int)Role.Administrator, UserSettings = new List<UserSetting>() }, Guid.Empty, 2024);
+            SecurityUserCache.Current.CurrentMandant = new Mandant { MandantNumber = 7 };
+            var container = new UnityContainer();
+            container.RegisterSingleton<IBusyContentViewModel, BusyContentViewModel>();
+            var management = new ManagementViewModel(container);
+            var dialogs = new DialogProxy { FileToOpen = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".mdb") };
+            DialogService.Current = (IDialogService)dialogs.GetTransparentProxy();
+
+            await new SelectMandantImportFromCashCommand(management.MandantOverviewListViewModel.ActiveMandantOverviewListViewModel).ExecuteAsync(null);
+
+            // The error of the unreadable file is shown, and the import goes no further than that.
+            Assert.Contains(dialogs.Calls, c => c == nameof(IDialogService.Confirm) || c == nameof(IDialogService.Alert));
+            Assert.DoesNotContain(nameof(IDialogService.ShowCashImportDialog), dialogs.Calls);
+            Assert.False(management.IsBusy);
+        }
+
         /// <summary>
-        /// Stands in for the dialogs: the WinBiz import dialog answers through OnWinBizImport, the others do nothing.
+        /// Stands in for the dialogs: the WinBiz import dialog answers through OnWinBizImport, the file dialog with
+        /// FileToOpen, the others answer no or nothing. Calls keeps the name of each dialog asked for.
         /// </summary>
         private class DialogProxy : RealProxy
         {
@@ -71,12 +91,18 @@ namespace ELNOVAN.UI.Management.Tests
 
             public int WinBizDialogs { get; set; }
 
+            public string FileToOpen { get; set; }
+
+            public List<string> Calls { get; } = new List<string>();
+
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
+                Calls.Add(call.MethodName);
                 object result = call.MethodName == nameof(IDialogService.ShowWinBizImportDialog)
                     ? OnWinBizImport((WinBizImportDialogViewModel)call.Args[0])
-                    : (object)null;
+                    : call.MethodName == nameof(IDialogService.OpenFileDialog) ? FileToOpen
+                    : ((System.Reflection.MethodInfo)call.MethodBase).ReturnType == typeof(bool) ? false : (object)null;
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
         }

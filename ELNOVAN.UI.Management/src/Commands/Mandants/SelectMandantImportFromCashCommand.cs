@@ -108,7 +108,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
                 importInventarCommand = new ImportInventarCommand(viewModel);
 
                 // A true result means the import must stop. CheckMandantNumberAsync has already
-                // shown the error to the user, so this branch only logs and returns. A false
+                // shown the error to the user, so this branch only logs and returns. A true
                 // result also comes back when reading the file threw, after that error has been
                 // reported.
                 var isMandantNumberValid = await CheckMandantNumberAsync(file, importCashCommand);
@@ -325,8 +325,8 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
         /// <summary>
         /// Reads the KHKMandant key/value table from the file. Returns true when the import must
         /// stop: the file is not converted, or its client number differs from the current client.
-        /// In both cases the error has already been reported. Any exception is reported too, but
-        /// then false is returned.
+        /// In both cases the error has already been reported. Any exception is reported too, and
+        /// then true is returned as well.
         /// </summary>
         private async Task<bool> CheckMandantNumberAsync(string file, ImportMandantFromCashCommand importCashCommand)
         {
@@ -390,6 +390,7 @@ namespace ELNOVAN.UI.Management.Commands.Mandants
             {
                 var errorResult = new ImportCashCommandResult { Success = false, Message = e.Message, StackTrace = e.StackTrace };
                 importCashCommand.HandleError(errorResult, false);
+                return true;
             }
             return false;
         }
