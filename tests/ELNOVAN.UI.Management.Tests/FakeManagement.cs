@@ -145,6 +145,11 @@ namespace ELNOVAN.UI.Management.Tests
             return new List<UserGroup>();
         }
 
+        public new bool RemoveUserGroup(SecurityUser securityUser, UserGroup userGroup)
+        {
+            throw new TimeoutException();
+        }
+
         public new List<User> GetUsersByUserGroup(SecurityUser securityUser, UserGroup userGroup)
         {
             return new List<User> { new User { UserName = "member" } };

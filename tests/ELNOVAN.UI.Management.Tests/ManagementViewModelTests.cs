@@ -9,6 +9,7 @@ using ELNOVAN.Common.Localization;
 using ELNOVAN.Common;
 using ELNOVAN.Common.Management;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.DialogService.ImportExportTaltanorSettingsDialog;
 using ELNOVAN.UI.Common.Interfaces;
 using ELNOVAN.UI.Common.ViewModels;
@@ -208,6 +209,25 @@ namespace ELNOVAN.UI.Management.Tests
             Assert.Equal(new[] { Texts.New, Texts.Edit, Texts.Delete }, vm.Menu.Select(m => m.Header));
             Assert.Equal("member", group.Users.Single().UserName);
             Assert.Single(group.Mandants);
+        }
+
+        [Fact]
+        public async Task UserGroupDelete_AFailingServerShowsTheErrorAndEndsTheBusyState()
+        {
+            var vm = NewManagementViewModel(Role.Owner);
+            var dialogs = new WinBizImportTests.DialogProxy();
+            DialogService.Current = (IDialogService)dialogs.GetTransparentProxy();
+            var groups = vm.UserGroupsOverviewViewModel;
+            await groups.ActivateAsync();
+            var group = new UserGroup();
+            groups.CurrentUserGroup = group;
+            await Until(() => !group.IsLoadingData);
+
+            Run(vm.Menu, Texts.Delete);
+            await Until(() => !vm.IsBusy);
+
+            Assert.Contains(nameof(IDialogService.Alert), dialogs.Calls);
+            Assert.False(vm.IsBusy);
         }
 
         [Fact]

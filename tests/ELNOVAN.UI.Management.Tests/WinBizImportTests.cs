@@ -81,7 +81,7 @@ namespace ELNOVAN.UI.Management.Tests
         /// Stands in for the dialogs: the WinBiz import dialog answers through OnWinBizImport, the file dialog with
         /// FileToOpen, the others answer no or nothing. Calls keeps the name of each dialog asked for.
         /// </summary>
-        private class DialogProxy : RealProxy
+        internal class DialogProxy : RealProxy
         {
             public DialogProxy() : base(typeof(IDialogService))
             {

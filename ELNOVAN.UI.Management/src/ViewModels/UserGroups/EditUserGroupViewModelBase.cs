@@ -160,6 +160,10 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
                 }
 
                 }
+                catch (Exception)
+                {
+                    DialogService.Current.Alert(ManagementLocalization.SaveUserGroupError, ManagementLocalization.SaveUserGroupErrorTitle, false);
+                }
                 finally
                 {
                     // Reset on both paths, so the busy state is cleared whether the save worked or

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
@@ -8,6 +9,7 @@ using ELNOVAN.Common.Management;
 using ELNOVAN.CP.Management;
 using ELNOVAN.UI.Common.Base;
 using ELNOVAN.UI.Common.Cache;
+using ELNOVAN.UI.Common.DialogService;
 using ELNOVAN.UI.Common.ViewModels;
 using ELNOVAN.UI.Management.Common;
 using ELNOVAN.UI.Management.Localization;
@@ -133,6 +135,10 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
             var userGroups = await Task.Run(() => management.GetUserGroups(SecurityUserCache.Current));
             this.UserGroupsList.Clear();
             userGroups.ForEach(this.UserGroupsList.Add);
+            }
+            catch (Exception e)
+            {
+                DialogService.Current.Alert(e.Message, ManagementLocalization.Error);
             }
             finally
             {
