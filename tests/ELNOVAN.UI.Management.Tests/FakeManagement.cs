@@ -26,6 +26,7 @@ namespace ELNOVAN.UI.Management.Tests
         public static List<MandantSetting> SavedMandantSettings;
         public static User SavedUser;
         public static List<UserSetting> SavedUserSettings = new List<UserSetting>();
+        public static Exception UserGroupMembersError;
 
         public new List<TreuhandstelleAppsUsageDataItem> GetTreuhandstelleAppsUsageDataItems(SecurityUser securityUser, DateTime keyDate)
         {
@@ -152,6 +153,10 @@ namespace ELNOVAN.UI.Management.Tests
 
         public new List<User> GetUsersByUserGroup(SecurityUser securityUser, UserGroup userGroup)
         {
+            if (UserGroupMembersError != null)
+            {
+                throw UserGroupMembersError;
+            }
             return new List<User> { new User { UserName = "member" } };
         }
 

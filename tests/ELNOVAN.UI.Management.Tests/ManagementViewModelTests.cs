@@ -231,6 +231,30 @@ namespace ELNOVAN.UI.Management.Tests
         }
 
         [Fact]
+        public async Task UserGroupSelection_AFailingServerShowsTheErrorAndEndsTheLoading()
+        {
+            var vm = NewManagementViewModel(Role.Owner);
+            var dialogs = new WinBizImportTests.DialogProxy();
+            DialogService.Current = (IDialogService)dialogs.GetTransparentProxy();
+            var groups = vm.UserGroupsOverviewViewModel;
+            await groups.ActivateAsync();
+            var group = new UserGroup();
+            FakeManagement.UserGroupMembersError = new TimeoutException();
+            try
+            {
+                groups.CurrentUserGroup = group;
+                await Until(() => !group.IsLoadingData);
+            }
+            finally
+            {
+                FakeManagement.UserGroupMembersError = null;
+            }
+
+            Assert.False(group.IsLoadingData);
+            Assert.Contains(nameof(IDialogService.Alert), dialogs.Calls);
+        }
+
+        [Fact]
         public void UserSave_StoresTheUserWithRoleAndGroupsAndItsSettings()
         {
             var vm = NewManagementViewModel(Role.Administrator);

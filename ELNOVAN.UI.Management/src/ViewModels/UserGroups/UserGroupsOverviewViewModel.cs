@@ -95,8 +95,10 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
         public async Task LoadingDetailsAsync(UserGroup userGroup)
         {
             // IsLoadingData stays true across both fetches and is set back only after the
-            // companies have arrived.
+            // companies have arrived or a fetch has failed.
             userGroup.IsLoadingData = true;
+            try
+            {
             var management = new CP.Management.Management();
             userGroup.Users = await Task.Run(() => management.GetUsersByUserGroup(SecurityUserCache.Current, userGroup));
 
@@ -108,7 +110,15 @@ namespace ELNOVAN.UI.Management.ViewModels.UserGroups
                                         });
 
             userGroup.Mandants = await Task.Run(() => management.GetMandantsByUserGroup(SecurityUserCache.Current, userGroup));
-            userGroup.IsLoadingData = false;
+            }
+            catch (Exception e)
+            {
+                DialogService.Current.Alert(e.Message, ManagementLocalization.Error);
+            }
+            finally
+            {
+                userGroup.IsLoadingData = false;
+            }
         }
 
         private async Task CreateNewUserGroupAsync()
